@@ -1,0 +1,18 @@
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace ELTATEC
+{
+    /// <summary>
+    /// Declares its own Result, holding the default value until set.
+    /// </summary>
+    public class AnsAddFriends : AnsFriends
+    {private Error Result_;
+        
+        public AnsAddFriends() : base(AnsMessageType.AnsAddFriends)
+        {
+        }
+        
+        public Error Result { get { return Result_; } set { Result_ = value; } }
+    }
+}

@@ -1,0 +1,78 @@
+namespace ELTATEC
+{
+	/// <summary>
+	/// ルームカテゴリーの回答だよ！
+	/// </summary>
+	public class AnsRoom : IAnswer
+	{
+		#region フィールド
+
+		/// <summary>
+		/// メッセージタイプ
+		/// </summary>
+		private AnsMessageType MessageType_;
+
+		/// <summary>
+		/// メッセージカテゴリー
+		/// </summary>
+		private MessageCategory MessageCategory_;
+
+		/// <summary>
+		/// リクエストキー
+		/// </summary>
+		private RequestKey requestKey;
+
+		#endregion
+
+
+		#region コンストラクタ
+
+		/// <summary>	
+		/// コンストラクタ
+		/// </summary>
+		/// <param name="Type">ルームカテゴリーの回答メッセージタイプを指定してね！</param>
+		public AnsRoom ( AnsMessageType Type )
+		{
+			// The type is kept as passed; nothing here checks that it is a room answer type.
+			MessageType_ = Type;
+			MessageCategory_ = MessageCategory.RoomToClient;
+		}
+
+		#endregion
+
+
+		#region プロパティ
+
+		/// <summary>
+		/// メッセージタイプのプロパティ
+		/// </summary>
+		public AnsMessageType MessageType
+		{
+			get { return MessageType_; }
+		}
+
+
+		/// <summary>
+		/// メッセージカテゴリープロパティ
+		/// </summary>
+		public MessageCategory Category
+		{
+			// Always reports RoomToClient, whatever type the constructor received.
+			get { return MessageCategory.RoomToClient; }
+		}
+
+
+		/// <summary>
+		/// RequestKeyのプロパティ
+		/// </summary>
+		public RequestKey Key
+		{
+			// The constructor never sets the key, so it stays at its default until a caller
+			// assigns the key of the request this answers.
+			get { return requestKey; }
+			set { requestKey = value; }
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,19 @@
+using Thrift.Protocol;
+using Thrift.Transport;
+
+namespace ELTATEC
+{
+    /// <summary>
+    /// Wraps a plain int; both implicit conversions let any int pass as a membership type with no
+    /// range check.
+    /// </summary>
+    public struct MembershipType
+    {
+        private int RealValue;
+        
+        public MembershipType(int value) { RealValue = value; }
+        
+        public static implicit operator int(MembershipType value) { return value.RealValue; }
+        public static implicit operator MembershipType(int value) { return new MembershipType(value); }
+    }
+}

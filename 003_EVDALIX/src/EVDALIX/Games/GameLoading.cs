@@ -1,0 +1,16 @@
+using EVDALIX.Popup;
+using UnityEngine;
+
+using EVDALIX.Tools;
+using GameNetwork = EVDALIX.Games.GameNetwork;
+using Wait = EVDALIX.Popup.Wait;
+using Model = EVDALIX.DataPool.SubGame.Home.Model;
+
+namespace EVDALIX.Games {
+    /// <summary>
+    /// Loading popup with no behaviour of its own.
+    /// </summary>
+    [AddComponentMenu("EVDALIX/GAMES/Loading")]
+    public class GameLoading : PopupBase {
+    }
+}

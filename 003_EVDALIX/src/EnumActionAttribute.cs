@@ -1,0 +1,16 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Attribute for fields. It stores the enum type used for that field.
+/// </summary>
+[AttributeUsage (AttributeTargets.Field)]
+public class EnumActionAttribute: PropertyAttribute
+{
+	public Type enumType;
+
+	public EnumActionAttribute(Type enumType)
+	{
+		this.enumType = enumType;
+	}
+}

@@ -1,0 +1,11 @@
+namespace Genesis.M4.BusinessLogic
+{
+	public class SpinResponse
+	{
+		public long CurrentBalance;
+
+		public string Currency;
+
+		public SpinResult SpinResult;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Genesis.M4.Web.Client
+{
+    /// <summary>
+    /// Error details: the path involved and the reason text.
+    /// </summary>
+    public class ErrorResponse
+    {
+        public string Path;
+        public string Reason;
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace Genesis.M4.Web.Data.Evsavo
+{
+	public class GenLoginResponse
+	{	
+		public string Ott;
+	}
+}

@@ -1,0 +1,7 @@
+namespace Genesis.M4.Web.Data
+{
+	public class OrderResponse
+	{
+		public string Order;
+	}
+}

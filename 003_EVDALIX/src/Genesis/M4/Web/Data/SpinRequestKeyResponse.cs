@@ -1,0 +1,7 @@
+namespace Genesis.M4.Web.Data
+{
+	public class SpinRequestKeyResponse
+	{
+		public string Key;
+	}
+}
