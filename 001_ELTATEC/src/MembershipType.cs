@@ -11,6 +11,11 @@ namespace ELTATEC
     {
         private int RealValue;
         
+        /// <summary>
+        /// Login kind of the game's sign-in. The number is not in the tree; it is chosen here once.
+        /// </summary>
+        public static readonly MembershipType BribevelLoginYYYYMMDD = new MembershipType(1);
+
         public MembershipType(int value) { RealValue = value; }
         
         public static implicit operator int(MembershipType value) { return value.RealValue; }

@@ -63,7 +63,9 @@ namespace ELTATEC
             if (!isToBackendMessage(category, type))
                 return null;
 
-            ForwardMessage forwardMessage = new ForwardMessage();
+            // The envelope and the categories below are the protocol types, qualified because inside namespace
+            // ELTATEC the bare names bind to ELTATEC.ForwardMessage and ELTATEC.MessageCategory.
+            bridetia.klp.protocol.client_to_user_gateway.ForwardMessage forwardMessage = new bridetia.klp.protocol.client_to_user_gateway.ForwardMessage();
 
             Datagram datagram = Serializer.Serialize(category, type, thrift);
 
@@ -75,7 +77,7 @@ namespace ELTATEC
             if (forwardType != null)
                 forwardMessage.Forward_type = forwardType.Value;
 
-            category = EnumConverter.ConvertToInt16(MessageCategory.kClientToUserGateway);
+            category = EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToUserGateway);
             type = EnumConverter.ConvertToInt16(MessageType.kForwardMessage);
             
             return forwardMessage;
@@ -96,25 +98,25 @@ namespace ELTATEC
         /// </summary>
         public static bool isToBackendMessage(short category, short type)
         {
-            if (category == EnumConverter.ConvertToInt16(MessageCategory.kClientToLobby)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kClientToRoom)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kClientToWebGateway)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kClientToFriends))
+            if (category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToLobby)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToRoom)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToWebGateway)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToFriends))
                 return true;
             return false;
         }
         public static bool isFromBackMessage(short category, short type)
         {
-            if (category == EnumConverter.ConvertToInt16(MessageCategory.kLobbyToClient)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kRoomToClient)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kWebGatewayToClient)
-                || category == EnumConverter.ConvertToInt16(MessageCategory.kFriendsToClient))
+            if (category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kLobbyToClient)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kRoomToClient)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kWebGatewayToClient)
+                || category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kFriendsToClient))
                 return true;
             return false;
         }
         public static bool isForwardMessageFromUserGateway(short category, short type)
         {
-            return category == EnumConverter.ConvertToInt16(MessageCategory.kUserGatewayToClient) &&
+            return category == EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kUserGatewayToClient) &&
                 type == EnumConverter.ConvertToInt16(bridetia.klp.protocol.user_gateway_to_client.MessageType.kForwardMessage);
         }
 
@@ -123,9 +125,9 @@ namespace ELTATEC
         /// types it leaves Forward_type untouched, whereas ForwardType returns kAnycast for
         /// non-friends categories.
         /// </summary>
-        public static void WrapForwardType(short category, short type, ref ForwardMessage thriftMessage)
+        public static void WrapForwardType(short category, short type, ref bridetia.klp.protocol.client_to_user_gateway.ForwardMessage thriftMessage)
         {
-            if (category != EnumConverter.ConvertToInt16(MessageCategory.kClientToFriends))
+            if (category != EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToFriends))
                 return;
 
             switch (EnumConverter.GetEnum<client_to_friends.MessageType>(type))
@@ -148,7 +150,7 @@ namespace ELTATEC
         /// </summary>
         public static ForwardType? ForwardType(short category, short type)
         {
-            if (category != EnumConverter.ConvertToInt16(MessageCategory.kClientToFriends))
+            if (category != EnumConverter.ConvertToInt16(bridetia.klp.protocol.MessageCategory.kClientToFriends))
                 return bridetia.klp.protocol.ForwardType.kAnycast;
 
             switch (EnumConverter.GetEnum<client_to_friends.MessageType>(type))

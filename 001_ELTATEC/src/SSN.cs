@@ -11,6 +11,11 @@ namespace ELTATEC
     {
         private int RealValue;
         
+        /// <summary>
+        /// Service number the game logs in with. The number is not in the tree; it is chosen here once.
+        /// </summary>
+        public static readonly SSN Selledor2 = new SSN(2);
+
         public SSN(int value) { RealValue = value; }
         
         public static implicit operator int(SSN value) { return value.RealValue; }

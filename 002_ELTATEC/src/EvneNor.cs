@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using ELTATECClient = ELTATEC.KLPClient; // the library's client class goes by this name here
 namespace ELTATEC
 {
 	public class UnityConsoleLogger : Logger

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using SelleDor.Unity;
-using SelleDor.Unity.Constants.Android;
+using static SelleDor.Unity.Constants.Android;
 
 /// <summary>
 /// MonoBehaviour that drives each SDK feature from a public method and logs its outcome. Start and

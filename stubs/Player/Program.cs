@@ -1,2 +1,116 @@
-// Placeholder; the engine stand-in issue writes the Player.
-public static class Program { public static int Main(string[] args) { return 0; } }
+// The host's part of the engine: a console player that runs the game's scenes on the engine stand-in.
+// Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast]
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.Hosting;
+
+namespace Player
+{
+	public static class PlayerHost
+	{
+		/// <summary>Scene name → start class full name, for scenes whose start class has another name.</summary>
+		public static readonly Dictionary<string, string> SceneMap = new Dictionary<string, string>
+		{
+			{ "Lobby", "EVDALIX.UI.Lobby.Lobby" },
+		};
+
+		/// <summary>Where start classes are looked up (the Game assembly; tests may add theirs).</summary>
+		public static readonly List<Assembly> SearchAssemblies = new List<Assembly>();
+
+		static bool failed;
+
+		public static int Main(string[] args)
+		{
+			string scene = "Startup";
+			int frames = -1;
+			float delta = 1f / 30f;
+			bool pace = true;
+			for (int i = 0; i < args.Length; i++)
+			{
+				if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
+				else if (args[i] == "--delta" && i + 1 < args.Length) delta = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
+				else if (args[i] == "--fast") pace = false;
+				else if (!args[i].StartsWith("--")) scene = args[i];
+				else { Console.Error.WriteLine("usage: Player [scene] [--frames N] [--delta seconds] [--fast]"); return 64; }
+			}
+			try { SearchAssemblies.Add(Assembly.Load("Game")); }
+			catch (Exception e) { Console.Error.WriteLine("The Game assembly could not be loaded: " + e.Message); }
+			return Run(scene, frames, delta, pace);
+		}
+
+		/// <summary>Starts the scene and runs frames until Application.Quit or the frame limit (negative: none). Returns the exit code.</summary>
+		public static int Run(string scene, int frames, float delta, bool pace)
+		{
+			failed = false;
+			EngineLoop.FrameDelta = delta;
+			EngineLoop.QuitRequested = false;
+			EngineLoop.SceneLoader = StartScene;
+			EngineLoop.LoadScene(scene);
+			Stopwatch clock = Stopwatch.StartNew();
+			for (int n = 0; !failed && !EngineLoop.QuitRequested && (frames < 0 || n < frames); n++)
+			{
+				EngineLoop.RunFrame();
+				if (pace)
+				{
+					int wait = (int)((n + 1) * delta * 1000f - clock.ElapsedMilliseconds);
+					if (wait > 0) Thread.Sleep(wait);
+				}
+			}
+			EngineLoop.Shutdown();
+			EngineLoop.SceneLoader = null;
+			return failed ? 2 : EngineLoop.ExitCode;
+		}
+
+		// Answers a scene load: the scene's plain form from Resources/Scenes/<name>, else its start class on a new object.
+		static void StartScene(string scene)
+		{
+			GameObject form = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
+			if (form != null)
+			{
+				GameObject go = (GameObject)UnityEngine.Object.Instantiate(form);
+				go.name = form.name;
+				return;
+			}
+			Type start = FindStartClass(scene);
+			if (start == null)
+			{
+				Console.Error.WriteLine("start class '" + (SceneMap.TryGetValue(scene, out string mapped) ? mapped : scene) + "' is not in the build yet");
+				failed = true;
+				EngineLoop.QuitRequested = true;
+				return;
+			}
+			new GameObject(start.Name).AddComponent(start);
+		}
+
+		/// <summary>The start class of a scene: by the scene map, by type name, or (MACHINE-X000) the machine class whose AddComponentMenu names that game.</summary>
+		public static Type FindStartClass(string scene)
+		{
+			List<Type> types = SearchAssemblies.SelectMany(Types).Where(t => typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition).ToList();
+			if (SceneMap.TryGetValue(scene, out string full)) return types.FirstOrDefault(t => t.FullName == full);
+			Type byName = types.FirstOrDefault(t => t.Name == scene) ?? types.FirstOrDefault(t => t.FullName == scene);
+			if (byName != null) return byName;
+			int dash = scene.LastIndexOf('-');
+			if (dash < 0) return null;
+			string game = scene.Substring(dash + 1);
+			List<Type> named = types.Where(t => MenuParts(t).Contains(game)).ToList();
+			return named.FirstOrDefault(t => MenuParts(t).Last().EndsWith("Machine", StringComparison.Ordinal)) ?? named.FirstOrDefault();
+		}
+
+		static string[] MenuParts(Type t)
+		{
+			AddComponentMenu m = t.GetCustomAttribute<AddComponentMenu>(false);
+			return m == null || m.componentMenu == null ? new string[0] : m.componentMenu.Split('/');
+		}
+
+		static IEnumerable<Type> Types(Assembly a)
+		{
+			try { return a.GetTypes(); }
+			catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null); }
+		}
+	}
+}

@@ -72,7 +72,7 @@ namespace EVDALIX
 				
 				switch (command)
 				{
-				case PopupBanner.Command.Confirm: Show(category); break;
+				case PopupBanner.Command.Ok: Show(category); break;
 				case PopupBanner.Command.Cancel : Show(category); break;
 				// Closing a banner drops every reservation, while Confirm and Cancel go on to the
 				// next banner of the same category.

@@ -9,7 +9,6 @@ using EVDALIX.Popup;
 using EVDALIX.UI.Lobby;
 using EVDALIX.ELTATEC;
 using EVDALIX.Tools;
-using EVDALIX.Admob;
 using EVDALIX.DataPool;
 
 namespace EVDALIX

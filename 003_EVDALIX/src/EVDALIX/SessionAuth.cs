@@ -6,8 +6,8 @@ using UnityEngine.UI;
 using MiniJSON;
 
 using SelleDor.Unity;
-using SelleDor.Unity.Constants;
-using SelleDor.Unity.Constants.Android;
+using static SelleDor.Unity.Constants;
+using static SelleDor.Unity.Constants.Android;
 
 namespace EVDALIX
 {

@@ -12,6 +12,7 @@ namespace EVDALIX {
         /// </summary>
         public enum ErrorCode {
             Success,
+            None = Success,
             InvalidURL,
             InvalidPlatform,
             InvalidConfig,

@@ -4,13 +4,12 @@ using UnityEngine;
 using System.Linq;
 using System.Reflection;
 using EVDALIX.DataPool;
-using EVDALIX.DataPool.Events;
-using EVDALIX.DataPool.Lobbies;
 using EVDALIX.Games;
 using EVDALIX.ELTATEC;
 using EVDALIX.Popup;
 using EVDALIX.UI;
 using EVDALIX.UI.Lobby;
+using RoomID = EVDALIX.ELTATEC.RoomID;
 
 namespace EVDALIX
 {
@@ -216,7 +215,7 @@ namespace EVDALIX
 
             // The loading popup is shown on both branches. Closing it is left to whatever the
             // lobby join or the leave sequence triggers.
-            var loading = PopupLoading.Show();
+            var loading = PopupLoading.Show(true);
             // Outside a game, the player goes straight back to the lobby. Inside a game, a leave
             // request is sent first, and the lobby is reached on a second call made from
             // OnLeaveRoomForReturnToLobby.
@@ -389,7 +388,7 @@ namespace EVDALIX
 
         private void Download(NEMOGameSSN GSSN, uint category)
         {
-            PopupLoadingScene popup = PopupLoadingScene.Create(GameTools.GameSceneName(GSSN, category));
+            PopupLoadingScene popup = PopupLoadingScene.Create(GameTools.GameSceneName(GSSN, category), false);
             // Matching starts either from this callback after an asynchronous download, or at once
             // if DownLoad() returns true.
             popup.ActionDownLoad = (scene) =>

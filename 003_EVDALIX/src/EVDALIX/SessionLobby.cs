@@ -5,7 +5,6 @@ using UnityEngine;
 
 using ELTATEC;
 using EVDALIX.DataPool;
-using SCL;
 
 namespace EVDALIX
 {

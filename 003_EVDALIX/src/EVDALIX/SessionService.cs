@@ -8,7 +8,6 @@ using SelleDor.Unity;
 using EVDALIX.DataPool;
 using EVDALIX.Popup;
 using EVDALIX.Tools;
-using EVDALIX.Server;
 
 namespace EVDALIX
 {
@@ -216,7 +215,7 @@ namespace EVDALIX
 				}
 				else
 				{
-					string responceURL = EVDALIX.DataPool.Singleton<ConfigInfo>.Instance.FindInfo("url.contents_server");
+					string responceURL = Singleton<ConfigInfo>.Instance.FindInfo("url.contents_server");
 					// The configured contents-server base URL is cut off the front of the answer
 					// URL, so the remainder must match a _callDic key exactly, for example base +
 					// "/lobby" gives "/lobby". This assumes answer.URL starts with that base; a
@@ -1241,7 +1240,7 @@ namespace EVDALIX
 			// 60000.
 			PPPlugController.Instance.RegisterAlarm(201710, timer * 1000, message);
 
-			if (DataPool.SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
+			if (SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
             {
                 if (EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.IsActive)
 				    EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.Instance.OnGoldtreeBadge(null);
@@ -1254,7 +1253,7 @@ namespace EVDALIX
 			PlayerPrefs.DeleteKey(GoldentreeSpray);
 			PlayerPrefs.DeleteKey(GoldentreeLevel);
 
-            if (DataPool.SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
+            if (SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
             {
                 if (EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.IsActive)
 				    EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.Instance.OnGoldtreeBadge(null);
@@ -1306,7 +1305,7 @@ namespace EVDALIX
 					});
 				}
 
-				if (DataPool.SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
+				if (SingletonNetwork<Session>.Instance.CurrentState == Session.State.InLobby)
 				{
 					if (EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.IsActive)
 						EVDALIX.UI.UIBaseLayout<EVDALIX.UI.Lobby.Lobby>.Instance.OnGoldtreeBadge(null);

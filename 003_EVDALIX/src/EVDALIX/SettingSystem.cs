@@ -18,6 +18,8 @@ namespace EVDALIX {
             Vibration,
             GraphicQuality,
             SleepTimeout,
+            PLUSE_IMG,
+            GPStatus,
         }
 
         /// <summary>

@@ -5,17 +5,9 @@ using System.Net.Sockets;
 using System.IO;
 using UnityEngine.UI;
 using UnityEngine;
-using DaikonForge;
-using DaikonForge.Tween;
-using DaikonForge.Tween.Easing;
-using KaiKaeKit.Utils;
 using UnityEngine.Advertisements;
-using Logger = ArkUtility.Logger;
-using Boomlagoon.JSON;
 using EVDALIX.Popup;
 using EVDALIX.UI;
-using EVDALIX.BoardNetwork;
-using AdColony;
 
 namespace EVDALIX
 {

@@ -3,8 +3,6 @@ using UnityEngine;
 
 using EVDALIX.Tools;
 using GameNetwork = EVDALIX.Games.GameNetwork;
-using Wait = EVDALIX.Popup.Wait;
-using Model = EVDALIX.DataPool.SubGame.Home.Model;
 
 namespace EVDALIX.Games {
     /// <summary>

@@ -1,4 +1,3 @@
-using EVDALIX.Audio;
 using EVDALIX.DataPool;
 using EVDALIX.Popup;
 using EVDALIX.Tools;

@@ -1,4 +1,3 @@
-using EVDALIX.Audio;
 using EVDALIX.Tools;
 using UnityEngine;
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using EVDALIX.ELTATEC;
 using EVDALIX.DataPool;
+using EVDALIX.ELTATEC.Room;
 
 namespace EVDALIX.Games
 {

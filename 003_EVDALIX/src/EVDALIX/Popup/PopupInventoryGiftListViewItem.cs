@@ -96,7 +96,7 @@ namespace EVDALIX.Popup
 
         private void OnSettings(SettingSystem.SettingTypes type)
         {
-            if (type == SettingSystem.SettingTypes.Language)
+            if (type == SettingSystem.SettingTypes.Localization)
             {
                 Refresh();
             }

@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using EVDALIX.Debugs;
 using EVDALIX.DataPool;
 
 namespace EVDALIX.Popup

@@ -7,7 +7,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using EVDALIX.Tools;
-using EVDALIX.Debugs;
 using EVDALIX.DataPool;
 
 namespace EVDALIX.Popup

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using EVDALIX.Debugs;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using EVDALIX.DataPool;

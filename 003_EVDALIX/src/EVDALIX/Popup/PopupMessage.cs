@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-using EVDALIX.Debugs;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using EVDALIX.DataPool;

@@ -3,7 +3,6 @@ namespace EVDALIX.Popup
     using System;
     using UnityEngine;
     using EVDALIX.UI;
-    using EVDALIX.Model;
     using EVDALIX.Tools;
     using EVDALIX.DataPool;
 

@@ -2,9 +2,7 @@ using System;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using EVDALIX.DataPool;
-using EVDALIX.Modules;
 using EVDALIX.Popup;
-using EVDALIX.Utils;
 using UnityEngine;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using EVDALIX.DataPool;
-using EVDALIX.Utils;
 using UnityEngine;
 
 namespace EVDALIX.Tools

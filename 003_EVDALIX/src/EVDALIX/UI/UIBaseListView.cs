@@ -30,7 +30,7 @@ namespace EVDALIX.UI
 			get { return ListViewGrid != null ? ListViewGrid.ItemList : null; }
 		}
 
-		public void Clear(bool update)
+		public void Clear(bool update = true)
 		{
 			// DestroyImmediate removes the items at once, so a following Reposition lays out an
 			// empty grid.

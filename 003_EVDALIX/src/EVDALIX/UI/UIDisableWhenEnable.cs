@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections;
 
 using UnityEngine;
-using KLPClient;
 using EVDALIX.Tools;
 
 namespace EVDALIX.UI

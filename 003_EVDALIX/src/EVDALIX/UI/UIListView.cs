@@ -51,7 +51,7 @@ namespace EVDALIX.UI
 			return component;
 		}
 
-		public bool RemoveItem(T item, bool update)
+		public bool RemoveItem(T item, bool update = true)
 		{
 			// The selection is cleared even when the item is not in the list.
 			if (item == SelectedItem)

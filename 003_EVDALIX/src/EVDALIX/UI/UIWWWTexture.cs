@@ -46,7 +46,7 @@ namespace EVDALIX.UI
 		protected virtual void OnLoad( CachedImage.State state, float progress, Texture2D texture)
 		{
 			// Progress and failure callbacks are ignored. Only a success replaces mainTexture.
-			if( state == CachedImage.State.success )
+			if( state == CachedImage.State.Succeeded )
 			{
 				mainTexture = texture;
 			}

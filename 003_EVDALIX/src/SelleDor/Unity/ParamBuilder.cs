@@ -1,5 +1,3 @@
-using SelleDor.ThriftIO.Messages;
-using SelleDor.V3.Enums;
 using System.Collections.Generic;
 
 namespace SelleDor.Unity {

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using KLP = EVDALIX.ELTATEC;
-using Net = EVDALIX.Net;
 using Tools = EVDALIX.Tools;
 using UI = EVDALIX.UI;
 

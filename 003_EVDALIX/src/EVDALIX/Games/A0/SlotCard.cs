@@ -8,7 +8,6 @@ namespace EVDALIX.Games.A0
     using UnityEngine;
 
     using EVDALIX.Tools;
-    using Protocol;
     using EVDALIX.UI;
     
     /// <summary>

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Reflection;
 using EVDALIX;
 using EVDALIX.ELTATEC;
+using SlotMachineA0 = EVDALIX.ELTATEC.SlotMachineA0;
 using EVDALIX.UI;
 
 namespace EVDALIX.Games.A0

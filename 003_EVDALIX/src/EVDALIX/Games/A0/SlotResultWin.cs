@@ -104,6 +104,15 @@ namespace EVDALIX.Games.A0
 				rewardSpriteText.Money = rewardMoney;
 		}
 
+		/// <summary>
+		/// Stops the show clip, so a running PlayResult ends its wait and hides the panel.
+		/// </summary>
+		protected void OnClickClose()
+		{
+			if( showingFx != null )
+				showingFx.Stop();
+		}
+
 		protected virtual void Update()
 		{
 			// Space closes the panel at any time, including in the middle of the show clip.

@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
-using KLPBaseGameSlotMachineV4;
-using KLPCommon;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 

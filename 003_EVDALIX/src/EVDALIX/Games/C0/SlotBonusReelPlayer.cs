@@ -3,8 +3,6 @@ using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using KLPBaseGameSlotMachineV4;
-using KLPCommon;
 using EVDALIX.ELTATEC.SlotMachineC0;
 using EVDALIX.Tools;
 using EVDALIX.UI;

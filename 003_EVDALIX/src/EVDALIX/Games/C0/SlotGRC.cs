@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Reflection;
-using EVDALIX.Audio;
 using EVDALIX.DataPool;
 using EVDALIX.ELTATEC; 
 using EVDALIX.ELTATEC.Test;

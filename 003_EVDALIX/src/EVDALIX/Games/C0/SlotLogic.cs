@@ -43,6 +43,18 @@ namespace EVDALIX.Games.C0
             Bonus,
 		}
 
+		/// <summary>
+		/// The reel symbols the reels treat specially, numbered as KindOfCard (None is the blank
+		/// between symbols).
+		/// </summary>
+		public enum SymbolIndex
+		{
+			SCATTER = (int)KindOfCard.Scatter,
+			WILD = (int)KindOfCard.Wild,
+			EMPTY = (int)KindOfCard.None,
+			BONUS = (int)KindOfCard.Bonus,
+		}
+
 		public enum WinTableIndex
 		{
 			BigWin = 0,

@@ -7,7 +7,6 @@ using System.Reflection;
 using EVDALIX;
 using EVDALIX.UI;
 using EVDALIX.Tools;
-using EVDALIX.Service;
 using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineC0;

@@ -1,4 +1,3 @@
-using EVDALIX.Network.types;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using System.Collections;

@@ -107,6 +107,15 @@ namespace EVDALIX.Games.C0
             }
         }
 
+        /// <summary>
+        /// Stops the ticker clip (Space or the close button).
+        /// </summary>
+        protected void OnClickClose()
+        {
+            if (showingFx != null)
+                showingFx.Stop();
+        }
+
         protected virtual void Update()
         {
             if (Input.GetKeyUp(KeyCode.Space))

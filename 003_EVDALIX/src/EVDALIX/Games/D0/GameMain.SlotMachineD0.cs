@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineD0;
+using SlotMachineD0 = EVDALIX.ELTATEC.SlotMachineD0;
 using EVDALIX.Tools;
 using System.Reflection;
 using System.IO;

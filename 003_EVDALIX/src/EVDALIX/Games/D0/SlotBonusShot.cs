@@ -9,7 +9,6 @@ using EVDALIX.UI;
 using EVDALIX.Tools;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineD0;
-using EVDALIX.Network;
 
 namespace EVDALIX.Games.D0
 {

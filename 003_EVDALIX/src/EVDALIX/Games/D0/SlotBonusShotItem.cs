@@ -9,8 +9,6 @@ using EVDALIX.UI;
 using EVDALIX.Tools;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineD0;
-using EVDALIX.Language;
-using EVDALIX.Network;
 
 namespace EVDALIX.Games.D0
 {

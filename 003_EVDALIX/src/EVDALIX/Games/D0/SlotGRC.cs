@@ -12,6 +12,7 @@ namespace EVDALIX.Games.D0
     using Thrift.Protocol;
     using EVDALIX.ELTATEC.SlotMachineD0;
     using EVDALIX.ELTATEC.Test;
+    using GameTagID = EVDALIX.ELTATEC.Game.TAGID;
 
     [UnityEngine.AddComponentMenu("EVDALIX/SLOTS/D0/D000/GRC")]
     public class SlotGRC : 

@@ -1,5 +1,4 @@
 using System.Collections;
-using EVDALIX.SimpleJSON;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using UnityEngine;

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using EVDALIX.UI;
 using EVDALIX.Games;
 using EVDALIX.Tools;
-using EVDALIX.Sounds;
 
 namespace EVDALIX.Games.D0
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using EVDALIX.UI;
 using EVDALIX.Games;
 using EVDALIX.Tools;
-using EVDALIX.Sounds;
 
 namespace EVDALIX.Games.D0
 {

@@ -10,9 +10,7 @@ using Genesis.Presentation.Reels.Behaviours;
 using Genesis.Presentation.Wincycle;
 
 using Genesis.Presentation.Reels.Events;
-using Genesis.Common;
 using Genesis.Audio;
-using Genesis.Logic;
 using EVDALIX.DataPool;
 
 namespace EVDALIX.Games.I0

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Genesis.Audio;
-using Genesis.Interfaces;
 
 namespace EVDALIX.Games.I0
 {	

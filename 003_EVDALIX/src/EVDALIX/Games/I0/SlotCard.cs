@@ -6,7 +6,6 @@ using System.Collections;
 using GAF;
 using GAF.Core;
 using EVDALIX.Tools;
-using DG.Tweening;
 
 namespace EVDALIX.Games.I0
 {

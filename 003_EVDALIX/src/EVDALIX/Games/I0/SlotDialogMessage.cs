@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using EVDALIX;
 using EVDALIX.UI;
-using GAF.Animated;
 using EVDALIX.Tools;
 using GAF.Core;
 using GAFInternal.Core;

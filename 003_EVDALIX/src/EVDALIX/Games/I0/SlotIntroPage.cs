@@ -1,6 +1,5 @@
 using UnityEngine;
 using EVDALIX.UI;
-using GAF.Animated;
 
 namespace EVDALIX.Games.I0
 {

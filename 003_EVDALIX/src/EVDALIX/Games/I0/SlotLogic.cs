@@ -3,7 +3,6 @@ namespace EVDALIX.Games.I0
 	using EVDALIX.UI;
 	using System.Collections.Generic;
 	using System.Reflection;
-	using Genesis.M4.Network.Services;
 	using Genesis.M4.BusinessLogic.Artifacts;
 	using UnityEngine;
 	using EVDALIX.Popup;

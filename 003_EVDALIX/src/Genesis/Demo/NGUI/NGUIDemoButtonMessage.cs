@@ -21,6 +21,26 @@ namespace Genesis.Demo.NGUI {
 			Controller = cntrl;
 		}
 
+		//----------------------------------------------------
+		/// <summary>
+		/// Hands this button's symbol matrix (one list of symbols per reel) to the controller as
+		/// the gaff of the next spin.
+		/// </summary>
+		protected virtual void ClickEvent()
+		{
+			if( null == Controller )
+			{
+				return;
+			}
+
+			List< List< string > > llsGaff = new List< List< string > >();
+			foreach( StringListAdapter oReel in SymbolMatrix )
+			{
+				llsGaff.Add( new List< string >( oReel.List ) );
+			}
+			Controller.SetActiveGaff( llsGaff );
+		}
+
 	}
 
 }

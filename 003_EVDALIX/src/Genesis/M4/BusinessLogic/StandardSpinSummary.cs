@@ -5,7 +5,8 @@ namespace Genesis.M4.BusinessLogic
      /// </summary>
      public class StandardSpinSummary
     {
-        public float TotalWonThisRound;
+        // long like every other amount (was float; the games add it into long balances).
+        public long TotalWonThisRound;
         public bool CausedRetrigger;
         public long RetriggerAmount;
         public PaylineData[] LineWins;

@@ -1,5 +1,6 @@
 using System;
 using Genesis.M4.BusinessLogic.Utils;
+using Genesis.M4.Web.Client;
 
 
 namespace Genesis.M4.Events
@@ -14,6 +15,11 @@ namespace Genesis.M4.Events
         public PostEventArgs(string sData)
         {
             Data = sData;
+        }
+
+        public PostEventArgs(GenericResponse response)
+        {
+            Data = response.raw;
         }
     }
 }

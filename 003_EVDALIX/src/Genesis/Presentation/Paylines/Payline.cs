@@ -71,6 +71,16 @@ namespace Genesis.Presentation.Paylines {
 
         // Virtual Methods
 
+        /// <summary>
+        /// Replaces the waypoints and the (row, reel) cells of the line.
+        /// </summary>
+        public virtual void SetCoordinates( IEnumerable<Vector3> ieCoords, IEnumerable<KeyValuePair<int, int>> ieReelPositions ) {
+            m_lvCoordinates.Clear();
+            m_lvCoordinates.AddRange( ieCoords );
+            m_lkvpSegments.Clear();
+            m_lkvpSegments.AddRange( ieReelPositions );
+        }
+
         public virtual void Show() {
             // Switches on every renderer under this object.
             Rendering.ToggleAllRenderers( gameObject, true, false );

@@ -146,6 +146,24 @@ namespace Genesis.Presentation.Reels
             }
         }
 
+        /// <summary>
+        /// Starts every reel and opens the set for the next stop request. The flag is for
+        /// subclasses that play a spin sound of their own.
+        /// </summary>
+        public virtual void SpinAllReels(bool isPlaySound = true)
+        {
+            m_bIsTriggerStop = false;
+            m_nStopCount = 0;
+            for (int i = 0; i < this.Reels.Count; i++)
+            {
+                this.Reels[i].Spin();
+            }
+
+            EventHandler<ReelSetSpinStartedEvent> handler = this.SpinStarted;
+            if (handler != null)
+                handler(this, new ReelSetSpinStartedEvent());
+        }
+
         protected abstract void onSpinCompleted();
         /// <summary>
         /// The base reports true; subclasses can override it.

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Genesis.Presentation.Symbols;
 using Genesis.Presentation.Reels.Events;
-using Genesis.Presentation.Reels.Utilities;
 using Genesis.Audio;
 using UnityEngine;
 
@@ -257,6 +256,19 @@ namespace Genesis.Presentation.Reels
 			EventHandler<ReelSetConstructedEvent> Temp = this.Constructed;
             if (Temp != null)
                 Temp(this, new ReelSetConstructedEvent());
+		}
+
+		/// <summary>
+		/// Adds a behaviour of type T to every reel and returns them in reel order.
+		/// </summary>
+		public List<T> ApplyReelBehaviour<T>() where T : Behaviours.ReelBehaviour
+		{
+			List<T> loBehaviours = new List<T>();
+			foreach (Reel oReel in this.Reels)
+			{
+				loBehaviours.Add(oReel.AddBehaviour<T>());
+			}
+			return loBehaviours;
 		}
 
 		/// <summary>

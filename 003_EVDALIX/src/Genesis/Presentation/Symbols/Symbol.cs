@@ -60,6 +60,14 @@ namespace Genesis.Presentation.Symbols
 		{
 		}
 
+		/// <summary>
+		/// Plays the animation once.
+		/// </summary>
+		public void Play ()
+		{
+			this.Play(false);
+		}
+
 		public virtual void Lose (bool isActive)
 		{
 		}

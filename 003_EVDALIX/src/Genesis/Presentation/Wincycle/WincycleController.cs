@@ -5,7 +5,6 @@ using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Symbols;
 using Genesis.Presentation.Paylines;
-using Genesis.Presentation.Symbols.Types;
 using Genesis.Presentation.ReelAimationSet;
 namespace Genesis.Presentation.Wincycle
 {

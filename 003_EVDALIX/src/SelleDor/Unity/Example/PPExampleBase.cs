@@ -2,7 +2,6 @@ using UnityEngine;
 using SelleDor.Unity;
 using SelleDor.Unity.Example;
 using System;
-using SimpleJSON;
 using System.Collections.Generic;
 
 namespace SelleDor.Unity.Example

@@ -3,10 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using GAF;
-using GAF.Assets;
 using GAF.Core;
-using GAF.Data;
-using GAF.Timeline;
 
 using SelleDor.Unity;
 

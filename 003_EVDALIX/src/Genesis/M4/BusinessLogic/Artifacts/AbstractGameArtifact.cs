@@ -37,11 +37,14 @@ namespace Genesis.M4.BusinessLogic
     {
         public string UserName;
         public string Password;
+        public string partnerToken;
+        public string deviceId;
+        public Authentication authentication;
     }
 
     public class TokenResp
     {
-        public string Token;
+        public string token;
     }
 
     public class CreateAdminRequest

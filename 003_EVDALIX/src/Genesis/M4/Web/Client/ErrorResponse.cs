@@ -3,8 +3,9 @@ namespace Genesis.M4.Web.Client
     /// <summary>
     /// Error details: the path involved and the reason text.
     /// </summary>
-    public class ErrorResponse
+    public class Error
     {
+        public ErrorCode ErrorCode;
         public string Path;
         public string Reason;
     }

@@ -98,6 +98,9 @@ namespace Genesis.M4.Web.Client
 		#region Properties
 		protected override string rootUri {
 			get {
+				// The environment settings may name the M4 root (GenesisAPIURL); it wins over the built-in hosts.
+				if (!string.IsNullOrEmpty(EVDALIX.Environment.Instance.TargetProperty.GenesisAPIURL))
+					return EVDALIX.Environment.Instance.TargetProperty.GenesisAPIURL;
                 switch (EVDALIX.Environment.Instance.Target)
                 {
                     case EnvironmentField.Target.Dev:

@@ -7,7 +7,8 @@ namespace Genesis.M4.Web.Client
     {
         
         public bool success;
-        public ErrorResponse error;
+        public Error error;
+        public string raw;
         
 
     }

@@ -86,7 +86,7 @@ namespace Genesis.M4.Web.Client
                 // The dev setting takes effect only on a DEVELOPMENT build target. On any other
                 // target this returns false whatever was serialized or assigned, so live endpoints
                 // are used.
-                if (EVDALIX.Environment.Instance.Target == EVDALIX.EVDALIX_BUILD_TARGET.DEVELOPMENT)
+                if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.Dev)
                 {
                     return _useDevAPI;
                 }
@@ -164,6 +164,8 @@ namespace Genesis.M4.Web.Client
             // login, the username is replaced with the server's user id.
             _client.Username = userName;
             _client.Password = password;
+            // The client strips this root from request URLs (runPost), so it must know it.
+            _client.urlRoot = rootUri;
 
             _requestInProgress = false;
         }
@@ -363,16 +365,16 @@ namespace Genesis.M4.Web.Client
         private JSONProcessDelegate _spinResponceParsingDelegate;
         private System.Collections.IEnumerator OnParseSpinResponseCoroutine(string data)
         {
-            // The parse runs on a thread pool thread through the delegate's BeginInvoke. The
-            // coroutine then polls it once a frame so the main thread is not blocked while a large
-            // spin response is parsed. BeginInvoke on a delegate is not supported on every .NET
-            // runtime, so this depends on the Mono runtime in use.
-            IAsyncResult ar = _spinResponceParsingDelegate.BeginInvoke(data, OnSpinResponceParsingComplete, null);
+            // The parse runs on a thread pool thread (a task: delegate BeginInvoke does not exist
+            // on .NET). The coroutine then polls it once a frame so the main thread is not blocked
+            // while a large spin response is parsed.
+            JSONProcessDelegate parse = _spinResponceParsingDelegate;
+            System.Threading.Tasks.Task<SpinResponse> ar = System.Threading.Tasks.Task.Run(() => parse(data));
             while (!ar.IsCompleted)
             {
                 yield return null;
             }
-            var spinResp = _spinResponceParsingDelegate.EndInvoke(ar);
+            var spinResp = ar.Result;
             // This raises spinCompleted directly, not a copied handler. If every listener
             // unsubscribes while parsing is in progress, this line throws a
             // NullReferenceException.

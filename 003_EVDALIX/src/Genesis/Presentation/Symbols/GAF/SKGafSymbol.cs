@@ -1,15 +1,6 @@
 using UnityEngine;
 using GAF;
 using GAF.Core;
-using GAF.Assets;
-using GAF.Loaders;
-using GAF.Timelines;
-using GAF.Movieclips;
-using GAF.Textfields;
-using GAF.MeshRenderers;
-using GAF.Objects;
-using GAF.Data;
-using GAF.Events;
 using Genesis.Audio;
 
 namespace Genesis.Presentation.Symbols.GAF

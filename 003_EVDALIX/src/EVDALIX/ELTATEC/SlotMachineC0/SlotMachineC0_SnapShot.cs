@@ -1,0 +1,764 @@
+/**
+ * Thrift message of the game protocol (sync TBinaryProtocol struct).
+ * Field ids are this project's own; the stand-in server uses this class, so both sides agree.
+ */
+using System;
+using System.Collections.Generic;
+using System.Text;
+using Thrift.Protocol;
+
+namespace EVDALIX.ELTATEC.SlotMachineC0
+{
+  /// <summary>
+  /// The machine as it stands (answer to reset and reconnect).
+  /// </summary>
+  [Serializable]
+  public partial class SlotMachineC0_SnapShot : TBase
+  {
+    private int _errorCode;
+    private int _state;
+    private long _money;
+    private int _betMoneyPerLine;
+    private int _betLineCount;
+    private int _maxBetLineCount;
+    private List<int> _betMoneyTable;
+    private List<SlotMachineC0_WinLevelInfo> _winLevelTable;
+    private List<List<List<int>>> _reelTables;
+    private List<List<List<int>>> _freeReelTables;
+    private List<int> _collectionSymbols;
+    private List<int> _displayPayTable;
+    private Dictionary<int, int> _collectionSymbolPayout;
+    private SlotMachineC0_SpinResult _spinResult;
+
+    public int ErrorCode
+    {
+      get
+      {
+        return _errorCode;
+      }
+      set
+      {
+        __isset.errorCode = true;
+        this._errorCode = value;
+      }
+    }
+
+    public int State
+    {
+      get
+      {
+        return _state;
+      }
+      set
+      {
+        __isset.state = true;
+        this._state = value;
+      }
+    }
+
+    public long Money
+    {
+      get
+      {
+        return _money;
+      }
+      set
+      {
+        __isset.money = true;
+        this._money = value;
+      }
+    }
+
+    public int BetMoneyPerLine
+    {
+      get
+      {
+        return _betMoneyPerLine;
+      }
+      set
+      {
+        __isset.betMoneyPerLine = true;
+        this._betMoneyPerLine = value;
+      }
+    }
+
+    public int BetLineCount
+    {
+      get
+      {
+        return _betLineCount;
+      }
+      set
+      {
+        __isset.betLineCount = true;
+        this._betLineCount = value;
+      }
+    }
+
+    public int MaxBetLineCount
+    {
+      get
+      {
+        return _maxBetLineCount;
+      }
+      set
+      {
+        __isset.maxBetLineCount = true;
+        this._maxBetLineCount = value;
+      }
+    }
+
+    public List<int> BetMoneyTable
+    {
+      get
+      {
+        return _betMoneyTable;
+      }
+      set
+      {
+        __isset.betMoneyTable = true;
+        this._betMoneyTable = value;
+      }
+    }
+
+    public List<SlotMachineC0_WinLevelInfo> WinLevelTable
+    {
+      get
+      {
+        return _winLevelTable;
+      }
+      set
+      {
+        __isset.winLevelTable = true;
+        this._winLevelTable = value;
+      }
+    }
+
+    public List<List<List<int>>> ReelTables
+    {
+      get
+      {
+        return _reelTables;
+      }
+      set
+      {
+        __isset.reelTables = true;
+        this._reelTables = value;
+      }
+    }
+
+    public List<List<List<int>>> FreeReelTables
+    {
+      get
+      {
+        return _freeReelTables;
+      }
+      set
+      {
+        __isset.freeReelTables = true;
+        this._freeReelTables = value;
+      }
+    }
+
+    public List<int> CollectionSymbols
+    {
+      get
+      {
+        return _collectionSymbols;
+      }
+      set
+      {
+        __isset.collectionSymbols = true;
+        this._collectionSymbols = value;
+      }
+    }
+
+    public List<int> DisplayPayTable
+    {
+      get
+      {
+        return _displayPayTable;
+      }
+      set
+      {
+        __isset.displayPayTable = true;
+        this._displayPayTable = value;
+      }
+    }
+
+    public Dictionary<int, int> CollectionSymbolPayout
+    {
+      get
+      {
+        return _collectionSymbolPayout;
+      }
+      set
+      {
+        __isset.collectionSymbolPayout = true;
+        this._collectionSymbolPayout = value;
+      }
+    }
+
+    public SlotMachineC0_SpinResult SpinResult
+    {
+      get
+      {
+        return _spinResult;
+      }
+      set
+      {
+        __isset.spinResult = true;
+        this._spinResult = value;
+      }
+    }
+
+
+    public Isset __isset;
+    [Serializable]
+    public struct Isset
+    {
+      public bool errorCode;
+      public bool state;
+      public bool money;
+      public bool betMoneyPerLine;
+      public bool betLineCount;
+      public bool maxBetLineCount;
+      public bool betMoneyTable;
+      public bool winLevelTable;
+      public bool reelTables;
+      public bool freeReelTables;
+      public bool collectionSymbols;
+      public bool displayPayTable;
+      public bool collectionSymbolPayout;
+      public bool spinResult;
+    }
+
+    public SlotMachineC0_SnapShot()
+    {
+    }
+
+    public void Read(TProtocol iprot)
+    {
+      TField field;
+      iprot.ReadStructBegin();
+      while (true)
+      {
+        field = iprot.ReadFieldBegin();
+        if (field.Type == TType.Stop)
+        {
+          break;
+        }
+        switch (field.ID)
+        {
+          case 1:
+            if (field.Type == TType.I32)
+            {
+              ErrorCode = iprot.ReadI32();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 2:
+            if (field.Type == TType.I32)
+            {
+              State = iprot.ReadI32();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 3:
+            if (field.Type == TType.I64)
+            {
+              Money = iprot.ReadI64();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 4:
+            if (field.Type == TType.I32)
+            {
+              BetMoneyPerLine = iprot.ReadI32();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 5:
+            if (field.Type == TType.I32)
+            {
+              BetLineCount = iprot.ReadI32();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 6:
+            if (field.Type == TType.I32)
+            {
+              MaxBetLineCount = iprot.ReadI32();
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 7:
+            if (field.Type == TType.List)
+            {
+              {
+                BetMoneyTable = new List<int>();
+                TList _list1 = iprot.ReadListBegin();
+                for (int _i1 = 0; _i1 < _list1.Count; ++_i1)
+                {
+                  int _elem1;
+                  _elem1 = iprot.ReadI32();
+                  BetMoneyTable.Add(_elem1);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 8:
+            if (field.Type == TType.List)
+            {
+              {
+                WinLevelTable = new List<SlotMachineC0_WinLevelInfo>();
+                TList _list2 = iprot.ReadListBegin();
+                for (int _i2 = 0; _i2 < _list2.Count; ++_i2)
+                {
+                  SlotMachineC0_WinLevelInfo _elem2;
+                  _elem2 = new SlotMachineC0_WinLevelInfo();
+                  _elem2.Read(iprot);
+                  WinLevelTable.Add(_elem2);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 9:
+            if (field.Type == TType.List)
+            {
+              {
+                ReelTables = new List<List<List<int>>>();
+                TList _list3 = iprot.ReadListBegin();
+                for (int _i3 = 0; _i3 < _list3.Count; ++_i3)
+                {
+                  List<List<int>> _elem3;
+                  {
+                    _elem3 = new List<List<int>>();
+                    TList _list4 = iprot.ReadListBegin();
+                    for (int _i4 = 0; _i4 < _list4.Count; ++_i4)
+                    {
+                      List<int> _elem4;
+                      {
+                        _elem4 = new List<int>();
+                        TList _list5 = iprot.ReadListBegin();
+                        for (int _i5 = 0; _i5 < _list5.Count; ++_i5)
+                        {
+                          int _elem5;
+                          _elem5 = iprot.ReadI32();
+                          _elem4.Add(_elem5);
+                        }
+                        iprot.ReadListEnd();
+                      }
+                      _elem3.Add(_elem4);
+                    }
+                    iprot.ReadListEnd();
+                  }
+                  ReelTables.Add(_elem3);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 10:
+            if (field.Type == TType.List)
+            {
+              {
+                FreeReelTables = new List<List<List<int>>>();
+                TList _list6 = iprot.ReadListBegin();
+                for (int _i6 = 0; _i6 < _list6.Count; ++_i6)
+                {
+                  List<List<int>> _elem6;
+                  {
+                    _elem6 = new List<List<int>>();
+                    TList _list7 = iprot.ReadListBegin();
+                    for (int _i7 = 0; _i7 < _list7.Count; ++_i7)
+                    {
+                      List<int> _elem7;
+                      {
+                        _elem7 = new List<int>();
+                        TList _list8 = iprot.ReadListBegin();
+                        for (int _i8 = 0; _i8 < _list8.Count; ++_i8)
+                        {
+                          int _elem8;
+                          _elem8 = iprot.ReadI32();
+                          _elem7.Add(_elem8);
+                        }
+                        iprot.ReadListEnd();
+                      }
+                      _elem6.Add(_elem7);
+                    }
+                    iprot.ReadListEnd();
+                  }
+                  FreeReelTables.Add(_elem6);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 11:
+            if (field.Type == TType.List)
+            {
+              {
+                CollectionSymbols = new List<int>();
+                TList _list9 = iprot.ReadListBegin();
+                for (int _i9 = 0; _i9 < _list9.Count; ++_i9)
+                {
+                  int _elem9;
+                  _elem9 = iprot.ReadI32();
+                  CollectionSymbols.Add(_elem9);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 12:
+            if (field.Type == TType.List)
+            {
+              {
+                DisplayPayTable = new List<int>();
+                TList _list10 = iprot.ReadListBegin();
+                for (int _i10 = 0; _i10 < _list10.Count; ++_i10)
+                {
+                  int _elem10;
+                  _elem10 = iprot.ReadI32();
+                  DisplayPayTable.Add(_elem10);
+                }
+                iprot.ReadListEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 13:
+            if (field.Type == TType.Map)
+            {
+              {
+                CollectionSymbolPayout = new Dictionary<int, int>();
+                TMap _map11 = iprot.ReadMapBegin();
+                for (int _i11 = 0; _i11 < _map11.Count; ++_i11)
+                {
+                  int _key11;
+                  int _val11;
+                  _key11 = iprot.ReadI32();
+                  _val11 = iprot.ReadI32();
+                  CollectionSymbolPayout[_key11] = _val11;
+                }
+                iprot.ReadMapEnd();
+              }
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          case 14:
+            if (field.Type == TType.Struct)
+            {
+              SpinResult = new SlotMachineC0_SpinResult();
+              SpinResult.Read(iprot);
+            }
+            else
+            {
+              TProtocolUtil.Skip(iprot, field.Type);
+            }
+            break;
+          default:
+            TProtocolUtil.Skip(iprot, field.Type);
+            break;
+        }
+        iprot.ReadFieldEnd();
+      }
+      iprot.ReadStructEnd();
+    }
+
+    public void Write(TProtocol oprot)
+    {
+      TStruct struc = new TStruct("SlotMachineC0_SnapShot");
+      oprot.WriteStructBegin(struc);
+      TField field = new TField();
+      if (__isset.errorCode)
+      {
+        field.Name = "ErrorCode";
+        field.Type = TType.I32;
+        field.ID = 1;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(ErrorCode);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.state)
+      {
+        field.Name = "State";
+        field.Type = TType.I32;
+        field.ID = 2;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(State);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.money)
+      {
+        field.Name = "Money";
+        field.Type = TType.I64;
+        field.ID = 3;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI64(Money);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.betMoneyPerLine)
+      {
+        field.Name = "BetMoneyPerLine";
+        field.Type = TType.I32;
+        field.ID = 4;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(BetMoneyPerLine);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.betLineCount)
+      {
+        field.Name = "BetLineCount";
+        field.Type = TType.I32;
+        field.ID = 5;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(BetLineCount);
+        oprot.WriteFieldEnd();
+      }
+      if (__isset.maxBetLineCount)
+      {
+        field.Name = "MaxBetLineCount";
+        field.Type = TType.I32;
+        field.ID = 6;
+        oprot.WriteFieldBegin(field);
+        oprot.WriteI32(MaxBetLineCount);
+        oprot.WriteFieldEnd();
+      }
+      if (BetMoneyTable != null && __isset.betMoneyTable)
+      {
+        field.Name = "BetMoneyTable";
+        field.Type = TType.List;
+        field.ID = 7;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.I32, BetMoneyTable.Count));
+          foreach (int _iter12 in BetMoneyTable)
+          {
+            oprot.WriteI32(_iter12);
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (WinLevelTable != null && __isset.winLevelTable)
+      {
+        field.Name = "WinLevelTable";
+        field.Type = TType.List;
+        field.ID = 8;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.Struct, WinLevelTable.Count));
+          foreach (SlotMachineC0_WinLevelInfo _iter13 in WinLevelTable)
+          {
+            _iter13.Write(oprot);
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (ReelTables != null && __isset.reelTables)
+      {
+        field.Name = "ReelTables";
+        field.Type = TType.List;
+        field.ID = 9;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.List, ReelTables.Count));
+          foreach (List<List<int>> _iter14 in ReelTables)
+          {
+            {
+              oprot.WriteListBegin(new TList(TType.List, _iter14.Count));
+              foreach (List<int> _iter15 in _iter14)
+              {
+                {
+                  oprot.WriteListBegin(new TList(TType.I32, _iter15.Count));
+                  foreach (int _iter16 in _iter15)
+                  {
+                    oprot.WriteI32(_iter16);
+                  }
+                  oprot.WriteListEnd();
+                }
+              }
+              oprot.WriteListEnd();
+            }
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (FreeReelTables != null && __isset.freeReelTables)
+      {
+        field.Name = "FreeReelTables";
+        field.Type = TType.List;
+        field.ID = 10;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.List, FreeReelTables.Count));
+          foreach (List<List<int>> _iter17 in FreeReelTables)
+          {
+            {
+              oprot.WriteListBegin(new TList(TType.List, _iter17.Count));
+              foreach (List<int> _iter18 in _iter17)
+              {
+                {
+                  oprot.WriteListBegin(new TList(TType.I32, _iter18.Count));
+                  foreach (int _iter19 in _iter18)
+                  {
+                    oprot.WriteI32(_iter19);
+                  }
+                  oprot.WriteListEnd();
+                }
+              }
+              oprot.WriteListEnd();
+            }
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (CollectionSymbols != null && __isset.collectionSymbols)
+      {
+        field.Name = "CollectionSymbols";
+        field.Type = TType.List;
+        field.ID = 11;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.I32, CollectionSymbols.Count));
+          foreach (int _iter20 in CollectionSymbols)
+          {
+            oprot.WriteI32(_iter20);
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (DisplayPayTable != null && __isset.displayPayTable)
+      {
+        field.Name = "DisplayPayTable";
+        field.Type = TType.List;
+        field.ID = 12;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteListBegin(new TList(TType.I32, DisplayPayTable.Count));
+          foreach (int _iter21 in DisplayPayTable)
+          {
+            oprot.WriteI32(_iter21);
+          }
+          oprot.WriteListEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (CollectionSymbolPayout != null && __isset.collectionSymbolPayout)
+      {
+        field.Name = "CollectionSymbolPayout";
+        field.Type = TType.Map;
+        field.ID = 13;
+        oprot.WriteFieldBegin(field);
+        {
+          oprot.WriteMapBegin(new TMap(TType.I32, TType.I32, CollectionSymbolPayout.Count));
+          foreach (int _iter22 in CollectionSymbolPayout.Keys)
+          {
+            oprot.WriteI32(_iter22);
+            oprot.WriteI32(CollectionSymbolPayout[_iter22]);
+          }
+          oprot.WriteMapEnd();
+        }
+        oprot.WriteFieldEnd();
+      }
+      if (SpinResult != null && __isset.spinResult)
+      {
+        field.Name = "SpinResult";
+        field.Type = TType.Struct;
+        field.ID = 14;
+        oprot.WriteFieldBegin(field);
+        SpinResult.Write(oprot);
+        oprot.WriteFieldEnd();
+      }
+      oprot.WriteFieldStop();
+      oprot.WriteStructEnd();
+    }
+
+    public override string ToString()
+    {
+      StringBuilder __sb = new StringBuilder("SlotMachineC0_SnapShot(");
+      __sb.Append("ErrorCode: ");
+      __sb.Append(ErrorCode);
+      __sb.Append(",State: ");
+      __sb.Append(State);
+      __sb.Append(",Money: ");
+      __sb.Append(Money);
+      __sb.Append(",BetMoneyPerLine: ");
+      __sb.Append(BetMoneyPerLine);
+      __sb.Append(",BetLineCount: ");
+      __sb.Append(BetLineCount);
+      __sb.Append(",MaxBetLineCount: ");
+      __sb.Append(MaxBetLineCount);
+      __sb.Append(",BetMoneyTable: ");
+      __sb.Append(BetMoneyTable == null ? "<null>" : BetMoneyTable.ToString());
+      __sb.Append(",WinLevelTable: ");
+      __sb.Append(WinLevelTable == null ? "<null>" : WinLevelTable.ToString());
+      __sb.Append(",ReelTables: ");
+      __sb.Append(ReelTables == null ? "<null>" : ReelTables.ToString());
+      __sb.Append(",FreeReelTables: ");
+      __sb.Append(FreeReelTables == null ? "<null>" : FreeReelTables.ToString());
+      __sb.Append(",CollectionSymbols: ");
+      __sb.Append(CollectionSymbols == null ? "<null>" : CollectionSymbols.ToString());
+      __sb.Append(",DisplayPayTable: ");
+      __sb.Append(DisplayPayTable == null ? "<null>" : DisplayPayTable.ToString());
+      __sb.Append(",CollectionSymbolPayout: ");
+      __sb.Append(CollectionSymbolPayout == null ? "<null>" : CollectionSymbolPayout.ToString());
+      __sb.Append(",SpinResult: ");
+      __sb.Append(SpinResult == null ? "<null>" : SpinResult.ToString());
+      __sb.Append(")");
+      return __sb.ToString();
+    }
+  }
+}

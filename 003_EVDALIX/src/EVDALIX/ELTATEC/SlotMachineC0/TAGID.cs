@@ -1,0 +1,15 @@
+namespace EVDALIX.ELTATEC.SlotMachineC0
+{
+  /// <summary>
+  /// Tags of the C0 machine group (GameAdlGroupID.GAGID_SlotMachineC0); SlotGRC answers reset with 1 and spins with 4.
+  /// </summary>
+  public enum TAGID
+  {
+    _ResetReq_Tag = 0,
+    _ResetAns_Tag = 1,
+    _BettingNtf_Tag = 2,
+    _SpinReq_Tag = 3,
+    _SpinAns_Tag = 4,
+    _ReconnectGameInfo_Tag = 5,
+  }
+}

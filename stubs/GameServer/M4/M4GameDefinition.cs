@@ -1,0 +1,149 @@
+// Stand-in for the M4 game service: one game's definition (reel strips, lines, pay table, bets) and
+// the evaluation of a spin on it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.BusinessLogic.Artifacts;
+
+namespace StandIn.M4
+{
+	public class M4GameDefinition
+	{
+		public string Id;
+		public string GameType = "LINED_GAME";
+		public int Rows = 3;
+		public string[][] Strips;
+		public LinesArtifact Lines;
+		/// <summary>Symbol to its line prizes per line bet, index = number of symbols in a row.</summary>
+		public Dictionary<string, long[]> Pays = new Dictionary<string, long[]>();
+		public string Wild = "WILD";
+		public string Scatter = "SCATTER";
+		/// <summary>Scatter prizes per total bet, index = scatters on the reels.</summary>
+		public long[] ScatterPays = new long[0];
+		public int ScattersForFreeSpins = 3;
+		public int FreeSpinsAwarded;
+		public double[] BetsPerLine = new double[] { 1 };
+		public double DefaultBet = 1;
+
+		/// <summary>What init sends: the strips, lines and bets (line games map each bet to itself).</summary>
+		public SimpleGameArtifact ToArtifact()
+		{
+			SimpleGameArtifact game = new SimpleGameArtifact();
+			game.GenesisId = this.Id;
+			game.GameType = this.GameType;
+			game.Symbols = this.Strips.SelectMany(s => s).Distinct().ToList();
+			game.NumberOfLines = this.Lines.NumberOfLines;
+			game.Lines = this.Lines;
+			game.Config = new GameConfigArtifact();
+			game.Config.DefaultBet = this.DefaultBet;
+			game.Config.Wilds.Add(this.Wild);
+			game.Config.Scatters.Add(this.Scatter);
+			foreach (double bet in this.BetsPerLine)
+				game.Config.BetMultipliers[bet] = bet;
+			game.Reels = new ReelsArtifact();
+			game.Reels.Rows = this.Rows;
+			game.Reels.Columns = this.Strips.Length;
+			game.Reels.Reels = new List<ReelArtifact>();
+			for (int r = 0; r < this.Strips.Length; r++)
+			{
+				ReelArtifact reel = new ReelArtifact();
+				reel.Number = r;
+				for (int p = 0; p < this.Strips[r].Length; p++)
+					reel.Elements.Add(new ReelElementArtifact { Position = p, Symbol = this.Strips[r][p] });
+				game.Reels.Reels.Add(reel);
+			}
+			return game;
+		}
+
+		/// <summary>Random stops: each reel shows Rows symbols from its stop down, wrapping; ReelPosition is one-based.</summary>
+		public Reel[] DrawReels(Random random)
+		{
+			Reel[] reels = new Reel[this.Strips.Length];
+			for (int r = 0; r < reels.Length; r++)
+			{
+				string[] strip = this.Strips[r];
+				int stop = random.Next(strip.Length);
+				reels[r] = new Reel { Position = r, Symbols = new ReelSymbol[this.Rows] };
+				for (int row = 0; row < this.Rows; row++)
+				{
+					int at = (stop + row) % strip.Length;
+					reels[r].Symbols[row] = new ReelSymbol { Index = row, Symbol = strip[at], ReelPosition = at + 1 };
+				}
+			}
+			return reels;
+		}
+
+		/// <summary>Left-to-right line wins; the wild stands for any symbol but the scatter.</summary>
+		public List<PaylineData> LineWins(Reel[] reels, long betPerLine, int lines)
+		{
+			List<PaylineData> wins = new List<PaylineData>();
+			foreach (SingleLineArtifact line in this.Lines.Lines.Where(l => l.LineNumber <= lines))
+			{
+				string[] rows = line.LineDefinition.Replace(" ", "").Split('|');
+				string[] symbols = new string[reels.Length];
+				int[] rowOf = new int[reels.Length];
+				for (int c = 0; c < reels.Length; c++)
+				{
+					rowOf[c] = Array.FindIndex(rows, s => s[c] == '1');
+					symbols[c] = reels[c].Symbols[rowOf[c]].Symbol;
+				}
+				string paying = symbols.FirstOrDefault(s => s != this.Wild) ?? this.Wild;
+				if (paying == this.Scatter)
+					continue;
+				int count = 0;
+				while (count < symbols.Length && (symbols[count] == paying || symbols[count] == this.Wild))
+					count++;
+				long prize = this.Prize(paying, count) * betPerLine;
+				// A run of wilds alone may pay more as wilds than as the symbol after them.
+				int wilds = 0;
+				while (wilds < symbols.Length && symbols[wilds] == this.Wild)
+					wilds++;
+				bool wildWin = false;
+				if (this.Prize(this.Wild, wilds) * betPerLine > prize)
+				{
+					paying = this.Wild;
+					count = wilds;
+					prize = this.Prize(this.Wild, wilds) * betPerLine;
+					wildWin = true;
+				}
+				if (prize <= 0)
+					continue;
+				PaylineData win = new PaylineData { Symbol = paying, OfKind = count, Prize = prize, WildWin = wildWin, LineNumber = line.LineNumber };
+				win.LineConfig = symbols.Select((s, c) => c < count ? s : "*").ToArray();
+				win.FullLineConfig = symbols;
+				win.Configuration = new Reel[reels.Length];
+				for (int c = 0; c < reels.Length; c++)
+				{
+					win.Configuration[c] = new Reel { Position = c, Symbols = new ReelSymbol[this.Rows] };
+					for (int row = 0; row < this.Rows; row++)
+						win.Configuration[c].Symbols[row] = new ReelSymbol { Index = row, Symbol = (c < count && row == rowOf[c]) ? symbols[c] : "*", ReelPosition = reels[c].Symbols[row].ReelPosition };
+				}
+				wins.Add(win);
+			}
+			return wins;
+		}
+
+		public int CountScatters(Reel[] reels)
+		{
+			return reels.Sum(r => r.Symbols.Count(s => s.Symbol == this.Scatter));
+		}
+
+		public ScatterWin ScatterWin(Reel[] reels, long totalBet)
+		{
+			int count = this.CountScatters(reels);
+			long prize = (count < this.ScatterPays.Length ? this.ScatterPays[count] : 0) * totalBet;
+			if (prize <= 0)
+				return null;
+			return new ScatterWin { Symbol = this.Scatter, OfKind = count, Prize = prize, Configuration = reels };
+		}
+
+		long Prize(string symbol, int count)
+		{
+			long[] pays;
+			if (!this.Pays.TryGetValue(symbol, out pays) || count >= pays.Length)
+				return 0;
+			return pays[count];
+		}
+	}
+}

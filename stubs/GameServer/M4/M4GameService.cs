@@ -1,0 +1,285 @@
+// Stand-in for the M4 game service of the I0 games: HTTP/JSON under /m4/{gameservice|development}/.
+// A login takes the one-time token the KLP contents call /genesis_ott handed out and gives the
+// account's user id (and a cookie naming it); init opens a session on a game of M4Games; spins draw
+// random stops on that game's strips, pay its lines and scatters, and move the account's balance.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Security.Cryptography;
+using System.Text;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.Web.Client;
+using Genesis.M4.Web.Data;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace StandIn.M4
+{
+	public class M4GameService : IGameServerModule
+	{
+		const string CookieName = "m4user";
+
+		class Session
+		{
+			public string Id;
+			public Account Account;
+			public M4GameDefinition Game;
+			public SpinRequest LastRequest;
+			public string LastSpin;
+		}
+
+		GameServer server;
+		readonly Random random = new Random();
+		readonly Dictionary<string, Account> otts = new Dictionary<string, Account>();
+		readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
+		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
+		readonly Dictionary<string, string> userData = new Dictionary<string, string>();
+		Account lastLogin;
+
+		public void Register(GameServer server)
+		{
+			this.server = server;
+			server.ContentsCommands.Register("/genesis_ott", this.IssueOtt);
+			server.Routes.Register("/m4/", this.Serve);
+		}
+
+		/// <summary>The KLP contents call: a fresh one-time token for the calling account.</summary>
+		ContentsReply IssueOtt(Account account, JObject body)
+		{
+			string token = Guid.NewGuid().ToString("N");
+			this.otts[token] = account;
+			return new ContentsReply(0, new JObject(new JProperty("token", token)));
+		}
+
+		void Serve(HttpListenerContext context)
+		{
+			string body = HttpRoutes.ReadBody(context);
+			// "/m4/gameservice/play/spin/abc" gives "play/spin/abc".
+			string[] parts = context.Request.Url.AbsolutePath.Split(new char[] { '/' }, 4, StringSplitOptions.RemoveEmptyEntries);
+			string call = parts.Length > 2 ? parts[2] : string.Empty;
+			Cookie cookie = context.Request.Cookies[CookieName];
+			int status = 200;
+			string answer;
+			lock (this.server.Sync)
+			{
+				try
+				{
+					Account account = (cookie != null && this.users.ContainsKey(cookie.Value)) ? this.users[cookie.Value] : this.lastLogin;
+					answer = this.Answer(call, body, ref account);
+					if (account != null)
+						context.Response.Headers.Add("Set-Cookie", CookieName + "=" + UserId(account) + "; Path=/");
+				}
+				catch (M4Error e)
+				{
+					status = e.Status;
+					GenericResponse error = new GenericResponse();
+					error.error = new Error();
+					error.error.Reason = e.Message;
+					error.error.Path = context.Request.Url.AbsolutePath;
+					answer = ToJson(error);
+				}
+			}
+			HttpRoutes.Reply(context, status, "application/json", answer);
+		}
+
+		class M4Error : Exception
+		{
+			public readonly int Status;
+
+			public M4Error(int status, string reason) : base(reason)
+			{
+				this.Status = status;
+			}
+		}
+
+		string Answer(string call, string body, ref Account account)
+		{
+			string[] words = call.Split('/');
+			if (call == "login")
+			{
+				PartnerUserLoginRequest login = FromJson<PartnerUserLoginRequest>(body);
+				Property token = login == null ? null : login.LoginProperties.FirstOrDefault(p => p.Name == "session_token");
+				Account owner;
+				if (token == null || token.Value == null || !this.otts.TryGetValue(token.Value, out owner))
+					throw new M4Error(401, "Invalid token");
+				this.otts.Remove(token.Value);
+				account = owner;
+				this.users[UserId(account)] = account;
+				this.lastLogin = account;
+				return ToJson(new UserIdResponse { UserId = UserId(account) });
+			}
+			if (account == null)
+				throw new M4Error(401, "Invalid user");
+			if (words[0] == "init" && words.Length == 2)
+			{
+				M4GameDefinition game;
+				if (!M4Games.All.TryGetValue(words[1], out game))
+					throw new M4Error(404, "Unknown game " + words[1]);
+				Session session = new Session { Id = Guid.NewGuid().ToString("N"), Account = account, Game = game };
+				this.sessions[session.Id] = session;
+				return ToJson(new UserSessionStartResponse { SessionToken = session.Id, Balance = account.Balance, Currency = "evsavo", Game = game.ToArtifact() });
+			}
+			if (call == "balance" || call == "dev/balance")
+				return ToJson(new UserBalanceResponse { Balance = account.Balance, Currency = "evsavo" });
+
+			Session current = this.SessionOf(words[words.Length - 1]);
+			if (current == null && words.Length > 2)
+				current = this.SessionOf(words[words.Length - 2]);
+			if (current == null)
+				throw new M4Error(404, "No game session");
+			string verb = string.Join("/", words.Take(words.Length - 1).Where(w => w != current.Id));
+
+			switch (verb)
+			{
+				case "play/spin":
+				case "play/dev/spin":
+				{
+					SpinRequest request = FromJson<SpinRequest>(body);
+					if (request == null)
+						throw new M4Error(400, "No spin request");
+					return this.Spin(current, request, true);
+				}
+				case "play/run_feature":
+				case "play/dev/run_feature":
+				case "play/feature_only_game/run_feature":
+				case "play/feature_only_game/dev/run_feature":
+				{
+					// The feature belongs to a spin already paid for: it plays free on the request it names.
+					FeatureRunRequest run = FromJson<FeatureRunRequest>(body);
+					SpinRequest request = (run != null && run.SpinRequest != null) ? run.SpinRequest : current.LastRequest;
+					if (request == null)
+						throw new M4Error(400, "No spin to run the feature on");
+					return this.Spin(current, request, false);
+				}
+				case "spin_request_key":
+				case "dev/spin_request_key":
+				{
+					SpinRequest request = FromJson<SpinRequest>(body);
+					if (request == null)
+						throw new M4Error(400, "No spin request");
+					byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(current.Id + request.SignableData()));
+					return ToJson(new SpinRequestKeyResponse { Key = Convert.ToHexString(hash) });
+				}
+				case "last_spin":
+				case "dev/last_spin":
+					return current.LastSpin ?? "{}";
+				case "user_data/read":
+				{
+					string data;
+					return this.userData.TryGetValue(UserId(account), out data) ? data : "{}";
+				}
+				case "user_data/write":
+					this.userData[UserId(account)] = body;
+					return "{\"success\":true}";
+				case "play/feature_only_game/list_features":
+					return "[]";
+				case "play/feature_only_game/first_order":
+					return ToJson(new OrderResponse { Order = Guid.NewGuid().ToString("N") });
+			}
+			throw new M4Error(404, "Unknown call " + call);
+		}
+
+		Session SessionOf(string id)
+		{
+			Session session;
+			this.sessions.TryGetValue(id, out session);
+			return session;
+		}
+
+		/// <summary>One spin (and the free spins its scatters award, played at once into the bonus data).</summary>
+		string Spin(Session session, SpinRequest request, bool charge)
+		{
+			M4GameDefinition game = session.Game;
+			long totalBet = request.TotalBet();
+			if (totalBet <= 0)
+				throw new M4Error(400, "Invalid amount bet");
+			if (charge && totalBet > session.Account.Balance)
+				throw new M4Error(402, "Insufficient funds");
+			int lines = request.Lines > 0 ? request.Lines : game.Lines.NumberOfLines;
+			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+
+			SpinResult result = new SpinResult();
+			result.Reels = game.DrawReels(this.random);
+			result.ReelWins = game.LineWins(result.Reels, betPerLine, lines).ToArray();
+			ScatterWin scatter = game.ScatterWin(result.Reels, totalBet);
+			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
+			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
+
+			JObject properties = null;
+			if (game.FreeSpinsAwarded > 0 && game.CountScatters(result.Reels) >= game.ScattersForFreeSpins)
+			{
+				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
+				int left = game.FreeSpinsAwarded;
+				// Retriggers add spins; the cap keeps a run of retriggers finite.
+				while (left > 0 && summaries.Count < 10 * game.FreeSpinsAwarded)
+				{
+					left--;
+					StandardSpinSummary summary = new StandardSpinSummary();
+					summary.SpinNumber = summaries.Count + 1;
+					summary.Reels = game.DrawReels(this.random);
+					summary.LineWins = game.LineWins(summary.Reels, betPerLine, lines).ToArray();
+					ScatterWin freeScatter = game.ScatterWin(summary.Reels, totalBet);
+					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
+					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
+					if (game.CountScatters(summary.Reels) >= game.ScattersForFreeSpins)
+					{
+						summary.CausedRetrigger = true;
+						summary.RetriggerAmount = game.FreeSpinsAwarded;
+						left += game.FreeSpinsAwarded;
+					}
+					summaries.Add(summary);
+				}
+				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
+				result.TotalBonusWins = bonusWin;
+				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
+				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
+				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = game.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
+				properties = JObject.FromObject(free, Serializer());
+			}
+			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
+
+			if (charge)
+				session.Account.Balance -= totalBet;
+			session.Account.Balance += result.TotalWin;
+			session.LastRequest = request;
+
+			SpinResponse response = new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo", SpinResult = result };
+			JObject json = JObject.FromObject(response, Serializer());
+			if (properties != null)
+				json["spin_result"]["bonus"]["bonus_data"][0]["properties"] = properties;
+			session.LastSpin = json.ToString(Formatting.None);
+			return session.LastSpin;
+		}
+
+		static string UserId(Account account)
+		{
+			return "m4-" + account.Gsn;
+		}
+
+		/// <summary>The client's JSON rules: snake_case names (CamelCase resolver), nulls left out.</summary>
+		static JsonSerializer Serializer()
+		{
+			JsonSerializer serializer = new JsonSerializer();
+			serializer.NullValueHandling = NullValueHandling.Ignore;
+			serializer.ContractResolver = new CamelCase();
+			return serializer;
+		}
+
+		static string ToJson(object value)
+		{
+			StringWriter writer = new StringWriter();
+			Serializer().Serialize(writer, value);
+			return writer.ToString();
+		}
+
+		static T FromJson<T>(string json)
+		{
+			if (string.IsNullOrWhiteSpace(json))
+				return default(T);
+			return Serializer().Deserialize<T>(new JsonTextReader(new StringReader(json)));
+		}
+	}
+}

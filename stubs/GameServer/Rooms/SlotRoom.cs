@@ -1,0 +1,204 @@
+// Stand-in for the game server: the room group and game group of a slot room (join, sit down, stand up,
+// exit, game state, level and quest notices); each machine family adds its own group (OnMachine).
+using System;
+using System.Collections.Generic;
+using EVDALIX.ELTATEC;
+using EVDALIX.ELTATEC.Game;
+using EVDALIX.ELTATEC.Room;
+
+namespace StandIn.Rooms
+{
+	public abstract class SlotRoom : IRoomHandler
+	{
+		/// <summary>GameState values the room sends (EVDALIX.Games.GameState).</summary>
+		public const int GameStateWaitCanPlay = 0x04000002;
+		public const int GameStateStart = 0x01000005;
+		/// <summary>PlayerState.PS_WAIT and PS_PLAYING.</summary>
+		public const int PlayerWait = 0;
+		public const int PlayerPlaying = 0x101;
+		/// <summary>Spins a quest step asks for.</summary>
+		public const int QuestSpins = 10;
+
+		protected readonly Room Room;
+		protected Account Player;
+		protected int QuestSpinCount;
+
+		protected SlotRoom(Room room)
+		{
+			this.Room = room;
+		}
+
+		/// <summary>The machine's own message group.</summary>
+		protected abstract GameAdlGroupID Group { get; }
+
+		protected abstract void OnMachine(Account account, RoomFrame frame);
+
+		public void OnJoin(Room room, Account account) { }
+
+		public void OnLeave(Room room, Account account)
+		{
+			if (this.Player == account) this.Player = null;
+		}
+
+		public void OnContents(Room room, Account account, byte[] contents)
+		{
+			RoomFrame frame = new RoomFrame(contents);
+			if (frame.Group == GameAdlGroupID.GAGID_Room) this.OnRoom(account, frame);
+			else if (frame.Group == this.Group) this.OnMachine(account, frame);
+			else if (frame.Group == GameAdlGroupID.GAGID_Test) this.OnTest(account, frame);
+		}
+
+		protected void Send(Account account, GameAdlGroupID group, uint tag, Thrift.Protocol.TBase msg)
+		{
+			this.Room.Send(account, RoomFrame.Make(group, tag, msg));
+		}
+
+		protected void Send(Account account, GameAdlGroupID group, uint tag, params long[] values)
+		{
+			this.Room.Send(account, RoomFrame.Make(group, tag, values));
+		}
+
+		#region Room group
+		public RoomID RoomID
+		{
+			get
+			{
+				string machine = this.Room.Machine;
+				return new RoomID { SSN = machine[0] - 'A' + (int)NEMOGameSSN.NGSSN_SLOTMACHINE_A0, Category = this.Room.CategoryId % 100, Index = this.Room.Id };
+			}
+		}
+
+		protected GameUserInfo UserInfo(Account account)
+		{
+			ContentsAccount contents = account.Contents;
+			return new GameUserInfo {
+				GSN = account.Gsn,
+				NickName = account.NickName,
+				Money = account.Balance,
+				LevelInfo = new UserLevelInfo { MemLevel = contents.Level, LevelGrade = (int)contents.Exp },
+			};
+		}
+
+		protected PlayerInfo SeatOf(Account account, int state)
+		{
+			return new PlayerInfo { GameUserInfo = this.UserInfo(account), Seat = 0, State = state, Exit_Regist = 0 };
+		}
+
+		protected virtual void OnRoom(Account account, RoomFrame frame)
+		{
+			switch ((RoomADL.TAGID)frame.Tag)
+			{
+				case RoomADL.TAGID._RoomInfo_OnJoin:
+					if (frame.Long() != (long)RoomADL.HASH._RoomInfo_OnJoin)
+					{
+						this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._MISMATCH_VERSION);
+						return;
+					}
+					this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._RoomInfo_OnJoin, new Msg_RoomInfo_OnJoin {
+						MyInfo = this.UserInfo(account),
+						RoomBossGSN = this.Player != null ? this.Player.Gsn : 0,
+						EmptySeat = this.Player == null ? 0 : -1,
+						PlayerInfos = this.Player != null ? new List<PlayerInfo> { this.SeatOf(this.Player, PlayerPlaying) } : new List<PlayerInfo>(),
+						ObserverInfos = new List<ObserverInfo>(),
+						AWaiterInfos = new List<PlayerInfo>(),
+						GameState = GameStateWaitCanPlay,
+						GameStateTime = 0,
+						GameInfo = new GAMEINFO_base { DealerGSN = 0, BettingBossGSN = 0 },
+						IsReconnect = false,
+						PlayingPractice = 0,
+						NearIPs = new Dictionary<int, int>(),
+						RoomInfo = new RoomInfo { RoomID = this.RoomID, GameRule = new Dictionary<string, string>(), Password = "" },
+						Categories = new List<CategoryInfo>(),
+					});
+					break;
+
+				case RoomADL.TAGID._SitDown_Req_Tag:
+					if (this.Player != null && this.Player != account)
+					{
+						this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._SitDownReject, (long)RESULT_CODE.GRC_ERR_SITDOWN_INVITERISPLAYING);
+						return;
+					}
+					this.Player = account;
+					this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._PlayerInfo_OnSitDown, new Msg_PlayerInfo_OnSitDown {
+						PlayerInfo = this.SeatOf(account, PlayerWait),
+						RoomBossGSN = account.Gsn,
+						NowDealerGSN = 0,
+						BettingBossGSN = 0,
+					});
+					this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._GameStateChange_Tag, new Msg_GameStateChange { State = GameStateStart, StateTime = 0, Data1 = 0, Data2 = 0 });
+					break;
+
+				case RoomADL.TAGID._ExitStandUp_Req_Tag:
+					Msg_ExitStandUp exit = frame.Struct<Msg_ExitStandUp>();
+					if (this.Player == account)
+					{
+						this.Player = null;
+						this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._NtfStandUp, new Msg_Ntf_StandUp { StandUpGSN = account.Gsn, ExitRoom = true, RoomBossGSN = 0, NowDealerGSN = 0, BettingBossGSN = 0 });
+					}
+					this.Send(account, GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._Exit, new Msg_ExitStandUp { Reason = exit.Reason, RoomID = exit.RoomID ?? this.RoomID });
+					break;
+			}
+		}
+		#endregion
+
+		#region Notices
+		/// <summary>
+		/// After a paid spin: the bet is experience (a level-up at MaxExp pays 1000 per level and doubles
+		/// the next threshold), and the spin counts for the quest's spin mission.
+		/// </summary>
+		protected void OnPaidSpin(Account account, long totalBet)
+		{
+			ContentsAccount c = account.Contents;
+			bool levelUp = false;
+			long reward = 0;
+			c.Exp += totalBet;
+			if (c.Exp >= c.MaxExp && c.Level < c.MaxLevel)
+			{
+				levelUp = true;
+				c.Level++;
+				c.MinExp = c.MaxExp;
+				c.MaxExp *= 2;
+				reward = 1000L * c.Level;
+				account.Balance += reward;
+			}
+			this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._UserLevelExpInfo_Ntf_Tag, new UserLevelExpInfo_Ntf {
+				Exp = c.Exp, Level = c.Level, MaxLevel = c.MaxLevel, MinExp = c.MinExp, MaxExp = c.MaxExp,
+				LevelUpYN = levelUp, Reward = reward, UnlockedSlots = new List<string>(),
+			});
+
+			if (c.QuestFinished) return;
+			this.QuestSpinCount = Math.Min(this.QuestSpinCount + 1, QuestSpins);
+			this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._QuestMissionInfo_Ntf_Tag, new QuestInfo_Ntf {
+				QuestInfo = new QuestInfoType {
+					QuestSerial = 1,
+					CurrentStepIndex = c.QuestStep,
+					QuestMissions = new List<QuestMissionElement> {
+						new QuestMissionElement { QuestMission = (int)QuestMission.QuestMission_Spin, ConditionValue = QuestSpins, CurrentValue = this.QuestSpinCount },
+					},
+				},
+			});
+		}
+		#endregion
+
+		#region Test group
+		/// <summary>
+		/// Fixed reel stops for the next spins, as the machines' SlotGRC write them: one character a
+		/// value (0-9, A-Z = 10-35, a-z = 36-61), groups of a table index and one stop per reel.
+		/// </summary>
+		protected readonly Queue<int> Deck = new Queue<int>();
+
+		protected virtual void OnTest(Account account, RoomFrame frame)
+		{
+			if (frame.Tag != (uint)EVDALIX.ELTATEC.Test.Test.MsgTag.Set_Deck) return;
+			string deck = frame.Struct<EVDALIX.ELTATEC.Test.Msg_TestSetDeck>().Deck ?? "";
+			this.Deck.Clear();
+			foreach (char c in deck)
+			{
+				if (c >= 'a') this.Deck.Enqueue(36 + (c - 'a'));
+				else if (c >= 'A') this.Deck.Enqueue(10 + (c - 'A'));
+				else if (c >= '0' && c <= '9') this.Deck.Enqueue(c - '0');
+			}
+		}
+		#endregion
+	}
+}
