@@ -30,14 +30,11 @@ public class LTDescr
 	internal Action<object> onCompleteObject;
 	internal object onCompleteParam;
 
-	public GameObject trans { get; internal set; }
-	public GameObject gameObject { get { return this.trans; } }
-	public int id { get; internal set; }
+	internal GameObject trans;
 
 	public LTDescr setDelay(float delay) { this.delay = delay; return this; }
 	public LTDescr setEase(LeanTweenType easeType) { this.tweenType = easeType; return this; }
 	public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
-	public LTDescr setOnComplete(Action<object> onComplete) { this.onCompleteObject = onComplete; return this; }
 	public LTDescr setOnComplete(Action<object> onComplete, object onCompleteParam)
 	{
 		this.onCompleteObject = onComplete;
@@ -50,10 +47,7 @@ public static class LeanTween
 {
 	static readonly List<LTDescr> tweens = new List<LTDescr>();
 	static int maxTweens = 400;
-	static int nextId;
 	static LeanTweenRunner runner;
-
-	public static void init() { init(maxTweens); }
 
 	public static void init(int maxSimultaneousTweens)
 	{
@@ -68,18 +62,6 @@ public static class LeanTween
 	public static LTDescr scale(GameObject gameObject, Vector3 to, float time) { return Add(gameObject, LTDescr.Kind.Scale, to, time); }
 	public static LTDescr alpha(GameObject gameObject, float to, float time) { return Add(gameObject, LTDescr.Kind.Alpha, new Vector3(to, 0f, 0f), time); }
 
-	public static bool isTweening(GameObject gameObject)
-	{
-		foreach (LTDescr d in tweens)
-			if (d.trans == gameObject) return true;
-		return false;
-	}
-
-	public static void cancel(GameObject gameObject)
-	{
-		tweens.RemoveAll(d => d.trans == gameObject);
-	}
-
 	static LTDescr Add(GameObject gameObject, LTDescr.Kind kind, Vector3 to, float time)
 	{
 		EnsureRunner();
@@ -88,7 +70,7 @@ public static class LeanTween
 			Debug.LogError("LeanTween: more than " + maxTweens + " tweens at once (see LeanTween.init)");
 			return new LTDescr { trans = gameObject, kind = kind, to = to, time = time };
 		}
-		var d = new LTDescr { trans = gameObject, kind = kind, to = to, time = time, id = ++nextId };
+		var d = new LTDescr { trans = gameObject, kind = kind, to = to, time = time };
 		tweens.Add(d);
 		return d;
 	}

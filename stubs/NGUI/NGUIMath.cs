@@ -42,9 +42,4 @@ public static class NGUIMath
 		b.Encapsulate(vMax);
 		return b;
 	}
-
-	public static Bounds CalculateRelativeWidgetBounds(Transform trans)
-	{
-		return CalculateRelativeWidgetBounds(trans, trans);
-	}
 }

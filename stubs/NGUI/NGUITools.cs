@@ -1,5 +1,4 @@
-// Stand-in for NGUI 2.x NGUITools: the helpers the game calls (AddChild, FindInParents, FindCameraForLayer,
-// GetActive/SetActive).
+// Stand-in for NGUI 2.x NGUITools: the helpers the game calls (AddChild, FindInParents, FindCameraForLayer).
 using UnityEngine;
 
 public static class NGUITools
@@ -36,13 +35,6 @@ public static class NGUITools
 		return go;
 	}
 
-	public static T AddChild<T>(GameObject parent) where T : Component
-	{
-		GameObject go = AddChild(parent);
-		go.name = typeof(T).Name;
-		return go.AddComponent<T>();
-	}
-
 	// The first T on go or above it.
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
@@ -67,15 +59,5 @@ public static class NGUITools
 			if ((cam.cullingMask & layerMask) != 0)
 				return cam;
 		return null;
-	}
-
-	public static bool GetActive(GameObject go)
-	{
-		return go != null && go.activeInHierarchy;
-	}
-
-	public static void SetActive(GameObject go, bool state)
-	{
-		if (go != null) go.SetActive(state);
 	}
 }

@@ -22,7 +22,6 @@ public class UIAnchor : MonoBehaviour
 	public UIWidget widgetContainer = null;
 	public UIPanel panelContainer = null;
 	public Side side = Side.Center;
-	public bool halfPixelOffset = true;
 	public bool runOnlyOnce = false;
 	public Vector2 relativeOffset = Vector2.zero;
 	public Vector2 pixelOffset = Vector2.zero;

@@ -8,24 +8,10 @@ public class UICamera : MonoBehaviour
 {
 	static readonly List<UICamera> mList = new List<UICamera>();
 
-	public static List<UICamera> list { get { return mList; } }
-
-	public static Camera currentCamera;
-	public static GameObject hoveredObject;
-	public static GameObject selectedObject;
-	public static Vector2 lastTouchPosition = Vector2.zero;
-	public static bool inputHasFocus = false;
-
-	public bool useMouse = true;
-	public bool useTouch = true;
-	public bool useKeyboard = true;
-	public bool useController = true;
 
 	Camera mCam;
 
 	public Camera cachedCamera { get { if (this.mCam == null) this.mCam = this.GetComponent<Camera>(); return this.mCam; } }
-
-	public static UICamera eventHandler { get { return mList.Count > 0 ? mList[0] : null; } }
 
 	public static UICamera FindCameraForLayer(int layer)
 	{

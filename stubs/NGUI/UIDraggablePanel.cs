@@ -13,27 +13,15 @@ public class UIDraggablePanel : MonoBehaviour
 		MomentumAndSpring,
 	}
 
-	public enum ShowCondition
-	{
-		Always,
-		OnlyIfNeeded,
-		WhenDragging,
-	}
-
 	public delegate void OnDragFinished();
 
 	public bool restrictWithinPanel = true;
-	public bool disableDragIfFits = false;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
-	public bool smoothDragStart = true;
 	public Vector3 scale = new Vector3(1f, 0f, 0f);
 	public float scrollWheelFactor = 0.25f;
-	public float momentumAmount = 35f;
 	public Vector2 relativePositionOnReset = Vector2.zero;
-	public bool repositionClipping = false;
 	public UIScrollBar horizontalScrollBar;
 	public UIScrollBar verticalScrollBar;
-	public ShowCondition showScrollBars = ShowCondition.OnlyIfNeeded;
 	public OnDragFinished onDragFinished;
 
 	protected Transform mTrans;
@@ -44,8 +32,6 @@ public class UIDraggablePanel : MonoBehaviour
 	protected bool mCalculatedBounds = false;
 	protected bool mIgnoreCallbacks = false;
 	protected bool mMoving = false;
-
-	public UIPanel panel { get { return this.mPanel; } }
 
 	// Bounds of the contents in the panel's local space.
 	public Bounds bounds
@@ -59,16 +45,6 @@ public class UIDraggablePanel : MonoBehaviour
 			}
 			return this.mBounds;
 		}
-	}
-
-	public bool shouldMoveHorizontally
-	{
-		get { return this.bounds.size.x > this.mPanel.clipRange.z + 0.001f; }
-	}
-
-	public bool shouldMoveVertically
-	{
-		get { return this.bounds.size.y > this.mPanel.clipRange.w + 0.001f; }
 	}
 
 	protected virtual void Awake()
@@ -225,13 +201,6 @@ public class UIDraggablePanel : MonoBehaviour
 		cr.y -= relative.y;
 		this.mPanel.clipRange = cr;
 		if (!this.mIgnoreCallbacks) this.UpdateScrollbars(false);
-	}
-
-	public void MoveAbsolute(Vector3 absolute)
-	{
-		Vector3 a = this.mTrans.InverseTransformPoint(absolute);
-		Vector3 b = this.mTrans.InverseTransformPoint(Vector3.zero);
-		this.MoveRelative(a - b);
 	}
 
 	// Scroll-wheel style movement: positive delta moves the contents towards their start.

@@ -1,22 +1,12 @@
-// Stand-in for NGUI 2.x UIInput: a text field over a UILabel. While empty the label shows defaultText; text is
-// capped at maxChars; Submit sends OnSubmit to the event receiver. There is no keyboard.
+// Stand-in for NGUI 2.x UIInput: a text field over a UILabel; while the text is empty the label shows
+// defaultText. There is no keyboard.
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
 {
-	public delegate void OnSubmit(string inputString);
-
-	public static UIInput current;
-
 	public UILabel label;
 	public int maxChars = 0;
-	public string caratChar = "|";
 	public bool isPassword = false;
-	public bool autoCorrect = false;
-	public Color activeColor = Color.white;
-	public GameObject eventReceiver;
-	public string functionName = "OnSubmit";
-	public OnSubmit onSubmit;
 
 	string mText = "";
 	string mDefaultText = "";
@@ -57,21 +47,8 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
-	public bool selected { get; set; }
-
 	protected virtual void Awake()
 	{
 		this.Init();
-	}
-
-	// Sends the current text to the listeners, as pressing Return would.
-	public void Submit()
-	{
-		current = this;
-		if (this.onSubmit != null) this.onSubmit(this.mText);
-		if (this.eventReceiver == null) this.eventReceiver = this.gameObject;
-		if (!string.IsNullOrEmpty(this.functionName))
-			this.eventReceiver.SendMessage(this.functionName, this.mText, SendMessageOptions.DontRequireReceiver);
-		current = null;
 	}
 }

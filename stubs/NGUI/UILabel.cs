@@ -4,23 +4,12 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect
-	{
-		None,
-		Shadow,
-		Outline,
-	}
-
 	[SerializeField] UIFont mFont;
 	[SerializeField] string mText = "";
 	[SerializeField] int mMaxLineWidth = 0;
-	[SerializeField] int mMaxLineHeight = 0;
 	[SerializeField] bool mEncoding = true;
 	[SerializeField] int mMaxLineCount = 0;
 	[SerializeField] bool mPassword = false;
-	[SerializeField] bool mShrinkToFit = false;
-	[SerializeField] Effect mEffectStyle = Effect.None;
-	[SerializeField] Color mEffectColor = Color.black;
 	[SerializeField] bool mMultiline = true;
 
 	bool mShouldBeProcessed = true;
@@ -44,15 +33,9 @@ public class UILabel : UIWidget
 		}
 	}
 
-	public bool supportEncoding { get { return this.mEncoding; } set { if (this.mEncoding != value) { this.mEncoding = value; this.MarkAsChanged(); } } }
 	public int lineWidth { get { return this.mMaxLineWidth; } set { if (this.mMaxLineWidth != value) { this.mMaxLineWidth = value; this.MarkAsChanged(); } } }
-	public int lineHeight { get { return this.mMaxLineHeight; } set { if (this.mMaxLineHeight != value) { this.mMaxLineHeight = value; this.MarkAsChanged(); } } }
 	public int maxLineCount { get { return this.mMaxLineCount; } set { if (this.mMaxLineCount != value) { this.mMaxLineCount = Mathf.Max(value, 0); this.MarkAsChanged(); } } }
-	public bool multiLine { get { return this.mMultiline; } set { if (this.mMultiline != value) { this.mMultiline = value; this.MarkAsChanged(); } } }
 	public bool password { get { return this.mPassword; } set { if (this.mPassword != value) { this.mPassword = value; this.MarkAsChanged(); } } }
-	public bool shrinkToFit { get { return this.mShrinkToFit; } set { if (this.mShrinkToFit != value) { this.mShrinkToFit = value; this.MarkAsChanged(); } } }
-	public Effect effectStyle { get { return this.mEffectStyle; } set { this.mEffectStyle = value; this.mChanged = true; } }
-	public Color effectColor { get { return this.mEffectColor; } set { this.mEffectColor = value; this.mChanged = true; } }
 
 	public override Material material
 	{

@@ -6,40 +6,16 @@ using UnityEngine;
 
 public class UIPanel : MonoBehaviour
 {
-	public enum DebugInfo
-	{
-		None,
-		Gizmos,
-		Geometry,
-	}
-
-	public delegate void OnChangeDelegate();
-
-	public OnChangeDelegate onChange;
-
 	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
 	[SerializeField] Vector4 mClipRange = Vector4.zero;
-	[SerializeField] Vector2 mClipSoftness = new Vector2(40f, 40f);
 	[SerializeField] float mAlpha = 1f;
 	[SerializeField] float mSaturation = 1f;
-	[SerializeField] int mDepth = 0;
-
-	public bool showInPanelTool = true;
-	public bool generateNormals = false;
-	public bool depthPass = false;
-	public bool widgetsAreStatic = false;
-	public bool cullWhileDragging = false;
 
 	readonly List<UIWidget> mWidgets = new List<UIWidget>();
 	Transform mTrans;
-	GameObject mGo;
 	bool mChanged;
 
 	public Transform cachedTransform { get { if (this.mTrans == null) this.mTrans = this.transform; return this.mTrans; } }
-	public GameObject cachedGameObject { get { if (this.mGo == null) this.mGo = this.gameObject; return this.mGo; } }
-
-	public List<UIWidget> widgets { get { return this.mWidgets; } }
-
 	public float alpha
 	{
 		get { return this.mAlpha; }
@@ -53,8 +29,6 @@ public class UIPanel : MonoBehaviour
 		set { float v = Mathf.Clamp01(value); if (this.mSaturation != v) { this.mSaturation = v; this.SetDirty(); } }
 	}
 
-	public int depth { get { return this.mDepth; } set { if (this.mDepth != value) { this.mDepth = value; this.SetDirty(); } } }
-
 	public UIDrawCall.Clipping clipping
 	{
 		get { return this.mClipping; }
@@ -66,10 +40,6 @@ public class UIPanel : MonoBehaviour
 		get { return this.mClipRange; }
 		set { if (this.mClipRange != value) { this.mClipRange = value; this.SetDirty(); } }
 	}
-
-	public Vector2 clipSoftness { get { return this.mClipSoftness; } set { this.mClipSoftness = value; } }
-
-	public bool changedLastFrame { get { return this.mChanged; } }
 
 	public void SetDirty()
 	{
@@ -92,58 +62,28 @@ public class UIPanel : MonoBehaviour
 			this.mChanged = true;
 	}
 
-	public void Refresh()
-	{
-		this.SetDirty();
-		this.LateUpdate();
-	}
-
-	// Whether a world-space point lies inside the clip rectangle (always true without clipping).
-	public bool IsVisible(Vector3 worldPos)
-	{
-		if (this.mClipping == UIDrawCall.Clipping.None || this.mClipRange.z <= 0f || this.mClipRange.w <= 0f) return true;
-		Vector3 p = this.cachedTransform.InverseTransformPoint(worldPos);
-		return Mathf.Abs(p.x - this.mClipRange.x) <= this.mClipRange.z * 0.5f && Mathf.Abs(p.y - this.mClipRange.y) <= this.mClipRange.w * 0.5f;
-	}
-
-	public bool IsVisible(UIWidget w)
-	{
-		if (w == null) return false;
-		if (this.mClipping == UIDrawCall.Clipping.None) return true;
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(this.cachedTransform, w.cachedTransform);
-		Vector2 half = new Vector2(this.mClipRange.z * 0.5f, this.mClipRange.w * 0.5f);
-		return b.max.x >= this.mClipRange.x - half.x && b.min.x <= this.mClipRange.x + half.x && b.max.y >= this.mClipRange.y - half.y && b.min.y <= this.mClipRange.y + half.y;
-	}
-
 	// Nearest panel at or above t.
 	public static UIPanel Find(Transform t)
 	{
-		return Find(t, false);
-	}
-
-	public static UIPanel Find(Transform t, bool createIfMissing)
-	{
-		Transform start = t;
 		while (t != null)
 		{
 			UIPanel p = t.GetComponent<UIPanel>();
 			if (p != null) return p;
 			t = t.parent;
 		}
-		return createIfMissing && start != null ? start.gameObject.AddComponent<UIPanel>() : null;
+		return null;
 	}
 
+	// The frame's rebuild: drops destroyed widgets and clears the change flags (nothing is drawn).
 	protected virtual void LateUpdate()
 	{
-		bool changed = this.mChanged;
 		for (int i = this.mWidgets.Count - 1; i >= 0; i--)
 		{
 			UIWidget w = this.mWidgets[i];
 			if (w == null) { this.mWidgets.RemoveAt(i); continue; }
-			if (w.UpdateGeometry()) changed = true;
+			w.UpdateGeometry();
 		}
 		this.mChanged = false;
-		if (changed && this.onChange != null) this.onChange();
 	}
 }
 

@@ -14,8 +14,6 @@ public class UIRoot : MonoBehaviour
 
 	static readonly List<UIRoot> mRoots = new List<UIRoot>();
 
-	public static List<UIRoot> list { get { return mRoots; } }
-
 	public Scaling scalingStyle = Scaling.FixedSize;
 	public int manualHeight = 720;
 	public int minimumHeight = 320;
@@ -52,12 +50,6 @@ public class UIRoot : MonoBehaviour
 		return 1f;
 	}
 
-	public static float GetPixelSizeAdjustment(GameObject go)
-	{
-		UIRoot root = NGUITools.FindInParents<UIRoot>(go);
-		return root != null ? root.pixelSizeAdjustment : 1f;
-	}
-
 	protected virtual void Awake()
 	{
 		this.mTrans = this.transform;
@@ -81,12 +73,6 @@ public class UIRoot : MonoBehaviour
 		Vector3 ls = this.mTrans.localScale;
 		if (ls.x != size || ls.y != size || ls.z != size)
 			this.mTrans.localScale = new Vector3(size, size, size);
-	}
-
-	public static void Broadcast(string funcName)
-	{
-		foreach (UIRoot root in mRoots.ToArray())
-			if (root != null) root.BroadcastMessage(funcName, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public static void Broadcast(string funcName, object param)

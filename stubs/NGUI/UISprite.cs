@@ -12,22 +12,10 @@ public class UISprite : UIWidget
 		Filled,
 	}
 
-	public enum FillDirection
-	{
-		Horizontal,
-		Vertical,
-		Radial90,
-		Radial180,
-		Radial360,
-	}
-
 	[SerializeField] UIAtlas mAtlas;
 	[SerializeField] string mSpriteName;
 	[SerializeField] Type mType = Type.Simple;
-	[SerializeField] FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] float mFillAmount = 1.0f;
-	[SerializeField] bool mInvert = false;
-	[SerializeField] bool mFillCenter = true;
 
 	UIAtlas.Sprite mSprite;
 	bool mSpriteSet;
@@ -75,17 +63,12 @@ public class UISprite : UIWidget
 		}
 	}
 
-	public bool isValid { get { return this.sprite != null; } }
-
 	public Type type { get { return this.mType; } set { if (this.mType != value) { this.mType = value; this.MarkAsChanged(); } } }
-	public FillDirection fillDirection { get { return this.mFillDirection; } set { if (this.mFillDirection != value) { this.mFillDirection = value; this.MarkAsChanged(); } } }
 	public float fillAmount
 	{
 		get { return this.mFillAmount; }
 		set { float v = Mathf.Clamp01(value); if (this.mFillAmount != v) { this.mFillAmount = v; this.MarkAsChanged(); } }
 	}
-	public bool invert { get { return this.mInvert; } set { if (this.mInvert != value) { this.mInvert = value; this.MarkAsChanged(); } } }
-	public bool fillCenter { get { return this.mFillCenter; } set { if (this.mFillCenter != value) { this.mFillCenter = value; this.MarkAsChanged(); } } }
 
 	public override Material material
 	{

@@ -32,7 +32,6 @@ public abstract class UITweener : MonoBehaviour
 	public float delay = 0f;
 	public float duration = 1f;
 	public bool steeperCurves = false;
-	public int tweenGroup = 0;
 	public GameObject eventReceiver;
 	public string callWhenFinished;
 
@@ -54,8 +53,6 @@ public abstract class UITweener : MonoBehaviour
 			return this.mAmountPerDelta;
 		}
 	}
-
-	public float tweenFactor { get { return this.mFactor; } set { this.mFactor = Mathf.Clamp01(value); } }
 
 	protected virtual void Start()
 	{
@@ -166,13 +163,6 @@ public abstract class UITweener : MonoBehaviour
 		this.mStarted = false;
 		this.mFactor = this.mAmountPerDelta < 0f ? 1f : 0f;
 		this.Sample(this.mFactor, false);
-	}
-
-	public void Toggle()
-	{
-		if (this.mFactor > 0f) this.mAmountPerDelta = -this.amountPerDelta;
-		else this.mAmountPerDelta = Mathf.Abs(this.amountPerDelta);
-		this.enabled = true;
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

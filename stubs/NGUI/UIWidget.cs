@@ -24,7 +24,6 @@ public class UIWidget : MonoBehaviour
 	[SerializeField] protected Texture mTex;
 
 	protected Transform mTrans;
-	protected GameObject mGo;
 	protected UIPanel mPanel;
 	protected bool mChanged = true;
 
@@ -40,12 +39,6 @@ public class UIWidget : MonoBehaviour
 		set { Color c = this.mColor; c.a = value; this.color = c; }
 	}
 
-	// Alpha multiplied by the alpha of the panel that holds the widget.
-	public float finalAlpha
-	{
-		get { return this.panel != null ? this.mColor.a * this.panel.alpha : this.mColor.a; }
-	}
-
 	public Pivot pivot
 	{
 		get { return this.mPivot; }
@@ -59,7 +52,6 @@ public class UIWidget : MonoBehaviour
 	}
 
 	public Transform cachedTransform { get { if (this.mTrans == null) this.mTrans = this.transform; return this.mTrans; } }
-	public GameObject cachedGameObject { get { if (this.mGo == null) this.mGo = this.gameObject; return this.mGo; } }
 
 	public virtual Material material
 	{
@@ -78,8 +70,6 @@ public class UIWidget : MonoBehaviour
 		get { if (this.mPanel == null) this.CreatePanel(); return this.mPanel; }
 		set { this.mPanel = value; }
 	}
-
-	public bool hasChanged { get { return this.mChanged; } }
 
 	// Size of the widget in units of its local scale (1x1 unless the widget type says otherwise).
 	public virtual Vector2 relativeSize { get { return Vector2.one; } }
@@ -142,7 +132,6 @@ public class UIWidget : MonoBehaviour
 
 	protected virtual void Awake()
 	{
-		this.mGo = this.gameObject;
 		this.mTrans = this.transform;
 	}
 

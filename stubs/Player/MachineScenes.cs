@@ -16,7 +16,26 @@ namespace Player
 	public class MachineScene : MonoBehaviour
 	{
 		/// <summary>How deep the made child objects get their own references made.</summary>
-		public static int WireDepth = 4;
+		public static int WireDepth = 6;
+
+		/// <summary>
+		/// The arrays of each machine's scene, by "Class.field": how many reels, lines, card rows
+		/// (panels of cards) and pick items the machine was laid out with; other arrays are empty.
+		/// </summary>
+		public static readonly Dictionary<string, Dictionary<string, int>> Layouts = new Dictionary<string, Dictionary<string, int>>
+		{
+			{ "A0", new Dictionary<string, int> {
+				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
+				{ "SlotBonusShot.rewardItems", 9 }, { "SlotBonusGame.gameStages", 4 }, { "SlotBonusGameStage.items", 5 } } },
+			{ "C0", new Dictionary<string, int> {
+				{ "SlotReelPlayer.reels", 3 }, { "SlotReelPlayer.lines", 1 }, { "SlotReel.cards", 3 }, { "SlotBonusReelPlayer.reels", 3 } } },
+			{ "D0", new Dictionary<string, int> {
+				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
+				{ "SlotBonusShot.rewardItems", 7 } } },
+		};
+
+		/// <summary>The layout of the scene being built.</summary>
+		static Dictionary<string, int> layout = new Dictionary<string, int>();
 
 		[ModuleInitializer]
 		internal static void Register()
@@ -78,6 +97,8 @@ namespace Player
 				Debug.LogError("MachineScene: no classes for " + scene);
 				return;
 			}
+			int dash = scene.LastIndexOf('-');
+			if (!Layouts.TryGetValue(scene.Substring(dash + 1, 2), out layout)) layout = new Dictionary<string, int>();
 			// The objects are made inactive, wired, then activated, so their Awake sees the references.
 			GameObject root = new GameObject(scene);
 			root.SetActive(false);
@@ -110,36 +131,69 @@ namespace Player
 
 		/// <summary>
 		/// Gives the component what the scene would: a child object for each unset object or component
-		/// reference, empty arrays and lists, empty strings.
+		/// reference (game widgets get the Animation component their clips play on), arrays sized by the
+		/// layout, empty lists and strings.
 		/// </summary>
 		public static void Wire(Component component, int depth)
 		{
-			foreach (FieldInfo f in SerializedFields(component.GetType()))
+			WireFields(component, component, component.GetType(), depth);
+		}
+
+		static object Make(Type t, Transform parent, string name, int depth)
+		{
+			if (t == typeof(GameObject))
 			{
-				if (f.GetValue(component) != null) continue;
+				GameObject child = new GameObject(name);
+				child.transform.parent = parent;
+				return child;
+			}
+			if (typeof(Transform).IsAssignableFrom(t))
+			{
+				GameObject child = new GameObject(name);
+				child.transform.parent = parent;
+				return child.transform;
+			}
+			if (typeof(Component).IsAssignableFrom(t))
+			{
+				if (t.IsAbstract) return null;
+				GameObject child = new GameObject(name);
+				child.transform.parent = parent;
+				if (t.Assembly != typeof(GameObject).Assembly && child.GetComponent<Animation>() == null && !typeof(Animation).IsAssignableFrom(t)) child.AddComponent<Animation>();
+				Component c = child.AddComponent(t);
+				if (c != null) Wire(c, depth + 1);
+				return c;
+			}
+			if (!t.IsPrimitive && !t.IsEnum && !t.IsArray && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+			{
+				object o = Activator.CreateInstance(t);
+				WireFields(o, parent.GetComponent<Component>(), t, depth + 1);
+				return o;
+			}
+			return null;
+		}
+
+		static void WireFields(object target, Component owner, Type type, int depth)
+		{
+			IEnumerable<FieldInfo> fields = typeof(Component).IsAssignableFrom(type) ? SerializedFields(type) : type.GetFields(BindingFlags.Instance | BindingFlags.Public);
+			foreach (FieldInfo f in fields)
+			{
+				object value = f.GetValue(target);
 				Type t = f.FieldType;
-				if (t == typeof(string)) f.SetValue(component, "");
-				else if (t.IsArray) f.SetValue(component, Array.CreateInstance(t.GetElementType(), 0));
-				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(component, Activator.CreateInstance(t));
-				else if (depth >= WireDepth) continue;
-				else if (t == typeof(GameObject))
+				int count;
+				bool sized = layout.TryGetValue(type.Name + "." + f.Name, out count);
+				if (value != null && !(sized && value is Array a && a.Length == 0) && !(value is UnityEngine.Object uo && uo == null)) continue;
+				if (t == typeof(string)) f.SetValue(target, "");
+				else if (t.IsArray)
 				{
-					GameObject child = new GameObject(f.Name);
-					child.transform.parent = component.transform;
-					f.SetValue(component, child);
+					Array array = Array.CreateInstance(t.GetElementType(), sized && depth < WireDepth ? count : 0);
+					for (int i = 0; i < array.Length; i++) array.SetValue(Make(t.GetElementType(), owner.transform, f.Name + i, depth), i);
+					f.SetValue(target, array);
 				}
-				else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !typeof(Transform).IsAssignableFrom(t))
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (depth < WireDepth && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
 				{
-					GameObject child = new GameObject(f.Name);
-					child.transform.parent = component.transform;
-					Component c = child.AddComponent(t);
-					if (c != null) { f.SetValue(component, c); Wire(c, depth + 1); }
-				}
-				else if (typeof(Transform).IsAssignableFrom(t))
-				{
-					GameObject child = new GameObject(f.Name);
-					child.transform.parent = component.transform;
-					f.SetValue(component, child.transform);
+					object made = Make(t, owner.transform, f.Name, depth);
+					if (made != null) f.SetValue(target, made);
 				}
 			}
 		}

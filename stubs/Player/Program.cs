@@ -69,6 +69,14 @@ namespace Player
 		// Answers a scene load: the scene's plain form from Resources/Scenes/<name>, else its start class on a new object.
 		static void StartScene(string scene)
 		{
+			string missing = MissingRootClass(scene);
+			if (missing != null)
+			{
+				Console.Error.WriteLine("start class '" + missing + "' is not in the build yet");
+				failed = true;
+				EngineLoop.QuitRequested = true;
+				return;
+			}
 			GameObject form = Resources.Load("Scenes/" + scene, typeof(GameObject)) as GameObject;
 			if (form != null)
 			{
@@ -85,6 +93,22 @@ namespace Player
 				return;
 			}
 			new GameObject(start.Name).AddComponent(start);
+		}
+
+		// A component class of the scene form's root object (Resources/Scenes/<scene>.prefab) that no loaded assembly has.
+		static string MissingRootClass(string scene)
+		{
+			string file = System.IO.Path.Combine(Resources.RootPath, "Scenes", scene + ".prefab");
+			if (!System.IO.File.Exists(file)) return null;
+			Newtonsoft.Json.Linq.JArray comps = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(file))["components"] as Newtonsoft.Json.Linq.JArray;
+			if (comps == null) return null;
+			List<Type> all = SearchAssemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()).Distinct().SelectMany(Types).ToList();
+			foreach (Newtonsoft.Json.Linq.JToken c in comps)
+			{
+				string name = c.Type == Newtonsoft.Json.Linq.JTokenType.String ? (string)c : (string)c["type"];
+				if (name != null && !all.Exists(t => t.FullName == name || t.Name == name)) return name;
+			}
+			return null;
 		}
 
 		/// <summary>The start class of a scene: by the scene map, by type name, or (MACHINE-X000) the machine class whose AddComponentMenu names that game.</summary>

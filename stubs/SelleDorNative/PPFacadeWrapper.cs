@@ -2,12 +2,13 @@
 // facade behind SelleDor.Unity.PPPlugController). It answers the way the device does: a result per call, sent with
 // UnitySendMessage to the "SelleDor" object as "key|method|param" (OnEvent), or split into parts (OnEvent2) when long.
 // Sign-in (auto, guest, login screen) succeeds with the account of this device (PPAccount); maintenance none;
-// permissions and IMEI terms granted; web pages (dashboard, customer centre, terms, profile...) open, close and log.
+// permissions and IMEI terms granted; web pages (dashboard, customer centre, terms, profile...) open, close and log;
+// push settings, topics and policies are kept on the device (DeviceState); local alarms come back as pushes.
 // Purchases and restores answer unpaid: there is no store here (PPBilling.SetPaid is for a test's own use only).
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
+using System.Threading;
 using AndroidNative;
 using UnityEngine;
 
@@ -23,7 +24,7 @@ namespace SelleDorNative
 		static readonly object gate = new object();
 		static PPAccount session;
 		static string properties;
-		static readonly Dictionary<int, string> alarms = new Dictionary<int, string>();
+		static readonly Dictionary<int, Timer> alarms = new Dictionary<int, Timer>();
 		static int badgeCount;
 
 		Activity activity;
@@ -263,15 +264,29 @@ namespace SelleDorNative
 		public bool isLocalPushAllow() { return DeviceState.Get("local_push", true); }
 		public void setLocalPushAllow(bool allow) { DeviceState.Set("local_push", allow); }
 
+		/// <summary>A local push: after intervalTime milliseconds it arrives as onPushReceived, if local pushes are allowed then.</summary>
 		public void registerAlarm(int alarmId, long intervalTime, string jsonMessage)
 		{
-			lock (gate) alarms[alarmId] = jsonMessage;
-			Debug.Log("[PP native] alarm " + alarmId + " in " + intervalTime + ": " + jsonMessage);
+			this.cancelAlarm(alarmId);
+			Timer timer = new Timer(_ =>
+			{
+				lock (gate) alarms.Remove(alarmId);
+				if (DeviceState.Get("local_push", true))
+					Send("main", "onPushReceived", Ok(jsonMessage));
+			}, null, Math.Max(0L, intervalTime), Timeout.Infinite);
+			lock (gate) alarms[alarmId] = timer;
+			Debug.Log("[PP native] alarm " + alarmId + " in " + intervalTime + " ms: " + jsonMessage);
 		}
 
 		public void cancelAlarm(int alarmId)
 		{
-			lock (gate) alarms.Remove(alarmId);
+			Timer timer;
+			lock (gate)
+			{
+				if (!alarms.TryGetValue(alarmId, out timer)) return;
+				alarms.Remove(alarmId);
+			}
+			timer.Dispose();
 			Debug.Log("[PP native] alarm " + alarmId + " cancelled");
 		}
 
@@ -294,7 +309,7 @@ namespace SelleDorNative
 			Send(key, "onPushPublish", Ok(new Dictionary<string, object> { { "count", memberIds == null ? 0 : memberIds.Length } }));
 			PPAccount a = Session;
 			if (a != null && memberIds != null && memberIds.Contains(a.MemberId.ToString()) && DeviceState.Get("push", true))
-				Send("main", "onPushReceived", message);
+				Send("main", "onPushReceived", Ok(message));
 		}
 
 		public void logTrackingEvent(string category, string action) { Debug.Log("[PP native] tracking " + category + " / " + action); }

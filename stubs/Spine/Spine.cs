@@ -12,8 +12,6 @@ namespace Spine
 		public string AnimationName { get; internal set; }
 		public bool Loop { get; set; }
 		public float TrackTime { get; set; }
-		public float TimeScale { get; set; } = 1f;
-		public float Delay { get; set; }
 
 		public override string ToString() { return this.AnimationName ?? "<none>"; }
 	}
@@ -21,10 +19,6 @@ namespace Spine
 	public class AnimationState
 	{
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
-
-		public float TimeScale { get; set; } = 1f;
-
-		public List<TrackEntry> Tracks { get { return this.tracks; } }
 
 		// Replaces whatever plays on the track with the named animation, from its start.
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
@@ -35,37 +29,10 @@ namespace Spine
 			return entry;
 		}
 
-		public TrackEntry GetCurrent(int trackIndex)
-		{
-			return trackIndex >= 0 && trackIndex < this.tracks.Count ? this.tracks[trackIndex] : null;
-		}
-
-		public void ClearTrack(int trackIndex)
-		{
-			if (trackIndex >= 0 && trackIndex < this.tracks.Count) this.tracks[trackIndex] = null;
-		}
-
-		public void ClearTracks()
-		{
-			this.tracks.Clear();
-		}
-
 		public void Update(float delta)
 		{
-			delta *= this.TimeScale;
 			foreach (TrackEntry entry in this.tracks)
-			{
-				if (entry == null) continue;
-				float d = delta * entry.TimeScale;
-				if (entry.Delay > 0f)
-				{
-					entry.Delay -= d;
-					if (entry.Delay > 0f) continue;
-					d = -entry.Delay;
-					entry.Delay = 0f;
-				}
-				entry.TrackTime += d;
-			}
+				if (entry != null) entry.TrackTime += delta;
 		}
 	}
 }
@@ -77,7 +44,6 @@ namespace Spine.Unity
 		public string startingAnimation;
 		public bool startingLoop;
 		public float timeScale = 1f;
-		public bool freeze;
 
 		Spine.AnimationState state;
 
@@ -97,7 +63,7 @@ namespace Spine.Unity
 
 		protected virtual void Update()
 		{
-			if (!this.freeze) this.AnimationState.Update(Time.deltaTime * this.timeScale);
+			this.AnimationState.Update(Time.deltaTime * this.timeScale);
 		}
 	}
 }

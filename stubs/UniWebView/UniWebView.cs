@@ -68,52 +68,35 @@ public class UniWebView : MonoBehaviour
 	public delegate void LoadCompleteDelegate(UniWebView webView, bool success, string errorMessage);
 	public delegate void LoadBeginDelegate(UniWebView webView, string loadingUrl);
 	public delegate void ReceivedMessageDelegate(UniWebView webView, UniWebViewMessage message);
-	public delegate void EvalJavaScriptFinishedDelegate(UniWebView webView, string result);
 	public delegate bool WebViewShouldCloseDelegate(UniWebView webView);
 
 	public event LoadCompleteDelegate OnLoadComplete;
 	public event LoadBeginDelegate OnLoadBegin;
 	public event ReceivedMessageDelegate OnReceivedMessage;
-	public event EvalJavaScriptFinishedDelegate OnEvalJavaScriptFinished;
 	public event WebViewShouldCloseDelegate OnWebViewShouldClose;
 
 	static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
 	[SerializeField] UniWebViewEdgeInsets _insets = new UniWebViewEdgeInsets(0, 0, 0, 0);
 	public string url;
-	public bool loadOnStart;
-	public bool autoShowWhenLoadComplete;
 
 	bool visible;
-	string currentUrl;
 	string content;
 
 	public UniWebViewEdgeInsets insets { get { return this._insets; } set { this._insets = value; } }
 
-	public bool isVisible { get { return this.visible; } }
-
-	public string currentUrlLoaded { get { return this.currentUrl; } }
-
-	void Start()
-	{
-		if (this.loadOnStart) this.Load();
-	}
-
 	public void Load()
 	{
-		this.Load(this.url);
-	}
-
-	public void Load(string aUrl)
-	{
+		string aUrl = this.url;
 		if (string.IsNullOrEmpty(aUrl)) return;
-		this.url = aUrl;
 		if (aUrl.StartsWith("uniwebview://", StringComparison.OrdinalIgnoreCase))
 		{
 			if (this.OnReceivedMessage != null) this.OnReceivedMessage(this, new UniWebViewMessage(aUrl));
 			return;
 		}
 		if (this.OnLoadBegin != null) this.OnLoadBegin(this, aUrl);
+		// A new load replaces one still under way.
+		this.StopAllCoroutines();
 		this.StartCoroutine(this.Fetch(aUrl));
 	}
 
@@ -124,12 +107,7 @@ public class UniWebView : MonoBehaviour
 
 		bool success = task.Status == TaskStatus.RanToCompletion;
 		string error = success ? "" : (task.Exception != null ? task.Exception.GetBaseException().Message : "load failed");
-		if (success)
-		{
-			this.currentUrl = aUrl;
-			this.content = task.Result;
-			if (this.autoShowWhenLoadComplete) this.Show();
-		}
+		if (success) this.content = task.Result;
 		if (this.OnLoadComplete != null) this.OnLoadComplete(this, success, error);
 	}
 
@@ -144,24 +122,6 @@ public class UniWebView : MonoBehaviour
 		}
 	}
 
-	public void LoadHTMLString(string htmlString, string baseUrl)
-	{
-		if (this.OnLoadBegin != null) this.OnLoadBegin(this, baseUrl);
-		this.currentUrl = baseUrl;
-		this.content = htmlString;
-		if (this.OnLoadComplete != null) this.OnLoadComplete(this, true, "");
-	}
-
-	public void Reload()
-	{
-		this.Load(this.currentUrl ?? this.url);
-	}
-
-	public void Stop()
-	{
-		this.StopAllCoroutines();
-	}
-
 	public void Show()
 	{
 		this.visible = true;
@@ -170,18 +130,6 @@ public class UniWebView : MonoBehaviour
 	public void Hide()
 	{
 		this.visible = false;
-	}
-
-	// What a back button press does: asks OnWebViewShouldClose, and hides when it agrees.
-	public void GoBack()
-	{
-		bool close = this.OnWebViewShouldClose == null || this.OnWebViewShouldClose(this);
-		if (close) this.Hide();
-	}
-
-	public void CleanCache()
-	{
-		this.content = null;
 	}
 
 	void OnDestroy()

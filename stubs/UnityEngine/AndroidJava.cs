@@ -102,7 +102,7 @@ namespace UnityEngine
 
 		static readonly object dispatcherGate = new object();
 
-		/// <summary>Called by the dispatcher each frame, and from the main thread when it must be created.</summary>
+		/// <summary>Run by the dispatcher each frame: delivers what was queued before this frame.</summary>
 		internal static void Drain()
 		{
 			int n = mainThreadQueue.Count;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animator (Mecanim) with states by name and parameters. Nothing moves; a state "plays"
-// for its length (StateLengths, from the controller's clip of that name, else 0) in game time from Play/CrossFade.
+// for its length (its StateLengths entry, from the controller's clip of that name, else 0) in game time from Play/CrossFade.
 using System;
 using System.Collections.Generic;
 
@@ -64,10 +64,10 @@ namespace UnityEngine
 		readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
 		bool playback = true;
 
-		/// <summary>Length in seconds of each state by name (a prefab's JSON may fill it); else the controller's clip of that name.</summary>
-		public Dictionary<string, float> StateLengths = new Dictionary<string, float>();
-		/// <summary>State names that loop.</summary>
-		public List<string> LoopingStates = new List<string>();
+		// Length in seconds of each state by name, and the states that loop (a prefab's JSON fills them); a state not
+		// listed takes the length of the controller's clip of that name, else 0.
+		[SerializeField] Dictionary<string, float> StateLengths = new Dictionary<string, float>();
+		[SerializeField] List<string> LoopingStates = new List<string>();
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;

@@ -82,10 +82,27 @@ namespace UnityEngine.Hosting
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 && !engineType) continue;
-					if (!engineType && !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+					bool filled = src is Object so && PrefabFilled(so, f);
+					if (!engineType && !filled && (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true) || !Serializable(f.FieldType))) continue;
 					f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+					if (filled) MarkPrefabFilled((Object)dst, f);
 				}
 			}
+		}
+
+		// Fields a prefab's JSON set on an object: copied by Instantiate whatever the engine's own rules say.
+		static readonly System.Runtime.CompilerServices.ConditionalWeakTable<Object, HashSet<FieldInfo>> prefabFilled = new System.Runtime.CompilerServices.ConditionalWeakTable<Object, HashSet<FieldInfo>>();
+		internal static void MarkPrefabFilled(Object o, FieldInfo f) { lock (prefabFilled) prefabFilled.GetOrCreateValue(o).Add(f); }
+		static bool PrefabFilled(Object o, FieldInfo f) { lock (prefabFilled) return prefabFilled.TryGetValue(o, out HashSet<FieldInfo> set) && set.Contains(f); }
+
+		// The field types the engine serializes; a field of another type keeps the clone's own initial value.
+		static bool Serializable(Type t)
+		{
+			if (t.IsArray) return t.GetArrayRank() == 1 && Serializable(t.GetElementType());
+			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0]);
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.Namespace != null && t.Namespace.StartsWith("UnityEngine", StringComparison.Ordinal)) return !t.IsInterface;
+			return !t.IsAbstract && !t.IsInterface && !t.IsGenericType && (t.Attributes & TypeAttributes.Serializable) != 0 && !typeof(Delegate).IsAssignableFrom(t);
 		}
 
 		static object CopyValue(object v, Dictionary<object, object> map, int depth)

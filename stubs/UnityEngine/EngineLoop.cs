@@ -107,7 +107,8 @@ namespace UnityEngine.Hosting
 		#endregion
 
 		#region Object registry
-		internal static void Register(GameObject go) { if (!gameObjects.Contains(go)) { gameObjects.Add(go); go.sceneName = ActiveScene; } }
+		static string loadingScene;
+		internal static void Register(GameObject go) { if (!gameObjects.Contains(go)) { gameObjects.Add(go); go.sceneName = loadingScene ?? ActiveScene; } }
 		internal static void RegisterAsset(Object o) { assets.Add(o); }
 		internal static List<GameObject> AllGameObjects() { return gameObjects.FindAll(g => !g.destroyed); }
 		internal static List<GameObject> Roots() { return gameObjects.FindAll(g => !g.destroyed && g.transform.parent == null); }
@@ -141,7 +142,20 @@ namespace UnityEngine.Hosting
 			return list;
 		}
 
+		// A type by full name, else by simple name (UnityEngine.Object types); assemblies that loaded ones reference are
+		// loaded when the name is not found at first.
 		internal static Type FindType(string name)
+		{
+			Type t = FindLoadedType(name);
+			if (t != null || name == null) return t;
+			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (AssemblyName r in asm.GetReferencedAssemblies())
+					if (!AppDomain.CurrentDomain.GetAssemblies().Any(a => AssemblyName.ReferenceMatchesDefinition(r, a.GetName())))
+						try { Assembly.Load(r); } catch (Exception) { }
+			return FindLoadedType(name);
+		}
+
+		static Type FindLoadedType(string name)
 		{
 			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
@@ -307,9 +321,8 @@ namespace UnityEngine.Hosting
 		internal static MethodInfo FindMethod(Type type, string name, int argCount)
 		{
 			MethodInfo[] all = Methods(type, name);
-			if (argCount != 1) foreach (MethodInfo m in all) if (m.GetParameters().Length == 0) return m;
-			foreach (MethodInfo m in all) if (m.GetParameters().Length == 1) return m;
-			return argCount == 1 ? Array.Find(all, m => m.GetParameters().Length == 0) : null;
+			MethodInfo none = Array.Find(all, m => m.GetParameters().Length == 0), one = Array.Find(all, m => m.GetParameters().Length == 1);
+			return argCount == 0 ? none : (argCount == 1 ? one ?? none : none ?? one);
 		}
 
 		static MethodInfo[] Methods(Type type, string name)
@@ -361,7 +374,7 @@ namespace UnityEngine.Hosting
 			foreach (Component c in go.components.ToArray())
 			{
 				if (!(c is MonoBehaviour b) || b.destroyed) continue;
-				MethodInfo m = FindMethod(b.GetType(), name, hasValue ? 1 : -1);
+				MethodInfo m = FindMethod(b.GetType(), name, hasValue ? 1 : 0);
 				if (m == null) continue;
 				if (hasValue && m.GetParameters().Length == 1 && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) continue;
 				any = true;
@@ -519,8 +532,13 @@ namespace UnityEngine.Hosting
 			if (pendingMode == LoadSceneMode.Single || ActiveScene == "") ActiveScene = name;
 			levelLoadTime = Time.timeValue;
 			Debug.Log("Loading scene '" + name + "'");
-			if (SceneLoader != null) SceneLoader(name);
-			else Debug.LogWarning("No host answers scene loads; scene '" + name + "' has no start class.");
+			loadingScene = name;
+			try
+			{
+				if (SceneLoader != null) SceneLoader(name);
+				else Debug.LogWarning("No host answers scene loads; scene '" + name + "' has no start class.");
+			}
+			finally { loadingScene = null; }
 			op.Complete();
 		}
 

@@ -49,18 +49,9 @@ namespace UnityEngine
 
 	public partial class Input
 	{
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-		static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>(), upFrame = new Dictionary<KeyCode, int>();
-		static readonly List<Touch> touchList = new List<Touch>();
-
-		/// <summary>Host/test side: press or release a key (or Mouse0..6); GetKeyDown/Up answer during the next frame.</summary>
-		public static void SimulateKey(KeyCode key, bool down)
-		{
-			if (down) { if (held.Add(key)) downFrame[key] = Time.frameCount + 1; }
-			else if (held.Remove(key)) upFrame[key] = Time.frameCount + 1;
-		}
-		/// <summary>Host/test side: the touches of the coming frames.</summary>
-		public static void SimulateTouches(params Touch[] touches) { touchList.Clear(); touchList.AddRange(touches); }
+		internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+		internal static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>(), upFrame = new Dictionary<KeyCode, int>();
+		internal static readonly List<Touch> touchList = new List<Touch>();
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector2 mouseScrollDelta { get; set; }
@@ -118,5 +109,23 @@ namespace UnityEngine
 		RightCommand = 309, RightApple = 309, LeftCommand = 310, LeftApple = 310, LeftWindows = 311, RightWindows = 312, AltGr = 313, Help = 315, Print = 316, SysReq = 317, Break = 318, Menu = 319,
 		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325, Mouse3 = 326, Mouse4 = 327, Mouse5 = 328, Mouse6 = 329,
 		JoystickButton0 = 330, JoystickButton1 = 331, JoystickButton2 = 332, JoystickButton3 = 333
+	}
+}
+
+namespace UnityEngine.Hosting
+{
+	/// <summary>The host's (or a test's) side of input: keys, touches and button clicks.</summary>
+	public static class HostInput
+	{
+		/// <summary>Presses or releases a key (or Mouse0..6); GetKeyDown/GetKeyUp answer during the next frame.</summary>
+		public static void Key(KeyCode key, bool down)
+		{
+			if (down) { if (Input.held.Add(key)) Input.downFrame[key] = Time.frameCount + 1; }
+			else if (Input.held.Remove(key)) Input.upFrame[key] = Time.frameCount + 1;
+		}
+		/// <summary>Sets the touches of the coming frames.</summary>
+		public static void Touches(params Touch[] touches) { Input.touchList.Clear(); Input.touchList.AddRange(touches); }
+		/// <summary>Clicks a uGUI button as the pointer would (only when it is interactable and active).</summary>
+		public static void Click(UI.Button button) { if (button != null && button.IsInteractable()) button.onClick.Invoke(); }
 	}
 }

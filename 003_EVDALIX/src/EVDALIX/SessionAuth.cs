@@ -423,7 +423,7 @@ namespace EVDALIX
             {
                 openPromotionBanner = true;
 
-                PPPlugController.Instance.OpenPromotionBanner("banner payload");
+                PPPlugController.Instance.OpenPromotionBanner("banner payload", null);
             }
         }
 

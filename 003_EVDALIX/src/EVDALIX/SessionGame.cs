@@ -469,7 +469,7 @@ namespace EVDALIX
                 // popup is dismissed. Other content errors do this at once.
                 if (result.Result.Code == ErrorCode.ContentsError)
                 {
-                    var code = (RESULT_CODE)result.ContentsErrorCode;
+                    var code = (RESULT_CODE)(int)result.ContentsErrorCode;
                     Log(MethodBase.GetCurrentMethod().Name + " > GRC result code: " + code);
 
                     if (code == RESULT_CODE.GRC_ERR_ADDUSER_UNDER_MAINTENANCE)
@@ -563,7 +563,7 @@ namespace EVDALIX
             {
                 if (result.Result.Code == ErrorCode.ContentsError)
                 {
-                    var code = (RESULT_CODE)result.ContentsErrorCode;
+                    var code = (RESULT_CODE)(int)result.ContentsErrorCode;
                     Log(MethodBase.GetCurrentMethod().Name + " > GRC result code: " + code);
 
                     if (code == RESULT_CODE.GRC_ERR_ADDUSER_UNDER_MAINTENANCE)
@@ -655,7 +655,7 @@ namespace EVDALIX
             {
                 if (result.Result.Code == ErrorCode.ContentsError)
                 {
-                    var code = (RESULT_CODE)result.ContentsErrorCode;
+                    var code = (RESULT_CODE)(int)result.ContentsErrorCode;
                     Log(MethodBase.GetCurrentMethod().Name + " > GRC result code: " + code);
 
                     if (code == RESULT_CODE.GRC_ERR_ADDUSER_UNDER_MAINTENANCE)

@@ -61,6 +61,8 @@ namespace StandIn
 		public DateTime NextTimeBonus;
 
 		public DateTime DailyBonusClaimed = DateTime.MinValue;
+		/// <summary>Boxes opened so far in the daily-bonus round: box index and its multiplier (percent).</summary>
+		public readonly List<KeyValuePair<long, long>> DailyBoxes = new List<KeyValuePair<long, long>>();
 		public int FreeChipsLeft = 3;
 		public int VideoViewsToday;
 

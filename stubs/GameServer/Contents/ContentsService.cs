@@ -18,8 +18,11 @@ namespace StandIn
 		public const long ErrorBadRequest = 500;
 
 		private static readonly string[] Machines = { "A001", "A002", "A003", "A004", "C001", "D001", "D002", "D005" };
-		private static readonly long[] DailyPayTable = { 1000, 2000, 3000, 5000, 7000, 10000, 20000, 50000, 100000 };
-		private static readonly long[] DailyMultipliers = { 100, 150, 200 };
+		/// <summary>Spin loot of each pay line (the daily-bonus slot's seven lines).</summary>
+		private static readonly long[] DailyPayTable = { 100000, 50000, 30000, 20000, 10000, 5000, 2000 };
+		/// <summary>Multipliers (percent) a box can hold; a round has nine boxes.</summary>
+		private static readonly long[] DailyMultipliers = { 5, 10, 15, 20, 30, 50 };
+		private const int DailyBoxCount = 9;
 		private const long FreeChipsReward = 50000;
 		private const long FreeChipsMinBalance = 100000;
 
@@ -221,29 +224,38 @@ namespace StandIn
 
 		private Obj DailyBonusInfo(ContentsAccount a)
 		{
-			List<object> multipliers = new List<object>();
-			for (int i = 0; i < DailyMultipliers.Length; i++)
-				multipliers.Add(new Obj { { "index", (long)i }, { "reward", DailyMultipliers[i] } });
+			List<object> opened = new List<object>();
+			foreach (KeyValuePair<long, long> box in a.DailyBoxes)
+				opened.Add(new Obj { { "index", box.Key }, { "reward", box.Value } });
 
 			return new Obj
 			{
-				{ "multiplier", multipliers },
+				{ "multiplier", opened },
 				{ "paytable", DailyPayTable.Cast<object>().ToList() },
 				{ "state", this.DailyBonusAvailable(a) ? 0L : 1L },
 			};
 		}
 
-		/// <summary>A spin of the pay table times the chosen box's multiplier (in percent), once a day.</summary>
+		/// <summary>
+		/// Once a day: opens the chosen box (a random multiplier) and spins the pay table; the reward is
+		/// the loot plus the loot times every multiplier of the round. A full round starts over.
+		/// </summary>
 		private Obj ClaimDailyBonus(ContentsAccount a, Obj q)
 		{
 			long index = Number(q, "index");
-			if (!this.DailyBonusAvailable(a) || index < 0 || index >= DailyMultipliers.Length)
+			if (a.DailyBoxes.Count >= DailyBoxCount)
+				a.DailyBoxes.Clear();
+			if (!this.DailyBonusAvailable(a) || index < 0 || index >= DailyBoxCount || a.DailyBoxes.Exists(b => b.Key == index))
 				throw new FormatException("daily bonus not available");
 
+			long multiplier = DailyMultipliers[this.random.Next(DailyMultipliers.Length)];
 			long spin = DailyPayTable[this.random.Next(DailyPayTable.Length)];
-			long multiplier = DailyMultipliers[index];
+			long total = multiplier;
+			foreach (KeyValuePair<long, long> box in a.DailyBoxes)
+				total += box.Value;
+			a.DailyBoxes.Add(new KeyValuePair<long, long>(index, multiplier));
 			a.DailyBonusClaimed = this.Now;
-			Earn(a, spin * multiplier / 100);
+			Earn(a, spin + spin * total / 100);
 
 			return new Obj { { "index", index }, { "reward_multiplier", multiplier }, { "reward_spin", spin }, { "user_asset_info", AssetInfo(a) } };
 		}

@@ -57,7 +57,7 @@ namespace StandIn.M4
 		{
 			string body = HttpRoutes.ReadBody(context);
 			// "/m4/gameservice/play/spin/abc" gives "play/spin/abc".
-			string[] parts = context.Request.Url.AbsolutePath.Split(new char[] { '/' }, 4, StringSplitOptions.RemoveEmptyEntries);
+			string[] parts = context.Request.Url.AbsolutePath.Split(new char[] { '/' }, 3, StringSplitOptions.RemoveEmptyEntries);
 			string call = parts.Length > 2 ? parts[2] : string.Empty;
 			Cookie cookie = context.Request.Cookies[CookieName];
 			int status = 200;

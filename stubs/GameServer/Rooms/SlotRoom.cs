@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using EVDALIX.ELTATEC;
+using EVDALIX.Games;
 using EVDALIX.ELTATEC.Game;
 using EVDALIX.ELTATEC.Room;
 
@@ -143,8 +144,9 @@ namespace StandIn.Rooms
 
 		#region Notices
 		/// <summary>
-		/// After a paid spin: the bet is experience (a level-up at MaxExp pays 1000 per level and doubles
-		/// the next threshold), and the spin counts for the quest's spin mission.
+		/// After a paid spin: the bet is experience (a level-up at MaxExp reports a reward of 1000 per level,
+		/// which the level-up popup collects, and doubles the next threshold), and the spin counts for the
+		/// quest's spin mission.
 		/// </summary>
 		protected void OnPaidSpin(Account account, long totalBet)
 		{
@@ -159,7 +161,6 @@ namespace StandIn.Rooms
 				c.MinExp = c.MaxExp;
 				c.MaxExp *= 2;
 				reward = 1000L * c.Level;
-				account.Balance += reward;
 			}
 			this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._UserLevelExpInfo_Ntf_Tag, new UserLevelExpInfo_Ntf {
 				Exp = c.Exp, Level = c.Level, MaxLevel = c.MaxLevel, MinExp = c.MinExp, MaxExp = c.MaxExp,

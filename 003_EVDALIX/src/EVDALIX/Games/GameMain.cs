@@ -272,7 +272,7 @@ namespace EVDALIX.Games
                 GamePlayer player = this.GetPlayer(i);
                 if ((player != null) && player.IsValid())
                 {
-                    player.SetState(GamePlayer.State.PLAYING);
+                    player.SetState((int)PlayerState.PS_PLAYING);
                 }
             }
         }
@@ -289,7 +289,7 @@ namespace EVDALIX.Games
                 GamePlayer player = this.GetPlayer(i);
                 if ((player != null) && player.IsValid())
                 {
-                    player.SetState(GamePlayer.State.IDLE);
+                    player.SetState((int)PlayerState.PS_WAIT);
                 }
             }
         }

@@ -4,6 +4,7 @@ using UnityEngine;
 using EVDALIX.Tools;
 using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
+using Room = EVDALIX.ELTATEC.Room;
 using EVDALIX.Popup;
 using EVDALIX.UI;
 

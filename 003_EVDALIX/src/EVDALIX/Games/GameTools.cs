@@ -1,7 +1,6 @@
 using UnityEngine;
 using EVDALIX.ELTATEC;
 using EVDALIX.DataPool;
-using EVDALIX.ELTATEC.Room;
 
 namespace EVDALIX.Games
 {

@@ -18,11 +18,15 @@ namespace EVDALIX.Games
 	public class LineSlotLogic<T> : UIBaseLayout<T> where T : MonoBehaviour
 	{
 		#region Types
-		public enum Rank
+		/// <summary>
+		/// What a RankInfo is: a line, or the scatters or bonuses in view. Scatter and Bonus are the
+		/// kinds of those symbols, so a card's kind compares with them.
+		/// </summary>
+		public static class Rank
 		{
-			Line,
-			Scatter,
-			Bonus,
+			public const int Line = -1;
+			public const int Scatter = (int)Kind.Scatter;
+			public const int Bonus = (int)Kind.Bonus;
 		}
 
 		public enum WinTableIndex
@@ -68,7 +72,7 @@ namespace EVDALIX.Games
 		{
 			public int line;
 			public int count;
-			public Rank rank;
+			public int rank;
 		}
 		#endregion
 
@@ -425,7 +429,7 @@ namespace EVDALIX.Games
 		public int ScatterCount(int reelCount) { return this.KindCount((int)Kind.Scatter, reelCount); }
 		public int BonusCount(int reelCount) { return this.KindCount((int)Kind.Bonus, reelCount); }
 
-		protected RankInfo FindRank(Rank rank)
+		protected RankInfo FindRank(int rank)
 		{
 			foreach (RankInfo info in this.resultRank)
 			{
@@ -440,7 +444,7 @@ namespace EVDALIX.Games
 		public bool IsMadeBonus(ref RankInfo rankInfo) { rankInfo = this.FindRank(Rank.Bonus); return rankInfo != null; }
 
 		/// <summary>What the pay-table row of a special kind gives for the count in view (0 when it is not made).</summary>
-		protected long SpecialReward(Rank rank, Kind kind)
+		protected long SpecialReward(int rank, Kind kind)
 		{
 			RankInfo info = this.FindRank(rank);
 			if (info == null) return 0;

@@ -96,14 +96,15 @@ namespace EVDALIX.Popup
 		
 		/// <summary>
 		/// Each button text setter localizes, refits the sprite to the label and then lays out the
-		/// buttons again for the current type.
+		/// buttons again for the current type. The label is looked up on hidden buttons too, since a
+		/// button hidden for the current type is still given its text.
 		/// </summary>
 		public string OkText
 		{
 			get { return ok.GetComponentInChildren<UILabel>().text; }
 			set
 			{
-				ok.GetComponentInChildren<UILabel>().text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
+				ok.GetComponentInChildren<UILabel>(true).text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
 
 				ok.GetComponent<UISpriteFittedLabel>().Adjust();
 
@@ -116,7 +117,7 @@ namespace EVDALIX.Popup
 			get { return cancel.GetComponentInChildren<UILabel>().text; }
 			set
 			{
-				cancel.GetComponentInChildren<UILabel>().text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
+				cancel.GetComponentInChildren<UILabel>(true).text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
 				
 				cancel.GetComponent<UISpriteFittedLabel>().Adjust();
 
@@ -129,7 +130,7 @@ namespace EVDALIX.Popup
 			get { return retry.GetComponentInChildren<UILabel>().text; }
 			set
 			{
-				retry.GetComponentInChildren<UILabel>().text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
+				retry.GetComponentInChildren<UILabel>(true).text = SingletonNetwork<LocalizationSystem>.Instance.Localize(value);
 				
 				retry.GetComponent<UISpriteFittedLabel>().Adjust();
 				

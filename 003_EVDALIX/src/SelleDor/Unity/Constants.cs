@@ -362,7 +362,8 @@ namespace SelleDor.Unity
             google,
             naver,
             kakao,
-            selledor
+            selledor,
+            sns
         }
 
         /// <summary>

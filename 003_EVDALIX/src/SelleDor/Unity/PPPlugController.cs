@@ -420,7 +420,7 @@ namespace SelleDor.Unity
             setProperties(jsonString);
         }
 
-        public void OpenPromotionBanner(string payload, PPEventHandler callback)
+        public void OpenPromotionBanner(string payload, PPEventHandler callback = null)
         {
             PPUtils.Log("PP::OpenPromotionBanner with callback: payload:" + payload);
             openPromotionBannerV2(payload, callback);

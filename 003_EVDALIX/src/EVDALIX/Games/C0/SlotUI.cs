@@ -16,7 +16,7 @@ namespace EVDALIX.Games.C0
 
         #region For Outside
 
-        public void Show(bool show)
+        public void Show(bool show = true)
         {
             // Repeated calls with the same state do nothing, so the open animation plays only on a
             // hidden-to-shown change.

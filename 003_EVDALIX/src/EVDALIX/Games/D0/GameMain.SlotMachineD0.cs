@@ -1182,7 +1182,7 @@ namespace EVDALIX.Games.D0 {
                 {
                     // The wait is the animation time of the last scatter found, scanning reel by
                     // reel. With no scatter visible it stays 0.
-                    if (resultCards[i, j].Kind == SlotCard.Symbol.Scatter)
+                    if (resultCards[i, j].Kind == SlotLogic.Rank.Scatter)
                         delay = resultCards[i, j].MadeScatter();
                 }
             }
@@ -1289,7 +1289,7 @@ namespace EVDALIX.Games.D0 {
                 {
                     // As with scatters, the wait is taken from the last bonus card found; 0 if
                     // there is none.
-                    if (resultCards[i, j].Kind == SlotCard.Symbol.Bonus)
+                    if (resultCards[i, j].Kind == SlotLogic.Rank.Bonus)
                         delay = resultCards[i, j].MadeBonus();
                 }
             }

@@ -39,11 +39,6 @@ namespace EVDALIX.Games.D0
 
 		public List<BonusItem> BonusShotTable { get { return this.bonusShotTable; } }
 
-		public int PayCount(Rank rank)
-		{
-			return this.PayCount(rank == Rank.Bonus ? (int)Kind.Bonus : (int)Kind.Scatter);
-		}
-
 		public void UpdateReelTablesFreespin(List<List<List<int>>> tables)
 		{
 			this.reelTablesFreespin = this.ToReelTables(tables);

@@ -28,7 +28,7 @@ namespace EVDALIX.Games.D0
 			StopCoroutine( "PlayResult" );
 		}
 
-		public IEnumerator PlayResult(bool playMode)
+		public IEnumerator PlayResult(bool playMode = true)
 		{
 			CommonTools.SetActive(gameObject, true);
 			GetComponent<Animation>().Play("RESULT.Bonus.Open");

@@ -82,7 +82,7 @@ namespace EVDALIX.Games.D0
 		/// Unlike PlayResult, this neither waits nor hides, so the panel stays up until it is
 		/// closed or reset.
 		/// </summary>
-		public void PlayTicker(string clipName, long rewardMoney)
+		public void PlayTicker(string clipName, long rewardMoney = 0)
 		{
 			CommonTools.SetActive(this.gameObject, true);
 
@@ -95,6 +95,15 @@ namespace EVDALIX.Games.D0
 			{
 				rewardSpriteText.Money = rewardMoney;
 			}
+		}
+
+		/// <summary>
+		/// Stops the show clip, so a running PlayResult ends its wait and hides the panel.
+		/// </summary>
+		protected void OnClickClose()
+		{
+			if (showingFx != null)
+				showingFx.Stop();
 		}
 
 		protected virtual void Update()

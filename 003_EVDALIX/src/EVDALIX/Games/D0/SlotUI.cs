@@ -23,7 +23,7 @@ namespace EVDALIX.Games.D0
 			CommonTools.SetActive(this.gameObject, false);
 		}
 
-		public void Show(bool show)
+		public void Show(bool show = true)
 		{
 			// During a close animation the object is still active, so Show(true) is ignored and
 			// the pending HideObject still hides it.

@@ -269,7 +269,8 @@ namespace EVDALIX.Games.I0
 			{
 				// No win: during free spins, wild multipliers are still sent to the reels even
 				// though nothing pays.
-				if (PlayFreeSpin())
+				// The no-win path pauses before the next free spin, as the base machine's does.
+				if (PlayFreeSpin(true))
 				{
 					if (UISlotMachine != null)
 					{

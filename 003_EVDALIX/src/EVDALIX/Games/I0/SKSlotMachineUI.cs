@@ -8,7 +8,7 @@ namespace EVDALIX.Games.I0
 		private SKAudioManager m_Audio;
 		/// <summary>
 		/// The audio manager is cached on first click; the spin music plays only when the UI status
-		/// is eUIStatusNone.
+		/// is eBase (the base game).
 		/// </summary>
 		public override void OnSpinClicked()
 		{
@@ -18,7 +18,7 @@ namespace EVDALIX.Games.I0
 			}
 			if (m_Audio != null)
 			{
-				if (M_MachineStatus == SlotEnums.EUIStatus.eUIStatusNone)
+				if (M_MachineStatus == E_MachineStatus.eBase)
 				{
 					m_Audio.Play("Music.BaseSpin");
 				}

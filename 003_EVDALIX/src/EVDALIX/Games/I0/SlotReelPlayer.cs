@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX.UI;
+using Genesis.M4.BusinessLogic.Artifacts;
 using Genesis.Presentation;
 using Genesis.Presentation.Paylines;
 using Genesis.Presentation.Reels;
@@ -74,6 +75,41 @@ namespace EVDALIX.Games.I0
 		#endregion
 
 		#region OPERATIONS
+		/// <summary>
+		/// Builds the reels from the game the server sent: each reel's strip in position order,
+		/// shown from its first position; then the game's lines and the win cycle over both.
+		/// </summary>
+		public virtual void InitReels(SimpleGameArtifact ga)
+		{
+			List<List<string>> llStrips = new List<List<string>>();
+			foreach(ReelArtifact oReel in ga.Reels.Reels)
+			{
+				List<ReelElementArtifact> loElements = new List<ReelElementArtifact>(oReel.Elements);
+				loElements.Sort((a, b) => a.Position.CompareTo(b.Position));
+				List<string> lsStrip = new List<string>();
+				foreach(ReelElementArtifact oElement in loElements)
+				{
+					lsStrip.Add(oElement.Symbol);
+				}
+				llStrips.Add(lsStrip);
+			}
+
+			if(null != paylines)
+			{
+				paylines.lines = ga.Lines.Lines;
+			}
+			reels.Init(llStrips, symbolList, symbolPool, new long[llStrips.Count]);
+
+			if(null != paylines)
+			{
+				paylineCntrl = paylines.GenerateLines();
+			}
+			if(null != winCycle)
+			{
+				winCycle.InitWincycleController(reels, paylineCntrl);
+			}
+		}
+
 		public void Reset()
 		{
 		}

@@ -76,6 +76,15 @@ namespace EVDALIX.Games.I0
 			CommonTools.SetActive(objDialogMessage, true);
 		}
 
+		/// <summary>
+		/// The reconnecting message, for a request that timed out; the code only goes to the log.
+		/// </summary>
+		public void ShowConnectingMessage(int nErrorCode)
+		{
+			Warning(MethodInfo.GetCurrentMethod().Name + " > " + nErrorCode);
+			ShowSystemMessage(E_SystemMessageId.eReConnecting, nErrorCode.ToString());
+		}
+
 		public void CloseSystemMessage()
 		{
 			CommonTools.SetActive(objDialogMessage, false);

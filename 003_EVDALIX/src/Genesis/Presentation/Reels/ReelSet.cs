@@ -147,8 +147,9 @@ namespace Genesis.Presentation.Reels
         }
 
         /// <summary>
-        /// Starts every reel and opens the set for the next stop request. The flag is for
-        /// subclasses that play a spin sound of their own.
+        /// Starts every reel and opens the set for the next stop request; once every reel has
+        /// stopped, onSpinCompleted runs and SpinComplete is raised. The flag is for subclasses
+        /// that play a spin sound of their own.
         /// </summary>
         public virtual void SpinAllReels(bool isPlaySound = true)
         {
@@ -156,12 +157,26 @@ namespace Genesis.Presentation.Reels
             m_nStopCount = 0;
             for (int i = 0; i < this.Reels.Count; i++)
             {
+                this.Reels[i].ReelStop -= this.onReelStopped;
+                this.Reels[i].ReelStop += this.onReelStopped;
                 this.Reels[i].Spin();
             }
 
             EventHandler<ReelSetSpinStartedEvent> handler = this.SpinStarted;
             if (handler != null)
                 handler(this, new ReelSetSpinStartedEvent());
+        }
+
+        void onReelStopped(object sender, ReelStopEvent e)
+        {
+            ((Reel)sender).ReelStop -= this.onReelStopped;
+            if (++m_nStopCount < this.Reels.Count)
+                return;
+
+            this.onSpinCompleted();
+            EventHandler<ReelSetSpinCompleteEvent> handler = this.SpinComplete;
+            if (handler != null)
+                handler(this, new ReelSetSpinCompleteEvent());
         }
 
         protected abstract void onSpinCompleted();

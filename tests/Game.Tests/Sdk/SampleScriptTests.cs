@@ -1,0 +1,59 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+using Player;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Start class for the scene "SdkSampleDriver": loads the SDK sample's Footer (the log) and Android scenes, then presses
+// the sample's buttons by name, as its UI would.
+public class SdkSampleDriver : MonoBehaviour
+{
+	int frame;
+
+	void Update()
+	{
+		switch (++this.frame)
+		{
+			case 1: SceneManager.LoadScene("Footer", LoadSceneMode.Additive); break;
+			case 2: SceneManager.LoadScene("Android", LoadSceneMode.Additive); break;
+			case 4:
+				GameObject android = GameObject.Find("Android");
+				android.SendMessage("Init");
+				android.SendMessage("AutoLogin");
+				android.SendMessage("Purchase", "coin_pack_1");
+				break;
+			case 12: Application.Quit(); break;
+		}
+	}
+}
+
+[Collection("Engine")]
+public class SampleScriptTests
+{
+	// The sample's scenes ship under 003_EVDALIX/Resources; a build outside the repo finds them through the source path.
+	static void UseRepoResources([CallerFilePath] string here = "")
+	{
+		if (!File.Exists(Path.Combine(Resources.RootPath, "Scenes", "Footer.prefab")))
+			System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "003_EVDALIX", "Resources")));
+	}
+
+	[Fact]
+	public void SampleButtonsCalledByNameUnderThePlayerLogTheirResults()
+	{
+		UseRepoResources();
+		EngineLoop.Reset();
+		Footer.logQueue.Clear();
+		Footer.curLogTextSize = 0;
+		if (!PlayerHost.SearchAssemblies.Contains(typeof(SdkSampleDriver).Assembly)) PlayerHost.SearchAssemblies.Add(typeof(SdkSampleDriver).Assembly);
+		if (!PlayerHost.SearchAssemblies.Contains(typeof(Footer).Assembly)) PlayerHost.SearchAssemblies.Add(typeof(Footer).Assembly);
+
+		int code = PlayerHost.Run("SdkSampleDriver", 100, 0.1f, false);
+
+		Assert.Equal(0, code);
+		string[] log = Footer.logQueue.ToArray();
+		Assert.Contains(log, l => l.StartsWith("AutoLogin succ: ") && l.Contains("member_id"));
+		Assert.Contains(log, l => l.StartsWith("Purchase fail: ") && l.Contains("MARKET_FAIL"));
+	}
+}
