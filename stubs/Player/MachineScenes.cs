@@ -26,13 +26,64 @@ namespace Player
 		{
 			{ "A0", new Dictionary<string, int> {
 				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
-				{ "SlotBonusShot.rewardItems", 9 }, { "SlotBonusGame.gameStages", 4 }, { "SlotBonusGameStage.items", 5 } } },
+				{ "SlotBonusShot.rewardItems", 9 }, { "SlotBonusGame.gameStages", 4 }, { "SlotBonusGameStage.gameItems", 5 },
+				{ "SlotPayTable.rewardCards", 10 }, { "SlotPayTable.rewardScatter", 1 }, { "SlotBonusGame.rewardLabel", 1 } } },
 			{ "C0", new Dictionary<string, int> {
-				{ "SlotReelPlayer.reels", 3 }, { "SlotReelPlayer.lines", 1 }, { "SlotReel.cards", 3 }, { "SlotBonusReelPlayer.reels", 3 } } },
+				{ "SlotReelPlayer.reels", 3 }, { "SlotReelPlayer.lines", 1 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 3 },
+				{ "SlotBonusReelPlayer.reels", 3 }, { "SlotBonusReel.panels", 3 }, { "SlotPayTable.rewardCards", 9 }, { "PayLable.labels", 1 } } },
 			{ "D0", new Dictionary<string, int> {
 				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
 				{ "SlotBonusShot.rewardItems", 7 } } },
 		};
+
+		/// <summary>The arrays every machine's widgets have: the digit sprites of the sprite texts.</summary>
+		public static readonly Dictionary<string, int> Common = new Dictionary<string, int>
+		{
+			{ "UISpriteText.characterSprites", 16 }, { "UIMoneySpriteText.characterSprites", 16 },
+		};
+
+		/// <summary>Length of the clips the made Animation components get.</summary>
+		public static float ClipLength = 0.2f;
+
+		static List<string> clipNames;
+
+		/// <summary>
+		/// The clip names the game plays (its string constants shaped like "REELPLAYER.Spin.Stop"): a made
+		/// Animation component holds a clip of each, as the scene's animations held the clips they play.
+		/// </summary>
+		static List<string> ClipNames(Assembly game)
+		{
+			if (clipNames != null) return clipNames;
+			clipNames = new List<string>();
+			try
+			{
+				using (System.IO.FileStream file = System.IO.File.OpenRead(game.Location))
+				using (System.Reflection.PortableExecutable.PEReader pe = new System.Reflection.PortableExecutable.PEReader(file))
+				{
+					System.Reflection.Metadata.MetadataReader md = System.Reflection.Metadata.PEReaderExtensions.GetMetadataReader(pe);
+					System.Reflection.Metadata.UserStringHandle h = System.Reflection.Metadata.Ecma335.MetadataTokens.UserStringHandle(1);
+					System.Text.RegularExpressions.Regex clip = new System.Text.RegularExpressions.Regex(@"^[A-Z][A-Z0-9]+(\.[A-Za-z0-9]+)+$");
+					while (!h.IsNil)
+					{
+						string text = md.GetUserString(h);
+						if (clip.IsMatch(text)) clipNames.Add(text);
+						h = System.Reflection.Metadata.Ecma335.MetadataReaderExtensions.GetNextHandle(md, h);
+					}
+				}
+			}
+			catch (Exception e) { Debug.LogWarning("MachineScene: no clip names: " + e.Message); }
+			return clipNames;
+		}
+
+		static void AddClips(Animation animation)
+		{
+			foreach (string name in ClipNames(animation.GetType().Assembly == typeof(GameObject).Assembly ? gameAssembly : animation.GetType().Assembly))
+			{
+				if (animation.GetClip(name) == null) animation.AddClip(new AnimationClip { name = name, length = ClipLength }, name);
+			}
+		}
+
+		static Assembly gameAssembly;
 
 		/// <summary>The layout of the scene being built.</summary>
 		static Dictionary<string, int> layout = new Dictionary<string, int>();
@@ -98,7 +149,10 @@ namespace Player
 				return;
 			}
 			int dash = scene.LastIndexOf('-');
-			if (!Layouts.TryGetValue(scene.Substring(dash + 1, 2), out layout)) layout = new Dictionary<string, int>();
+			gameAssembly = classes[0].Assembly;
+			layout = new Dictionary<string, int>(Common);
+			Dictionary<string, int> own;
+			if (Layouts.TryGetValue(scene.Substring(dash + 1, 2), out own)) foreach (KeyValuePair<string, int> p in own) layout[p.Key] = p.Value;
 			// The objects are made inactive, wired, then activated, so their Awake sees the references.
 			GameObject root = new GameObject(scene);
 			root.SetActive(false);
@@ -110,6 +164,7 @@ namespace Player
 					go = new GameObject(type.Name);
 					go.transform.parent = root.transform;
 				}
+				if (go.GetComponent<Animation>() == null) AddClips(go.AddComponent<Animation>());
 				Component c = go.AddComponent(type);
 				if (c != null) Wire(c, 0);
 			}
@@ -158,8 +213,9 @@ namespace Player
 				if (t.IsAbstract) return null;
 				GameObject child = new GameObject(name);
 				child.transform.parent = parent;
-				if (t.Assembly != typeof(GameObject).Assembly && child.GetComponent<Animation>() == null && !typeof(Animation).IsAssignableFrom(t)) child.AddComponent<Animation>();
+				if (t.Assembly != typeof(GameObject).Assembly && child.GetComponent<Animation>() == null && !typeof(Animation).IsAssignableFrom(t)) AddClips(child.AddComponent<Animation>());
 				Component c = child.AddComponent(t);
+				if (c is Animation made) AddClips(made);
 				if (c != null) Wire(c, depth + 1);
 				return c;
 			}
@@ -186,10 +242,25 @@ namespace Player
 				else if (t.IsArray)
 				{
 					Array array = Array.CreateInstance(t.GetElementType(), sized && depth < WireDepth ? count : 0);
-					for (int i = 0; i < array.Length; i++) array.SetValue(Make(t.GetElementType(), owner.transform, f.Name + i, depth), i);
+					for (int i = 0; i < array.Length; i++)
+					{
+						object element = Make(t.GetElementType(), owner.transform, f.Name + i, depth);
+						array.SetValue(element, i);
+						// A reel knows its place among the reels.
+						FieldInfo index = element == null ? null : SerializedFields(element.GetType()).FirstOrDefault(x => x.Name == "reelIndex" && x.FieldType == typeof(int));
+						if (index != null && element is Component && (int)index.GetValue(element) < 0) index.SetValue(element, i);
+					}
 					f.SetValue(target, array);
 				}
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (t == typeof(AnimationClip))
+				{
+					// A clip the widget plays on its own Animation.
+					AnimationClip clip = new AnimationClip { name = f.Name, length = ClipLength };
+					f.SetValue(target, clip);
+					Animation animation = owner.GetComponent<Animation>();
+					if (animation != null) animation.AddClip(clip, clip.name);
+				}
 				else if (depth < WireDepth && (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t)))
 				{
 					object made = Make(t, owner.transform, f.Name, depth);
