@@ -4,7 +4,7 @@ using System;
 /// <summary>
 /// Attribute for fields. It stores the enum type used for that field.
 /// </summary>
-[AttributeUsage (AttributeTargets.Field)]
+[AttributeUsage (AttributeTargets.Field | AttributeTargets.Method)]
 public class EnumActionAttribute: PropertyAttribute
 {
 	public Type enumType;

@@ -1,7 +1,9 @@
 // The host's part of the engine: the machine scenes (MACHINE-<code><category>, e.g. MACHINE-A001). The scene
 // files are not in the tree; a machine scene starts from its game's classes, found by their AddComponentMenu
 // path (EVDALIX/SLOTS/<family>/<code>/...): the family's machine class, and the classes of the variant <code>.
-// The references the scene would have set (child widgets, panels, labels) are made as plain child objects.
+// The references the scene would have set (child widgets, panels, labels) are made as plain child objects; the clips
+// carry the events the game's reel clips sent (the engine stand-in sends them as the clips play), and sound fields of
+// the line slots get blank clips.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,14 +29,41 @@ namespace Player
 			{ "A0", new Dictionary<string, int> {
 				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
 				{ "SlotBonusShot.rewardItems", 9 }, { "SlotBonusGame.gameStages", 4 }, { "SlotBonusGameStage.gameItems", 5 },
-				{ "SlotPayTable.rewardCards", 10 }, { "SlotPayTable.rewardScatter", 1 }, { "SlotBonusGame.rewardLabel", 1 } } },
+				{ "SlotPayTable.rewardCards", 10 }, { "SlotPayTable.rewardScatter", 1 }, { "SlotBonusGame.rewardLabel", 1 },
+				// card animations by kind (12 kinds), fever sounds (one a reel that adds a scatter or a bonus), pay lines
+				{ "SlotReelPlayer.prefabCardAnimation", 12 },
+				{ "SlotMachine.feverMadeSound", 8 }, { "SlotPayTable.winLines", 20 } } },
 			{ "C0", new Dictionary<string, int> {
 				{ "SlotReelPlayer.reels", 3 }, { "SlotReelPlayer.lines", 1 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 3 },
-				{ "SlotBonusReelPlayer.reels", 3 }, { "SlotBonusReel.panels", 3 }, { "SlotPayTable.rewardCards", 9 }, { "PayLable.labels", 1 } } },
+				{ "SlotBonusReelPlayer.reels", 3 }, { "SlotBonusReel.panels", 3 }, { "SlotPayTable.rewardCards", 9 }, { "PayLable.labels", 1 },
+				{ "SlotReelPlayer.prefabCardAnimation", 9 }, { "SlotReelPlayer.scatterFeverFxs", 3 }, { "SlotBonusReelPlayer.scatterFeverFxs", 3 },
+				{ "SlotMachine.feverMadeSound", 2 } } },
 			{ "D0", new Dictionary<string, int> {
 				{ "SlotReelPlayer.reels", 5 }, { "SlotReelPlayer.lines", 20 }, { "SlotReel.panels", 3 }, { "CardPanel.cards", 5 },
-				{ "SlotBonusShot.rewardItems", 7 } } },
+				{ "SlotBonusShot.rewardItems", 7 },
+				{ "SlotReelPlayer.prefabCardAnimation", 12 }, { "SlotMachine.feverMadeSound", 8 },
+				{ "SlotPayTable.rewardCards", 10 }, { "SlotPayTable.rewardScatter", 1 }, { "SlotPayTable.rewardBonus", 1 }, { "SlotPayTable.winLines", 20 } } },
 		};
+
+		/// <summary>
+		/// What the scene's objects held besides what the classes name, by family, then "Class.field" (on the objects
+		/// the field names): the buttons items are picked with, the animations whose default clip the game waits for.
+		/// </summary>
+		public static readonly Dictionary<string, Dictionary<string, Type[]>> Parts = new Dictionary<string, Dictionary<string, Type[]>>
+		{
+			{ "A0", new Dictionary<string, Type[]> {
+				{ "SlotBonusGameItem.itemClose", new[] { typeof(UIButton) } },
+				{ "SlotBonusGame.finalStage", new[] { typeof(Animation) } },
+				{ "SlotBonusGame.gameOverWin", new[] { typeof(Animation) } },
+				{ "SlotBonusGame.gameOverLose", new[] { typeof(Animation) } } } },
+		};
+
+		/// <summary>Families whose scenes' sound fields held clips (a blank clip of the field's name stands in for each).</summary>
+		public static readonly HashSet<string> SoundFamilies = new HashSet<string> { "A0", "C0", "D0" };
+		static bool BlankSounds
+		{
+			get { string s = EngineLoop.ActiveScene; int d = s.LastIndexOf('-'); return d >= 0 && s.Length >= d + 3 && SoundFamilies.Contains(s.Substring(d + 1, 2)); }
+		}
 
 		/// <summary>The arrays every machine's widgets have: the digit sprites of the sprite texts.</summary>
 		public static readonly Dictionary<string, int> Common = new Dictionary<string, int>
@@ -45,7 +74,47 @@ namespace Player
 		/// <summary>Length of the clips the made Animation components get.</summary>
 		public static float ClipLength = 0.2f;
 
+		/// <summary>
+		/// The events the scene's clips carried, by the class whose object plays them, then the clip: where in the clip
+		/// (0..1 of its length) and the function. A reel's spin clip renews the hidden card rows and counts one turn
+		/// at its end (then the reel queues another turn or the stop clip), the stop clip reports the stop.
+		/// </summary>
+		public static readonly Dictionary<string, Dictionary<string, (float, string)[]>> ClipEvents = new Dictionary<string, Dictionary<string, (float, string)[]>>
+		{
+			{ "A0.SlotReel", ReelEvents("REELPLAYER.Spin", "REELPLAYER.Spin.Stop") },
+			{ "D0.SlotReel", ReelEvents("REELPLAYER.Spin", "REELPLAYER.Spin.Stop") },
+			{ "C0.SlotReel", ReelEvents("spinAniClip", "spinStopAniClip") },
+			{ "C0.SlotBonusReel", ReelEvents("spinAniClip", "spinStopAniClip") },
+		};
+
+		static Dictionary<string, (float, string)[]> ReelEvents(string spin, string stop)
+		{
+			return new Dictionary<string, (float, string)[]> {
+				{ spin, new[] { (0f, "OnUpdateReel0"), (0.5f, "OnUpdateReel2"), (1f, "OnUpdateReel1") } },
+				{ stop, new[] { (0f, "OnStop1"), (1f, "OnStop2") } } };
+		}
+
+		/// <summary>Gives the clips of a made object's Animation the events its class's clips carried.</summary>
+		public static void AddClipEvents(Component component)
+		{
+			Dictionary<string, (float, string)[]> clips;
+			Animation animation = component.GetComponent<Animation>();
+			if (animation == null || !ClipEvents.TryGetValue(component.GetType().Namespace?.Substring(component.GetType().Namespace.LastIndexOf('.') + 1) + "." + component.GetType().Name, out clips)) return;
+			foreach (KeyValuePair<string, (float, string)[]> clip in clips)
+			{
+				AnimationClip c = animation.GetClip(clip.Key);
+				if (c == null || c.events.Length > 0) continue;
+				foreach ((float at, string function) in clip.Value) c.AddEvent(new AnimationEvent { time = at * c.length, functionName = function });
+			}
+		}
+
 		static List<string> clipNames;
+
+		/// <summary>Clips the game plays by a name it puts together: A0's ship by bonus stage, C0's reel waves by reel.</summary>
+		static readonly string[] ComposedClips = {
+			"BONUSGAME.ShipMove.00", "BONUSGAME.ShipMove.01", "BONUSGAME.ShipMove.02", "BONUSGAME.ShipMove.03",
+			"REELPLAYER.Reel.Wave.0", "REELPLAYER.Reel.Wave.1", "REELPLAYER.Reel.Wave.2", "BonusGame.End",
+		};
 
 		/// <summary>
 		/// The clip names the game plays (its string constants shaped like "REELPLAYER.Spin.Stop"): a made
@@ -72,6 +141,7 @@ namespace Player
 				}
 			}
 			catch (Exception e) { Debug.LogWarning("MachineScene: no clip names: " + e.Message); }
+			clipNames.AddRange(ComposedClips);
 			return clipNames;
 		}
 
@@ -167,8 +237,31 @@ namespace Player
 				if (go.GetComponent<Animation>() == null) AddClips(go.AddComponent<Animation>());
 				Component c = go.AddComponent(type);
 				if (c != null) Wire(c, 0);
+				if (c != null) AddClipEvents(c);
 			}
+			Dictionary<string, Type[]> parts;
+			if (Parts.TryGetValue(scene.Substring(dash + 1, 2), out parts)) AddParts(root, parts);
 			root.SetActive(true);
+		}
+
+		/// <summary>Adds the parts to the objects the fields name; an animation added so gets a default clip.</summary>
+		static void AddParts(GameObject root, Dictionary<string, Type[]> parts)
+		{
+			foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				foreach (FieldInfo f in SerializedFields(m.GetType()))
+				{
+					Type[] types;
+					GameObject go = (f.GetValue(m) as GameObject) ?? (f.GetValue(m) as Component)?.gameObject;
+					if (go == null || !parts.TryGetValue(f.DeclaringType.Name + "." + f.Name, out types)) continue;
+					foreach (Type t in types)
+					{
+						Component c = go.GetComponent(t);
+						if (c == null && (c = go.AddComponent(t)) is Animation made) AddClips(made);
+						if (c is Animation a && a.clip == null) a.clip = new AnimationClip { name = go.name, length = ClipLength };
+					}
+				}
+			}
 		}
 
 		static IEnumerable<FieldInfo> SerializedFields(Type type)
@@ -196,6 +289,7 @@ namespace Player
 
 		static object Make(Type t, Transform parent, string name, int depth)
 		{
+			if (t == typeof(AudioClip)) return BlankSounds ? new AudioClip { name = name, length = ClipLength } : null;
 			if (t == typeof(GameObject))
 			{
 				GameObject child = new GameObject(name);
@@ -217,6 +311,7 @@ namespace Player
 				Component c = child.AddComponent(t);
 				if (c is Animation made) AddClips(made);
 				if (c != null) Wire(c, depth + 1);
+				if (c != null) AddClipEvents(c);
 				return c;
 			}
 			if (!t.IsPrimitive && !t.IsEnum && !t.IsArray && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(UnityEngine.Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
@@ -253,6 +348,7 @@ namespace Player
 					f.SetValue(target, array);
 				}
 				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(t));
+				else if (t == typeof(AudioClip)) f.SetValue(target, Make(t, owner.transform, f.Name, depth));
 				else if (t == typeof(AnimationClip))
 				{
 					// A clip the widget plays on its own Animation.

@@ -65,7 +65,7 @@ namespace UnityEngine
 		public float normalizedTime { get { return this.length > 0f ? this.time / this.length : 1f; } set { this.time = value * this.length; } }
 		internal bool Loops { get { WrapMode w = this.wrapMode != WrapMode.Default ? this.wrapMode : (this.clip != null && this.clip.wrapMode != WrapMode.Default ? this.clip.wrapMode : this.owner.wrapMode); return w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever; } }
 		internal bool Running { get { return this.playing && (this.Loops || this.speedValue == 0f || (this.speedValue > 0f ? this.time < this.length : this.time > 0f)); } }
-		internal void Begin() { this.playing = true; this.startTime = Time.time; if (this.speedValue < 0f) this.time = this.length; }
+		internal void Begin() { this.playing = true; this.startTime = Time.time; if (this.speedValue < 0f) this.time = this.length; this.plays++; AnimationEvents.Ensure(); }
 		public void AddMixingTransform(Transform mix) { }
 		public void AddMixingTransform(Transform mix, bool recursive) { }
 		public void RemoveMixingTransform(Transform mix) { }

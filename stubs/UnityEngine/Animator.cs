@@ -110,6 +110,7 @@ namespace UnityEngine
 			l.state = dot;
 			if (restart) l.start = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * this.LengthOf(dot) / (this.speed != 0f ? this.speed : 1f));
 			this.playback = true;
+			AnimationEvents.Ensure();
 			foreach (StateMachineBehaviour b in this.behaviours.ToArray()) b.OnStateEnter(this, this.Info(l), Math.Max(0, layer));
 		}
 		public void Play(int stateNameHash) { this.Play(stateNameHash, -1, float.NegativeInfinity); }

@@ -19,9 +19,7 @@ namespace UnityEngine.Hosting
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly Dictionary<string, MethodInfo[]> methodCache = new Dictionary<string, MethodInfo[]>();
 		static readonly List<string> loadedScenes = new List<string>();
-		static string pendingScene;
-		static LoadSceneMode pendingMode;
-		static AsyncOperation pendingOp;
+		static readonly Queue<(string name, LoadSceneMode mode, AsyncOperation op)> pendingLoads = new Queue<(string, LoadSceneMode, AsyncOperation)>();
 		internal static float levelLoadTime;
 
 		/// <summary>Simulated seconds per frame (unscaled); Time.deltaTime is this times Time.timeScale.</summary>
@@ -34,7 +32,7 @@ namespace UnityEngine.Hosting
 		/// <summary>Scene names by build index (for SceneManager.LoadScene(int)); the host may fill it.</summary>
 		public static readonly List<string> BuildScenes = new List<string>();
 		public static string ActiveScene = "";
-		public static bool SceneLoadPending { get { return pendingScene != null; } }
+		public static bool SceneLoadPending { get { return pendingLoads.Count > 0; } }
 		#endregion
 
 		#region Frame driver
@@ -65,7 +63,7 @@ namespace UnityEngine.Hosting
 			foreach (MonoBehaviour b in Running()) Call(b, "OnGUI");
 			ResumeCoroutines(c => c.Waiting is WaitForEndOfFrame);
 			RunDestroyQueue();
-			if (pendingScene != null) DoSceneLoad();
+			for (int n = pendingLoads.Count; n > 0; n--) DoSceneLoad();
 		}
 
 		public static void Run(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) RunFrame(); }
@@ -100,7 +98,7 @@ namespace UnityEngine.Hosting
 		{
 			foreach (GameObject go in Roots()) DestroyNow(go);
 			gameObjects.Clear(); assets.Clear(); coroutines.Clear(); invokers.Clear(); destroyQueue.Clear(); loadedScenes.Clear();
-			pendingScene = null; pendingOp = null; QuitRequested = false; ExitCode = 0; ActiveScene = "";
+			pendingLoads.Clear(); QuitRequested = false; ExitCode = 0; ActiveScene = "";
 			Time.frameCountValue = 0; Time.timeValue = Time.unscaledTimeValue = Time.fixedTimeValue = Time.deltaValue = Time.unscaledDeltaValue = 0f;
 			Time.timeScale = 1f; levelLoadTime = 0f;
 		}
@@ -509,10 +507,9 @@ namespace UnityEngine.Hosting
 		#region Scenes
 		internal static AsyncOperation RequestScene(string name, LoadSceneMode mode)
 		{
-			pendingScene = name;
-			pendingMode = mode;
-			pendingOp = new AsyncOperation();
-			return pendingOp;
+			AsyncOperation op = new AsyncOperation();
+			pendingLoads.Enqueue((name, mode, op));
+			return op;
 		}
 
 		/// <summary>Loads a scene now (the host's first scene): unloads the current one, then asks SceneLoader for the start class.</summary>
@@ -520,9 +517,7 @@ namespace UnityEngine.Hosting
 
 		static void DoSceneLoad()
 		{
-			string name = pendingScene;
-			AsyncOperation op = pendingOp;
-			pendingScene = null; pendingOp = null;
+			(string name, LoadSceneMode pendingMode, AsyncOperation op) = pendingLoads.Dequeue();
 			if (pendingMode == LoadSceneMode.Single)
 			{
 				foreach (GameObject go in Roots()) if (!go.dontDestroyOnLoad) DestroyNow(go);

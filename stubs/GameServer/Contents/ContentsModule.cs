@@ -21,13 +21,28 @@ namespace StandIn
 					long errorCode;
 					Obj request = Json.Deserialize(body == null ? "{}" : body.ToString(Newtonsoft.Json.Formatting.None)) as Obj;
 					Obj reply = service.Run(path, account.Contents, request, out errorCode);
+					// A quest reward's answer carries no asset: the new balance is pushed.
+					if (path == "/quest/apply" && errorCode == 0 && (long)reply["reward_val"] + (long)reply["bonus_reward_val"] > 0)
+						server.NotifyContents(account, ContentsService.ChangeMoneyNotify(account.Contents));
 					return new ContentsReply((int)errorCode, JToken.Parse(Json.Serialize(reply)));
 				});
 			}
 
 			server.Routes.Register(RemoteConfig.ConfigPath, delegate (System.Net.HttpListenerContext context)
 			{
-				HttpRoutes.Reply(context, 200, "application/json", RemoteConfig.Build(GameServer.Host, server.KlpPort, WebBase(server)));
+				HttpRoutes.Reply(context, 200, "application/json", RemoteConfig.Build(GameServer.Host, server.KlpPort, WebBase(server), server.ContentsBasePath));
+			});
+
+			// The asset-file server: a scene bundle ("<scene>.<version>.unity.android") is a plain file
+			// naming its scene; the player loads scenes by name.
+			server.Routes.Register(RemoteConfig.AssetsPath, delegate (System.Net.HttpListenerContext context)
+			{
+				string file = context.Request.Url.AbsolutePath.Substring(RemoteConfig.AssetsPath.Length);
+				int dot = file.IndexOf('.');
+				if (dot <= 0 || !file.EndsWith(".unity.android", System.StringComparison.Ordinal))
+					HttpRoutes.Reply(context, 404, "text/plain", "no asset " + file);
+				else
+					HttpRoutes.Reply(context, 200, "application/octet-stream", System.Text.Encoding.UTF8.GetBytes(file.Substring(0, dot)));
 			});
 		}
 

@@ -17,7 +17,7 @@ namespace StandIn
 		public const long ErrorUnknownCommand = 400;
 		public const long ErrorBadRequest = 500;
 
-		private static readonly string[] Machines = { "A001", "A002", "A003", "A004", "C001", "D001", "D002", "D005" };
+		private static readonly string[] Machines = { "A001", "A002", "A003", "A004", "B001", "C001", "D001", "D002", "D005", "E001", "F001", "G001", "G002", "H001" };
 		/// <summary>Spin loot of each pay line (the daily-bonus slot's seven lines).</summary>
 		private static readonly long[] DailyPayTable = { 100000, 50000, 30000, 20000, 10000, 5000, 2000 };
 		/// <summary>Multipliers (percent) a box can hold; a round has nine boxes.</summary>
@@ -383,6 +383,9 @@ namespace StandIn
 			};
 		}
 
+		/// <summary>
+		/// Three steps; a step is achieved below QuestStep, and stays the current one until its reward is paid.
+		/// </summary>
 		private Obj QuestInfo(ContentsAccount a, Obj q)
 		{
 			DateTime now = this.Now;
@@ -398,7 +401,7 @@ namespace StandIn
 			}
 			return new Obj
 			{
-				{ "quest_srl", 1L }, { "name", "Spin quest" }, { "total_reward_val", 110000L }, { "current_step", (long)a.QuestStep },
+				{ "quest_srl", 1L }, { "name", "Spin quest" }, { "total_reward_val", 110000L }, { "current_step", (long)Enumerable.Range(0, 3).Where(i => !a.QuestRewarded.Contains(i)).DefaultIfEmpty(2).First() },
 				{ "status", a.QuestFinished ? 1L : 0L }, { "start_date", Date(now.Date) }, { "end_date", Date(now.Date.AddDays(7)) }, { "steps", steps },
 			};
 		}

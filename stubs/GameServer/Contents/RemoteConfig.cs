@@ -11,11 +11,12 @@ namespace StandIn
 		/// <summary>Path of the contents base inside the HTTP server; commands follow it ("/contents/lobby").</summary>
 		public const string ContentsPath = "/contents";
 		public const string ConfigPath = "/config";
+		public const string AssetsPath = "/assets/";
 
 		/// <summary>
 		/// The config for a game server at klpHost:klpPort and web pages under webBase ("http://host:port").
 		/// </summary>
-		public static string Build(string klpHost, int klpPort, string webBase, string minVersion = "1.0.0")
+		public static string Build(string klpHost, int klpPort, string webBase, string contentsPath = ContentsPath, string minVersion = "1.0.0")
 		{
 			Obj server = new Obj { { "host", klpHost }, { "port", (long)klpPort }, { "timeout", 10L } };
 			Obj config = new Obj
@@ -24,8 +25,8 @@ namespace StandIn
 				{ "policyservers", new List<object> { new Obj(server) } },
 				{ "url", new Obj
 					{
-						{ "contents_server", webBase + ContentsPath },
-						{ "assetfile_server", webBase + "/assets/" },
+						{ "contents_server", webBase + contentsPath },
+						{ "assetfile_server", webBase + AssetsPath },
 						{ "exchange_url", webBase + "/exchange" },
 						{ "gamerating_url", webBase + "/gamerating" },
 						{ "premium_item", webBase + "/premium" },

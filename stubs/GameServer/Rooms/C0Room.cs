@@ -24,6 +24,8 @@ namespace StandIn.Rooms
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineC0; } }
 
+		protected override int SeatedState { get { return GameStateSpin; } }
+
 		List<int> BetMoneyTable { get { return this.data["betMoneyTable"].ToObject<List<int>>(); } }
 		int ReelCount { get { return (int)this.data["reelCount"]; } }
 		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }

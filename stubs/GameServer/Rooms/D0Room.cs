@@ -29,6 +29,8 @@ namespace StandIn.Rooms
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineD0; } }
 
+		protected override int SeatedState { get { return GameStateSpin; } }
+
 		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }
 
 		protected override void OnMachine(Account account, RoomFrame frame)

@@ -14,6 +14,10 @@ namespace StandIn.Rooms
 		/// <summary>GameState values the room sends (EVDALIX.Games.GameState).</summary>
 		public const int GameStateWaitCanPlay = 0x04000002;
 		public const int GameStateStart = 0x01000005;
+		/// <summary>GameState.GS_SPIN: a slot machine open for spins (C0 and D0 spin only in it or GS_FREESPIN).</summary>
+		public const int GameStateSpin = 0x01400001;
+		/// <summary>The game state a seated player gets.</summary>
+		protected virtual int SeatedState { get { return GameStateStart; } }
 		/// <summary>PlayerState.PS_WAIT and PS_PLAYING.</summary>
 		public const int PlayerWait = 0;
 		public const int PlayerPlaying = 0x101;
@@ -126,7 +130,7 @@ namespace StandIn.Rooms
 						NowDealerGSN = 0,
 						BettingBossGSN = 0,
 					});
-					this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._GameStateChange_Tag, new Msg_GameStateChange { State = GameStateStart, StateTime = 0, Data1 = 0, Data2 = 0 });
+					this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._GameStateChange_Tag, new Msg_GameStateChange { State = this.SeatedState, StateTime = 0, Data1 = 0, Data2 = 0 });
 					break;
 
 				case RoomADL.TAGID._ExitStandUp_Req_Tag:

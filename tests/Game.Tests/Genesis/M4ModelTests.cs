@@ -31,20 +31,12 @@ namespace Game.Tests.Genesis
 		}
 
 		[Fact]
-		public void BonusPropertiesPopulateFreeSpinsAndTheirSummaries()
+		public void AnArtifactWithoutClassTagIsRefused()
 		{
-			BonusData bonus = Read<BonusData>(
-				"{\"bonus_type\":\"FreeSpins\",\"properties\":{\"free_spins\":10,\"multiplier\":2,\"unknown\":\"x\"," +
-				"\"spin_summaries\":[{\"total_won_this_round\":40,\"retrigger_amount\":0," +
-				"\"reels\":[{\"position\":0,\"symbols\":[{\"index\":0,\"symbol\":\"WILD\",\"reel_position\":7}]}]}]}}");
+			System.Exception e = Assert.ThrowsAny<System.Exception>(() => Read<TriggerContainer>(
+				"{\"triggers\":[{\"symbol\":\"SCATTER\"}]}", new TriggerConverter()));
 
-			FreeSpinProperties free = bonus.Properties.PopulateArtifact<FreeSpinProperties>();
-
-			Assert.Equal(10, free.FreeSpins);
-			Assert.Equal(2, free.Multiplier);
-			Assert.Equal(40, free.SpinSummaries[0].TotalWonThisRound);
-			Assert.Equal("WILD", free.SpinSummaries[0].Reels[0].Symbols[0].Symbol);
-			Assert.Equal(7, free.SpinSummaries[0].Reels[0].Symbols[0].ReelPosition);
+			Assert.Contains("@class not found", e.ToString());
 		}
 	}
 }

@@ -263,7 +263,9 @@ namespace EVDALIX.Popup
 				
 			loadSceneTask = null;
 			
-			Close();
+			// The popup's own Close cancels (and with nothing left to cancel reports a failed
+			// download, which unloaded the game just entered); the loaded scene closes it plainly.
+			base.Close();
 		}
 		
 		private void UpdateProgress(float progress)

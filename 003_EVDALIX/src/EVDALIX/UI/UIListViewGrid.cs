@@ -55,6 +55,10 @@ namespace EVDALIX.UI
 		{
 			this.itemList.RemoveAll(x => x == null);
 
+			// The list view orders the items first; each then takes the cell of its place.
+			if (this.ListView != null)
+				this.ListView.OnSort();
+
 			for (int i = 0; i < this.itemList.Count; i++)
 			{
 				Transform t = this.itemList[i].transform;
@@ -62,9 +66,6 @@ namespace EVDALIX.UI
 			}
 
 			this.Culling(this.position);
-
-			if (this.ListView != null)
-				this.ListView.OnSort();
 		}
 
 		public void SetClip(float width, float height)

@@ -17,7 +17,7 @@ namespace EVDALIX.ELTATEC.SlotMachineE0
   {
     private SlotMachineE0_MatrixLineWin _matrixLineWin;
     private int _respinIndex;
-    private int _respinColumn;
+    private List<int> _respinColumn;
 
     public SlotMachineE0_MatrixLineWin MatrixLineWin
     {
@@ -45,7 +45,7 @@ namespace EVDALIX.ELTATEC.SlotMachineE0
       }
     }
 
-    public int RespinColumn
+    public List<int> RespinColumn
     {
       get
       {
@@ -107,9 +107,19 @@ namespace EVDALIX.ELTATEC.SlotMachineE0
             }
             break;
           case 3:
-            if (field.Type == TType.I32)
+            if (field.Type == TType.List)
             {
-              RespinColumn = iprot.ReadI32();
+              {
+                RespinColumn = new List<int>();
+                TList _list1 = iprot.ReadListBegin();
+                for (int _i1 = 0; _i1 < _list1.Count; ++_i1)
+                {
+                  int _elem1;
+                  _elem1 = iprot.ReadI32();
+                  RespinColumn.Add(_elem1);
+                }
+                iprot.ReadListEnd();
+              }
             }
             else
             {
@@ -148,13 +158,20 @@ namespace EVDALIX.ELTATEC.SlotMachineE0
         oprot.WriteI32(RespinIndex);
         oprot.WriteFieldEnd();
       }
-      if (__isset.respinColumn)
+      if (RespinColumn != null && __isset.respinColumn)
       {
         field.Name = "RespinColumn";
-        field.Type = TType.I32;
+        field.Type = TType.List;
         field.ID = 3;
         oprot.WriteFieldBegin(field);
-        oprot.WriteI32(RespinColumn);
+        {
+          oprot.WriteListBegin(new TList(TType.I32, RespinColumn.Count));
+          foreach (int _iter2 in RespinColumn)
+          {
+            oprot.WriteI32(_iter2);
+          }
+          oprot.WriteListEnd();
+        }
         oprot.WriteFieldEnd();
       }
       oprot.WriteFieldStop();
@@ -169,7 +186,7 @@ namespace EVDALIX.ELTATEC.SlotMachineE0
       __sb.Append(",RespinIndex: ");
       __sb.Append(RespinIndex);
       __sb.Append(",RespinColumn: ");
-      __sb.Append(RespinColumn);
+      __sb.Append(RespinColumn == null ? "<null>" : RespinColumn.ToString());
       __sb.Append(")");
       return __sb.ToString();
     }

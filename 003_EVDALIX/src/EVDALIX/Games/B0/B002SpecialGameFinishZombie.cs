@@ -2,6 +2,7 @@ using UnityEngine;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using EVDALIX.ELTATEC;
+using SlotMachineB0 = EVDALIX.ELTATEC.SlotMachineB0;
 
 namespace EVDALIX.Games.B0
 {

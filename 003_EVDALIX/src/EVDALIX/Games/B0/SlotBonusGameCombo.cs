@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using EasyTouch_Addon;
 using EVDALIX.UI;
 using EVDALIX.ELTATEC;
-using EVDALIX.Language;
-using EVDALIX.Localization;
+using SlotMachineB0 = EVDALIX.ELTATEC.SlotMachineB0;
 using EVDALIX.Tools;
 
 namespace EVDALIX.Games.B0

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX.UI;
-using EVDALIX.MemoryPool;
 using EVDALIX.Tools;
 
 namespace EVDALIX.Games.B0
@@ -73,6 +72,17 @@ namespace EVDALIX.Games.B0
             popupObject.SetActive(false);
             // The name must match a key that Create added, or the lookup throws.
             objectCache[popupObject.name].Push(popupObject);
+        }
+
+        /// <summary>
+        /// Puts away every popup still shown under root.
+        /// </summary>
+        public static void Clear(Transform root)
+        {
+            foreach (SlotBonusGameMoneyPopup popup in root.GetComponentsInChildren<SlotBonusGameMoneyPopup>())
+            {
+                Recycle(popup.gameObject);
+            }
         }
 
         /// <summary>

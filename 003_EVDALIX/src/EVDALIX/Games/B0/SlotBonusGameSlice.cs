@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EasyTouch_Addon;
-using EasyTouch_Addon.lit80.QuickLine;
 using EVDALIX.ELTATEC;
 using EVDALIX.UI;
 

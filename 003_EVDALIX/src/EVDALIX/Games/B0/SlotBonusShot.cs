@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 
 using EVDALIX.ELTATEC;
-using EVDALIX.ELTATEC.MessageGProtocol;
 using GameAdlGroupID = EVDALIX.ELTATEC.GameAdlGroupID;
 using TAGID = EVDALIX.ELTATEC.SlotMachineB0.TAGID;
 using SlotMachineB0_BonusItem = EVDALIX.ELTATEC.SlotMachineB0.SlotMachineB0_BonusItem;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Reflection;
-using EVDALIX.Resource;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 

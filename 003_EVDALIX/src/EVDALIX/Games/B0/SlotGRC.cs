@@ -4,14 +4,14 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Opencoding.Console;
 using UnityEngine;
 using EVDALIX.UI;
 using EVDALIX.DataPool;
-using EVDALIX.Resource;
 using EVDALIX.ELTATEC;
 using Thrift.Protocol;
 using EVDALIX.ELTATEC.SlotMachineB0;
+using Test = EVDALIX.ELTATEC.Test;
+using TAGID_Game = EVDALIX.ELTATEC.Game.TAGID;
 
 namespace EVDALIX.Games.B0
 {

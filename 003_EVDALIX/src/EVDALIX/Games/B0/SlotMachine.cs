@@ -1,5 +1,4 @@
 using EVDALIX.DataPool;
-using EVDALIX.Defines;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.Room;
 using EVDALIX.ELTATEC.SlotMachineB0;
@@ -1564,7 +1563,7 @@ namespace EVDALIX.Games.B0
                 AudioSource auidoSource = SingletonNetwork<SoundSystem>.Instance.PlaySoundEFX(bonusMadeSound);
                 yield return new WaitForSeconds(delay);
 
-                StartCoroutine(ResultBonus.PlayResult());
+                StartCoroutine(ResultBonus.PlayResult(true));
             }
             else
             {

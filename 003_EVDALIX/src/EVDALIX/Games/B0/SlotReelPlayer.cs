@@ -14,6 +14,13 @@ namespace EVDALIX.Games.B0
 	[AddComponentMenu("EVDALIX/SLOTS/B0/B000/Reel Player")]
 	public class SlotReelPlayer : UIBaseWidget
 	{
+		/// <summary>The special card kinds.</summary>
+		public enum Symbol
+		{
+			Scatter = SlotLogic.Special.Scatter,
+			Bonus = SlotLogic.Special.Bonus,
+		}
+
 		[SerializeField]
 		protected SlotReel[] reels;
 		

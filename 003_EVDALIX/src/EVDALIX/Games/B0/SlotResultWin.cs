@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using EVDALIX.UI;
-using EVDALIX.TEXTS;
 using EVDALIX.ELTATEC.SlotMachineB0;
 using EVDALIX.Tools;
 
@@ -88,6 +87,14 @@ namespace EVDALIX.Games.B0
             gameObject.SetActive(true);
             if (showingFx != null) showingFx.Play(clipName);
             rewardSpriteText.Money = rewardMoney;
+        }
+
+        /// <summary>
+        /// Stops the show clip, so a running PlayResult ends its wait and hides the popup.
+        /// </summary>
+        protected void OnClickClose()
+        {
+            if (showingFx != null) showingFx.Stop();
         }
 
         protected virtual void Update()

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using EVDALIX.UI;
-using EVDALIX.TEXTS;
-using EVDALIX.ELTATEC.Const;
 using EVDALIX.ELTATEC.SlotMachineB0;
 using EVDALIX.Tools;
 

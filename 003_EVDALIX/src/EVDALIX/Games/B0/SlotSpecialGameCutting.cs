@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using EVDALIX.UI;
-using EVDALIX.TEXTS;
 using EVDALIX.ELTATEC;
 using EVDALIX.Tools;
-using EVDALIX.ELTATEC.Const;
 using EVDALIX.ELTATEC.SlotMachineB0;
 
 namespace EVDALIX.Games.B0

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EVDALIX.UI;
-using EVDALIX.TEXTS;
 
 namespace EVDALIX.Games.B0
 {

@@ -1,4 +1,3 @@
-using EVDALIX.Net;
 using UnityEngine;
 
 namespace EVDALIX.Games.E0

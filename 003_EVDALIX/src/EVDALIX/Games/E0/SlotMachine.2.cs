@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EVDALIX.Sounds;
 using EVDALIX.Tools;
 
 namespace EVDALIX.Games.E0

@@ -2,17 +2,12 @@ namespace EVDALIX.Games.E0
 {
 	
 	using EVDALIX;
-	using EVDALIX.Define;
 	using EVDALIX.DataPool;
-   	using EVDALIX.Network;
-   	using EVDALIX.Protocols;
-   	using EVDALIX.Protocols.Command.G2C;
 	using EVDALIX.Tools;
 	using UnityEngine;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
-	using EVDALIX.Games.ComeOn;
 
 	public partial class SlotMachine : GameMain
 	{

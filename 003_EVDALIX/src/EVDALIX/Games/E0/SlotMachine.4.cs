@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Collections.Generic;
 using EVDALIX.ELTATEC;
+using Room = EVDALIX.ELTATEC.Room;
 
 namespace EVDALIX.Games.E0
 {
@@ -177,7 +178,9 @@ namespace EVDALIX.Games.E0
 					}
 				}
 					
-				Coroutine normalWinCount = StartCoroutine (normalWinMoneyCount(0f, true, winMoneyCount, true));
+				// The wheel's win is counted by MoneyCount (SlotMachine.6), which shows it, credits it and
+				// then takes the camera back (hideFreeSpinCount); normalWinMoneyCount only counts.
+				Coroutine normalWinCount = StartCoroutine (MoneyCount(winMoneyCount, true, true, false, 0f));
 			}
 			else if (curGameType == gameType.Match)
 			{
@@ -226,7 +229,7 @@ namespace EVDALIX.Games.E0
 			{
 				jackpotWin.SetActive (true);
 				AudioSource source2 = SingletonNetwork<SoundSystem>.Instance.PlaySoundEFX (jackPotWinSound, 0f, false, false, false, 1f, 1f);
-				Coroutine normalWinCount = StartCoroutine (normalWinMoneyCount(0f, false, curBetMoney * jackPotMulti, false));
+				Coroutine normalWinCount = StartCoroutine (MoneyCount(curBetMoney * jackPotMulti, false, false, false, 0f));
 			}
 		}
 

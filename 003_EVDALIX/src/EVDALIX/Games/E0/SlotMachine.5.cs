@@ -5,11 +5,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX.Games.E0;
-using KLPClient;
 using UnityEngine;
 using UnityEngine.UI;
-using EVDALIX.Protocol.Slot001;
-using EVDALIX.Protocol.Shared;
 
 namespace EVDALIX.Games.E0
 {
@@ -805,7 +802,7 @@ namespace EVDALIX.Games.E0
 							int result2 = 0;
 							for (int i = 1; i < reelDataNum-2; i++)
 							{
-								if (respinData[i] > -1) result2++;
+								if (respinData[i] > symbolList.None) result2++;
 							}
 
 							symbolNum[reelNum] = result2;

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using EVDALIX.Core;
 using EVDALIX.Tools;
 using GAF.Core;
 using UnityEngine;
@@ -78,7 +77,7 @@ namespace EVDALIX.Games.E0
 
 					for (int i = 0; i < reelTotalNum; i++)
 					{
-						madeSybolEffectMatch(i);
+						madeSybolEffectMatch(i, false);
 					}
 				}
 
@@ -134,7 +133,7 @@ namespace EVDALIX.Games.E0
 						endMatchTable = 4;
 						for (int i = 0; i < reelTotalNum; i++)
 						{
-							madeSybolEffectMatch(i);
+							madeSybolEffectMatch(i, false);
 						}
 					}
 				}
@@ -217,7 +216,7 @@ namespace EVDALIX.Games.E0
 				{
 					for (int i = 0; i < reelTotalNum; i++)
 					{
-						madeSybolEffectMatch(i);
+						madeSybolEffectMatch(i, false);
 					}
 
 					endMatchTable = -1;
@@ -233,7 +232,7 @@ namespace EVDALIX.Games.E0
 						}
 					}
 
-					invoke_continuePlay();
+					invoke_continuePlay(continueReelDelay);
 					yield break;
 				}
 				else

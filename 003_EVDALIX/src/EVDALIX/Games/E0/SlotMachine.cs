@@ -1,14 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EVDALIX.EventSystem;
 using EVDALIX.DataPool;
-using EVDALIX.MyRoom;
 
 using EVDALIX;
-using EVDALIX.Protocol;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineE0;
 using EVDALIX.UI;
+using SlotMachineE0 = EVDALIX.ELTATEC.SlotMachineE0;
+using Room = EVDALIX.ELTATEC.Room;
 
 namespace EVDALIX.Games.E0
 {
@@ -187,7 +186,9 @@ namespace EVDALIX.Games.E0
 
 		[SerializeField] protected int[] symbolNum = { 1, 2, 1};
         protected bool reelPlayCheck;
-        protected enum reelAction
+        // An older revision's action list; named apart so it no longer hides the top-level reelAction
+        // (SlotMachineE0Enum.cs) that all of the code uses.
+        protected enum reelActionV1
         {
             Respin,
             ContinueRespin,
@@ -206,7 +207,8 @@ namespace EVDALIX.Games.E0
 
         protected reelAction curReelAction = reelAction.Triple7MadeLine;
 
-        protected enum gameType
+        // As above: an older list, named apart from the top-level gameType the code uses.
+        protected enum gameTypeV1
         {
             TypeNone = 1,
             PlayType = 2,
@@ -262,7 +264,7 @@ namespace EVDALIX.Games.E0
         protected bool isStartRespin;
         protected bool isTwingkleOn;
         protected bool isQuake;
-        protected bool isPressButton;
+        // isPressButton is declared in SlotMachine.3.cs, beside its use.
         protected bool isSpinClick;
         protected float isSpinClickTime;
         protected bool isRespinActionStart;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using StateMachine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -7,9 +6,7 @@ using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineE0;
 using EVDALIX.DataPool;
 using EVDALIX.Tools;
-using EVDALIX.KLPSample.ReceiveHandlers;
 using System.Text.RegularExpressions;
-using TimeUtil = EVDALIX.Tools.TimeUtil;
 namespace EVDALIX.Games.E0
 {
 	public partial class SlotMachine
@@ -890,7 +887,8 @@ namespace EVDALIX.Games.E0
 			isStartSpin[myNumber - 1] = false;
 			eventReelPlay = false;
 
-			yield break;
+			// The reel motion itself, with its stop and result judging, is ReelMove1 (SlotMachine.5).
+			yield return StartCoroutine(ReelMove1(obj, rollingSpeed, 0f, myNumber, isRespin, startDelay));
 		}
 		protected IEnumerator doQuakeReelPlay(GameObject obj, int myNumber, float startDelay) {
 			yield return new WaitForSeconds(startDelay);

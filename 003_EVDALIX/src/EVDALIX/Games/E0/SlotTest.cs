@@ -1,5 +1,4 @@
 using EVDALIX;
-using EVDALIX.Data;
 using EVDALIX.Tools;
 using UnityEngine;
 using UnityEngine.UI;

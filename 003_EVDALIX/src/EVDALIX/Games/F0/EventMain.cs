@@ -100,8 +100,8 @@ namespace EVDALIX.Games.F0
 
 		public void StartEventChild()
 		{
-			// The index is counted from Event_1. Values outside the child array are ignored.
-			int index = (int)(this.SlotMachine.EventType - EventType.Event_1);
+			// The index is counted from the first event (Wild, "Event_1"). Values outside the child array are ignored.
+			int index = (int)(this.SlotMachine.EventType - EventType.Wild);
 			if (index >= this.eventChild.Length)
 				return;
 			if (index < 0)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using EVDALIX.Tools;
-using UnityEngine.SocialPlatforms;
 
 namespace EVDALIX.Games.F0
 {

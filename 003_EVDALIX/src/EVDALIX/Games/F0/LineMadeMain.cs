@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 
 using EVDALIX.Tools;
-using EVDALIX.Network;
 
 namespace EVDALIX.Games.F0
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using EVDALIX.UI;
-using EVDALIX.EventSystem;
 using EVDALIX.Tools;
 
 namespace EVDALIX.Games.F0

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EVDALIX.EventSystem;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 

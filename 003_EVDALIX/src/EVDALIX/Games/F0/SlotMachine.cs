@@ -1,17 +1,15 @@
 using UnityEngine;
 using Thrift.Protocol;
 using EVDALIX.ELTATEC;
-using EVDALIX.ELTATEC.CLIENT;
 using EVDALIX.ELTATEC.Room;
-using SampleLibrary;
 using EVDALIX.DataPool;
 using EVDALIX.Tools;
-using EVDALIX.Games.Tools;
 using EVDALIX.Popup;
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX.ELTATEC.SlotMachineF0;
 using SlotMachineF0 = EVDALIX.ELTATEC.SlotMachineF0;
+using GameAdlTagID = EVDALIX.ELTATEC.Game.TAGID;
 
 namespace EVDALIX.Games.F0
 {

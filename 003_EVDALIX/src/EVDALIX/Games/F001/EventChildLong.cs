@@ -47,7 +47,7 @@ namespace EVDALIX.Games.F001
 			}
 
 			endSymbolCount = 0;
-			SlotSound.Instance.PlaySound(SoundName.sfx_long_wild_name);
+			SlotSound.Instance.PlaySound(SoundName.RANDOM_BONUS_E2); // the long-wild event is event 2 (EventType.LongWild)
 		}
 
 		protected override IEnumerator ResetSymbols()

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EVDALIX.System;
 using System.ComponentModel;
 using EVDALIX.ELTATEC.SlotMachineG0;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using EVDALIX.System;
-using EVDALIX.Native.GAF;
 
 namespace EVDALIX.Games.G0
 {

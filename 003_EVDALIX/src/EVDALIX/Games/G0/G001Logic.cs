@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EVDALIX.System;
 
 namespace EVDALIX.Games.G0
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Reflection;
-using EVDALIX.System;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineG0;
 

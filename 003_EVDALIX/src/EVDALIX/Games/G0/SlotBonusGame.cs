@@ -127,7 +127,7 @@ namespace EVDALIX.Games.G0
             set;
         }
 
-        [DefaultValue(default(SlotBonusGameGroup))]
+        [DefaultValue(null)]
         public SlotBonusGameGroup ActiveGroup
         {
             get;

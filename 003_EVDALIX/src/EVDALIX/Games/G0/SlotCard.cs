@@ -1,7 +1,5 @@
 using unity = UnityEngine;
 using EVDALIX.Games.G0;
-using EVDALIX.Core;
-using EVDALIX.Data;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 

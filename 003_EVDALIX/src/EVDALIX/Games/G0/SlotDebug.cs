@@ -2,13 +2,10 @@ using unity = UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX;
-using EVDALIX.Networks.GRC;
-using EVDALIX.Networks;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 using EVDALIX.ELTATEC;
 using EVDALIX.Games;
-using GameAgent = EVDALIX.Games.GameAgent;
 
 ////////////////////////////////////////////////////
 // SlotDebug

@@ -11,6 +11,8 @@ namespace EVDALIX.Games.G0
     using EVDALIX.DataPool;
     using Thrift.Protocol;
     using SlotMachineG0 = EVDALIX.ELTATEC.SlotMachineG0;
+    using Test = EVDALIX.ELTATEC.Test;
+    using GameAdlGameTag = EVDALIX.ELTATEC.Game.TAGID;
 
     /// <summary>
     /// This acts as the local game server. With no server connection it answers reset, bet, spin

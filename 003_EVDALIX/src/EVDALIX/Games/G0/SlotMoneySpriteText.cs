@@ -1,8 +1,6 @@
 #pragma warning disable 109
 
-using FieldTools;
 
-using PlayerData;
 
 using EVDALIX.UI;
 using EVDALIX.Tools;

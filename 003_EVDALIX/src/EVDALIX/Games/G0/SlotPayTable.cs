@@ -1,6 +1,4 @@
-using FieldTools;
 
-using PlayerData;
 
 using System.Reflection;
 
@@ -10,7 +8,6 @@ using EVDALIX.Popup;
 
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace EVDALIX.Games.G0
 {

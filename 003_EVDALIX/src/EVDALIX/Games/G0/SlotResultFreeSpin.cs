@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Thrift.Collections;
 
-using EVDALIX.Channel;
 using EVDALIX.Tools;
 using EVDALIX.UI;
 
@@ -171,6 +170,14 @@ namespace EVDALIX.Games.G0
         {
             if (Input.GetKeyUp(KeyCode.Space))
                 OnClickClose();
+        }
+
+        /// <summary>
+        /// Stops the playing result clip, so a running PlayResult ends its wait and goes on.
+        /// </summary>
+        protected void OnClickClose()
+        {
+            if (showingFx != null)      showingFx.Stop();
         }
     }
 }

@@ -159,5 +159,14 @@ namespace EVDALIX.Games.G0
 			if (Input.GetKeyUp(KeyCode.Space))
 				OnClickClose();
 		}
+
+		/// <summary>
+		/// Stops the show clip, so a running PlayResult ends its wait and hides the panel.
+		/// </summary>
+		protected void OnClickClose ()
+		{
+			if (showingFx != null)
+				showingFx.Stop();
+		}
 	}
 }

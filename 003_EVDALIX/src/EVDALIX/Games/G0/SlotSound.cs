@@ -19,6 +19,11 @@ namespace EVDALIX.Games.G0
 		{
 			public AudioClip clip;
 			public float volume = 1.0f;
+
+			public AudioSource Play()
+			{
+				return SingletonNetwork<SoundSystem>.Instance.PlaySoundEFX(this.clip, 0f, false, false, false, this.volume);
+			}
 		}
 
 		[SerializeField] protected SoundInfo	introSound;

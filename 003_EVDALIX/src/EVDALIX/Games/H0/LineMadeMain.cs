@@ -1,4 +1,3 @@
-using EVDALIX.Games.InGame;
 using EVDALIX.Tools;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,7 +61,7 @@ namespace EVDALIX.Games.H0
 				lineMadeList[i].transform.localPosition = Vector3.zero;
 
 				lineMadeList[i].SetLineRule(lineRule);
-				lineMadeList[i].SetActive(false);
+				CommonTools.SetActive(lineMadeList[i], false);
 			}
 
 			scatterMadeList = Instantiate(this.lineMade);
@@ -71,7 +70,7 @@ namespace EVDALIX.Games.H0
 			// drives the symbols and the end event.
 			scatterMadeList.transform.localScale = Vector3.zero;
 			scatterMadeList.transform.localPosition = Vector3.zero;
-			scatterMadeList.SetActive(false);
+			CommonTools.SetActive(scatterMadeList, false);
 
 			madeSymbolList.Clear();
 		}
@@ -134,7 +133,7 @@ namespace EVDALIX.Games.H0
 		List<Symbol> SetupScatterSymbols()
 		{
 			List<Symbol> symbols = new List<Symbol>();
-			int check_count = (int)SymbolName.S007_SCATTER;
+			int check_count = (int)KindOfSymbol.Scatter;
 
 			for (int reel = 0; reel < this.SlotMachine.ReelCount; reel++)
 			{
@@ -146,7 +145,7 @@ namespace EVDALIX.Games.H0
 					if (symbolNum != check_count)
 						continue;
 
-					Symbol symbol = this.SlotDataPool.GetSymbol((int)ReelType.Free, symbolNum);
+					Symbol symbol = this.SlotDataPool.GetSymbol((int)ReelType.FreeSpin, symbolNum);
 					if (symbol)
 					{
 						Transform root = this.SlotDataPool.GetSymbolRoot(row, reel);
@@ -173,7 +172,7 @@ namespace EVDALIX.Games.H0
 			for (int reel = 1; reel < this.SlotMachine.ReelCount; reel++)
 			{
 				// Only row 2 is checked, starting at reel 1, matching SetupFreeSpinBonusFX.
-				if (SlotInfo.ResultSymbols[2, reel] == (int)SymbolName.S008_BONUS)
+				if (SlotInfo.ResultSymbols[2, reel] == (int)KindOfFreeSymbol.Scatter)
 					return true;
 			}
 
@@ -188,7 +187,7 @@ namespace EVDALIX.Games.H0
 			int cnt = 0;
 			for (int i = 1; i < this.SlotMachine.ReelCount; i++)
 			{
-				if (SlotInfo.ResultSymbols[2, i] != (int)SymbolName.S008_BONUS)
+				if (SlotInfo.ResultSymbols[2, i] != (int)KindOfFreeSymbol.Scatter)
 					continue;
 
 				// Reel index drops by 1 here, while ReelChild is offset by +1; the root lookup

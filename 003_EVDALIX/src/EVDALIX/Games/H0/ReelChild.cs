@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using EVDALIX.ELTATEC.Game;
-using EVDALIX.ELTATEC.Game.UGUITools;
 using EVDALIX.Tools;
 
 // 영웅 X

@@ -1,5 +1,6 @@
 using EVDALIX.DataPool;
 using EVDALIX.ELTATEC.Game;
+using EVDALIX.Tools;
 using EVDALIX.UI;
 using UnityEngine;
 using UnityEngine.Events;

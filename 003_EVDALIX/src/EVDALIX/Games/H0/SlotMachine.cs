@@ -6,6 +6,7 @@ using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
 using EVDALIX.Popup;
 using EVDALIX.Tools;
+using EventType = EVDALIX.Games.F0.EventType; // H0 is a fork of F0 and shares its event kinds
 
 namespace EVDALIX.Games.H0
 {
@@ -590,7 +591,7 @@ namespace EVDALIX.Games.H0
             if (NotEnoughMoney(SlotInfo.TotalBettingMoney))
             {
                 //현재 플레이어의 소지금액이 베팅금보다 적을 때 
-                LocalModeLogSystem.Instance.NotEnoughMoney(GameDataInfo.Instance.GetRoomID().RoomIDToMachine());
+                LocalModeLogSystem.Instance.NotEnoughMoney(GameTools.RoomIDToMachine(GameDataInfo.Instance.GetRoomID()));
                 return;
             }
 
@@ -614,7 +615,7 @@ namespace EVDALIX.Games.H0
 
             MyInfo.Instance.Balance -= SlotInfo.TotalBettingMoney;
 
-            LocalModeLogSystem.Instance.Spin(GameDataInfo.Instance.GetRoomID().RoomIDToMachine(), SlotInfo.CurrentBettingIndex, SlotInfo.BettingMoney.Length);
+            LocalModeLogSystem.Instance.Spin(GameTools.RoomIDToMachine(GameDataInfo.Instance.GetRoomID()), SlotInfo.CurrentBettingIndex, SlotInfo.BettingMoney.Length);
 
             CommonTools.Log(System.Reflection.MethodBase.GetCurrentMethod().Name, "...");
         }
@@ -882,6 +883,24 @@ namespace EVDALIX.Games.H0
             if (!UseLocalServer)
             {
                 GameNetwork.Send(groupID, (uint)tagID);
+            }
+            else
+            {
+                // Local spin (this branch was missing, so nothing answered a spin offline): the bet comes
+                // off, the multiplier and the reels are drawn and the pay line is paid by the local helpers.
+                PlayerMoney -= SlotInfo.TotalBettingMoney;
+                var msg = new ELTATEC.SlotMachineH0.SlotMachineH0_SpinAns();
+                msg.GameID = (int)ELTATEC.SlotMachineH0.SlotMachineH0_GameID.GID_PAID_SPIN;
+                msg.PaidSpin = new ELTATEC.SlotMachineH0.SlotMachineH0_PaidSpin();
+                msg.PaidSpin.MultiplierIndex = SlotInfo.GetSymbolRandom(ReelType.Multiple);
+                List<List<int>> matrix = new List<List<int>>();
+                SetLocalMatirx(ref matrix);
+                msg.PaidSpin.MatrixLineWin = new ELTATEC.SlotMachineH0.SlotMachineH0_MatrixLineWin();
+                msg.PaidSpin.MatrixLineWin.Matrix = matrix;
+                msg.PaidSpin.MatrixLineWin.LineWin = LocalResultLineWin(matrix, msg.PaidSpin.MultiplierIndex);
+                msg.WinLevel = SlotInfo.CheckWinLevel(msg.PaidSpin.MatrixLineWin.LineWin.Win);
+                msg.MoneyAfterSpin = PlayerMoney;
+                SendToClient(groupID, (uint)ELTATEC.SlotMachineH0.TAGID._SpinAns_Tag, msg);
             }
         }
 

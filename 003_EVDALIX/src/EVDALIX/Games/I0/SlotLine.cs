@@ -44,7 +44,7 @@ namespace EVDALIX.Games.I0
 			for ( int i = 0; i < this.reelCards.Count; i++ )
 			{
 				// Turns back on every reel card that was selected onto this line, then forgets it.
-				this.reelCards[ i ].SetActive(true);
+				CommonTools.SetActive(this.reelCards[ i ], true);
 			}
 			this.reelCards.Clear();
 		}
@@ -67,12 +67,12 @@ namespace EVDALIX.Games.I0
 		public void ResetLine()
 		{
 			this.keepShown = false;
-			this.SetActive( false );
+			CommonTools.SetActive( this, false );
 		}
 		
 		public float Activate()
 		{
-			this.SetActive( true );
+			CommonTools.SetActive( this, true );
 			return this.PlayAnimation("REELPLAYER.PayLine.Activate");
 		}
 		
@@ -82,7 +82,7 @@ namespace EVDALIX.Games.I0
 		/// </summary>
 		public float Show( bool keep )
 		{
-			this.SetActive( true );
+			CommonTools.SetActive( this, true );
 			
 			if ( keep )
 			{
@@ -102,7 +102,7 @@ namespace EVDALIX.Games.I0
 		
 		public void SelectCard( SlotCard card )
 		{
-			this.SetActive( true );
+			CommonTools.SetActive( this, true );
 			
 			SlotCard lineCard		= NGUITools.AddChild( gameObject, card.gameObject   ).GetComponent< SlotCard >();
 			// z = -1 places the copy in front of the reel card it was cloned from.
@@ -120,7 +120,7 @@ namespace EVDALIX.Games.I0
 		/// </summary>
 		public float PlayAnimation( string name )
 		{
-			return this.GetComponent<Animation>().PlayAnimation( name, 1.0f );
+			return CommonTools.PlayAnimation( this.GetComponent<Animation>(), name, 1.0f );
 		}
 	}
 }

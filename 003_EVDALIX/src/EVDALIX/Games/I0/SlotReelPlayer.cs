@@ -276,7 +276,8 @@ namespace EVDALIX.Games.I0
 				}
 				if(reelSlideProperties[i].eSlideType == ReelSlideProperties.E_SlideType.eUp)
 				{
-					SoundSystem.Instance.PlayEFX("UI_FX/26_Slide_Reel_Start_Win");
+					// The sound system plays clips; the slide sound is loaded from its resource path.
+					SoundSystem.Instance.PlaySoundEFX((AudioClip)Resources.Load("UI_FX/26_Slide_Reel_Start_Win", typeof(AudioClip)));
 					Reels.SlideReelUp(reelSlideProperties[i].iReelId, reelSlideProperties[i].iStartIdx, reelSlideProperties[i].iMoveCount);
 
 				}

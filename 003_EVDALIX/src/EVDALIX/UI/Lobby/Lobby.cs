@@ -32,7 +32,11 @@ namespace EVDALIX.UI.Lobby
 			PopupLoading.Show(false);
 
 			this.SetupUI();
-			this.ShowEntryPopups();
+
+			// On the first entry the lobby's answers are still on their way: the popups then wait for
+			// the daily bonus answer, the last of them.
+			if (Singleton<DailyBonusInfo>.Instance.PayTable.Count > 0)
+				this.ShowEntryPopups();
 		}
 
 		private void OnEnable()
@@ -115,26 +119,52 @@ namespace EVDALIX.UI.Lobby
 		}
 
 		/// <summary>
-		/// Shows on entry, one after another, what waits for the player.
+		/// Shows on entry, one after another, what waits for the player: the next one opens when the
+		/// one before it closes.
 		/// </summary>
 		private void ShowEntryPopups()
 		{
 			if (!SingletonNetwork<SessionConnection>.Instance.CheckOnlineMode())
 				return;
 
-			if (PopupDailyBonus.Create() != null)
-				return;
+			while (this.entryStep < EntryBanners)
+			{
+				PopupBase popup = null;
+				switch (this.entryStep++)
+				{
+				case 0: popup = PopupDailyBonus.Create(); break;
+				case 1: popup = PopupChargeup.Create(false); break;
+				case 2: popup = PopupReview.Create(false); break;
+				case 3: popup = PopupPromotion.Create(); break;
+				}
 
-			if (PopupChargeup.Create(false) != null)
-				return;
+				if (popup != null)
+				{
+					this.entryPopup = popup;
+					popup.ActionClose += this.OnEntryPopupClosed;
+					return;
+				}
+			}
 
-			if (PopupReview.Create(false) != null)
-				return;
+			if (this.entryStep == EntryBanners)
+			{
+				this.entryStep++;
+				SingletonNetwork<BannerSystem>.Instance.Show();
+			}
+		}
 
-			if (PopupPromotion.Create() != null)
-				return;
+		private const int EntryBanners = 4;
+		private int entryStep;
+		private PopupBase entryPopup;
 
-			SingletonNetwork<BannerSystem>.Instance.Show();
+		private void OnEntryPopupClosed()
+		{
+			if (this.entryPopup != null)
+				this.entryPopup.ActionClose -= this.OnEntryPopupClosed;
+			this.entryPopup = null;
+
+			if (this != null)
+				this.ShowEntryPopups();
 		}
 
 		#region - Time Bonus -
@@ -191,7 +221,11 @@ namespace EVDALIX.UI.Lobby
 
 		private void OnDailyBonusInfo(object message)
 		{
-			PopupDailyBonus.Create();
+			if (this.entryPopup != null)
+				return;
+
+			this.entryStep = 0;
+			this.ShowEntryPopups();
 		}
 
 		private void OnPromotionInfo(object message)

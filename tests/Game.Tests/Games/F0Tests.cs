@@ -1,0 +1,146 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EVDALIX;
+using EVDALIX.DataPool;
+using EVDALIX.Games;
+using Newtonsoft.Json.Linq;
+using Player;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+using System;
+using System.Diagnostics;
+using System.Threading;
+using EVDALIX.ELTATEC;
+using EVDALIX.ELTATEC.SlotMachineF0;
+using StandIn;
+using F0 = EVDALIX.Games.F0;
+using F0State = EVDALIX.Games.F0.SlotMachineF0State;
+
+namespace Game.Tests.Games
+{
+	/// <summary>The F0 machine (JellyBear, MACHINE-F001) in local mode: it sits down, resets and spins through its own local server.</summary>
+	[Collection("Engine")]
+	public class F0Tests
+	{
+		const long Balance = 1000000;
+
+		static void LoadScene(string name)
+		{
+			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
+			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
+			System.Type start = PlayerHost.FindStartClass(name);
+			if (start != null) new GameObject(start.Name).AddComponent(start);
+		}
+
+		[Fact]
+		public void F0_local_spin_pays_its_lines_by_the_pay_table()
+		{
+			Game.Tests.Shell.StartupTests.UseGame();
+			Singleton<KLPConnector>.Instance.Disconnect();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+			Singleton<MyInfo>.Instance.Balance = Balance;
+			EngineLoop.SceneLoader = LoadScene;
+			SingletonNetwork<Session>.Instance.CurrentState = Session.State.LocalMode;
+			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, 1));
+			F0.SlotMachine machine = null;
+			Assert.True(EngineLoop.RunUntil(() => (machine = GameMain.Instance as F0.SlotMachine) != null && machine.State == F0State.SMF0S_Reset, 100));
+			Assert.Equal(Balance, machine.PlayerMoney);
+			F0.SlotInfo info = F0.SlotInfo.Instance;
+			Assert.Equal(50, info.BettingLineCount);
+			long bet = info.TotalBettingMoney;
+
+			machine.OnClickSpin();
+			Assert.True(EngineLoop.RunUntil(() => machine.State == F0State.SMF0S_Spin, 100));
+
+			// Pays by the lines and the pay table of the data file: wild 8 stands in, three or more from the left.
+			JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Resources.RootPath, "Games", "F0", "SlotInfo.json")));
+			List<List<int>> matrix = info.NormSpin.Matrix;
+			long expected = 0;
+			int lines = 0;
+			foreach (JToken line in data["lineRule"])
+			{
+				int[] row = line["index"].ToObject<int[]>();
+				int symbol = matrix[0][row[0]], run = 1;
+				while (run < 5 && (symbol == 8 || matrix[run][row[run]] == symbol || matrix[run][row[run]] == 8) && symbol != 9 && symbol != 10)
+				{
+					if (symbol == 8) symbol = matrix[run][row[run]];
+					run++;
+				}
+				if (run >= 3 && symbol != 9 && symbol != 10) { expected += (int)data["payTable"][symbol]["index"][run - 1] * info.BettingMoneyPerLine; lines++; }
+			}
+			Assert.Equal(expected, machine.RewardMoney);
+			Assert.Equal(lines, info.ResultRank.Count);
+			Assert.Equal(Balance - bet + expected, machine.PlayerMoney);
+			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+
+			machine.ExitGame();
+			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
+		}
+
+		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
+		static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds) return false;
+				EngineLoop.RunFrame();
+				Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void F0_online_three_scatters_start_the_free_spins_the_server_pays()
+		{
+			GameServer server = new GameServer();
+			server.Start(0, 0);
+			Game.Tests.Shell.StartupTests.UseGame();
+			Singleton<KLPConnector>.Instance.Disconnect();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+			try
+			{
+				UnityEngine.PlayerPrefs.DeleteAll();
+				EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + server.HttpPort + RemoteConfig.ConfigPath;
+				EngineLoop.SceneLoader = LoadScene;
+				EngineLoop.LoadScene("Startup");
+				Assert.True(RunUntil(() => Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive));
+				Account account;
+				lock (server.Sync) account = server.AccountFor(MyInfo.Instance.AccessToken);
+
+				Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, 1));
+				F0.SlotMachine machine = null;
+				Assert.True(RunUntil(() => (machine = GameMain.Instance as F0.SlotMachine) != null && machine.State == F0State.SMF0S_Reset));
+				lock (server.Sync) Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
+				long before = Singleton<MyInfo>.Instance.Balance;
+				long bet = F0.SlotInfo.Instance.TotalBettingMoney;
+
+				// Reel by reel, four rows each: scatters (9) on reels 0 to 2, nothing else lines up.
+				GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)EVDALIX.ELTATEC.Test.Test.MsgTag.Set_Deck, new EVDALIX.ELTATEC.Test.Msg_TestSetDeck { Deck = "9012" + "3945" + "6709" + "1234" + "5670" });
+				machine.OnClickSpin();
+				Assert.True(RunUntil(() => machine.State == F0State.SMF0S_Spin));
+
+				Assert.Equal(F0.FreeSpinState.Start, machine.FreeSpinState);
+				Assert.Equal(5, machine.FreeSpinCount);
+				Assert.Equal(2, machine.FreeSpinMultiple);
+				long free = F0.SlotInfo.Instance.FreeSpins.Sum(s => s.TotalWin) * 2;
+				lock (server.Sync) Assert.Equal(before - bet + machine.RewardMoney + free, account.Balance);
+				lock (server.Sync) Assert.Equal(account.Balance, machine.PlayerMoney);
+
+				// Mid-spin the exit asks first (the reels' animation events are not played here): the player says OK.
+				machine.ExitGame();
+				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickOK");
+				Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby"));
+			}
+			finally
+			{
+				Singleton<KLPConnector>.Instance.Disconnect();
+				EngineLoop.SceneLoader = null;
+				Game.Tests.Shell.StartupTests.ResetWorld();
+				server.Stop();
+			}
+		}
+	}
+}

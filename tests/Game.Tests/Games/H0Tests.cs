@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using EVDALIX;
+using EVDALIX.DataPool;
+using EVDALIX.Games;
+using Newtonsoft.Json.Linq;
+using Player;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+using System;
+using System.Diagnostics;
+using System.Threading;
+using EVDALIX.ELTATEC;
+using StandIn;
+using H0 = EVDALIX.Games.H0;
+using H0State = EVDALIX.Games.H0.SlotMachineH0State;
+
+namespace Game.Tests.Games
+{
+	/// <summary>The H0 machine (MACHINE-H001) in local mode: it sits down, resets and spins through its own local server.</summary>
+	[Collection("Engine")]
+	public class H0Tests
+	{
+		const long Balance = 1000000;
+
+		static void LoadScene(string name)
+		{
+			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
+			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
+			System.Type start = PlayerHost.FindStartClass(name);
+			if (start != null) new GameObject(start.Name).AddComponent(start);
+		}
+
+		/// <summary>
+		/// The pay of the line (row 2 of the three reels) by the data file: the first symbol other than a blank or a
+		/// wild leads, three alike (wilds count) pay its row, mixed bars the any-bar row, cherries by their count.
+		/// </summary>
+		static long Pay(JObject data, List<List<int>> matrix, int multiIndex, int betPerLine)
+		{
+			int lead = 0, alike = 0, cherries = 0;
+			bool anyBar = false;
+			foreach (int kind in matrix.Select(reel => reel[2]))
+			{
+				bool bar = kind >= 2 && kind <= 4;
+				if (kind == 0) continue;
+				if (lead == 0 && kind != 6) lead = kind;
+				if (kind == 1) cherries++;
+				else if (kind == 6 || kind == lead) alike++;
+				else if (bar && lead >= 2 && lead <= 4) { alike++; anyBar = true; }
+			}
+			if (alike < 3 && cherries == 0) return 0;
+			JToken row = anyBar ? data["anyBarPayInfo"] : cherries > 0 ? data["payInfo"][1] : data["payInfo"][lead];
+			return (long)(int)row["rewards"][(anyBar || cherries == 0 ? alike : cherries) - 1] * betPerLine * (multiIndex + 1);
+		}
+
+		[Fact]
+		public void H0_local_spin_pays_its_line_by_the_pay_table()
+		{
+			Game.Tests.Shell.StartupTests.UseGame();
+			Singleton<KLPConnector>.Instance.Disconnect();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+			Singleton<MyInfo>.Instance.Balance = Balance;
+			EngineLoop.SceneLoader = LoadScene;
+			SingletonNetwork<Session>.Instance.CurrentState = Session.State.LocalMode;
+			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, 1));
+			H0.SlotMachine machine = null;
+			Assert.True(EngineLoop.RunUntil(() => (machine = GameMain.Instance as H0.SlotMachine) != null && machine.State == H0State.SMH0S_Reset, 100));
+			H0.SlotInfo info = H0.SlotInfo.Instance;
+			long bet = info.TotalBettingMoney;
+
+			machine.OnClickSpin();
+			Assert.True(EngineLoop.RunUntil(() => machine.State == H0State.SMH0S_Spin, 100));
+
+			JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Resources.RootPath, "Games", "H0", "SlotInfo.json")));
+			long expected = Pay(data, info.PaidSpin.MatrixLineWin.Matrix, info.PaidSpin.MultiplierIndex, info.BettingMoneyPerLine);
+			Assert.Equal(expected, machine.RewardMoney);
+			Assert.Equal(Balance - bet + expected, machine.PlayerMoney);
+			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+
+			machine.ExitGame();
+			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
+		}
+
+		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
+		static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds) return false;
+				EngineLoop.RunFrame();
+				Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void H0_online_three_sevens_pay_the_line_and_start_the_free_spins_the_server_pays()
+		{
+			GameServer server = new GameServer();
+			server.Start(0, 0);
+			Game.Tests.Shell.StartupTests.UseGame();
+			Singleton<KLPConnector>.Instance.Disconnect();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+			try
+			{
+				UnityEngine.PlayerPrefs.DeleteAll();
+				EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + server.HttpPort + RemoteConfig.ConfigPath;
+				EngineLoop.SceneLoader = LoadScene;
+				EngineLoop.LoadScene("Startup");
+				Assert.True(RunUntil(() => Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive));
+				Account account;
+				lock (server.Sync) account = server.AccountFor(MyInfo.Instance.AccessToken);
+
+				Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, 1));
+				H0.SlotMachine machine = null;
+				Assert.True(RunUntil(() => (machine = GameMain.Instance as H0.SlotMachine) != null && machine.State == H0State.SMH0S_Reset));
+				long before = Singleton<MyInfo>.Instance.Balance;
+				lock (server.Sync) Assert.Equal(account.Balance, before);
+				H0.SlotInfo info = H0.SlotInfo.Instance;
+				long bet = info.TotalBettingMoney;
+
+				// The pay line of the three reels: three sevens (5).
+				GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)EVDALIX.ELTATEC.Test.Test.MsgTag.Set_Deck, new EVDALIX.ELTATEC.Test.Msg_TestSetDeck { Deck = "555" });
+				machine.OnClickSpin();
+				Assert.True(RunUntil(() => machine.State == H0State.SMH0S_Spin));
+
+				JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Resources.RootPath, "Games", "H0", "SlotInfo.json")));
+				Assert.Equal(Pay(data, info.PaidSpin.MatrixLineWin.Matrix, info.PaidSpin.MultiplierIndex, info.BettingMoneyPerLine), machine.RewardMoney);
+				Assert.True(machine.RewardMoney > 0);
+				Assert.Equal(H0.FreeSpinState.Start, machine.FreeSpinState);
+				Assert.Equal((int)data["rules"]["freeSpinCount"], machine.FreeSpinCount);
+				long free = info.FreeSpins.Sum(s => s.MatrixLineWin.LineWin.Win);
+				lock (server.Sync) Assert.Equal(before - bet + machine.RewardMoney + free, account.Balance);
+				lock (server.Sync) Assert.Equal(account.Balance, machine.PlayerMoney);
+
+				// Mid-spin the exit asks first (the reels' animation events are not played here): the player says OK.
+				machine.ExitGame();
+				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickOK");
+				Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby"));
+			}
+			finally
+			{
+				Singleton<KLPConnector>.Instance.Disconnect();
+				EngineLoop.SceneLoader = null;
+				Game.Tests.Shell.StartupTests.ResetWorld();
+				server.Stop();
+			}
+		}
+	}
+}

@@ -1,0 +1,283 @@
+using System;
+using System.Linq;
+using EVDALIX;
+using EVDALIX.DataPool;
+using EVDALIX.Popup;
+using Player;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Environment = EVDALIX.Environment;
+using Lobby = EVDALIX.UI.Lobby.Lobby;
+
+namespace Game.Tests.Shell
+{
+	// Kept across scene loads: calls Reached once the condition holds, then quits the player.
+	public class ShellProbe : MonoBehaviour
+	{
+		public static Func<bool> Until;
+		public static Action Reached;
+		public static bool Done;
+
+		void Update()
+		{
+			if (Done || Until == null || !Until())
+				return;
+			Action reached = Reached;
+			Reached = null;
+			if (reached != null)
+				reached();
+			if (Reached == null)
+			{
+				Done = true;
+				Application.Quit();
+			}
+		}
+	}
+
+	// Start class of the scene "LocalLobbyStart": goes to the offline lobby at once.
+	public class LocalLobbyStart : MonoBehaviour
+	{
+		void Start()
+		{
+			SessionConnection.Instance.LoadLocalLobby();
+		}
+	}
+
+	[Collection("Engine")]
+	public class StartupTests
+	{
+		// The game's assembly answers the scene loads; its Resources are found from this source file
+		// when the build output lies outside the repository.
+		internal static void UseGame([System.Runtime.CompilerServices.CallerFilePath] string source = "")
+		{
+			if (!PlayerHost.SearchAssemblies.Contains(typeof(Session).Assembly))
+				PlayerHost.SearchAssemblies.Add(typeof(Session).Assembly);
+			if (!System.IO.Directory.Exists(UnityEngine.Resources.RootPath))
+				System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(source), "../../../003_EVDALIX/Resources")));
+		}
+
+		// Starts the Startup scene (paced in real time: the config, the sign-in and the game server are
+		// real loopback traffic) and stops when the probe is done or after the given seconds.
+		static void RunStartup(string configUrl, Func<bool> until, Action reached, float seconds, bool paced = true)
+		{
+			UseGame();
+			ResetWorld();
+			UnityEngine.PlayerPrefs.DeleteAll();
+			ShellProbe.Done = false;
+			ShellProbe.Until = until;
+			ShellProbe.Reached = reached;
+			GameObject probe = new GameObject("ShellProbe");
+			probe.AddComponent<ShellProbe>();
+			UnityEngine.Object.DontDestroyOnLoad(probe);
+
+			Environment.Instance.TargetProperty.ConfigURL = configUrl;
+			PlayerHost.Run("Startup", (int)(seconds * 30f), 1f / 30f, paced);
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
+		}
+
+		// A new engine world. The game never destroys its systems, but the reset does: the connector
+		// (a plain object) drops their event handlers, and SessionConnection, whose OnDestroy keeps its
+		// instance, is forgotten so that the next start-up makes a new one.
+		internal static void ResetWorld()
+		{
+			EngineLoop.Reset();
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.SetKLPEventHandler(null);
+			typeof(SingletonNetwork<SessionConnection>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		}
+
+		static ELTATEC.IKLPEvent NextEvent(ELTATEC.IKLPClient client)
+		{
+			for (int i = 0; i < 500; i++)
+			{
+				ELTATEC.IKLPEvent klpEvent = client.PopEvent();
+				if (klpEvent != null)
+					return klpEvent;
+				System.Threading.Thread.Sleep(10);
+			}
+			throw new TimeoutException("no KLP event");
+		}
+
+		static bool InLobby()
+		{
+			return Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && Lobby.IsActive;
+		}
+
+		static StandIn.GameServer StartServer()
+		{
+			StandIn.GameServer server = new StandIn.GameServer();
+			server.Start(0, 0);
+			return server;
+		}
+
+		static string ConfigUrl(StandIn.GameServer server)
+		{
+			return "http://" + StandIn.GameServer.Host + ":" + server.HttpPort + StandIn.RemoteConfig.ConfigPath;
+		}
+
+		[Fact]
+		public void Startup_reaches_the_lobby_with_my_info_from_the_lobby_answer()
+		{
+			StandIn.GameServer server = StartServer();
+			try
+			{
+				long balance = -1;
+				string[] slots = null;
+				RunStartup(ConfigUrl(server), InLobby, () =>
+				{
+					balance = Singleton<MyInfo>.Instance.Balance;
+					slots = Singleton<SlotInfo>.Instance.SlotDatas.Keys.ToArray();
+				}, 20f);
+
+				Assert.True(ShellProbe.Done, "the start-up did not reach the lobby");
+				lock (server.Sync)
+					Assert.Equal(server.AccountFor(Singleton<MyInfo>.Instance.AccessToken).Balance, balance);
+				Assert.Contains("A001", slots);
+				Assert.Equal("Lobby", EngineLoop.ActiveScene);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void A_config_that_cannot_be_loaded_ends_in_the_config_lost_message_and_quit()
+		{
+			StandIn.GameServer server = StartServer();
+			string url = ConfigUrl(server);
+			server.Stop();
+
+			string shown = null;
+			RunStartup(url, () => PopupMessage.IsVisible, () => { shown = PopupMessage.Instance.MessageText; ShellProbe.Reached = () => { }; }, 30f, false);
+
+			Assert.Equal(LocalizationSystem.Instance.Localize("POPUP.MESSAGE.ConfigLost"), shown);
+			Assert.True(EngineLoop.QuitRequested, "the player did not quit");
+		}
+
+		[Fact]
+		public void A_duplicate_login_retries_with_kick_out()
+		{
+			StandIn.GameServer server = StartServer();
+			ELTATEC.IKLPClient other = ELTATEC.KLPClient.CreateClient();
+			try
+			{
+				RunStartup(ConfigUrl(server), InLobby, null, 20f);
+				Assert.True(ShellProbe.Done);
+				string token = Singleton<MyInfo>.Instance.AccessToken;
+				StandIn.Account account;
+				lock (server.Sync)
+					account = server.AccountFor(token);
+
+				// Another device signs in with the same account and stays connected.
+				Assert.True(other.Connect(StandIn.GameServer.Host, server.KlpPort));
+				Assert.Equal(ELTATEC.KLPEventType.Connected, NextEvent(other).EventType);
+				JObject info = new JObject(new JProperty("selledor", token), new JProperty("asset_req_kick", "yes"), new JProperty("udid", "other-device"));
+				ELTATEC.ReqLogin login = new ELTATEC.ReqLogin();
+				login.SSN = ELTATEC.SSN.Selledor2;
+				login.MembershipType = ELTATEC.MembershipType.BribevelLoginYYYYMMDD;
+				login.MemberInfo = "ver2|" + info.ToString(Newtonsoft.Json.Formatting.None);
+				Assert.True(other.Send(login));
+				Assert.IsType<ELTATEC.AnsLogin>(NextEvent(other).Message);
+				StandIn.KlpSession first;
+				lock (server.Sync)
+					first = account.Session;
+				Assert.NotNull(first);
+
+				// The game's login is refused as a duplicate, then retried with kick-out.
+				RunStartup(ConfigUrl(server), InLobby, null, 20f);
+
+				Assert.True(ShellProbe.Done, "the second start-up did not reach the lobby");
+				lock (server.Sync)
+					Assert.NotSame(first, account.Session);
+			}
+			finally
+			{
+				other.Close(false);
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void Claiming_a_gift_raises_the_balance_by_the_gift()
+		{
+			StandIn.GameServer server = StartServer();
+			try
+			{
+				long before = 0, reward = 0, after = 0;
+				RunStartup(ConfigUrl(server), InLobby, () =>
+				{
+					GiftData gift = Singleton<GiftInfo>.Instance.GiftDatas.Values.First();
+					before = Singleton<MyInfo>.Instance.Balance;
+					reward = gift.Reward;
+					bool claimed = false;
+					SessionService.Instance.ActionClaimGift += (message) => claimed = true;
+					PopupInventory.Create().ClaimGift(gift.Serial);
+					ShellProbe.Until = () => claimed;
+					ShellProbe.Reached = () => after = Singleton<MyInfo>.Instance.Balance;
+				}, 25f);
+
+				Assert.True(ShellProbe.Done, "no claim answer");
+				Assert.True(reward > 0);
+				Assert.Equal(before + reward, after);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void Picking_a_daily_bonus_box_raises_the_balance_by_the_loot_and_its_multiplier()
+		{
+			StandIn.GameServer server = StartServer();
+			try
+			{
+				long before = 0, after = 0;
+				DailyBonusInfo.Claim claim = null;
+				RunStartup(ConfigUrl(server), () => InLobby() && PopupDailyBonus.IsVisible, () =>
+				{
+					before = Singleton<MyInfo>.Instance.Balance;
+					bool claimed = false;
+					SessionService.Instance.ActionClaimDailyBonus += (message) => claimed = true;
+					// A tap on the fourth box of the entry popup.
+					PopupDailyBonus.Instance.transform.Find("boxes/box3").gameObject.SendMessage("OnClick");
+					ShellProbe.Until = () => claimed;
+					ShellProbe.Reached = () =>
+					{
+						after = Singleton<MyInfo>.Instance.Balance;
+						claim = Singleton<DailyBonusInfo>.Instance.ClaimInfo;
+					};
+				}, 25f);
+
+				Assert.True(ShellProbe.Done, "no daily bonus claim answer");
+				Assert.Equal(3, claim.Index);
+				Assert.Equal(before + claim.SpinLoot + claim.SpinLoot * claim.Multiplier / 100, after);
+			}
+			finally
+			{
+				server.Stop();
+			}
+		}
+
+		[Fact]
+		public void Local_mode_reaches_the_local_lobby_without_a_server()
+		{
+			UseGame();
+			ResetWorld();
+			ShellProbe.Done = false;
+			ShellProbe.Until = () => Lobby.IsActive && !PopupLoading.IsVisible;
+			ShellProbe.Reached = null;
+			GameObject probe = new GameObject("ShellProbe");
+			probe.AddComponent<ShellProbe>();
+			UnityEngine.Object.DontDestroyOnLoad(probe);
+			PlayerHost.SearchAssemblies.Add(typeof(LocalLobbyStart).Assembly);
+
+			PlayerHost.Run("LocalLobbyStart", 300, 1f / 30f, false);
+
+			Assert.True(ShellProbe.Done, "the local lobby was not loaded");
+			Assert.Equal(new[] { "A002" }, Singleton<SlotInfo>.Instance.SlotDatas.Keys.ToArray());
+		}
+	}
+}
