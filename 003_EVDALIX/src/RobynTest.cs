@@ -1,6 +1,5 @@
 using Genesis.M4.Web.Client;
 using Genesis.M4.Events;
-using Genesis.M4.Web.DTO;
 using Genesis.M4.BusinessLogic;
 using System;
 using Genesis.UnitTests.Server;

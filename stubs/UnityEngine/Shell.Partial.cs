@@ -50,10 +50,6 @@ namespace UnityEngine
 		{
 			get
 			{
-				// A frame that asks after a pending download lasts at least its real length: a player running
-				// frames faster than real time (--fast) does not outrun the network.
-				if (this.request != null && !this.request.IsCompleted)
-					((IAsyncResult)this.request).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(Mathf.Clamp(Time.deltaTime, 0f, 0.1f)));
 				this.Finish();
 				return this.request == null || this.request.IsCompleted;
 			}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EVDALIX.Commands;
 
 namespace Genesis.Demo
 {

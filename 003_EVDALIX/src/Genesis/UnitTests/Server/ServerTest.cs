@@ -1,4 +1,3 @@
-using Genesis.M4.Web.DTO;
 using Genesis.M4.Web.Client;
 
 using UnityEngine;

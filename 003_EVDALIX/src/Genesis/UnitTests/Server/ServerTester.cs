@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Genesis.M4.Web.Client;
 using Genesis.M4.BusinessLogic;
-using Genesis.M4.Web.DTO;
 using Genesis.UnitTests.Server;
 
 using UnityEngine;
