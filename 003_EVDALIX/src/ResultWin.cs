@@ -99,7 +99,7 @@ public class ResultWin : LinkedEventBase {
     }
 
     public void PlayCoinSound() {
-        AudioSource audioClip = EVDALIX.SingletonNetwork<EVDALIX.SoundSystem>.Instance.PlaySoundEFX(rewardSound, isLoop: true);
+        AudioSource audioClip = EVDALIX.SingletonNetwork<EVDALIX.SoundSystem>.Instance.PlaySoundEFX(rewardSound, loop: true);
     }
 
     public void StopCoinSound() {

@@ -212,22 +212,34 @@ namespace UnityEngine.Hosting
 			return t;
 		}
 
-		// Brings the behaviours of go (and its children) in line with its active-in-hierarchy state.
+		// Brings the behaviours of go (and its children) in line with its active-in-hierarchy state. As in Unity, the whole
+		// hierarchy is marked first, so an Awake or OnEnable finds the active children of its object.
 		internal static void RefreshActive(GameObject go)
+		{
+			List<GameObject> changed = new List<GameObject>();
+			MarkActive(go, changed);
+			foreach (GameObject g in changed)
+			{
+				if (g.destroyed) continue;
+				foreach (Component c in g.components.ToArray())
+				{
+					if (!(c is Behaviour b) || b.destroyed) continue;
+					if (!b.awoken && g.activeInHierarchyCache) { b.awoken = true; Call(b, "Awake"); }
+					RefreshBehaviour(b);
+				}
+				if (!g.activeInHierarchyCache) StopCoroutines(g);
+			}
+		}
+
+		static void MarkActive(GameObject go, List<GameObject> changed)
 		{
 			if (go.destroyed || go.isTemplate) return;
 			Transform p = go.transform.parent;
 			bool now = go.activeSelfFlag && (p == null || p.gameObject.activeInHierarchyCache);
 			if (now == go.activeInHierarchyCache) return;
 			go.activeInHierarchyCache = now;
-			foreach (Component c in go.components.ToArray())
-			{
-				if (!(c is Behaviour b) || b.destroyed) continue;
-				if (now && !b.awoken && go.activeInHierarchyCache) { b.awoken = true; Call(b, "Awake"); }
-				RefreshBehaviour(b);
-			}
-			if (!now) StopCoroutines(go);
-			foreach (Transform child in go.transform.children.ToArray()) RefreshActive(child.gameObject);
+			changed.Add(go);
+			foreach (Transform child in go.transform.children.ToArray()) MarkActive(child.gameObject, changed);
 		}
 
 		// Sends OnEnable/OnDisable when a behaviour's enabled-and-active state changed.

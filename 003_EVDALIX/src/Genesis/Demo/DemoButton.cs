@@ -44,5 +44,24 @@ namespace Genesis.Demo
 			base.OnDestroy ();
 		}
 
+		/// <summary>
+		/// Hands this button's symbol matrix (one list of symbols per reel) to the controller as
+		/// the gaff of the next spin.
+		/// </summary>
+		private void ClickEvent()
+		{
+			if( null == m_oController )
+			{
+				return;
+			}
+
+			List< List< string > > llsGaff = new List< List< string > >();
+			foreach( StringListAdapter oReel in SymbolMatrix )
+			{
+				llsGaff.Add( new List< string >( oReel.List ) );
+			}
+			m_oController.SetActiveGaff( llsGaff );
+		}
+
 	}
 }
