@@ -94,9 +94,37 @@ namespace Player
 				{ stop, new[] { (0f, "OnStop1"), (1f, "OnStop2") } } };
 		}
 
-		/// <summary>Gives the clips of a made object's Animation the events its class's clips carried.</summary>
+		/// <summary>
+		/// The active-flag curves (m_IsActive) the scene's clips carried, by the class whose object plays them, then the
+		/// clip: its length, and the child (path from the object) shown or hidden at a time (0..1 of the length). C0's
+		/// bonus intro shows the collect-symbol reels while they spin and hides them at its end, which ends the bonus
+		/// game's collect spins (SlotBonusGame.PlaySpinCollectSymbols spins while the reel player is active).
+		/// </summary>
+		public static readonly Dictionary<string, Dictionary<string, (float, (string, float, bool)[])>> ClipCurves = new Dictionary<string, Dictionary<string, (float, (string, float, bool)[])>>
+		{
+			{ "C0.SlotBonusGame", new Dictionary<string, (float, (string, float, bool)[])> {
+				{ "BonusGame.Start", (2f, new[] { ("bonusReelPlayer", 0f, true), ("bonusReelPlayer", 1f, false) }) } } },
+		};
+
+		static void AddClipCurves(Component component)
+		{
+			Dictionary<string, (float, (string, float, bool)[])> clips;
+			Animation animation = component.GetComponent<Animation>();
+			if (animation == null || !ClipCurves.TryGetValue(component.GetType().Namespace?.Substring(component.GetType().Namespace.LastIndexOf('.') + 1) + "." + component.GetType().Name, out clips)) return;
+			foreach (KeyValuePair<string, (float, (string, float, bool)[])> clip in clips)
+			{
+				AnimationClip c = animation.GetClip(clip.Key);
+				if (c == null) continue;
+				c.length = clip.Value.Item1;
+				foreach (IGrouping<string, (string, float, bool)> path in clip.Value.Item2.GroupBy(k => k.Item1))
+					c.SetCurve(path.Key, typeof(GameObject), "m_IsActive", new AnimationCurve(path.Select(k => new Keyframe(k.Item2 * c.length, k.Item3 ? 1f : 0f)).ToArray()));
+			}
+		}
+
+		/// <summary>Gives the clips of a made object's Animation the events its class's clips carried (and their active-flag curves).</summary>
 		public static void AddClipEvents(Component component)
 		{
+			AddClipCurves(component);
 			Dictionary<string, (float, string)[]> clips;
 			Animation animation = component.GetComponent<Animation>();
 			if (animation == null || !ClipEvents.TryGetValue(component.GetType().Namespace?.Substring(component.GetType().Namespace.LastIndexOf('.') + 1) + "." + component.GetType().Name, out clips)) return;
@@ -113,7 +141,7 @@ namespace Player
 		/// <summary>Clips the game plays by a name it puts together: A0's ship by bonus stage, C0's reel waves by reel.</summary>
 		static readonly string[] ComposedClips = {
 			"BONUSGAME.ShipMove.00", "BONUSGAME.ShipMove.01", "BONUSGAME.ShipMove.02", "BONUSGAME.ShipMove.03",
-			"REELPLAYER.Reel.Wave.0", "REELPLAYER.Reel.Wave.1", "REELPLAYER.Reel.Wave.2", "BonusGame.End",
+			"REELPLAYER.Reel.Wave.0", "REELPLAYER.Reel.Wave.1", "REELPLAYER.Reel.Wave.2", "BonusGame.End", "BonusGame.Start", "BonusGame.Play",
 		};
 
 		/// <summary>

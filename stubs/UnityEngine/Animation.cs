@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Bounds localBounds { get; set; }
 		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
 		public void AddEvent(AnimationEvent evt) { List<AnimationEvent> l = new List<AnimationEvent>(this.events) { evt }; this.events = l.ToArray(); }
-		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { }
+		public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve) { this.SetActiveCurve(relativePath, type, propertyName, curve); }
 		public void ClearCurves() { }
 		public void SampleAnimation(GameObject go, float time) { }
 	}

@@ -60,7 +60,7 @@ namespace UnityEngine
 		sealed class Layer { public string name; public string state = ""; public float start; public float weight = 1f; }
 
 		readonly List<Layer> layers = new List<Layer> { new Layer { name = "Base Layer" } };
-		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+		readonly ParameterTable parameters = new ParameterTable();
 		readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
 		bool playback = true;
 

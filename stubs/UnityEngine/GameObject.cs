@@ -88,11 +88,12 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type) { return this.GetComponentInChildren(type, false); }
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
-			if (!includeInactive && !this.activeInHierarchy && !this.isTemplate) return null;
+			// As in Unity, the object itself is searched whatever its activity; only children must be active.
 			Component c = this.GetComponent(type);
 			if (c != null) return c;
 			foreach (Transform child in this.transform)
 			{
+				if (!includeInactive && !child.gameObject.activeInHierarchy && !child.gameObject.isTemplate) continue;
 				c = child.gameObject.GetComponentInChildren(type, includeInactive);
 				if (c != null) return c;
 			}

@@ -23,6 +23,8 @@ namespace StandIn.M4
 		public long[] ScatterPays = new long[0];
 		public int ScattersForFreeSpins = 3;
 		public int FreeSpinsAwarded;
+		/// <summary>Multipliers a WILD may carry in free spins; none: free-spin wilds carry none.</summary>
+		public long[] FreeSpinWildMultipliers = new long[0];
 		public double[] BetsPerLine = new double[] { 1 };
 		public double DefaultBet = 1;
 
@@ -75,7 +77,7 @@ namespace StandIn.M4
 		}
 
 		/// <summary>Left-to-right line wins; the wild stands for any symbol but the scatter.</summary>
-		public List<PaylineData> LineWins(Reel[] reels, long betPerLine, int lines)
+		public List<PaylineData> LineWins(Reel[] reels, long betPerLine, int lines, long[] wildMultipliers = null)
 		{
 			List<PaylineData> wins = new List<PaylineData>();
 			foreach (SingleLineArtifact line in this.Lines.Lines.Where(l => l.LineNumber <= lines))
@@ -107,6 +109,10 @@ namespace StandIn.M4
 					prize = this.Prize(this.Wild, wilds) * betPerLine;
 					wildWin = true;
 				}
+				// Each WILD's multiplier (listed column by column) multiplies the wins through it.
+				for (int c = 0; wildMultipliers != null && c < count; c++)
+					if (symbols[c] == this.Wild)
+						prize *= wildMultipliers[reels.Take(c).Sum(r => r.Symbols.Count(s => s.Symbol == this.Wild)) + reels[c].Symbols.Take(rowOf[c]).Count(s => s.Symbol == this.Wild)];
 				if (prize <= 0)
 					continue;
 				PaylineData win = new PaylineData { Symbol = paying, OfKind = count, Prize = prize, WildWin = wildWin, LineNumber = line.LineNumber };
@@ -122,6 +128,14 @@ namespace StandIn.M4
 				wins.Add(win);
 			}
 			return wins;
+		}
+
+		/// <summary>A free spin's draw of one multiplier per WILD on the reels, column by column; null when the game has none.</summary>
+		public long[] DrawWildMultipliers(Reel[] reels, Random random)
+		{
+			if (this.FreeSpinWildMultipliers.Length == 0)
+				return null;
+			return reels.SelectMany(r => r.Symbols).Where(s => s.Symbol == this.Wild).Select(s => this.FreeSpinWildMultipliers[random.Next(this.FreeSpinWildMultipliers.Length)]).ToArray();
 		}
 
 		public int CountScatters(Reel[] reels)

@@ -31,7 +31,8 @@ namespace StandIn.M4
 		}
 
 		GameServer server;
-		readonly Random random = new Random();
+		/// <summary>Draws the reel stops; a test may give it a seed.</summary>
+		public Random Random = new Random();
 		readonly Dictionary<string, Account> otts = new Dictionary<string, Account>();
 		readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
@@ -201,7 +202,7 @@ namespace StandIn.M4
 			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
 
 			SpinResult result = new SpinResult();
-			result.Reels = game.DrawReels(this.random);
+			result.Reels = game.DrawReels(this.Random);
 			result.ReelWins = game.LineWins(result.Reels, betPerLine, lines).ToArray();
 			ScatterWin scatter = game.ScatterWin(result.Reels, totalBet);
 			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
@@ -212,6 +213,7 @@ namespace StandIn.M4
 			if (game.FreeSpinsAwarded > 0 && game.CountScatters(result.Reels) >= game.ScattersForFreeSpins)
 			{
 				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
+				List<long[]> wildMultipliers = new List<long[]>();
 				int left = game.FreeSpinsAwarded;
 				// Retriggers add spins; the cap keeps a run of retriggers finite.
 				while (left > 0 && summaries.Count < 10 * game.FreeSpinsAwarded)
@@ -219,8 +221,9 @@ namespace StandIn.M4
 					left--;
 					StandardSpinSummary summary = new StandardSpinSummary();
 					summary.SpinNumber = summaries.Count + 1;
-					summary.Reels = game.DrawReels(this.random);
-					summary.LineWins = game.LineWins(summary.Reels, betPerLine, lines).ToArray();
+					summary.Reels = game.DrawReels(this.Random);
+					wildMultipliers.Add(game.DrawWildMultipliers(summary.Reels, this.Random));
+					summary.LineWins = game.LineWins(summary.Reels, betPerLine, lines, wildMultipliers[wildMultipliers.Count - 1]).ToArray();
 					ScatterWin freeScatter = game.ScatterWin(summary.Reels, totalBet);
 					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
 					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
@@ -238,6 +241,9 @@ namespace StandIn.M4
 				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
 				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = game.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
 				properties = JObject.FromObject(free, Serializer());
+				for (int i = 0; i < summaries.Count; i++)
+					if (wildMultipliers[i] != null)
+						properties["spin_summaries"][i]["wild_multiplers"] = new JArray(wildMultipliers[i]);
 			}
 			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
 

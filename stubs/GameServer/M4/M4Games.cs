@@ -38,6 +38,7 @@ namespace StandIn.M4
 				},
 				ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 },
 				FreeSpinsAwarded = 10,
+				FreeSpinWildMultipliers = new long[] { 2, 3 },
 				BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 },
 				DefaultBet = 1,
 			});

@@ -14,12 +14,13 @@ namespace UnityEngine.Events
 	{
 		internal readonly List<Delegate> listeners = new List<Delegate>();
 		public void RemoveAllListeners() { this.listeners.Clear(); }
-		public int GetPersistentEventCount() { return 0; }
+		public int GetPersistentEventCount() { return this.PersistentCount; }
 		internal void Add(Delegate d) { if (d != null) this.listeners.Add(d); }
 		internal void Remove(Delegate d) { int i = this.listeners.LastIndexOf(d); if (i >= 0) this.listeners.RemoveAt(i); }
 		// Each listener is called in order; one that throws is logged and the rest still run.
 		internal void Raise(params object[] args)
 		{
+			this.CallPersistent(args);
 			foreach (Delegate d in this.listeners.ToArray())
 			{
 				try { d.DynamicInvoke(args); }
@@ -33,7 +34,7 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) { this.Add(call); }
 		public void RemoveListener(UnityAction call) { this.Remove(call); }
-		public void Invoke() { foreach (Delegate d in this.listeners.ToArray()) { try { ((UnityAction)d)(); } catch (Exception e) { Debug.LogException(e); } } }
+		public void Invoke() { this.CallPersistent(null); foreach (Delegate d in this.listeners.ToArray()) { try { ((UnityAction)d)(); } catch (Exception e) { Debug.LogException(e); } } }
 	}
 	[Serializable]
 	public abstract partial class UnityEvent<T0> : UnityEventBase

@@ -51,6 +51,8 @@ namespace Game.Tests.Games
 			Assert.Equal(50, info.BettingLineCount);
 			long bet = info.TotalBettingMoney;
 
+			// A spin without a bonus event: the event's chain (flying bonus symbol, event children) is not in the scene form.
+			UnityEngine.Random.InitState(1);
 			machine.OnClickSpin();
 			Assert.True(EngineLoop.RunUntil(() => machine.State == F0State.SMF0S_Spin, 100));
 
@@ -73,6 +75,17 @@ namespace Game.Tests.Games
 			Assert.Equal(expected, machine.RewardMoney);
 			Assert.Equal(lines, info.ResultRank.Count);
 			Assert.Equal(Balance - bet + expected, machine.PlayerMoney);
+			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+
+			// The reels stop one by one, the lines are shown (a big win in the popup, which the player closes) and the machine
+			// is ready for the next spin; in local mode the wallet keeps what the spin took (SetWinMoney pays into it only when
+			// connected).
+			F0.ResultWin popup = null;
+			Func<bool> ready = () => machine.State == F0State.SMF0S_Reset && machine.FreeSpinState == F0.FreeSpinState.None;
+			Assert.True(EngineLoop.RunUntil(() => ready() || (popup = UnityEngine.Object.FindObjectOfType<F0.ResultWin>()) != null, 3000));
+			if (popup != null) popup.OnClickHide();
+			Assert.True(EngineLoop.RunUntil(ready, 3000));
+			Assert.False(machine.ReelMain.IsPlay());
 			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
 
 			machine.ExitGame();
@@ -129,9 +142,16 @@ namespace Game.Tests.Games
 				lock (server.Sync) Assert.Equal(before - bet + machine.RewardMoney + free, account.Balance);
 				lock (server.Sync) Assert.Equal(account.Balance, machine.PlayerMoney);
 
-				// Mid-spin the exit asks first (the reels' animation events are not played here): the player says OK.
+				// The reels stop, the scatters pay into the wallet and the free spins play out; after the last one a big total
+				// shows in the win popup until the player closes it, then the wallet holds the server's money and the machine
+				// is ready for the next spin.
+				F0.ResultWin popup = null;
+				Func<bool> ready = () => machine.State == F0State.SMF0S_Reset && machine.FreeSpinState == F0.FreeSpinState.None;
+				Assert.True(RunUntil(() => ready() || (popup = UnityEngine.Object.FindObjectOfType<F0.ResultWin>()) != null, 90));
+				if (popup != null) popup.OnClickHide();
+				Assert.True(RunUntil(ready));
+				lock (server.Sync) Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
 				machine.ExitGame();
-				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickOK");
 				Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby"));
 			}
 			finally

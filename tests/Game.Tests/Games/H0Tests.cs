@@ -79,6 +79,12 @@ namespace Game.Tests.Games
 			Assert.Equal(Balance - bet + expected, machine.PlayerMoney);
 			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
 
+			// The reels stop one by one, the lines are shown and the machine is ready for the next spin; in local mode the
+			// wallet keeps what the spin took (SetWinMoney pays into it only when connected).
+			Assert.True(EngineLoop.RunUntil(() => machine.State == H0State.SMH0S_Reset, 3000));
+			Assert.False(machine.ReelMain.IsPlay());
+			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+
 			machine.ExitGame();
 			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
 		}
@@ -136,7 +142,12 @@ namespace Game.Tests.Games
 				lock (server.Sync) Assert.Equal(before - bet + machine.RewardMoney + free, account.Balance);
 				lock (server.Sync) Assert.Equal(account.Balance, machine.PlayerMoney);
 
-				// Mid-spin the exit asks first (the reels' animation events are not played here): the player says OK.
+				// The reels stop, the line pays into the wallet and the free spins start.
+				long wallet = Singleton<MyInfo>.Instance.Balance, reward = machine.RewardMoney;
+				Assert.True(RunUntil(() => machine.FreeSpinState == H0.FreeSpinState.Spin, 60));
+				Assert.Equal(wallet + reward, Singleton<MyInfo>.Instance.Balance);
+
+				// Mid free spins the exit asks first: the player says OK.
 				machine.ExitGame();
 				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickOK");
 				Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby"));

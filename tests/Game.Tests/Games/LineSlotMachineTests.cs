@@ -204,5 +204,26 @@ namespace Game.Tests.Games
 			Assert.True(EngineLoop.RunUntil(() => machine.State == C0State.SMC0S_Reset, 600));
 			Assert.Equal(Balance - bet + 1000L * machine.BetMoneyPerLine, Singleton<MyInfo>.Instance.Balance);
 		}
+
+		[Fact]
+		public void C0_three_scatters_start_the_free_spins_which_end_and_pay_into_the_balance()
+		{
+			C0.SlotMachine machine = StartMachine<C0.SlotMachine>("MACHINE-C001");
+			Assert.True(EngineLoop.RunUntil(() => machine.State == C0State.SMC0S_Reset, 100));
+			long bet = (long)machine.BetMoneyPerLine * machine.BetLineCount;
+
+			// Table 0, stops 2,11,0: three scatters, eight free spins.
+			C0.SlotGRC.Instance.SendTestSetDeck("02B0");
+			machine.gameObject.SendMessage("OnClickSpin");
+			Assert.True(EngineLoop.RunUntil(() => machine.State == C0State.SMC0S_FreeSpin, 300));
+			Assert.Equal(8, C0.SlotLogic.Instance.TotalFreeSpinCount);
+			// The bonus reels spin to the symbols to collect before the first free spin is asked for.
+			Assert.True(EngineLoop.RunUntil(() => machine.State == C0State.SMC0S_Wait, 300));
+			Assert.Equal(C0.SlotLogic.Instance.SpinResult.SymbolsToCollect, machine.BonusGame.BonusReelPlayer.FindVisibleCards().Select(c => c.Kind));
+			// The free spins play out and the round is paid.
+			Assert.True(EngineLoop.RunUntil(() => C0.SlotLogic.Instance.SpinResult.FreeSpins.Count == 8 && machine.State == C0State.SMC0S_Reset, 3000));
+			Assert.Equal(Balance - bet + C0.SlotLogic.Instance.FreeSpinsTotalReward, Singleton<MyInfo>.Instance.Balance);
+			Assert.Equal(C0.SlotGRC.Instance.PlayerMoney, Singleton<MyInfo>.Instance.Balance);
+		}
 	}
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using EVDALIX;
 using EVDALIX.DataPool;
@@ -8,6 +9,7 @@ using EVDALIX.Games.I0;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
 using StandIn;
+using StandIn.M4;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -106,6 +108,48 @@ namespace Game.Tests.Genesis
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin - answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void ARaisedBetSpinThatAwardsFreeSpinsPlaysThemAndPaysTheirWins()
+		{
+			// A seed whose first draw shows three scatters and whose free spins do not retrigger.
+			M4GameDefinition game = M4Games.All["SAVANAH_KING_96_M4"];
+			int seed = Enumerable.Range(1, 100000).First(s =>
+			{
+				System.Random draws = new System.Random(s);
+				return game.CountScatters(game.DrawReels(draws)) >= game.ScattersForFreeSpins
+					&& Enumerable.Range(0, game.FreeSpinsAwarded).All(i =>
+					{
+						Reel[] reels = game.DrawReels(draws);
+						game.DrawWildMultipliers(reels, draws);
+						return game.CountScatters(reels) < game.ScattersForFreeSpins;
+					});
+			});
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			SKSlotMachine machine = this.OpenMachine();
+			long bet = machine.TotalBetMoney;
+			machine.OnClickBetMoneyPlus();
+			Assert.Equal(2 * bet, machine.TotalBetMoney);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, summary = false;
+			Assert.True(RunUntil(() =>
+			{
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+			}, 60));
+
+			Assert.True(intro);
+			Assert.Equal(game.FreeSpinsAwarded, answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<SKFreeSpinProperties>().SpinSummaries.Length);
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, this.server.AccountFor("genesis-i004").Balance);
 		}
 
 		[Fact]
