@@ -75,10 +75,6 @@ namespace Player
 			}
 		}
 
-		static readonly FieldInfo layoutField = typeof(MachineScene).GetField("layout", BindingFlags.Static | BindingFlags.NonPublic);
-		static readonly FieldInfo assemblyField = typeof(MachineScene).GetField("gameAssembly", BindingFlags.Static | BindingFlags.NonPublic);
-		static readonly MethodInfo addClips = typeof(MachineScene).GetMethod("AddClips", BindingFlags.Static | BindingFlags.NonPublic);
-
 		static void AddParts(GameObject go, Type[] parts)
 		{
 			if (go == null) return;
@@ -86,7 +82,7 @@ namespace Player
 			{
 				if (go.GetComponent(part) != null) continue;
 				Component c = go.AddComponent(part);
-				if (c is Animation animation) addClips.Invoke(null, new object[] { animation });
+				if (c is Animation animation) MachineScene.AddClips(animation);
 			}
 		}
 
@@ -99,10 +95,10 @@ namespace Player
 				Debug.LogError("MachineSceneB0: no classes for " + scene);
 				return;
 			}
-			assemblyField.SetValue(null, classes[0].Assembly);
+			MachineScene.gameAssembly = classes[0].Assembly;
 			Dictionary<string, int> layout = new Dictionary<string, int>(MachineScene.Common);
 			foreach (KeyValuePair<string, int> p in Layout) layout[p.Key] = p.Value;
-			layoutField.SetValue(null, layout);
+			MachineScene.layout = layout;
 
 			// Made inactive, wired and given their parts, then activated, so their Awake sees them.
 			GameObject root = new GameObject(scene);
@@ -115,7 +111,7 @@ namespace Player
 					go = new GameObject(type.Name);
 					go.transform.parent = root.transform;
 				}
-				if (go.GetComponent<Animation>() == null) addClips.Invoke(null, new object[] { go.AddComponent<Animation>() });
+				if (go.GetComponent<Animation>() == null) MachineScene.AddClips(go.AddComponent<Animation>());
 				Component c = go.AddComponent(type);
 				if (c != null) MachineScene.Wire(c, 0);
 				if (c != null) MachineScene.AddClipEvents(c);

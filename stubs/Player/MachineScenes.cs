@@ -173,7 +173,7 @@ namespace Player
 			return clipNames;
 		}
 
-		static void AddClips(Animation animation)
+		internal static void AddClips(Animation animation)
 		{
 			foreach (string name in ClipNames(animation.GetType().Assembly == typeof(GameObject).Assembly ? gameAssembly : animation.GetType().Assembly))
 			{
@@ -181,10 +181,10 @@ namespace Player
 			}
 		}
 
-		static Assembly gameAssembly;
+		internal static Assembly gameAssembly;
 
 		/// <summary>The layout of the scene being built.</summary>
-		static Dictionary<string, int> layout = new Dictionary<string, int>();
+		internal static Dictionary<string, int> layout = new Dictionary<string, int>();
 
 		[ModuleInitializer]
 		internal static void Register()
