@@ -96,7 +96,9 @@ namespace UnityEngine.Hosting
 		/// <summary>Destroys everything and sets the clock to zero (for tests).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in Roots()) DestroyNow(go);
+			// An OnDisable or OnDestroy may make a new object (a singleton's getter); it goes with the rest.
+			for (int round = 0; round < 10 && Roots().Count > 0; round++)
+				foreach (GameObject go in Roots()) DestroyNow(go);
 			gameObjects.Clear(); assets.Clear(); coroutines.Clear(); invokers.Clear(); destroyQueue.Clear(); loadedScenes.Clear();
 			pendingLoads.Clear(); QuitRequested = false; ExitCode = 0; ActiveScene = "";
 			Time.frameCountValue = 0; Time.timeValue = Time.unscaledTimeValue = Time.fixedTimeValue = Time.deltaValue = Time.unscaledDeltaValue = 0f;
