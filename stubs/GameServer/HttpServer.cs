@@ -134,6 +134,7 @@ namespace StandIn
 					this.ServeKlp(context);
 					return;
 				}
+				Console.WriteLine("[GameServer] http " + path);
 				HttpRouteHandler handler = this.server.Routes.Find(path);
 				if (handler == null)
 					HttpRoutes.Reply(context, 404, "text/plain", "no route for " + path);

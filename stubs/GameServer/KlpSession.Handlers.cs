@@ -35,6 +35,8 @@ namespace StandIn
 				Console.WriteLine("[GameServer] unknown message " + datagram.Category + "/" + datagram.Type);
 				return;
 			}
+			if (!(request is C2U.Ping || request is C2U.ForwardMessage))
+				Console.WriteLine("[GameServer] " + request.GetType().Name);
 
 			switch ((P.MessageCategory)datagram.Category)
 			{
@@ -320,6 +322,8 @@ namespace StandIn
 			Datagram inner = Datagram.Deserialize(enveloped, enveloped.Length);
 			TBase request = inner == null ? null : ReadRequest(inner);
 			bool handled = false;
+			if (request != null && !(request is C2W.ReqBribevelBusinessContents))
+				Console.WriteLine("[GameServer] " + request.GetType().Name);
 			if (request != null && this.Account != null)
 			{
 				switch ((P.MessageCategory)inner.Category)
@@ -447,6 +451,7 @@ namespace StandIn
 				body = new JObject();
 			}
 
+			Console.WriteLine("[GameServer] contents " + path);
 			string json = ContentsCommands.ToJson(this.server.ContentsCommands.Run(path, this.Account, body));
 			byte[] bytes = Encoding.UTF8.GetBytes(json);
 
