@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: a UnityEvent's persistent listeners (those the Inspector stores with the scene: a target
 // object, a method name and, for a method of one argument, the argument the Inspector holds or the event's own). They
 // are called before the listeners added by code, and RemoveAllListeners leaves them. A GameObject target means the
-// first of its MonoBehaviours that has the method.
+// first of its MonoBehaviours that has the method, else its own (SetActive).
 using System;
 using System.Reflection;
 using UnityEngine.Hosting;
@@ -42,7 +42,7 @@ namespace UnityEngine.Events
 					foreach (Component c in go.components.ToArray())
 						if (c is MonoBehaviour b && !b.destroyed && (m = EngineLoop.FindMethod(b.GetType(), call.methodName, argc)) != null) { receiver = b; break; }
 				}
-				else m = EngineLoop.FindMethod(call.target.GetType(), call.methodName, argc);
+				if (m == null) m = EngineLoop.FindMethod(call.target.GetType(), call.methodName, argc);
 				if (m == null) { Debug.LogWarning("UnityEvent: no method '" + call.methodName + "' on " + call.target.name); continue; }
 				object[] pass = m.GetParameters().Length == 0 ? null
 					: call.mode == PersistentListenerMode.EventDefined ? args

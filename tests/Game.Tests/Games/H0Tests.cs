@@ -103,7 +103,7 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
-		public void H0_online_three_sevens_pay_the_line_and_start_the_free_spins_the_server_pays()
+		public void H0_online_three_sevens_pay_the_line_and_play_the_free_spins_the_server_pays()
 		{
 			GameServer server = new GameServer();
 			server.Start(0, 0);
@@ -147,9 +147,16 @@ namespace Game.Tests.Games
 				Assert.True(RunUntil(() => machine.FreeSpinState == H0.FreeSpinState.Spin, 60));
 				Assert.Equal(wallet + reward, Singleton<MyInfo>.Instance.Balance);
 
-				// Mid free spins the exit asks first: the player says OK.
+				// Mid free spins the exit asks first: the player says Cancel and stays.
 				machine.ExitGame();
-				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickOK");
+				UnityEngine.Object.FindObjectOfType<EVDALIX.Popup.PopupMessage>().SendMessage("OnClickCancel");
+
+				// The free spins (all in the spin answer) play to their end and the wallet takes the server's balance.
+				Assert.True(EngineLoop.RunUntil(() => machine.State == H0State.SMH0S_Reset && machine.FreeSpinState == H0.FreeSpinState.None, 3000));
+				Assert.Equal(free, machine.FreeSpinReward);
+				lock (server.Sync) Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
+
+				machine.ExitGame();
 				Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby"));
 			}
 			finally

@@ -123,6 +123,8 @@ namespace EVDALIX.Games.H0
         // Serialize Fields
         [SerializeField]
         private float networkDelay = 0.1f;
+        [SerializeField]
+        private int localFreeSpinCount = 5;
 
         /// <summary>
         /// Kept as a string for the inspector. PlayerMoney parses it on every read.
@@ -898,6 +900,20 @@ namespace EVDALIX.Games.H0
                 msg.PaidSpin.MatrixLineWin = new ELTATEC.SlotMachineH0.SlotMachineH0_MatrixLineWin();
                 msg.PaidSpin.MatrixLineWin.Matrix = matrix;
                 msg.PaidSpin.MatrixLineWin.LineWin = LocalResultLineWin(matrix, msg.PaidSpin.MultiplierIndex);
+                // Three sevens on the line start localFreeSpinCount free spins on the free-spin strips; the local
+                // server has no free-spin pay table, so they pay nothing.
+                List<bool> lights = msg.PaidSpin.MatrixLineWin.LineWin.Lights;
+                if (matrix[0][2] == (int)KindOfSymbol.Seven && lights != null && !lights.Contains(false))
+                {
+                    msg.GameID = (int)ELTATEC.SlotMachineH0.SlotMachineH0_GameID.GID_FREE_SPIN;
+                    msg.FreeSpins = new List<ELTATEC.SlotMachineH0.SlotMachineH0_FreeSpin>();
+                    for (int i = 0; i < localFreeSpinCount; ++i)
+                    {
+                        List<List<int>> free = new List<List<int>>();
+                        SetLocalMatirx(ref free, ReelType.FreeSpin);
+                        msg.FreeSpins.Add(new ELTATEC.SlotMachineH0.SlotMachineH0_FreeSpin { MatrixLineWin = new ELTATEC.SlotMachineH0.SlotMachineH0_MatrixLineWin { Matrix = free, LineWin = new ELTATEC.SlotMachineH0.SlotMachineH0_LineWin() } });
+                    }
+                }
                 msg.WinLevel = SlotInfo.CheckWinLevel(msg.PaidSpin.MatrixLineWin.LineWin.Win);
                 msg.MoneyAfterSpin = PlayerMoney;
                 SendToClient(groupID, (uint)ELTATEC.SlotMachineH0.TAGID._SpinAns_Tag, msg);
