@@ -636,6 +636,7 @@ namespace EVDALIX.Games.E0
 			} //if
 			reelPlayEffect = -1;
 			isRespinActionStart = false;
+			isTwingkleOn = false;
 			CancelInvoke("madeSymbolEffect");
 			ingGameCount++;
 			bonusCount = 0;

@@ -242,6 +242,7 @@ namespace EVDALIX.Games.E0
 				payLineNormal.SetActive (false);
 				nopayLine.SetActive (true);
 				Coroutine reelPlay = StartCoroutine(matchReelPlay(3.5f));
+				Invoke ("matchPlay", 3.5f);
 			}
 			else if (curGameType == gameType.Fire)
 			{

@@ -188,6 +188,15 @@ namespace EVDALIX.Games.E0
 		}
 
 		/// <summary>
+		/// Invoked by hideFreeSpinCount (match) once the camera is back on the machine: the match table's
+		/// reels roll to the target symbols (MatchReelSpin), which then starts the first match spin.
+		/// </summary>
+		protected void matchPlay()
+		{
+			StartCoroutine(this.MatchReelSpin(0f));
+		}
+
+		/// <summary>
 		/// Clears the line effects left by a match/fire spin.
 		/// </summary>
 		protected void removeEffect()
