@@ -9,16 +9,9 @@ using Newtonsoft.Json.Linq;
 
 namespace StandIn.Rooms
 {
-	public class A0Room : SlotRoom
+	public class A0Room : LineSlotRoom
 	{
-		readonly LineSlotTables tables = LineSlotTables.Load("A0");
-		readonly Random random = new Random();
-		List<List<List<int>>> reelTables;
 		SlotMachineA0State state = SlotMachineA0State.SMA0S_Undefined;
-		int betMoneyPerLine;
-		int betLineCount;
-		int freeSpinCount;
-		long freeSpinAccMoney;
 		int bonusShotCount;
 		long bonusShotMoney;
 		int bonusShotMultiple = 100;
@@ -33,11 +26,9 @@ namespace StandIn.Rooms
 		/// <summary>SlotLogic.BonusType: Money, Multiple, Spin, None.</summary>
 		const int Money = 0, Multiple = 1, Spin = 2, None = 3;
 
-		public A0Room(Room room) : base(room) { }
+		public A0Room(Room room) : base(room, "A0") { }
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineA0; } }
-
-		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }
 
 		bool FreeSpinState
 		{
@@ -58,12 +49,7 @@ namespace StandIn.Rooms
 		/// <summary>Draws each item's reward in [Min, Max] in steps of Quantization and shuffles the items.</summary>
 		List<SlotMachineA0_BonusItem> Draw(List<SlotMachineA0_BonusItem> items)
 		{
-			foreach (SlotMachineA0_BonusItem item in items)
-			{
-				item.Index = -1;
-				item.Reward = item.Min == item.Max ? item.Min : this.random.Next(item.Min, item.Max + 1) / item.Quantization * item.Quantization;
-			}
-			return items.OrderBy(x => this.random.Next()).ToList();
+			return this.Draw(items, x => { x.Index = -1; x.Reward = this.Reward(x.Min, x.Max, x.Quantization); });
 		}
 
 		protected override void OnMachine(Account account, RoomFrame frame)
@@ -80,14 +66,10 @@ namespace StandIn.Rooms
 
 		void OnReset(Account account)
 		{
-			this.reelTables = this.tables.ReelTables();
-			this.bonusShotTable = this.tables.Data["bonusShotTable"].Select(Item).ToList();
-			this.bonusGameTable = this.tables.Data["bonusGameTable"].Select(s => s["items"].Select(Item).ToList()).ToList();
+			this.Reset();
+			this.bonusShotTable = this.Tables.Data["bonusShotTable"].Select(Item).ToList();
+			this.bonusGameTable = this.Tables.Data["bonusGameTable"].Select(s => s["items"].Select(Item).ToList()).ToList();
 			this.bonusShotSelected.Clear();
-			this.betLineCount = this.tables.MaxBetLineCount;
-			this.betMoneyPerLine = this.tables.BetMoneyTable[0];
-			this.freeSpinCount = 0;
-			this.freeSpinAccMoney = 0;
 			this.bonusShotCount = 0;
 			this.bonusGameStage = 0;
 			this.state = SlotMachineA0State.SMA0S_Reset;
@@ -96,13 +78,13 @@ namespace StandIn.Rooms
 				ErrorCode = 0,
 				State = (int)this.state,
 				Money = account.Balance,
-				BetMoneyPerLine = this.betMoneyPerLine,
-				BetLineCount = this.betLineCount,
-				MaxBetLineCount = this.tables.MaxBetLineCount,
-				BetMoneyTable = this.tables.BetMoneyTable,
-				WinLevelTable = this.tables.WinLevelsA0(),
-				ReelTables = this.reelTables,
-				PayTable = this.tables.PayTable,
+				BetMoneyPerLine = this.BetMoneyPerLine,
+				BetLineCount = this.BetLineCount,
+				MaxBetLineCount = this.Tables.MaxBetLineCount,
+				BetMoneyTable = this.Tables.BetMoneyTable,
+				WinLevelTable = this.Tables.WinLevelsA0(),
+				ReelTables = this.ReelTables,
+				PayTable = this.Tables.PayTable,
 			});
 		}
 
@@ -110,64 +92,33 @@ namespace StandIn.Rooms
 		{
 			if (this.state != SlotMachineA0State.SMA0S_Reset && this.state != SlotMachineA0State.SMA0S_Betting && this.state != SlotMachineA0State.SMA0S_Spin &&
 				this.state != SlotMachineA0State.SMA0S_FreeSpinResult && this.state != SlotMachineA0State.SMA0S_BonusGameResult) return;
-			long total = (long)betMoneyPerLine * betLineCount;
-			if (total <= 0 || total > account.Balance || !this.tables.BetMoneyTable.Contains(betMoneyPerLine) || betLineCount > this.tables.MaxBetLineCount) return;
-			this.betMoneyPerLine = betMoneyPerLine;
-			this.betLineCount = betLineCount;
-			this.state = SlotMachineA0State.SMA0S_Betting;
+			if (this.Bet(account, betMoneyPerLine, betLineCount)) this.state = SlotMachineA0State.SMA0S_Betting;
 		}
 
 		void OnSpin(Account account)
 		{
 			SlotMachineA0_SpinAns msg = new SlotMachineA0_SpinAns();
 			bool freeSpin = this.FreeSpinState;
-			if (this.reelTables == null || this.state == SlotMachineA0State.SMA0S_Undefined || this.state == SlotMachineA0State.SMA0S_FreeSpinBonusShotStart ||
-				this.state == SlotMachineA0State.SMA0S_BonusGameStart)
+			msg.ErrorCode = Charge(account, this.ReelTables != null && this.state != SlotMachineA0State.SMA0S_Undefined &&
+				this.state != SlotMachineA0State.SMA0S_FreeSpinBonusShotStart && this.state != SlotMachineA0State.SMA0S_BonusGameStart, freeSpin, this.TotalBet);
+			if (msg.ErrorCode != 0)
 			{
-				msg.ErrorCode = -1;
 				msg.State = (int)this.state;
 				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 				return;
 			}
-			if (!freeSpin && (this.TotalBet <= 0 || this.TotalBet > account.Balance))
-			{
-				msg.ErrorCode = -2;
-				msg.State = (int)this.state;
-				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
-				return;
-			}
-			if (!freeSpin)
-			{
-				this.state = SlotMachineA0State.SMA0S_Spin;
-				account.Balance -= this.TotalBet;
-			}
+			if (!freeSpin) this.state = SlotMachineA0State.SMA0S_Spin;
 
 			int table;
-			List<int> stops = this.tables.Stops(this.reelTables, this.Deck, this.random, out table);
-			LineSlotTables.Result result = this.tables.Evaluate(this.reelTables[table], stops, this.betLineCount);
-			long lineWin = result.LinePay * this.betMoneyPerLine;
+			List<int> stops;
 			msg.MoneyBeforeSpin = account.Balance;
+			LineSlotTables.Result result = this.Roll(account, freeSpin, out table, out stops);
 
-			if (freeSpin)
-			{
-				this.freeSpinCount--;
-				this.freeSpinAccMoney += lineWin;
-			}
-			else
-			{
-				account.Balance += lineWin;
-			}
-
-			int scatterReward = this.tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
-			int bonusReward = this.tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
+			int scatterReward = this.Tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
+			int bonusReward = this.Tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
 			if (scatterReward > 0)
 			{
-				if (!freeSpin)
-				{
-					this.freeSpinCount = 0;
-					this.freeSpinAccMoney = 0;
-				}
-				this.freeSpinCount += scatterReward;
+				this.StartFreeSpins(freeSpin, scatterReward);
 				this.state = SlotMachineA0State.SMA0S_FreeSpinStart;
 			}
 			else if (bonusReward > 0)
@@ -183,7 +134,7 @@ namespace StandIn.Rooms
 				}
 				else
 				{
-					int[] multiples = this.tables.Data["bonusGameMultiple"].ToObject<int[]>();
+					int[] multiples = this.Tables.Data["bonusGameMultiple"].ToObject<int[]>();
 					this.bonusGameStage = 0;
 					this.bonusGameAccMoney = this.TotalBet;
 					this.bonusGameAccMultiple = multiples[Math.Min(result.Bonuses, multiples.Length) - 1];
@@ -192,15 +143,7 @@ namespace StandIn.Rooms
 			}
 			else if (freeSpin)
 			{
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.freeSpinAccMoney;
-					this.state = SlotMachineA0State.SMA0S_FreeSpinResult;
-				}
-				else
-				{
-					this.state = SlotMachineA0State.SMA0S_FreeSpin;
-				}
+				this.state = this.FreeSpinsOver(account) ? SlotMachineA0State.SMA0S_FreeSpinResult : SlotMachineA0State.SMA0S_FreeSpin;
 			}
 			else
 			{
@@ -211,8 +154,8 @@ namespace StandIn.Rooms
 			msg.State = (int)this.state;
 			msg.ReelTableIndex = table;
 			msg.ReelIndices = stops;
-			msg.FreeSpinCount = this.freeSpinCount;
-			msg.FreeSpinAccMoney = this.freeSpinAccMoney;
+			msg.FreeSpinCount = this.FreeSpinCount;
+			msg.FreeSpinAccMoney = this.FreeSpinAccMoney;
 			msg.MoneyAfterSpin = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
@@ -238,32 +181,24 @@ namespace StandIn.Rooms
 			{
 				case Money: this.bonusShotMoney += (long)(this.TotalBet * (item.Reward / 100.0)); break;
 				case Multiple: this.bonusShotMultiple = (int)(this.bonusShotMultiple / 100.0 * item.Reward); break;
-				case Spin: this.freeSpinCount += (int)item.Reward; break;
+				case Spin: this.FreeSpinCount += (int)item.Reward; break;
 			}
 			this.bonusShotCount--;
 			if (this.bonusShotCount <= 0)
 			{
 				msg.BonusShotReward = (long)(this.bonusShotMoney * (this.bonusShotMultiple / 100.0));
-				this.freeSpinAccMoney += msg.BonusShotReward;
+				this.FreeSpinAccMoney += msg.BonusShotReward;
 				this.bonusShotMultiple = 100;
 				this.bonusShotMoney = 0;
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.freeSpinAccMoney;
-					this.state = SlotMachineA0State.SMA0S_FreeSpinResult;
-				}
-				else
-				{
-					this.state = SlotMachineA0State.SMA0S_FreeSpin;
-				}
+				this.state = this.FreeSpinsOver(account) ? SlotMachineA0State.SMA0S_FreeSpinResult : SlotMachineA0State.SMA0S_FreeSpin;
 			}
 			msg.ErrorCode = 0;
 			msg.State = (int)this.state;
 			msg.SelectedItem = item;
 			msg.ResultItems = this.bonusShotCount <= 0 ? this.bonusShotTable : new List<SlotMachineA0_BonusItem>();
 			msg.BonusShotCount = this.bonusShotCount;
-			msg.FreeSpinCount = this.freeSpinCount;
-			msg.FreeSpinAccMoney = this.freeSpinAccMoney;
+			msg.FreeSpinCount = this.FreeSpinCount;
+			msg.FreeSpinAccMoney = this.FreeSpinAccMoney;
 			msg.PlayerMoney = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._BonusShotAns_Tag, msg);
 		}
@@ -286,7 +221,7 @@ namespace StandIn.Rooms
 			this.bonusGameTable[this.bonusGameStage] = items;
 			if (this.bonusGameStage == stages - 2)
 			{
-				this.finalRewardMoney = this.TotalBet * this.random.Next((int)this.tables.Data["bonusGameFinalRewardMin"], (int)this.tables.Data["bonusGameFinalRewardMax"] + 1);
+				this.finalRewardMoney = this.TotalBet * this.Random.Next((int)this.Tables.Data["bonusGameFinalRewardMin"], (int)this.Tables.Data["bonusGameFinalRewardMax"] + 1);
 			}
 			SlotMachineA0_BonusItem item = items[index];
 			if (this.bonusGameStage == stages - 1)

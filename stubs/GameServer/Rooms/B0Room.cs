@@ -13,16 +13,9 @@ using Newtonsoft.Json.Linq;
 
 namespace StandIn.Rooms
 {
-	public class B0Room : SlotRoom
+	public class B0Room : LineSlotRoom
 	{
-		readonly LineSlotTables tables = LineSlotTables.Load("B0");
-		readonly Random random = new Random();
-		List<List<List<int>>> reelTables;
 		SlotMachineB0State state = SlotMachineB0State.SMB0S_Undefined;
-		int betMoneyPerLine;
-		int betLineCount;
-		int freeSpinCount;
-		long freeSpinAccMoney;
 		int bonusShotCount;
 		long bonusShotMoney;
 		int bonusShotMultiple = 100;
@@ -40,11 +33,9 @@ namespace StandIn.Rooms
 		int comboPaid;
 		long specialGameCuttingMoney;
 
-		public B0Room(Room room) : base(room) { }
+		public B0Room(Room room) : base(room, "B0") { }
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineB0; } }
-
-		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }
 
 		bool FreeSpinState
 		{
@@ -71,11 +62,11 @@ namespace StandIn.Rooms
 			};
 		}
 
-		List<int> Ints(string key, string sub) { return this.tables.Data[key][sub].ToObject<List<int>>(); }
+		List<int> Ints(string key, string sub) { return this.Tables.Data[key][sub].ToObject<List<int>>(); }
 
 		List<SlotMachineB0_ComboTable> Combos(string key)
 		{
-			return this.tables.Data[key].Select(t => new SlotMachineB0_ComboTable { Min = (int)t["min"], Max = (int)t["max"], Val = (int)t["val"] }).ToList();
+			return this.Tables.Data[key].Select(t => new SlotMachineB0_ComboTable { Min = (int)t["min"], Max = (int)t["max"], Val = (int)t["val"] }).ToList();
 		}
 
 		static int ComboValue(List<SlotMachineB0_ComboTable> table, int combo)
@@ -104,13 +95,9 @@ namespace StandIn.Rooms
 
 		void OnReset(Account account)
 		{
-			this.reelTables = this.tables.ReelTables();
-			this.bonusShotTable = this.tables.Data["bonusShotTable"].Select(Item).ToList();
+			this.Reset();
+			this.bonusShotTable = this.Tables.Data["bonusShotTable"].Select(Item).ToList();
 			this.bonusShotSelected.Clear();
-			this.betLineCount = this.tables.MaxBetLineCount;
-			this.betMoneyPerLine = this.tables.BetMoneyTable[0];
-			this.freeSpinCount = 0;
-			this.freeSpinAccMoney = 0;
 			this.bonusShotCount = 0;
 			this.state = SlotMachineB0State.SMB0S_Reset;
 
@@ -125,13 +112,13 @@ namespace StandIn.Rooms
 				ErrorCode = 0,
 				State = (int)this.state,
 				Money = account.Balance,
-				BetMoneyPerLine = this.betMoneyPerLine,
-				BetLineCount = this.betLineCount,
-				MaxBetLineCount = this.tables.MaxBetLineCount,
-				BetMoneyTable = this.tables.BetMoneyTable,
-				WinLevelTable = this.tables.WinLevels().Select(w => new SlotMachineB0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
-				ReelTables = this.reelTables,
-				PayTable = this.tables.PayTable,
+				BetMoneyPerLine = this.BetMoneyPerLine,
+				BetLineCount = this.BetLineCount,
+				MaxBetLineCount = this.Tables.MaxBetLineCount,
+				BetMoneyTable = this.Tables.BetMoneyTable,
+				WinLevelTable = this.Tables.WinLevels().Select(w => new SlotMachineB0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
+				ReelTables = this.ReelTables,
+				PayTable = this.Tables.PayTable,
 				BonusGameSettings = bonusGame,
 				BonusMoneyTable = this.Combos("bonusGameMoneyTable"),
 				BonusMultipleTable = this.Combos("bonusGameMultipleTable"),
@@ -143,69 +130,38 @@ namespace StandIn.Rooms
 		{
 			if (this.state != SlotMachineB0State.SMB0S_Reset && this.state != SlotMachineB0State.SMB0S_Betting && this.state != SlotMachineB0State.SMB0S_Spin &&
 				this.state != SlotMachineB0State.SMB0S_FreeSpinResult && this.state != SlotMachineB0State.SMB0S_BonusGameResult) return;
-			long total = (long)betMoneyPerLine * betLineCount;
-			if (total <= 0 || total > account.Balance || !this.tables.BetMoneyTable.Contains(betMoneyPerLine) || betLineCount > this.tables.MaxBetLineCount) return;
-			this.betMoneyPerLine = betMoneyPerLine;
-			this.betLineCount = betLineCount;
-			this.state = SlotMachineB0State.SMB0S_Betting;
+			if (this.Bet(account, betMoneyPerLine, betLineCount)) this.state = SlotMachineB0State.SMB0S_Betting;
 		}
 
 		void OnSpin(Account account)
 		{
 			SlotMachineB0_SpinAns msg = new SlotMachineB0_SpinAns();
 			bool freeSpin = this.FreeSpinState;
-			if (this.reelTables == null || this.state == SlotMachineB0State.SMB0S_Undefined || this.state == SlotMachineB0State.SMB0S_FreeSpinBonusShotStart ||
-				this.state == SlotMachineB0State.SMB0S_BonusGameStart)
+			msg.ErrorCode = Charge(account, this.ReelTables != null && this.state != SlotMachineB0State.SMB0S_Undefined &&
+				this.state != SlotMachineB0State.SMB0S_FreeSpinBonusShotStart && this.state != SlotMachineB0State.SMB0S_BonusGameStart, freeSpin, this.TotalBet);
+			if (msg.ErrorCode != 0)
 			{
-				msg.ErrorCode = -1;
 				msg.State = (int)this.state;
 				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 				return;
 			}
-			if (!freeSpin && (this.TotalBet <= 0 || this.TotalBet > account.Balance))
-			{
-				msg.ErrorCode = -2;
-				msg.State = (int)this.state;
-				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
-				return;
-			}
-			if (!freeSpin)
-			{
-				this.state = SlotMachineB0State.SMB0S_Spin;
-				account.Balance -= this.TotalBet;
-			}
+			if (!freeSpin) this.state = SlotMachineB0State.SMB0S_Spin;
 
 			int table;
-			List<int> stops = this.tables.Stops(this.reelTables, this.Deck, this.random, out table);
-			LineSlotTables.Result result = this.tables.Evaluate(this.reelTables[table], stops, this.betLineCount);
-			long lineWin = result.LinePay * this.betMoneyPerLine;
+			List<int> stops;
 			msg.MoneyBeforeSpin = account.Balance;
+			LineSlotTables.Result result = this.Roll(account, freeSpin, out table, out stops);
 
-			if (freeSpin)
-			{
-				this.freeSpinCount--;
-				this.freeSpinAccMoney += lineWin;
-			}
-			else
-			{
-				account.Balance += lineWin;
-			}
-
-			int scatterReward = this.tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
-			int bonusReward = this.tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
+			int scatterReward = this.Tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
+			int bonusReward = this.Tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
 			if (scatterReward > 0)
 			{
-				if (!freeSpin)
-				{
-					this.freeSpinCount = 0;
-					this.freeSpinAccMoney = 0;
-				}
-				this.freeSpinCount += scatterReward;
+				this.StartFreeSpins(freeSpin, scatterReward);
 				this.state = SlotMachineB0State.SMB0S_FreeSpinStart;
 			}
 			else if (bonusReward > 0 && freeSpin)
 			{
-				this.bonusShotTable = this.Draw(this.bonusShotTable);
+				this.bonusShotTable = this.Draw(this.bonusShotTable, x => { x.Index = -1; x.Reward = this.Reward(x.Min, x.Max, x.Quantization); });
 				this.bonusShotSelected.Clear();
 				this.bonusShotMoney = 0;
 				this.bonusShotMultiple = 100;
@@ -227,15 +183,7 @@ namespace StandIn.Rooms
 			}
 			else if (freeSpin)
 			{
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.freeSpinAccMoney;
-					this.state = SlotMachineB0State.SMB0S_FreeSpinResult;
-				}
-				else
-				{
-					this.state = SlotMachineB0State.SMB0S_FreeSpin;
-				}
+				this.state = this.FreeSpinsOver(account) ? SlotMachineB0State.SMB0S_FreeSpinResult : SlotMachineB0State.SMB0S_FreeSpin;
 			}
 			else
 			{
@@ -246,25 +194,14 @@ namespace StandIn.Rooms
 			msg.State = (int)this.state;
 			msg.ReelTableIndex = table;
 			msg.ReelIndices = stops;
-			msg.FreeSpinCount = this.freeSpinCount;
-			msg.FreeSpinAccMoney = this.freeSpinAccMoney;
+			msg.FreeSpinCount = this.FreeSpinCount;
+			msg.FreeSpinAccMoney = this.FreeSpinAccMoney;
 			msg.MoneyAfterSpin = account.Balance;
 			msg.NumberOfBonusGames = this.numberOfBonusGames;
 			msg.NumberOfBonusSymbols = result.Bonuses;
 			msg.IsSpecialGame = this.specialGame;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
-		}
-
-		/// <summary>Draws each item's reward in [Min, Max] in steps of Quantization and shuffles the items.</summary>
-		List<SlotMachineB0_BonusItem> Draw(List<SlotMachineB0_BonusItem> items)
-		{
-			foreach (SlotMachineB0_BonusItem item in items)
-			{
-				item.Index = -1;
-				item.Reward = item.Min == item.Max ? item.Min : this.random.Next(item.Min, item.Max + 1) / item.Quantization * item.Quantization;
-			}
-			return items.OrderBy(x => this.random.Next()).ToList();
 		}
 
 		void OnBonusShot(Account account, int index)
@@ -287,32 +224,24 @@ namespace StandIn.Rooms
 			{
 				case SlotMachineB0_BonusItem.BonusItemTypeEnum.MONEY: this.bonusShotMoney += this.TotalBet * item.Reward / 100; break;
 				case SlotMachineB0_BonusItem.BonusItemTypeEnum.MULTIPLY: this.bonusShotMultiple = this.bonusShotMultiple * item.Reward / 100; break;
-				case SlotMachineB0_BonusItem.BonusItemTypeEnum.FREE: this.freeSpinCount += item.Reward; break;
+				case SlotMachineB0_BonusItem.BonusItemTypeEnum.FREE: this.FreeSpinCount += item.Reward; break;
 			}
 			this.bonusShotCount--;
 			if (this.bonusShotCount <= 0)
 			{
 				msg.BonusShotReward = this.bonusShotMoney * this.bonusShotMultiple / 100;
-				this.freeSpinAccMoney += msg.BonusShotReward;
+				this.FreeSpinAccMoney += msg.BonusShotReward;
 				this.bonusShotMultiple = 100;
 				this.bonusShotMoney = 0;
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.freeSpinAccMoney;
-					this.state = SlotMachineB0State.SMB0S_FreeSpinResult;
-				}
-				else
-				{
-					this.state = SlotMachineB0State.SMB0S_FreeSpin;
-				}
+				this.state = this.FreeSpinsOver(account) ? SlotMachineB0State.SMB0S_FreeSpinResult : SlotMachineB0State.SMB0S_FreeSpin;
 			}
 			msg.ErrorCode = 0;
 			msg.State = (int)this.state;
 			msg.SelectedItem = item;
 			msg.ResultItems = this.bonusShotCount <= 0 ? this.bonusShotTable : new List<SlotMachineB0_BonusItem>();
 			msg.BonusShotCount = this.bonusShotCount;
-			msg.FreeSpinCount = this.freeSpinCount;
-			msg.FreeSpinAccMoney = this.freeSpinAccMoney;
+			msg.FreeSpinCount = this.FreeSpinCount;
+			msg.FreeSpinAccMoney = this.FreeSpinAccMoney;
 			msg.PlayerMoney = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._BonusShotAns_Tag, msg);
 		}
@@ -396,7 +325,7 @@ namespace StandIn.Rooms
 		void OnFinishReport(Account account, int finishLevel)
 		{
 			SlotMachineB0_SpecialGameFinishAnswer msg = new SlotMachineB0_SpecialGameFinishAnswer();
-			List<int> multiples = this.tables.Data["specialGameFinishMultiple"].ToObject<List<int>>();
+			List<int> multiples = this.Tables.Data["specialGameFinishMultiple"].ToObject<List<int>>();
 			if (!this.InSpecialGame || this.specialGameCuttingMoney == 0 || finishLevel < 0 || finishLevel >= multiples.Count)
 			{
 				msg.ErrorCode = this.InSpecialGame ? -2 : -1;

@@ -119,16 +119,9 @@ namespace StandIn.Rooms
 		{
 			SlotMachineC0_SpinAns answer = new SlotMachineC0_SpinAns();
 			bool freeSpin = this.state == SlotMachineC0State.SMC0S_FreeSpin;
-			if (this.state != SlotMachineC0State.SMC0S_Reset && !freeSpin)
+			answer.ErrorCode = Charge(account, this.state == SlotMachineC0State.SMC0S_Reset || freeSpin, freeSpin, this.TotalBet);
+			if (answer.ErrorCode != 0)
 			{
-				answer.ErrorCode = -1;
-				answer.State = (int)this.state;
-				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, answer);
-				return;
-			}
-			if (!freeSpin && (this.TotalBet <= 0 || this.TotalBet > account.Balance))
-			{
-				answer.ErrorCode = -2;
 				answer.State = (int)this.state;
 				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, answer);
 				return;
@@ -138,7 +131,6 @@ namespace StandIn.Rooms
 			if (!freeSpin)
 			{
 				this.spinResult = NewResult();
-				account.Balance -= this.TotalBet;
 				spin = this.spinResult.Spin;
 			}
 			else

@@ -1,6 +1,5 @@
 // Stand-in for the game server: a D0 room (line slot with its own free-spin reel tables and the bonus
 // shot), answering reset, betting, spin and bonus-shot requests by the D0 rules.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using EVDALIX.ELTATEC;
@@ -8,30 +7,21 @@ using EVDALIX.ELTATEC.SlotMachineD0;
 
 namespace StandIn.Rooms
 {
-	public class D0Room : SlotRoom
+	public class D0Room : LineSlotRoom
 	{
-		readonly LineSlotTables tables = LineSlotTables.Load("D0");
-		readonly Random random = new Random();
-		List<List<List<int>>> reelTables;
 		List<List<List<int>>> reelTablesFreespin;
 		SlotMachineD0State state = SlotMachineD0State.SMD0S_Undefined;
-		int betMoneyPerLine;
-		int betLineCount;
-		int freeSpinCount;
-		long spinAccMoney;
 		int bonusShotCount;
 		long bonusShotMoney;
 		int bonusShotMultiple = 100;
 		List<SlotMachineD0_BonusItem> bonusShotTable = new List<SlotMachineD0_BonusItem>();
 		readonly List<SlotMachineD0_BonusItem> bonusShotSelected = new List<SlotMachineD0_BonusItem>();
 
-		public D0Room(Room room) : base(room) { }
+		public D0Room(Room room) : base(room, "D0") { }
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineD0; } }
 
 		protected override int SeatedState { get { return GameStateSpin; } }
-
-		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }
 
 		protected override void OnMachine(Account account, RoomFrame frame)
 		{
@@ -46,17 +36,13 @@ namespace StandIn.Rooms
 
 		void OnReset(Account account)
 		{
-			this.reelTables = this.tables.ReelTables();
-			this.reelTablesFreespin = this.tables.ReelTables("reelTablesFreespin");
-			this.bonusShotTable = this.tables.Data["bonusShotTable"].Select(t => new SlotMachineD0_BonusItem {
+			this.Reset();
+			this.reelTablesFreespin = this.Tables.ReelTables("reelTablesFreespin");
+			this.bonusShotTable = this.Tables.Data["bonusShotTable"].Select(t => new SlotMachineD0_BonusItem {
 				Type = (string)t["type"] == "Multiple" ? SlotMachineD0_BonusItem.Content.Multiple : SlotMachineD0_BonusItem.Content.Money,
 				Reward = (int?)t["reward"] ?? 0, Min = (int)t["min"], Max = (int)t["max"], Quantization = (int?)t["quantization"] ?? 1,
 			}).ToList();
 			this.bonusShotSelected.Clear();
-			this.betLineCount = this.tables.MaxBetLineCount;
-			this.betMoneyPerLine = this.tables.BetMoneyTable[0];
-			this.freeSpinCount = 0;
-			this.spinAccMoney = 0;
 			this.bonusShotCount = 0;
 			this.state = SlotMachineD0State.SMD0S_Reset;
 
@@ -64,103 +50,63 @@ namespace StandIn.Rooms
 				ErrorCode = 0,
 				State = (int)this.state,
 				Money = account.Balance,
-				BetMoneyPerLine = this.betMoneyPerLine,
-				BetLineCount = this.betLineCount,
-				MaxBetLineCount = this.tables.MaxBetLineCount,
-				BetMoneyTable = this.tables.BetMoneyTable,
-				WinLevelTable = this.tables.WinLevels().Select(w => new SlotMachineD0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
-				ReelTables = this.reelTables,
+				BetMoneyPerLine = this.BetMoneyPerLine,
+				BetLineCount = this.BetLineCount,
+				MaxBetLineCount = this.Tables.MaxBetLineCount,
+				BetMoneyTable = this.Tables.BetMoneyTable,
+				WinLevelTable = this.Tables.WinLevels().Select(w => new SlotMachineD0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
+				ReelTables = this.ReelTables,
 				ReelTablesFreespin = this.reelTablesFreespin,
-				PayTable = this.tables.PayTable,
+				PayTable = this.Tables.PayTable,
 			});
 		}
 
 		void OnBetting(Account account, int betMoneyPerLine, int betLineCount)
 		{
 			if (this.state != SlotMachineD0State.SMD0S_Reset && this.state != SlotMachineD0State.SMD0S_Betting && this.state != SlotMachineD0State.SMD0S_Spin) return;
-			long total = (long)betMoneyPerLine * betLineCount;
-			if (total <= 0 || total > account.Balance || !this.tables.BetMoneyTable.Contains(betMoneyPerLine) || betLineCount > this.tables.MaxBetLineCount) return;
-			this.betMoneyPerLine = betMoneyPerLine;
-			this.betLineCount = betLineCount;
-			this.state = SlotMachineD0State.SMD0S_Betting;
+			if (this.Bet(account, betMoneyPerLine, betLineCount)) this.state = SlotMachineD0State.SMD0S_Betting;
 		}
 
 		void OnSpin(Account account)
 		{
 			SlotMachineD0_SpinAns msg = new SlotMachineD0_SpinAns();
 			bool freeSpin = this.state == SlotMachineD0State.SMD0S_FreeSpin;
-			if (this.reelTables == null || (this.state != SlotMachineD0State.SMD0S_Reset && this.state != SlotMachineD0State.SMD0S_Betting &&
-				this.state != SlotMachineD0State.SMD0S_Spin && this.state != SlotMachineD0State.SMD0S_FreeSpin))
+			msg.ErrorCode = Charge(account, this.ReelTables != null && (this.state == SlotMachineD0State.SMD0S_Reset || this.state == SlotMachineD0State.SMD0S_Betting ||
+				this.state == SlotMachineD0State.SMD0S_Spin || freeSpin), freeSpin, this.TotalBet);
+			if (msg.ErrorCode != 0)
 			{
-				msg.ErrorCode = -1;
 				msg.State = (int)this.state;
 				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 				return;
 			}
-			if (!freeSpin && (this.TotalBet <= 0 || this.TotalBet > account.Balance))
-			{
-				msg.ErrorCode = -2;
-				msg.State = (int)this.state;
-				this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
-				return;
-			}
-			if (!freeSpin)
-			{
-				this.state = SlotMachineD0State.SMD0S_Spin;
-				account.Balance -= this.TotalBet;
-			}
+			if (!freeSpin) this.state = SlotMachineD0State.SMD0S_Spin;
 
 			int table;
-			List<int> stops = this.tables.Stops(this.reelTables, this.Deck, this.random, out table);
-			List<List<List<int>>> shown = freeSpin ? this.reelTablesFreespin : this.reelTables;
-			LineSlotTables.Result result = this.tables.Evaluate(shown[table], stops, this.betLineCount);
-			long lineWin = result.LinePay * this.betMoneyPerLine;
+			List<int> stops;
 			msg.MoneyBeforeSpin = account.Balance;
+			LineSlotTables.Result result = this.Roll(account, freeSpin, out table, out stops, freeSpin ? this.reelTablesFreespin : this.ReelTables);
+			// The spin's money (SpinAccMoney) starts with a paid spin's line win too.
+			if (!freeSpin) this.FreeSpinAccMoney = result.LinePay * this.BetMoneyPerLine;
 
-			if (freeSpin)
-			{
-				this.freeSpinCount--;
-				this.spinAccMoney += lineWin;
-			}
-			else
-			{
-				account.Balance += lineWin;
-				this.spinAccMoney = lineWin;
-			}
-
-			int scatterReward = this.tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
-			int bonusReward = this.tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
+			int scatterReward = this.Tables.SpecialReward(LineSlotTables.Scatter, result.Scatters);
+			int bonusReward = this.Tables.SpecialReward(LineSlotTables.Bonus, result.Bonuses);
 			if (scatterReward > 0)
 			{
-				if (!freeSpin)
-				{
-					this.freeSpinCount = 0;
-					this.spinAccMoney = 0;
-				}
-				this.freeSpinCount += scatterReward;
+				this.StartFreeSpins(freeSpin, scatterReward);
 				this.state = SlotMachineD0State.SMD0S_FreeSpin;
 			}
 			else if (bonusReward > 0)
 			{
-				foreach (SlotMachineD0_BonusItem item in this.bonusShotTable)
-				{
-					item.Index = -1;
-					item.Reward = item.Min == item.Max ? item.Min : this.random.Next(item.Min, item.Max + 1) / item.Quantization * item.Quantization;
-				}
-				this.bonusShotTable = this.bonusShotTable.OrderBy(x => this.random.Next()).ToList();
+				this.bonusShotTable = this.Draw(this.bonusShotTable, x => { x.Index = -1; x.Reward = this.Reward(x.Min, x.Max, x.Quantization); });
 				this.bonusShotSelected.Clear();
 				this.bonusShotMoney = 0;
 				this.bonusShotMultiple = 100;
 				this.bonusShotCount = bonusReward;
 				this.state = SlotMachineD0State.SMD0S_BonusShot;
 			}
-			else if (freeSpin)
+			else if (freeSpin && this.FreeSpinsOver(account))
 			{
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.spinAccMoney;
-					this.state = SlotMachineD0State.SMD0S_Spin;
-				}
+				this.state = SlotMachineD0State.SMD0S_Spin;
 			}
 
 			msg.ErrorCode = 0;
@@ -168,8 +114,8 @@ namespace StandIn.Rooms
 			msg.ReelTableIndex = table;
 			msg.IsFreespinReelTable = freeSpin;
 			msg.ReelIndices = stops;
-			msg.FreeSpinCount = this.freeSpinCount;
-			msg.SpinAccMoney = this.spinAccMoney;
+			msg.FreeSpinCount = this.FreeSpinCount;
+			msg.SpinAccMoney = this.FreeSpinAccMoney;
 			msg.MoneyAfterSpin = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
@@ -219,8 +165,8 @@ namespace StandIn.Rooms
 
 			if (this.bonusShotCount <= 0)
 			{
-				this.spinAccMoney += (long)(this.bonusShotMoney * (this.bonusShotMultiple / 100.0));
-				account.Balance += this.spinAccMoney;
+				this.FreeSpinAccMoney += (long)(this.bonusShotMoney * (this.bonusShotMultiple / 100.0));
+				account.Balance += this.FreeSpinAccMoney;
 				this.bonusShotMultiple = 100;
 				this.bonusShotMoney = 0;
 				this.state = SlotMachineD0State.SMD0S_Spin;
@@ -230,7 +176,7 @@ namespace StandIn.Rooms
 			msg.SelectedItem = item;
 			msg.ResultItems = this.bonusShotCount <= 0 ? this.bonusShotTable : new List<SlotMachineD0_BonusItem>();
 			msg.BonusShotCount = this.bonusShotCount;
-			msg.BonusShotReward = this.spinAccMoney;
+			msg.BonusShotReward = this.FreeSpinAccMoney;
 			msg.PlayerMoney = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._BonusShotAns_Tag, msg);
 		}

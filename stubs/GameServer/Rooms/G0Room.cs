@@ -10,7 +10,7 @@ using EVDALIX.ELTATEC.SlotMachineG0;
 
 namespace StandIn.Rooms
 {
-	public class G0Room : SlotRoom
+	public class G0Room : LineSlotRoom
 	{
 		const int Wild = 10, Scatter = 11, Bonus = 12;
 
@@ -30,26 +30,19 @@ namespace StandIn.Rooms
 			return new Stage { Strike = strike, Jackpot = jackpot, Payout = payout ? Odds : None, Multiplier = multiplier ? Odds : None };
 		}
 
-		readonly LineSlotTables tables = LineSlotTables.Load("G0");
-		readonly Random random = new Random();
 		readonly List<Stage> stages;
 		readonly Stage reveal = new Stage { Payout = Even, Multiplier = Even };
 		readonly int tiles;
 		readonly int strikeoutCount;
-		List<List<List<int>>> reelTables;
 		SlotMachineG0State state = SlotMachineG0State.SMG0S_Undefined;
-		int betMoneyPerLine;
-		int betLineCount;
-		int freeSpinCount;
 		int freeSpinMultiplier;
-		long freeSpinAccLoot;
 		int bonusGameStage;
 		long bonusGameAccLoot;
 		int bonusGameAccMultiplier = 1;
 		int bonusGameAccStrikes;
 		List<SlotMachineG0_BonusItem> board = new List<SlotMachineG0_BonusItem>();
 
-		public G0Room(Room room) : base(room)
+		public G0Room(Room room) : base(room, "G0")
 		{
 			if (room.CategoryId % 100 == 2)
 			{
@@ -70,9 +63,7 @@ namespace StandIn.Rooms
 
 		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_SlotMachineG0; } }
 
-		long TotalBet { get { return (long)this.betMoneyPerLine * this.betLineCount; } }
-
-		int Jackpot { get { return (int)this.tables.Data["bonusJackpot"]; } }
+		int Jackpot { get { return (int)this.Tables.Data["bonusJackpot"]; } }
 
 		bool FreeSpinState
 		{
@@ -92,25 +83,21 @@ namespace StandIn.Rooms
 
 		void OnReset(Account account)
 		{
-			this.reelTables = this.tables.ReelTables();
-			this.betLineCount = this.tables.MaxBetLineCount;
-			this.betMoneyPerLine = this.tables.BetMoneyTable[0];
-			this.freeSpinCount = 0;
+			this.Reset();
 			this.freeSpinMultiplier = 0;
-			this.freeSpinAccLoot = 0;
 			this.state = SlotMachineG0State.SMG0S_Reset;
 
 			this.Send(account, this.Group, (uint)TAGID.TAGID_ResetAns, new SlotMachineG0_ResetAns {
 				ErrorCode = 0,
 				State = (int)this.state,
 				Money = account.Balance,
-				BetMoneyPerLine = this.betMoneyPerLine,
-				BetLineCount = this.betLineCount,
-				MaxBetLineCount = this.tables.MaxBetLineCount,
-				BetMoneyTable = this.tables.BetMoneyTable,
-				WinLevelTable = this.tables.WinLevels().Select(w => new SlotMachineG0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
-				ReelTables = this.reelTables,
-				PayTable = this.tables.PayTable,
+				BetMoneyPerLine = this.BetMoneyPerLine,
+				BetLineCount = this.BetLineCount,
+				MaxBetLineCount = this.Tables.MaxBetLineCount,
+				BetMoneyTable = this.Tables.BetMoneyTable,
+				WinLevelTable = this.Tables.WinLevels().Select(w => new SlotMachineG0_WinLevelInfo { X = (int)w[0], Money = w[1] }).ToList(),
+				ReelTables = this.ReelTables,
+				PayTable = this.Tables.PayTable,
 				StrikeoutCount = this.strikeoutCount,
 			});
 		}
@@ -119,28 +106,29 @@ namespace StandIn.Rooms
 		{
 			if (this.state != SlotMachineG0State.SMG0S_Reset && this.state != SlotMachineG0State.SMG0S_Betting && this.state != SlotMachineG0State.SMG0S_Spin &&
 				this.state != SlotMachineG0State.SMG0S_FreeSpinResult && this.state != SlotMachineG0State.SMG0S_BonusGameResult) return;
-			if (!this.tables.BetMoneyTable.Contains(betMoneyPerLine) || betLineCount < 1 || betLineCount > this.tables.MaxBetLineCount) return;
-			this.betMoneyPerLine = betMoneyPerLine;
-			this.betLineCount = betLineCount;
+			if (!this.Tables.BetMoneyTable.Contains(betMoneyPerLine) || betLineCount < 1 || betLineCount > this.Tables.MaxBetLineCount) return;
+			this.BetMoneyPerLine = betMoneyPerLine;
+			this.BetLineCount = betLineCount;
 			this.state = SlotMachineG0State.SMG0S_Betting;
 		}
 
 		/// <summary>Pay per line bet of the lines made: a run from the left, the wild standing in for line symbols.</summary>
-		long LinePay(int[,] view)
+		protected override long LinePay(LineSlotTables.Result result)
 		{
+			int[,] view = result.View;
 			long pay = 0;
-			for (int line = 0; line < Math.Min(this.betLineCount, this.tables.Lines.Count); line++)
+			for (int line = 0; line < Math.Min(this.BetLineCount, this.Tables.Lines.Count); line++)
 			{
 				int card = -1, count = 0;
-				for (int reel = 0; reel < this.tables.ReelCount; reel++)
+				for (int reel = 0; reel < this.Tables.ReelCount; reel++)
 				{
-					int kind = view[this.tables.Lines[line][reel], reel];
+					int kind = view[this.Tables.Lines[line][reel], reel];
 					if (kind == Scatter || kind == Bonus || (kind != Wild && card >= 0 && kind != card)) break;
 					if (kind != Wild && card < 0) card = kind;
 					count++;
 				}
 				if (count == 0) continue;
-				List<int> rewards = this.tables.PayTable[card < 0 ? Wild : card];
+				List<int> rewards = this.Tables.PayTable[card < 0 ? Wild : card];
 				if (count - 1 < rewards.Count) pay += rewards[count - 1];
 			}
 			return pay;
@@ -150,70 +138,36 @@ namespace StandIn.Rooms
 		{
 			SlotMachineG0_SpinAns msg = new SlotMachineG0_SpinAns();
 			bool freeSpin = this.FreeSpinState;
-			if (this.reelTables == null || this.state == SlotMachineG0State.SMG0S_Undefined || this.state == SlotMachineG0State.SMG0S_BonusGameStart)
+			msg.ErrorCode = Charge(account, this.ReelTables != null && this.state != SlotMachineG0State.SMG0S_Undefined && this.state != SlotMachineG0State.SMG0S_BonusGameStart,
+				freeSpin, this.TotalBet);
+			if (msg.ErrorCode != 0)
 			{
-				msg.ErrorCode = -1;
 				msg.State = (int)this.state;
 				this.Send(account, this.Group, (uint)TAGID.TAGID_SpinAns, msg);
 				return;
 			}
-			if (!freeSpin && (this.TotalBet <= 0 || this.TotalBet > account.Balance))
-			{
-				msg.ErrorCode = -2;
-				msg.State = (int)this.state;
-				this.Send(account, this.Group, (uint)TAGID.TAGID_SpinAns, msg);
-				return;
-			}
-			if (!freeSpin)
-			{
-				this.state = SlotMachineG0State.SMG0S_Spin;
-				account.Balance -= this.TotalBet;
-			}
+			if (!freeSpin) this.state = SlotMachineG0State.SMG0S_Spin;
 
 			int table;
-			List<int> stops = this.tables.Stops(this.reelTables, this.Deck, this.random, out table);
-			LineSlotTables.Result view = this.tables.Evaluate(this.reelTables[table], stops, 0);
+			List<int> stops;
+			msg.MoneyBeforeSpin = account.Balance;
+			LineSlotTables.Result view = this.Roll(account, freeSpin, out table, out stops);
 			int scatters = view.View.Cast<int>().Count(k => k == Scatter);
 			int bonuses = view.View.Cast<int>().Count(k => k == Bonus);
-			long lineWin = this.LinePay(view.View) * this.betMoneyPerLine;
-			msg.MoneyBeforeSpin = account.Balance;
 
-			if (freeSpin)
-			{
-				this.freeSpinCount--;
-				this.freeSpinAccLoot += lineWin;
-			}
-			else
-			{
-				account.Balance += lineWin;
-			}
-
-			int freeSpins = this.tables.SpecialReward(Scatter, scatters);
-			int bonusMultiplier = this.tables.SpecialReward(Bonus, bonuses);
+			int freeSpins = this.Tables.SpecialReward(Scatter, scatters);
+			int bonusMultiplier = this.Tables.SpecialReward(Bonus, bonuses);
 			if (freeSpins > 0)
 			{
-				if (!freeSpin)
-				{
-					this.freeSpinCount = 0;
-					this.freeSpinAccLoot = 0;
-					this.freeSpinMultiplier = 0;
-				}
-				int[] multipliers = this.tables.Data["freeSpinMultiplier"].ToObject<int[]>();
-				this.freeSpinCount += freeSpins;
+				if (!freeSpin) this.freeSpinMultiplier = 0;
+				int[] multipliers = this.Tables.Data["freeSpinMultiplier"].ToObject<int[]>();
+				this.StartFreeSpins(freeSpin, freeSpins);
 				this.freeSpinMultiplier += multipliers[Math.Min(scatters, multipliers.Length) - 1];
 				this.state = SlotMachineG0State.SMG0S_FreeSpinStart;
 			}
 			else if (freeSpin)
 			{
-				if (this.freeSpinCount <= 0)
-				{
-					account.Balance += this.freeSpinAccLoot * this.freeSpinMultiplier;
-					this.state = SlotMachineG0State.SMG0S_FreeSpinResult;
-				}
-				else
-				{
-					this.state = SlotMachineG0State.SMG0S_FreeSpin;
-				}
+				this.state = this.FreeSpinsOver(account, this.freeSpinMultiplier) ? SlotMachineG0State.SMG0S_FreeSpinResult : SlotMachineG0State.SMG0S_FreeSpin;
 			}
 			else if (bonusMultiplier > 0)
 			{
@@ -233,9 +187,9 @@ namespace StandIn.Rooms
 			msg.State = (int)this.state;
 			msg.ReelTableIndex = table;
 			msg.ReelIndices = stops;
-			msg.FreeSpinCount = this.freeSpinCount;
+			msg.FreeSpinCount = this.FreeSpinCount;
 			msg.FreeSpinMultiplier = this.freeSpinMultiplier;
-			msg.FreeSpinAccLoot = this.freeSpinAccLoot;
+			msg.FreeSpinAccLoot = this.FreeSpinAccMoney;
 			msg.BonusGameAccLoot = this.bonusGameAccLoot;
 			msg.BonusGameAccMultiplier = this.bonusGameAccMultiplier;
 			msg.MoneyAfterSpin = account.Balance;
@@ -246,7 +200,7 @@ namespace StandIn.Rooms
 		/// <summary>Draws what a tile holds by a stage's weights.</summary>
 		void Draw(Stage stage, SlotMachineG0_BonusItem item)
 		{
-			int draw = this.random.Next(stage.Strike + stage.Jackpot + stage.Payout.Sum() + stage.Multiplier.Sum());
+			int draw = this.Random.Next(stage.Strike + stage.Jackpot + stage.Payout.Sum() + stage.Multiplier.Sum());
 			item.Reward = 0;
 			if ((draw -= stage.Strike) < 0) { item.Type = (int)BonusType.BONUS_STRIKE; return; }
 			if ((draw -= stage.Jackpot) < 0) { item.Type = (int)BonusType.BONUS_JACKPOT; item.Reward = this.Jackpot; return; }
@@ -296,7 +250,7 @@ namespace StandIn.Rooms
 			{
 				bool jackpot = this.board.Any(t => t.Type == (int)BonusType.BONUS_JACKPOT);
 				List<SlotMachineG0_BonusItem> hidden = this.board.Where(t => t.Type == 0).ToList();
-				int jackpotAt = jackpot || hidden.Count == 0 ? -1 : this.random.Next(hidden.Count);
+				int jackpotAt = jackpot || hidden.Count == 0 ? -1 : this.Random.Next(hidden.Count);
 				for (int i = 0; i < hidden.Count; i++)
 				{
 					if (i == jackpotAt) { hidden[i].Type = (int)BonusType.BONUS_JACKPOT; hidden[i].Reward = this.Jackpot; }

@@ -146,6 +146,19 @@ namespace StandIn.Rooms
 		}
 		#endregion
 
+		/// <summary>
+		/// The start of a spin: error -1 where the machine takes none now, -2 where a paid spin's bet is nothing
+		/// or more than the balance, else 0 with a paid spin's bet taken.
+		/// </summary>
+		protected static int Charge(Account account, bool canSpin, bool freeSpin, long totalBet)
+		{
+			if (!canSpin) return -1;
+			if (freeSpin) return 0;
+			if (totalBet <= 0 || totalBet > account.Balance) return -2;
+			account.Balance -= totalBet;
+			return 0;
+		}
+
 		#region Notices
 		/// <summary>
 		/// After a paid spin: the bet is experience (a level-up at MaxExp reports a reward of 1000 per level,
