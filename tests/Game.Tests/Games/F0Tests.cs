@@ -51,10 +51,11 @@ namespace Game.Tests.Games
 			Assert.Equal(50, info.BettingLineCount);
 			long bet = info.TotalBettingMoney;
 
-			// A spin without a bonus event: the event's chain (flying bonus symbol, event children) is not in the scene form.
-			UnityEngine.Random.InitState(1);
+			// A spin with a bonus event: the girl touches a reel, its bonus symbol turns it into a long wild, then the lines pay.
+			UnityEngine.Random.InitState(2);
 			machine.OnClickSpin();
 			Assert.True(EngineLoop.RunUntil(() => machine.State == F0State.SMF0S_Spin, 100));
+			Assert.Equal(F0.EventType.LongWild, machine.EventType);
 
 			// Pays by the lines and the pay table of the data file: wild 8 stands in, three or more from the left.
 			JObject data = JObject.Parse(File.ReadAllText(Path.Combine(Resources.RootPath, "Games", "F0", "SlotInfo.json")));
