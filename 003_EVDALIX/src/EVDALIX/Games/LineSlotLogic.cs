@@ -20,7 +20,7 @@ namespace EVDALIX.Games
 		#region Types
 		/// <summary>
 		/// What a RankInfo is: a line, or the scatters or bonuses in view. Scatter and Bonus are the
-		/// kinds of those symbols, so a card's kind compares with them.
+		/// kinds of those symbols, so a card's kind compares with them (where the machine keeps Kind's numbering).
 		/// </summary>
 		public static class Rank
 		{
@@ -29,8 +29,10 @@ namespace EVDALIX.Games
 			public const int Bonus = (int)Kind.Bonus;
 		}
 
+		/// <summary>Index of a win level in WinLevelTable; Nothing is no win level.</summary>
 		public enum WinTableIndex
 		{
+			Nothing = -1,
 			BigWin = 0,
 			SuperWin = 1,
 			MegaWin = 2,
@@ -73,6 +75,10 @@ namespace EVDALIX.Games
 			public int line;
 			public int count;
 			public int rank;
+			/// <summary>The kind the line pays, or the special kind in view.</summary>
+			public int card;
+			/// <summary>A wild stood in for the kind on the line.</summary>
+			public bool wild;
 		}
 		#endregion
 
@@ -320,26 +326,38 @@ namespace EVDALIX.Games
 			int lines = Math.Min(lineCount, this.LineCount);
 			for (int line = 0; line < lines; line++)
 			{
-				int count = this.LineKindCount(line);
-				if (this.LineReward(line, count) > 0)
+				RankInfo info = this.LineRank(line);
+				if (info != null && this.LineReward(info) > 0)
 				{
-					this.resultRank.Add(new RankInfo { line = line, count = count, rank = Rank.Line });
+					this.resultRank.Add(info);
 				}
 			}
 
 			int scatter = this.ScatterCount(this.reelCount);
-			if (scatter >= this.PayCount((int)Kind.Scatter))
+			if (scatter >= this.PayCount(this.ScatterKind))
 			{
-				this.resultRank.Add(new RankInfo { line = -1, count = scatter, rank = Rank.Scatter });
+				this.resultRank.Add(new RankInfo { line = -1, count = scatter, rank = Rank.Scatter, card = this.ScatterKind });
 			}
 
 			int bonus = this.BonusCount(this.reelCount);
-			if (bonus >= this.PayCount((int)Kind.Bonus))
+			if (bonus >= this.PayCount(this.BonusKind))
 			{
-				this.resultRank.Add(new RankInfo { line = -1, count = bonus, rank = Rank.Bonus });
+				this.resultRank.Add(new RankInfo { line = -1, count = bonus, rank = Rank.Bonus, card = this.BonusKind });
 			}
 
 			return true;
+		}
+
+		/// <summary>The kinds of the scatter and the bonus: their pay-table rows.</summary>
+		protected virtual int ScatterKind { get { return (int)Kind.Scatter; } }
+		protected virtual int BonusKind { get { return (int)Kind.Bonus; } }
+
+		/// <summary>The run of the line's first symbol from the left; null when it is a scatter or a bonus.</summary>
+		protected virtual RankInfo LineRank(int line)
+		{
+			int kind = this.LineKind(line);
+			if (kind == this.ScatterKind || kind == this.BonusKind) return null;
+			return new RankInfo { line = line, count = this.LineKindCount(line), rank = Rank.Line, card = kind };
 		}
 
 		/// <summary>The symbol a line starts with.</summary>
@@ -360,13 +378,12 @@ namespace EVDALIX.Games
 			return count;
 		}
 
-		/// <summary>The pay of a line per line bet; scatters and bonuses pay no line.</summary>
-		protected int LineReward(int line, int count)
+		/// <summary>The pay of a line per line bet.</summary>
+		protected int LineReward(RankInfo info)
 		{
-			int kind = this.LineKind(line);
-			if (kind == (int)Kind.Scatter || kind == (int)Kind.Bonus || kind >= this.PayTable.Length) return 0;
-			int[] rewards = this.PayTable[kind].rewards;
-			return (count - 1 < rewards.Length) ? rewards[count - 1] : 0;
+			if (info.card >= this.PayTable.Length) return 0;
+			int[] rewards = this.PayTable[info.card].rewards;
+			return (info.count - 1 < rewards.Length) ? rewards[info.count - 1] : 0;
 		}
 
 		public int LineMadeCount()
@@ -387,7 +404,7 @@ namespace EVDALIX.Games
 			long reward = 0;
 			foreach (RankInfo info in this.resultRank)
 			{
-				if (info.rank == Rank.Line) reward += (long)this.LineReward(info.line, info.count) * betMoneyPerLine;
+				if (info.rank == Rank.Line) reward += (long)this.LineReward(info) * betMoneyPerLine;
 			}
 			return reward;
 		}
@@ -401,7 +418,7 @@ namespace EVDALIX.Games
 			{
 				RankInfo info = this.resultRank[i];
 				if (info.rank != Rank.Line) continue;
-				long reward = (long)this.LineReward(info.line, info.count) * betMoneyPerLine;
+				long reward = (long)this.LineReward(info) * betMoneyPerLine;
 				if (reward > best)
 				{
 					best = reward;
@@ -426,8 +443,8 @@ namespace EVDALIX.Games
 			return count;
 		}
 
-		public int ScatterCount(int reelCount) { return this.KindCount((int)Kind.Scatter, reelCount); }
-		public int BonusCount(int reelCount) { return this.KindCount((int)Kind.Bonus, reelCount); }
+		public int ScatterCount(int reelCount) { return this.KindCount(this.ScatterKind, reelCount); }
+		public int BonusCount(int reelCount) { return this.KindCount(this.BonusKind, reelCount); }
 
 		protected RankInfo FindRank(int rank)
 		{
@@ -444,19 +461,19 @@ namespace EVDALIX.Games
 		public bool IsMadeBonus(ref RankInfo rankInfo) { rankInfo = this.FindRank(Rank.Bonus); return rankInfo != null; }
 
 		/// <summary>What the pay-table row of a special kind gives for the count in view (0 when it is not made).</summary>
-		protected long SpecialReward(int rank, Kind kind)
+		protected long SpecialReward(int rank)
 		{
 			RankInfo info = this.FindRank(rank);
 			if (info == null) return 0;
-			int[] rewards = this.PayTable[(int)kind].rewards;
+			int[] rewards = this.PayTable[info.card].rewards;
 			return rewards[Math.Min(info.count, rewards.Length) - 1];
 		}
 
 		/// <summary>Free spins won by the scatters.</summary>
-		public long RewardScatter() { return this.SpecialReward(Rank.Scatter, Kind.Scatter); }
+		public long RewardScatter() { return this.SpecialReward(Rank.Scatter); }
 
 		/// <summary>Bonus shots won by the bonus symbols.</summary>
-		public long RewardBonusShot() { return this.SpecialReward(Rank.Bonus, Kind.Bonus); }
+		public long RewardBonusShot() { return this.SpecialReward(Rank.Bonus); }
 		#endregion
 
 		#region Win level

@@ -1,39 +1,22 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using EVDALIX.UI;
 using EVDALIX.ELTATEC.SlotMachineG0;
 
 namespace EVDALIX.Games.G0
 {
 	/// <summary>
-	/// G0 tables and evaluation: reel tables, pay table, line rule, bet table and win levels (replaced by
-	/// the server's on ResetAns), the result of a spin (lines with the wild standing in, scatters and
-	/// bonuses), and the bonus-game tables of the pick games (G001Logic and G002Logic fill those in Reset).
+	/// G0 tables and evaluation: the line-slot logic (tables replaced by the server's on ResetAns) with
+	/// lines the wild stands in on, free spins with a multiplier, and the bonus-game tables of the pick
+	/// games (G001Logic and G002Logic fill those in Reset).
 	/// Kinds 0-9 are line symbols, 10 the wild, 11 the scatter, 12 the bonus; a pay-table row is indexed
 	/// by kind and rewards[n - 1] pays n symbols (per line bet for line symbols, free spins for the
 	/// scatter, the starting multiplier of the bonus game for the bonus).
 	/// </summary>
 	[AddComponentMenu("EVDALIX/SLOTS/G0/G000/Logic")]
-	public class SlotLogic : UIBaseLayout<SlotLogic>
+	public class SlotLogic : LineSlotLogic<SlotLogic>
 	{
 		#region Types
-		public enum Rank
-		{
-			Line,
-			Scatter,
-			Bonus,
-		}
-
-		/// <summary>Index of a win level in WinLevelTable; Nothing is no win level.</summary>
-		public enum WinTableIndex
-		{
-			Nothing = -1,
-			BigWin = 0,
-			SuperWin = 1,
-			MegaWin = 2,
-		}
-
 		/// <summary>Kinds named by the reel animations: the tenth and eleventh symbols after the wild.</summary>
 		public static class ReelSymbolIndex
 		{
@@ -50,42 +33,6 @@ namespace EVDALIX.Games.G0
 			STRIKEOUT = EVDALIX.ELTATEC.SlotMachineG0.BonusType.BONUS_STRIKE,
 			JACKPOT = EVDALIX.ELTATEC.SlotMachineG0.BonusType.BONUS_JACKPOT,
 			BYPASS = EVDALIX.ELTATEC.SlotMachineG0.BonusType.BONUS_TILE,
-		}
-
-		[Serializable]
-		public class ReelInfo
-		{
-			public int[] kinds;
-		}
-
-		[Serializable]
-		public class ReelTableInfo
-		{
-			public ReelInfo[] reels;
-		}
-
-		[Serializable]
-		public class PayInfo
-		{
-			public int[] rewards;
-		}
-
-		[Serializable]
-		public class WinLevelInfo
-		{
-			public int X;
-			public long Money;
-		}
-
-		public class RankInfo
-		{
-			public int line;
-			public int count;
-			public Rank rank;
-			/// <summary>The kind the line pays.</summary>
-			public int card;
-			/// <summary>A wild stood in for the kind on the line.</summary>
-			public bool wild;
 		}
 
 		/// <summary>Free spins won by the scatters and the multiplier they add.</summary>
@@ -126,14 +73,6 @@ namespace EVDALIX.Games.G0
 		#endregion
 
 		#region Field
-		[SerializeField] protected int reelCount = 5;
-		[SerializeField] protected int rowCount = 3;
-		[SerializeField] protected int maxBetLineCount = 1;
-		[SerializeField] protected int[][] lines;
-		[SerializeField] protected ReelTableInfo[] reelTables;
-		[SerializeField] protected PayInfo[] payTable;
-		[SerializeField] protected List<int> betMoneyTable;
-		[SerializeField] protected List<WinLevelInfo> winLevelTable;
 		/// <summary>The free-spin multiplier for n scatters at [n - 1].</summary>
 		[SerializeField] protected int[] freeSpinMultiplier;
 		/// <summary>The jackpot tile's reward, a multiple of the total bet.</summary>
@@ -141,11 +80,6 @@ namespace EVDALIX.Games.G0
 		[SerializeField] protected int bonusStrikeoutCount = 1;
 		[SerializeField] protected List<BonusGroupInfo> bonusGameTables;
 		[SerializeField] protected BonusStageInfo bonusGameRevealInfo;
-
-		protected int[,] lineRule;
-		protected int reelTableIndex;
-		protected int[,] resultTable;
-		protected List<RankInfo> resultRank = new List<RankInfo>();
 		#endregion
 
 		#region Unity
@@ -179,78 +113,6 @@ namespace EVDALIX.Games.G0
 		#endregion
 
 		#region Tables
-		public int ReelCount { get { return this.reelCount; } }
-		public int RowCount { get { return this.rowCount; } }
-		public int MaxBetLineCount { get { return this.maxBetLineCount; } set { this.maxBetLineCount = value; } }
-
-		/// <summary>LineRule[line, reel] is the row a line passes on that reel.</summary>
-		public int[,] LineRule
-		{
-			get
-			{
-				if (this.lineRule == null && this.lines != null)
-				{
-					this.lineRule = new int[this.lines.Length, this.reelCount];
-					for (int i = 0; i < this.lines.Length; i++)
-					{
-						for (int j = 0; j < this.reelCount; j++)
-						{
-							this.lineRule[i, j] = this.lines[i][j];
-						}
-					}
-				}
-				return this.lineRule;
-			}
-		}
-
-		public int LineCount { get { return this.LineRule.GetLength(0); } }
-
-		public ReelTableInfo[] ReelTables { get { return this.reelTables; } }
-		public int ReelTableCount { get { return this.reelTables.Length; } }
-		public int ReelTableIndex { get { return this.reelTableIndex; } }
-		public ReelTableInfo ReelTable { get { return this.reelTables[this.reelTableIndex]; } }
-		public int ReelTableCardCount { get { return this.ReelTable.reels[0].kinds.Length; } }
-
-		public PayInfo[] PayTable { get { return this.payTable; } }
-
-		/// <summary>The fewest symbols of a kind that pay (one more than the row holds when none pays).</summary>
-		public int PayCount(int kind)
-		{
-			int[] rewards = this.payTable[kind].rewards;
-			for (int i = 0; i < rewards.Length; i++)
-			{
-				if (rewards[i] > 0) return i + 1;
-			}
-			return rewards.Length + 1;
-		}
-
-		public List<WinLevelInfo> WinLevelTable { get { return this.winLevelTable; } }
-
-		public List<int> BetMoneyTable { get { return this.betMoneyTable; } set { this.betMoneyTable = value; } }
-
-		public void UpdateReelTables(List<List<List<int>>> tables)
-		{
-			this.reelTables = new ReelTableInfo[tables.Count];
-			for (int i = 0; i < tables.Count; i++)
-			{
-				this.reelTables[i] = new ReelTableInfo { reels = new ReelInfo[tables[i].Count] };
-				for (int j = 0; j < tables[i].Count; j++)
-				{
-					this.reelTables[i].reels[j] = new ReelInfo { kinds = tables[i][j].ToArray() };
-				}
-			}
-			this.reelTableIndex = 0;
-		}
-
-		public void UpdatePayTable(List<List<int>> table)
-		{
-			this.payTable = new PayInfo[table.Count];
-			for (int i = 0; i < table.Count; i++)
-			{
-				this.payTable[i] = new PayInfo { rewards = table[i].ToArray() };
-			}
-		}
-
 		public void UpdateWinLevelTable(List<SlotMachineG0_WinLevelInfo> table)
 		{
 			this.winLevelTable = new List<WinLevelInfo>();
@@ -261,103 +123,15 @@ namespace EVDALIX.Games.G0
 		}
 		#endregion
 
-		#region Bet
-		public int BetMoneyIndex(int betMoney)
-		{
-			for (int i = 0; i < this.betMoneyTable.Count; i++)
-			{
-				if (this.betMoneyTable[i] == betMoney) return i;
-			}
-			return 0;
-		}
-
-		/// <summary>The next bet of the table; the highest one stays.</summary>
-		public int NextBetMoneyPerLine(int betMoney)
-		{
-			return this.betMoneyTable[Math.Min(this.BetMoneyIndex(betMoney) + 1, this.betMoneyTable.Count - 1)];
-		}
-
-		/// <summary>The previous bet of the table; the lowest one stays.</summary>
-		public int PrevBetMoneyPerLine(int betMoney)
-		{
-			return this.betMoneyTable[Math.Max(this.BetMoneyIndex(betMoney) - 1, 0)];
-		}
-
-		public int NextBetLineCount(int lineCount)
-		{
-			return Math.Min(lineCount + 1, this.maxBetLineCount);
-		}
-
-		public int PrevBetLineCount(int lineCount)
-		{
-			return Math.Max(lineCount - 1, 1);
-		}
-
-		public int MaxBetMoneyPerLine { get { return this.betMoneyTable[this.betMoneyTable.Count - 1]; } }
-
-		public long MaxBetMoney { get { return (long)this.MaxBetMoneyPerLine * this.maxBetLineCount; } }
-		#endregion
-
 		#region Result
-		/// <summary>ResultTable[row, reel]: the symbols left in view (null before the first result).</summary>
-		public int[,] ResultTable { get { return this.resultTable; } }
-
-		public List<RankInfo> ResultRank { get { return this.resultRank; } }
-
-		/// <summary>
-		/// Puts the reels of table tableIndex on their stops (the stop is the top row) and evaluates the
-		/// first lineCount lines, the scatters and the bonuses.
-		/// </summary>
-		public bool UpdateResultTable(int tableIndex, List<int> indices, int lineCount)
-		{
-			if (tableIndex < 0 || tableIndex >= this.reelTables.Length || indices == null || indices.Count < this.reelCount)
-			{
-				this.Warning(System.Reflection.MethodBase.GetCurrentMethod().Name + " > invalid result: table " + tableIndex);
-				return false;
-			}
-
-			this.reelTableIndex = tableIndex;
-			this.resultTable = new int[this.rowCount, this.reelCount];
-			for (int reel = 0; reel < this.reelCount; reel++)
-			{
-				int[] kinds = this.ReelTable.reels[reel].kinds;
-				for (int row = 0; row < this.rowCount; row++)
-				{
-					this.resultTable[row, reel] = kinds[(indices[reel] + row) % kinds.Length];
-				}
-			}
-
-			this.resultRank.Clear();
-			int lines = Math.Min(lineCount, this.LineCount);
-			for (int line = 0; line < lines; line++)
-			{
-				RankInfo info = this.LineRank(line);
-				if (info != null && this.LineReward(info) > 0)
-				{
-					this.resultRank.Add(info);
-				}
-			}
-
-			int scatter = this.ScatterCount(this.reelCount);
-			if (scatter >= this.PayCount(SlotSymbol.SLOT_SYMBOL_SCATTER))
-			{
-				this.resultRank.Add(new RankInfo { line = -1, count = scatter, rank = Rank.Scatter, card = SlotSymbol.SLOT_SYMBOL_SCATTER });
-			}
-
-			int bonus = this.BonusCount(this.reelCount);
-			if (bonus >= this.PayCount(SlotSymbol.SLOT_SYMBOL_BONUS))
-			{
-				this.resultRank.Add(new RankInfo { line = -1, count = bonus, rank = Rank.Bonus, card = SlotSymbol.SLOT_SYMBOL_BONUS });
-			}
-
-			return true;
-		}
+		protected override int ScatterKind { get { return SlotSymbol.SLOT_SYMBOL_SCATTER; } }
+		protected override int BonusKind { get { return SlotSymbol.SLOT_SYMBOL_BONUS; } }
 
 		/// <summary>
 		/// The run of one kind a line makes from the left, the wild standing in for any line symbol
 		/// (a run of wilds alone pays as wilds); null when the line starts with a scatter or a bonus.
 		/// </summary>
-		protected RankInfo LineRank(int line)
+		protected override RankInfo LineRank(int line)
 		{
 			int card = -1;
 			int count = 0;
@@ -386,120 +160,19 @@ namespace EVDALIX.Games.G0
 			return new RankInfo { line = line, count = count, rank = Rank.Line, card = card, wild = wild };
 		}
 
-		/// <summary>The pay of a line per line bet.</summary>
-		protected int LineReward(RankInfo info)
-		{
-			if (info.card >= this.payTable.Length) return 0;
-			int[] rewards = this.payTable[info.card].rewards;
-			return (info.count - 1 < rewards.Length) ? rewards[info.count - 1] : 0;
-		}
-
-		public int LineMadeCount()
-		{
-			int count = 0;
-			foreach (RankInfo info in this.resultRank)
-			{
-				if (info.rank == Rank.Line) count++;
-			}
-			return count;
-		}
-
-		public bool IsMadeLine() { return this.LineMadeCount() > 0; }
-
-		/// <summary>The line wins of the result, in money, for a line bet.</summary>
-		public long RewardLine(int betMoneyPerLine)
-		{
-			long reward = 0;
-			foreach (RankInfo info in this.resultRank)
-			{
-				if (info.rank == Rank.Line) reward += (long)this.LineReward(info) * betMoneyPerLine;
-			}
-			return reward;
-		}
-
-		/// <summary>The index in ResultRank of the line that pays most (0 when none pays).</summary>
-		public int MostRewardLine(int betMoneyPerLine)
-		{
-			int index = 0;
-			long best = -1;
-			for (int i = 0; i < this.resultRank.Count; i++)
-			{
-				RankInfo info = this.resultRank[i];
-				if (info.rank != Rank.Line) continue;
-				long reward = (long)this.LineReward(info) * betMoneyPerLine;
-				if (reward > best)
-				{
-					best = reward;
-					index = i;
-				}
-			}
-			return index;
-		}
-
-		/// <summary>How many symbols of a kind are in view on the first reelCount reels.</summary>
-		protected int KindCount(int kind, int reelCount)
-		{
-			int count = 0;
-			if (this.resultTable == null) return 0;
-			for (int reel = 0; reel < reelCount && reel < this.reelCount; reel++)
-			{
-				for (int row = 0; row < this.rowCount; row++)
-				{
-					if (this.resultTable[row, reel] == kind) count++;
-				}
-			}
-			return count;
-		}
-
-		public int ScatterCount(int reelCount) { return this.KindCount(SlotSymbol.SLOT_SYMBOL_SCATTER, reelCount); }
-		public int BonusCount(int reelCount) { return this.KindCount(SlotSymbol.SLOT_SYMBOL_BONUS, reelCount); }
-
-		protected RankInfo FindRank(Rank rank)
-		{
-			foreach (RankInfo info in this.resultRank)
-			{
-				if (info.rank == rank) return info;
-			}
-			return null;
-		}
-
-		public bool IsMadeScatter() { return this.FindRank(Rank.Scatter) != null; }
-		public bool IsMadeScatter(ref RankInfo rankInfo) { rankInfo = this.FindRank(Rank.Scatter); return rankInfo != null; }
-		public bool IsMadeBonus() { return this.FindRank(Rank.Bonus) != null; }
-		public bool IsMadeBonus(ref RankInfo rankInfo) { rankInfo = this.FindRank(Rank.Bonus); return rankInfo != null; }
-
 		/// <summary>The free spins and multiplier the scatters in view give (none when they are not made).</summary>
-		public FreeSpinItem RewardScatter()
+		public new FreeSpinItem RewardScatter()
 		{
 			FreeSpinItem item = new FreeSpinItem();
 			RankInfo info = this.FindRank(Rank.Scatter);
 			if (info == null) return item;
-			int[] rewards = this.payTable[SlotSymbol.SLOT_SYMBOL_SCATTER].rewards;
-			item.count = rewards[Math.Min(info.count, rewards.Length) - 1];
+			item.count = (int)this.SpecialReward(Rank.Scatter);
 			item.multiplier = this.freeSpinMultiplier[Math.Min(info.count, this.freeSpinMultiplier.Length) - 1];
 			return item;
 		}
 
 		/// <summary>The multiplier the bonus game starts with for the bonuses in view (0 when they are not made).</summary>
-		public int RewardBonus()
-		{
-			RankInfo info = this.FindRank(Rank.Bonus);
-			if (info == null) return 0;
-			int[] rewards = this.payTable[SlotSymbol.SLOT_SYMBOL_BONUS].rewards;
-			return rewards[Math.Min(info.count, rewards.Length) - 1];
-		}
-		#endregion
-
-		#region Win level
-		protected bool IsWinLevel(WinTableIndex index, long totalBetMoney, long reward)
-		{
-			WinLevelInfo info = this.winLevelTable[(int)index];
-			return totalBetMoney * info.X <= reward && info.Money <= reward;
-		}
-
-		public bool IsBigWin(long totalBetMoney, long reward) { return this.IsWinLevel(WinTableIndex.BigWin, totalBetMoney, reward); }
-		public bool IsSuperWin(long totalBetMoney, long reward) { return this.IsWinLevel(WinTableIndex.SuperWin, totalBetMoney, reward); }
-		public bool IsMegaWin(long totalBetMoney, long reward) { return this.IsWinLevel(WinTableIndex.MegaWin, totalBetMoney, reward); }
+		public int RewardBonus() { return (int)this.SpecialReward(Rank.Bonus); }
 		#endregion
 
 		#region Bonus game
