@@ -7,8 +7,8 @@ using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
 using EVDALIX.Games;
 using Newtonsoft.Json.Linq;
-using Player;
 using StandIn;
+using static Game.Tests.Shell.StartupTests;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -26,14 +26,6 @@ namespace Game.Tests.Games
 	public class B0Tests
 	{
 		const long Balance = 1000000;
-
-		internal static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { Object.Instantiate(form).name = form.name; return; }
-			System.Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
-		}
 
 		static B0.SlotMachine Ready()
 		{
@@ -104,21 +96,11 @@ namespace Game.Tests.Games
 	[Collection("Engine")]
 	public class B0OnlineTests : IDisposable
 	{
-		readonly GameServer server = new GameServer();
-
-		public B0OnlineTests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
+		readonly GameServer server = StartServer();
 
 		public void Dispose()
 		{
-			Singleton<KLPConnector>.Instance.Disconnect();
-			EngineLoop.SceneLoader = null;
-			Game.Tests.Shell.StartupTests.ResetWorld();
-			this.server.Stop();
+			Leave(this.server);
 		}
 
 		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
@@ -134,11 +116,6 @@ namespace Game.Tests.Games
 			return true;
 		}
 
-		static bool InLobby()
-		{
-			return Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive;
-		}
-
 		long ServerBalance(Account account)
 		{
 			lock (this.server.Sync) return account.Balance;
@@ -147,18 +124,7 @@ namespace Game.Tests.Games
 		/// <summary>Signs in, enters a B0 room from the lobby and waits for its reset.</summary>
 		B0.SlotMachine Enter(out Account account)
 		{
-			UnityEngine.PlayerPrefs.DeleteAll();
-			EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + this.server.HttpPort + RemoteConfig.ConfigPath;
-			EngineLoop.SceneLoader = B0Tests.LoadScene;
-			EngineLoop.LoadScene("Startup");
-			Assert.True(RunUntil(InLobby));
-			lock (this.server.Sync)
-				account = this.server.AccountFor(MyInfo.Instance.AccessToken);
-
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_B0, 1));
-			B0.SlotMachine machine = null;
-			Assert.True(RunUntil(() => GameMain.IsActive && (machine = GameMain.Instance as B0.SlotMachine) != null && machine.State == B0State.SMB0S_Reset));
-			return machine;
+			return EnterRoom<B0.SlotMachine>(this.server, NEMOGameSSN.NGSSN_SLOTMACHINE_B0, m => m.State == B0State.SMB0S_Reset, out account);
 		}
 
 		[Fact]

@@ -5,16 +5,14 @@ using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games;
 using Newtonsoft.Json.Linq;
-using Player;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 using System;
-using System.Diagnostics;
-using System.Threading;
 using EVDALIX.ELTATEC;
 using EVDALIX.ELTATEC.SlotMachineF0;
 using StandIn;
+using static Game.Tests.Shell.StartupTests;
 using F0 = EVDALIX.Games.F0;
 using F0State = EVDALIX.Games.F0.SlotMachineF0State;
 
@@ -26,26 +24,10 @@ namespace Game.Tests.Games
 	{
 		const long Balance = 1000000;
 
-		static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
-			System.Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
-		}
-
 		[Fact]
 		public void F0_local_spin_pays_its_lines_by_the_pay_table()
 		{
-			Game.Tests.Shell.StartupTests.UseGame();
-			Singleton<KLPConnector>.Instance.Disconnect();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-			Singleton<MyInfo>.Instance.Balance = Balance;
-			EngineLoop.SceneLoader = LoadScene;
-			SingletonNetwork<Session>.Instance.CurrentState = Session.State.LocalMode;
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, 1));
-			F0.SlotMachine machine = null;
-			Assert.True(EngineLoop.RunUntil(() => (machine = GameMain.Instance as F0.SlotMachine) != null && machine.State == F0State.SMF0S_Reset, 100));
+			F0.SlotMachine machine = EnterLocal<F0.SlotMachine>(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, Balance, m => m.State == F0State.SMF0S_Reset);
 			Assert.Equal(Balance, machine.PlayerMoney);
 			F0.SlotInfo info = F0.SlotInfo.Instance;
 			Assert.Equal(50, info.BettingLineCount);
@@ -93,40 +75,14 @@ namespace Game.Tests.Games
 			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
 		}
 
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(10);
-			}
-			return true;
-		}
-
 		[Fact]
 		public void F0_online_three_scatters_start_the_free_spins_the_server_pays()
 		{
-			GameServer server = new GameServer();
-			server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Singleton<KLPConnector>.Instance.Disconnect();
-			Game.Tests.Shell.StartupTests.ResetWorld();
+			GameServer server = StartServer();
 			try
 			{
-				UnityEngine.PlayerPrefs.DeleteAll();
-				EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + server.HttpPort + RemoteConfig.ConfigPath;
-				EngineLoop.SceneLoader = LoadScene;
-				EngineLoop.LoadScene("Startup");
-				Assert.True(RunUntil(() => Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive));
 				Account account;
-				lock (server.Sync) account = server.AccountFor(MyInfo.Instance.AccessToken);
-
-				Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, 1));
-				F0.SlotMachine machine = null;
-				Assert.True(RunUntil(() => (machine = GameMain.Instance as F0.SlotMachine) != null && machine.State == F0State.SMF0S_Reset));
+				F0.SlotMachine machine = EnterRoom<F0.SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_F0, m => m.State == F0State.SMF0S_Reset, out account);
 				lock (server.Sync) Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
 				long before = Singleton<MyInfo>.Instance.Balance;
 				long bet = F0.SlotInfo.Instance.TotalBettingMoney;
@@ -157,10 +113,7 @@ namespace Game.Tests.Games
 			}
 			finally
 			{
-				Singleton<KLPConnector>.Instance.Disconnect();
-				EngineLoop.SceneLoader = null;
-				Game.Tests.Shell.StartupTests.ResetWorld();
-				server.Stop();
+				Leave(server);
 			}
 		}
 	}

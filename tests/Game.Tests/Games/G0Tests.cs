@@ -9,8 +9,8 @@ using EVDALIX.ELTATEC.Test;
 using EVDALIX.Games;
 using EVDALIX.Games.G0;
 using Newtonsoft.Json.Linq;
-using Player;
 using StandIn;
+using static Game.Tests.Shell.StartupTests;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -41,14 +41,6 @@ namespace Game.Tests.Games
 		static int Pay(int kind, int count)
 		{
 			return (int)Data()["payTable"][kind]["rewards"][count - 1];
-		}
-
-		static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
-			Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
 		}
 
 		static SlotMachine StartLocal(string scene)
@@ -139,24 +131,11 @@ namespace Game.Tests.Games
 		[Fact]
 		public void G001_room_of_the_stand_in_server_pays_a_wild_line_and_its_pick_game()
 		{
-			GameServer server = new GameServer();
-			server.Start(0, 0);
+			GameServer server = StartServer();
 			try
 			{
-				Game.Tests.Shell.StartupTests.UseGame();
-				Game.Tests.Shell.StartupTests.ResetWorld();
-				UnityEngine.PlayerPrefs.DeleteAll();
-				EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + server.HttpPort + RemoteConfig.ConfigPath;
-				EngineLoop.SceneLoader = LoadScene;
-				EngineLoop.LoadScene("Startup");
-				Assert.True(RunOnline(() => Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive));
 				Account account;
-				lock (server.Sync)
-					account = server.AccountFor(MyInfo.Instance.AccessToken);
-
-				Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_G0, 1));
-				SlotMachine machine = null;
-				Assert.True(RunOnline(() => (machine = GameMain.Instance as SlotMachine) != null && machine.State == G0State.SMG0S_Reset));
+				SlotMachine machine = EnterRoom<SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_G0, m => m.State == G0State.SMG0S_Reset, out account);
 				Assert.False(SlotGRC.Instance.UseLocalServer);
 				long balance;
 				lock (server.Sync)
@@ -181,10 +160,7 @@ namespace Game.Tests.Games
 			}
 			finally
 			{
-				Singleton<KLPConnector>.Instance.Disconnect();
-				EngineLoop.SceneLoader = null;
-				Game.Tests.Shell.StartupTests.ResetWorld();
-				server.Stop();
+				Leave(server);
 			}
 		}
 

@@ -5,15 +5,13 @@ using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games;
 using Newtonsoft.Json.Linq;
-using Player;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 using System;
-using System.Diagnostics;
-using System.Threading;
 using EVDALIX.ELTATEC;
 using StandIn;
+using static Game.Tests.Shell.StartupTests;
 using H0 = EVDALIX.Games.H0;
 using H0State = EVDALIX.Games.H0.SlotMachineH0State;
 
@@ -24,14 +22,6 @@ namespace Game.Tests.Games
 	public class H0Tests
 	{
 		const long Balance = 1000000;
-
-		static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
-			System.Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
-		}
 
 		/// <summary>
 		/// The pay of the line (row 2 of the three reels) by the data file: the first symbol other than a blank or a
@@ -58,15 +48,7 @@ namespace Game.Tests.Games
 		[Fact]
 		public void H0_local_spin_pays_its_line_by_the_pay_table()
 		{
-			Game.Tests.Shell.StartupTests.UseGame();
-			Singleton<KLPConnector>.Instance.Disconnect();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-			Singleton<MyInfo>.Instance.Balance = Balance;
-			EngineLoop.SceneLoader = LoadScene;
-			SingletonNetwork<Session>.Instance.CurrentState = Session.State.LocalMode;
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, 1));
-			H0.SlotMachine machine = null;
-			Assert.True(EngineLoop.RunUntil(() => (machine = GameMain.Instance as H0.SlotMachine) != null && machine.State == H0State.SMH0S_Reset, 100));
+			H0.SlotMachine machine = EnterLocal<H0.SlotMachine>(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, Balance, m => m.State == H0State.SMH0S_Reset);
 			H0.SlotInfo info = H0.SlotInfo.Instance;
 			long bet = info.TotalBettingMoney;
 
@@ -89,40 +71,14 @@ namespace Game.Tests.Games
 			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
 		}
 
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds) return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(10);
-			}
-			return true;
-		}
-
 		[Fact]
 		public void H0_online_three_sevens_pay_the_line_and_play_the_free_spins_the_server_pays()
 		{
-			GameServer server = new GameServer();
-			server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Singleton<KLPConnector>.Instance.Disconnect();
-			Game.Tests.Shell.StartupTests.ResetWorld();
+			GameServer server = StartServer();
 			try
 			{
-				UnityEngine.PlayerPrefs.DeleteAll();
-				EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + server.HttpPort + RemoteConfig.ConfigPath;
-				EngineLoop.SceneLoader = LoadScene;
-				EngineLoop.LoadScene("Startup");
-				Assert.True(RunUntil(() => Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive));
 				Account account;
-				lock (server.Sync) account = server.AccountFor(MyInfo.Instance.AccessToken);
-
-				Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, 1));
-				H0.SlotMachine machine = null;
-				Assert.True(RunUntil(() => (machine = GameMain.Instance as H0.SlotMachine) != null && machine.State == H0State.SMH0S_Reset));
+				H0.SlotMachine machine = EnterRoom<H0.SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_H0, m => m.State == H0State.SMH0S_Reset, out account);
 				long before = Singleton<MyInfo>.Instance.Balance;
 				lock (server.Sync) Assert.Equal(account.Balance, before);
 				H0.SlotInfo info = H0.SlotInfo.Instance;
@@ -161,10 +117,7 @@ namespace Game.Tests.Games
 			}
 			finally
 			{
-				Singleton<KLPConnector>.Instance.Disconnect();
-				EngineLoop.SceneLoader = null;
-				Game.Tests.Shell.StartupTests.ResetWorld();
-				server.Stop();
+				Leave(server);
 			}
 		}
 	}

@@ -6,11 +6,11 @@ using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
 using EVDALIX.Games;
 using Newtonsoft.Json.Linq;
-using Player;
 using Object = UnityEngine.Object;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
+using static Game.Tests.Shell.StartupTests;
 using A0 = EVDALIX.Games.A0;
 using C0 = EVDALIX.Games.C0;
 using D0 = EVDALIX.Games.D0;
@@ -39,15 +39,6 @@ namespace Game.Tests.Games
 			T machine = null;
 			Assert.True(EngineLoop.RunUntil(() => (machine = GameMain.Instance as T) != null, 30));
 			return machine;
-		}
-
-		/// <summary>The Player's answer to a scene load: the scene's plain form, else its start class.</summary>
-		static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { Object.Instantiate(form).name = form.name; return; }
-			System.Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
 		}
 
 		[Fact]

@@ -1,12 +1,10 @@
 using System;
-using System.Diagnostics;
-using System.Threading;
 using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.ELTATEC;
 using EVDALIX.Games;
-using Player;
 using StandIn;
+using static Game.Tests.Shell.StartupTests;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -21,65 +19,18 @@ namespace Game.Tests.Games
 	[Collection("Engine")]
 	public class OnlineRoomTests : IDisposable
 	{
-		readonly GameServer server = new GameServer();
-
-		public OnlineRoomTests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
+		readonly GameServer server = StartServer();
 
 		public void Dispose()
 		{
-			Singleton<KLPConnector>.Instance.Disconnect();
-			EngineLoop.SceneLoader = null;
-			Game.Tests.Shell.StartupTests.ResetWorld();
-			this.server.Stop();
-		}
-
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(10);
-			}
-			return true;
-		}
-
-		static void LoadScene(string name)
-		{
-			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
-			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
-			Type start = PlayerHost.FindStartClass(name);
-			if (start != null) new GameObject(start.Name).AddComponent(start);
-		}
-
-		static bool InLobby()
-		{
-			return Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && EVDALIX.UI.Lobby.Lobby.IsActive;
+			Leave(this.server);
 		}
 
 		[Fact]
 		public void A0_room_entered_from_the_lobby_sits_down_resets_shows_the_server_balance_pays_a_spin_and_exits_to_the_lobby()
 		{
-			UnityEngine.PlayerPrefs.DeleteAll();
-			EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + this.server.HttpPort + RemoteConfig.ConfigPath;
-			EngineLoop.SceneLoader = LoadScene;
-			EngineLoop.LoadScene("Startup");
-			Assert.True(RunUntil(InLobby));
 			Account account;
-			lock (this.server.Sync)
-				account = this.server.AccountFor(MyInfo.Instance.AccessToken);
-
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_A0, 1));
-			A0.SlotMachine machine = null;
-			Assert.True(RunUntil(() => (machine = GameMain.Instance as A0.SlotMachine) != null && machine.State == A0State.SMA0S_Reset));
+			A0.SlotMachine machine = EnterRoom<A0.SlotMachine>(this.server, NEMOGameSSN.NGSSN_SLOTMACHINE_A0, m => m.State == A0State.SMA0S_Reset, out account);
 			long balance;
 			lock (this.server.Sync)
 				balance = account.Balance;
@@ -107,18 +58,8 @@ namespace Game.Tests.Games
 		[Fact]
 		public void D0_room_spins_only_in_the_spin_state_the_server_gives_and_pays_the_server_balance()
 		{
-			UnityEngine.PlayerPrefs.DeleteAll();
-			EVDALIX.Environment.Instance.TargetProperty.ConfigURL = "http://" + GameServer.Host + ":" + this.server.HttpPort + RemoteConfig.ConfigPath;
-			EngineLoop.SceneLoader = LoadScene;
-			EngineLoop.LoadScene("Startup");
-			Assert.True(RunUntil(InLobby));
 			Account account;
-			lock (this.server.Sync)
-				account = this.server.AccountFor(MyInfo.Instance.AccessToken);
-
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(NEMOGameSSN.NGSSN_SLOTMACHINE_D0, 1));
-			D0.SlotMachine machine = null;
-			Assert.True(RunUntil(() => (machine = GameMain.Instance as D0.SlotMachine) != null && machine.State == D0State.SMD0S_Reset));
+			D0.SlotMachine machine = EnterRoom<D0.SlotMachine>(this.server, NEMOGameSSN.NGSSN_SLOTMACHINE_D0, m => m.State == D0State.SMD0S_Reset, out account);
 			long balance;
 			lock (this.server.Sync)
 				balance = account.Balance;

@@ -99,12 +99,83 @@ namespace Game.Tests.Shell
 			throw new TimeoutException("no KLP event");
 		}
 
-		static bool InLobby()
+		internal static bool InLobby()
 		{
 			return Session.IsActive && Session.Instance.CurrentState == Session.State.InLobby && Lobby.IsActive;
 		}
 
-		static StandIn.GameServer StartServer()
+		/// <summary>The Player's answer to a scene load: the scene's plain form, else its start class.</summary>
+		internal static void LoadScene(string name)
+		{
+			GameObject form = Resources.Load("Scenes/" + name, typeof(GameObject)) as GameObject;
+			if (form != null) { UnityEngine.Object.Instantiate(form).name = form.name; return; }
+			Type start = PlayerHost.FindStartClass(name);
+			if (start != null) new GameObject(start.Name).AddComponent(start);
+		}
+
+		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
+		internal static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds) return false;
+				EngineLoop.RunFrame();
+				System.Threading.Thread.Sleep(10);
+			}
+			return true;
+		}
+
+		/// <summary>A new world started up against the server to its lobby, frame by frame; the account it signed in.</summary>
+		internal static StandIn.Account EnterLobby(StandIn.GameServer server)
+		{
+			UseGame();
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
+			ResetWorld();
+			UnityEngine.PlayerPrefs.DeleteAll();
+			Environment.Instance.TargetProperty.ConfigURL = ConfigUrl(server);
+			EngineLoop.SceneLoader = LoadScene;
+			EngineLoop.LoadScene("Startup");
+			Assert.True(RunUntil(InLobby));
+			lock (server.Sync) return server.AccountFor(Singleton<MyInfo>.Instance.AccessToken);
+		}
+
+		/// <summary>Enters the game's room from the lobby and waits until its machine holds the reset state.</summary>
+		internal static T EnterRoom<T>(StandIn.GameServer server, EVDALIX.ELTATEC.NEMOGameSSN game, Func<T, bool> reset, out StandIn.Account account) where T : EVDALIX.Games.GameMain
+		{
+			account = EnterLobby(server);
+			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(game, 1));
+			T machine = null;
+			// Instance would make a bare GameMain in the lobby, whose Start asks to join (and so sit down) a second time.
+			Assert.True(RunUntil(() => EVDALIX.Games.GameMain.IsActive && (machine = EVDALIX.Games.GameMain.Instance as T) != null && reset(machine)));
+			return machine;
+		}
+
+		/// <summary>A new world in local mode with the given balance: enters the game's machine and waits for its reset.</summary>
+		internal static T EnterLocal<T>(EVDALIX.ELTATEC.NEMOGameSSN game, long balance, Func<T, bool> reset) where T : EVDALIX.Games.GameMain
+		{
+			UseGame();
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
+			ResetWorld();
+			Singleton<MyInfo>.Instance.Balance = balance;
+			EngineLoop.SceneLoader = LoadScene;
+			SingletonNetwork<Session>.Instance.CurrentState = Session.State.LocalMode;
+			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(game, 1));
+			T machine = null;
+			Assert.True(EngineLoop.RunUntil(() => (machine = EVDALIX.Games.GameMain.Instance as T) != null && reset(machine), 100));
+			return machine;
+		}
+
+		/// <summary>Disconnects, leaves a new world and stops the server.</summary>
+		internal static void Leave(StandIn.GameServer server)
+		{
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
+			EngineLoop.SceneLoader = null;
+			ResetWorld();
+			server.Stop();
+		}
+
+		internal static StandIn.GameServer StartServer()
 		{
 			StandIn.GameServer server = new StandIn.GameServer();
 			server.Start(0, 0);
