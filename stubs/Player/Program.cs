@@ -1,6 +1,8 @@
 // The host's part of the engine: a console player that runs the game's scenes on the engine stand-in.
 // Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast]
+// Input: a line "<object path> [message]" on standard input sends that message (default OnClick, a tap) to that object on the next frame.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
@@ -24,6 +26,9 @@ namespace Player
 
 		static bool failed;
 
+		/// <summary>The lines typed on standard input, delivered one frame each.</summary>
+		static readonly ConcurrentQueue<string> input = new ConcurrentQueue<string>();
+
 		public static int Main(string[] args)
 		{
 			string scene = "Startup";
@@ -40,6 +45,7 @@ namespace Player
 			}
 			try { SearchAssemblies.Add(Assembly.Load("Game")); }
 			catch (Exception e) { Console.Error.WriteLine("The Game assembly could not be loaded: " + e.Message); }
+			new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) input.Enqueue(line.Trim()); }) { IsBackground = true }.Start();
 			return Run(scene, frames, delta, pace);
 		}
 
@@ -54,6 +60,8 @@ namespace Player
 			Stopwatch clock = Stopwatch.StartNew();
 			for (int n = 0; !failed && !EngineLoop.QuitRequested && (frames < 0 || n < frames); n++)
 			{
+				if (input.TryDequeue(out string line) && line.Length > 0)
+					Deliver(line);
 				EngineLoop.RunFrame();
 				if (pace)
 				{
@@ -64,6 +72,23 @@ namespace Player
 			EngineLoop.Shutdown();
 			EngineLoop.SceneLoader = null;
 			return failed ? 2 : EngineLoop.ExitCode;
+		}
+
+		/// <summary>The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at that path.</summary>
+		public static void Deliver(string line)
+		{
+			string message = "OnClick";
+			GameObject target = GameObject.Find(line);
+			int space = line.LastIndexOf(' ');
+			if (target == null && space > 0)
+			{
+				target = GameObject.Find(line.Substring(0, space));
+				message = line.Substring(space + 1);
+			}
+			if (target == null)
+				Console.WriteLine("[Player] no active object at '" + line + "'");
+			else
+				target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// Answers a scene load: the scene's plain form from Resources/Scenes/<name>, else its start class on a new object.

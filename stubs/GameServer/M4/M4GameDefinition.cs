@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
+using Newtonsoft.Json.Linq;
 
 namespace StandIn.M4
 {
@@ -56,6 +57,73 @@ namespace StandIn.M4
 				game.Reels.Reels.Add(reel);
 			}
 			return game;
+		}
+
+		/// <summary>
+		/// One paid spin, as the client reads its spin_result: random stops, their line and scatter wins, and the
+		/// free spins its scatters award, played at once into the bonus data. A game with its own rules overrides it.
+		/// </summary>
+		public virtual JObject Play(SpinRequest request, long totalBet, Random random)
+		{
+			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
+			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+
+			SpinResult result = new SpinResult();
+			result.Reels = this.DrawReels(random);
+			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
+			ScatterWin scatter = this.ScatterWin(result.Reels, totalBet);
+			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
+			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
+
+			JObject properties = null;
+			if (this.FreeSpinsAwarded > 0 && this.CountScatters(result.Reels) >= this.ScattersForFreeSpins)
+			{
+				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
+				List<long[]> wildMultipliers = new List<long[]>();
+				int left = this.FreeSpinsAwarded;
+				// Retriggers add spins; the cap keeps a run of retriggers finite.
+				while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
+				{
+					left--;
+					StandardSpinSummary summary = new StandardSpinSummary();
+					summary.SpinNumber = summaries.Count + 1;
+					summary.Reels = this.DrawReels(random);
+					wildMultipliers.Add(this.DrawWildMultipliers(summary.Reels, random));
+					summary.LineWins = this.LineWins(summary.Reels, betPerLine, lines, wildMultipliers[wildMultipliers.Count - 1]).ToArray();
+					ScatterWin freeScatter = this.ScatterWin(summary.Reels, totalBet);
+					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
+					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
+					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins)
+					{
+						summary.CausedRetrigger = true;
+						summary.RetriggerAmount = this.FreeSpinsAwarded;
+						left += this.FreeSpinsAwarded;
+					}
+					summaries.Add(summary);
+				}
+				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
+				result.TotalBonusWins = bonusWin;
+				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
+				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
+				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = this.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
+				properties = JObject.FromObject(free, M4GameService.Serializer());
+				for (int i = 0; i < summaries.Count; i++)
+					if (wildMultipliers[i] != null)
+						properties["spin_summaries"][i]["wild_multiplers"] = new JArray(wildMultipliers[i]);
+			}
+			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
+
+			JObject json = JObject.FromObject(result, M4GameService.Serializer());
+			if (properties != null)
+				json["bonus"]["bonus_data"][0]["properties"] = properties;
+			return json;
+		}
+
+		/// <summary>A feature the client runs (run_feature) on a spin already paid for: by default it plays that spin again, free.</summary>
+		public virtual JObject RunFeature(FeatureRunRequest run, SpinRequest request, long totalBet, Random random)
+		{
+			return this.Play(request, totalBet, random);
 		}
 
 		/// <summary>Random stops: each reel shows Rows symbols from its stop down, wrapping; ReelPosition is one-based.</summary>

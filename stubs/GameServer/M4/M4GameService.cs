@@ -152,7 +152,7 @@ namespace StandIn.M4
 					SpinRequest request = (run != null && run.SpinRequest != null) ? run.SpinRequest : current.LastRequest;
 					if (request == null)
 						throw new M4Error(400, "No spin to run the feature on");
-					return this.Spin(current, request, false);
+					return this.Spin(current, request, false, run);
 				}
 				case "spin_request_key":
 				case "dev/spin_request_key":
@@ -189,8 +189,8 @@ namespace StandIn.M4
 			return session;
 		}
 
-		/// <summary>One spin (and the free spins its scatters award, played at once into the bonus data).</summary>
-		string Spin(Session session, SpinRequest request, bool charge)
+		/// <summary>One spin, or (run given) a feature the game plays on it; its result is the game's.</summary>
+		string Spin(Session session, SpinRequest request, bool charge, FeatureRunRequest run = null)
 		{
 			M4GameDefinition game = session.Game;
 			long totalBet = request.TotalBet();
@@ -198,64 +198,15 @@ namespace StandIn.M4
 				throw new M4Error(400, "Invalid amount bet");
 			if (charge && totalBet > session.Account.Balance)
 				throw new M4Error(402, "Insufficient funds");
-			int lines = request.Lines > 0 ? request.Lines : game.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = game.DrawReels(this.Random);
-			result.ReelWins = game.LineWins(result.Reels, betPerLine, lines).ToArray();
-			ScatterWin scatter = game.ScatterWin(result.Reels, totalBet);
-			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
-			JObject properties = null;
-			if (game.FreeSpinsAwarded > 0 && game.CountScatters(result.Reels) >= game.ScattersForFreeSpins)
-			{
-				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
-				List<long[]> wildMultipliers = new List<long[]>();
-				int left = game.FreeSpinsAwarded;
-				// Retriggers add spins; the cap keeps a run of retriggers finite.
-				while (left > 0 && summaries.Count < 10 * game.FreeSpinsAwarded)
-				{
-					left--;
-					StandardSpinSummary summary = new StandardSpinSummary();
-					summary.SpinNumber = summaries.Count + 1;
-					summary.Reels = game.DrawReels(this.Random);
-					wildMultipliers.Add(game.DrawWildMultipliers(summary.Reels, this.Random));
-					summary.LineWins = game.LineWins(summary.Reels, betPerLine, lines, wildMultipliers[wildMultipliers.Count - 1]).ToArray();
-					ScatterWin freeScatter = game.ScatterWin(summary.Reels, totalBet);
-					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
-					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					if (game.CountScatters(summary.Reels) >= game.ScattersForFreeSpins)
-					{
-						summary.CausedRetrigger = true;
-						summary.RetriggerAmount = game.FreeSpinsAwarded;
-						left += game.FreeSpinsAwarded;
-					}
-					summaries.Add(summary);
-				}
-				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-				result.TotalBonusWins = bonusWin;
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
-				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = game.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
-				properties = JObject.FromObject(free, Serializer());
-				for (int i = 0; i < summaries.Count; i++)
-					if (wildMultipliers[i] != null)
-						properties["spin_summaries"][i]["wild_multiplers"] = new JArray(wildMultipliers[i]);
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
+			JObject result = run == null ? game.Play(request, totalBet, this.Random) : game.RunFeature(run, request, totalBet, this.Random);
 
 			if (charge)
 				session.Account.Balance -= totalBet;
-			session.Account.Balance += result.TotalWin;
+			session.Account.Balance += (long)result["total_win"];
 			session.LastRequest = request;
 
-			SpinResponse response = new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo", SpinResult = result };
-			JObject json = JObject.FromObject(response, Serializer());
-			if (properties != null)
-				json["spin_result"]["bonus"]["bonus_data"][0]["properties"] = properties;
+			JObject json = JObject.FromObject(new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo" }, Serializer());
+			json["spin_result"] = result;
 			session.LastSpin = json.ToString(Formatting.None);
 			return session.LastSpin;
 		}
@@ -266,7 +217,7 @@ namespace StandIn.M4
 		}
 
 		/// <summary>The client's JSON rules: snake_case names (CamelCase resolver), nulls left out.</summary>
-		static JsonSerializer Serializer()
+		public static JsonSerializer Serializer()
 		{
 			JsonSerializer serializer = new JsonSerializer();
 			serializer.NullValueHandling = NullValueHandling.Ignore;

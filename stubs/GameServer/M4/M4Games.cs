@@ -1,5 +1,8 @@
-// Stand-in for the M4 game service: the games it serves, by the id the client inits (GameInitName).
+// Stand-in for the M4 game service: the games it serves, by the id the client inits (GameInitName). A game with
+// rules of its own is a subclass of M4GameDefinition (in M4/Games) that sets its Id; each is served.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Genesis.M4.BusinessLogic.Artifacts;
 
 namespace StandIn.M4
@@ -42,6 +45,8 @@ namespace StandIn.M4
 				BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 },
 				DefaultBet = 1,
 			});
+			foreach (Type game in typeof(M4Games).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(M4GameDefinition)) && !t.IsAbstract))
+				Add((M4GameDefinition)Activator.CreateInstance(game));
 		}
 
 		static void Add(M4GameDefinition game)
