@@ -17,15 +17,13 @@ using Xunit;
 namespace Game.Tests.Genesis
 {
 	/// <summary>
-	/// The first I0 game, I004 (SK), opened from its scene against the stand-in game server: the
+	/// The first I0 game, I004 (SK), entered from the lobby against the stand-in game server: the
 	/// lobby connection hands out the Genesis token, then the M4 service logs in, inits and spins.
 	/// </summary>
 	[Collection("Engine")]
 	public class I004Tests : IDisposable
 	{
 		readonly GameServer server = new GameServer();
-		readonly string accessToken = MyInfo.Instance.AccessToken;
-		readonly Dictionary<string, string> config = Singleton<ConfigInfo>.Instance.ConfigDatas;
 
 		public I004Tests()
 		{
@@ -40,8 +38,6 @@ namespace Game.Tests.Genesis
 			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
 			EngineLoop.SceneLoader = null;
 			Game.Tests.Shell.StartupTests.ResetWorld();
-			MyInfo.Instance.AccessToken = this.accessToken;
-			Singleton<ConfigInfo>.Instance.ConfigDatas = this.config;
 			this.server.Stop();
 		}
 
@@ -59,38 +55,17 @@ namespace Game.Tests.Genesis
 			return true;
 		}
 
-		/// <summary>Logs in to the lobby as the game does, then loads the machine's scene.</summary>
-		SKSlotMachine OpenMachine()
+		/// <summary>Enters the machine from the lobby as the game does: room, token, M4 login and init.</summary>
+		SKSlotMachine OpenMachine(out Account account)
 		{
-			Singleton<ConfigInfo>.Instance.ConfigDatas = new Dictionary<string, string> { { "url.contents_server", "http://" + GameServer.Host + ":" + this.server.HttpPort + "/contents" } };
-			MyInfo.Instance.AccessToken = "genesis-i004";
-			EngineLoop.SceneLoader = name => { if (name.StartsWith("MACHINE-")) UnityEngine.Object.Instantiate(Resources.Load("Scenes/" + name, typeof(GameObject))); };
-			EVDALIX.ELTATEC.KLPDispatcher dispatcher = EVDALIX.ELTATEC.KLPDispatcher.Instance;
-			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
-			Assert.True(Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Connect(GameServer.Host, this.server.KlpPort));
-			Assert.True(RunUntil(() => Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Connected));
-			Singleton<EVDALIX.ELTATEC.Login>.Instance.Request(false);
-			Account account;
-			lock (this.server.Sync)
-				account = this.server.AccountFor("genesis-i004");
-			Assert.True(RunUntil(() => { lock (this.server.Sync) return account.Session != null; }));
-			// Lets the login answers arrive before the machine's scene replaces this one.
-			RunUntil(() => false, 0.5);
-
-			EngineLoop.LoadScene("MACHINE-I004");
-			SKSlotMachine machine = UnityEngine.Object.FindObjectOfType<SKSlotMachine>();
-			// Init builds the reels while they are hidden; the machine shows them once it has started.
-			Assert.True(RunUntil(() => machine.ReelPlayer.Reels.Initialized && machine.ReelPlayer.gameObject.activeInHierarchy));
-			return machine;
+			return Game.Tests.Shell.StartupTests.EnterI0Machine<SKSlotMachine>(this.server, 4, out account);
 		}
 
 		[Fact]
 		public void I004OpensThenASpinStopsOnTheAnswerAndPaysIt()
 		{
-			SKSlotMachine machine = this.OpenMachine();
 			Account account;
-			lock (this.server.Sync)
-				account = this.server.AccountFor("genesis-i004");
+			SKSlotMachine machine = this.OpenMachine(out account);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 			Assert.Equal(25, machine.BetLineCount);
 
@@ -127,7 +102,8 @@ namespace Game.Tests.Genesis
 					});
 			});
 			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			SKSlotMachine machine = this.OpenMachine();
+			Account account;
+			SKSlotMachine machine = this.OpenMachine(out account);
 			long bet = machine.TotalBetMoney;
 			machine.OnClickBetMoneyPlus();
 			Assert.Equal(2 * bet, machine.TotalBetMoney);
@@ -149,7 +125,7 @@ namespace Game.Tests.Genesis
 			Assert.Equal(game.FreeSpinsAwarded, answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<SKFreeSpinProperties>().SpinSummaries.Length);
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, this.server.AccountFor("genesis-i004").Balance);
+				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
 
 		[Fact]

@@ -141,14 +141,22 @@ namespace Game.Tests.Shell
 		}
 
 		/// <summary>Enters the game's room from the lobby and waits until its machine holds the reset state.</summary>
-		internal static T EnterRoom<T>(StandIn.GameServer server, EVDALIX.ELTATEC.NEMOGameSSN game, Func<T, bool> reset, out StandIn.Account account) where T : EVDALIX.Games.GameMain
+		internal static T EnterRoom<T>(StandIn.GameServer server, EVDALIX.ELTATEC.NEMOGameSSN game, Func<T, bool> reset, out StandIn.Account account, uint category = 1) where T : EVDALIX.Games.GameMain
 		{
 			account = EnterLobby(server);
-			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(game, 1));
+			Assert.True(SingletonNetwork<SessionGame>.Instance.StartGame(game, category));
 			T machine = null;
 			// Instance would make a bare GameMain in the lobby, whose Start asks to join (and so sit down) a second time.
 			Assert.True(RunUntil(() => EVDALIX.Games.GameMain.IsActive && (machine = EVDALIX.Games.GameMain.Instance as T) != null && reset(machine)));
 			return machine;
+		}
+
+		/// <summary>Enters an I0 machine's room from the lobby (its category, e.g. 4 for I004): the machine logs in to the M4 service and shows its reels.</summary>
+		internal static T EnterI0Machine<T>(StandIn.GameServer server, uint category, out StandIn.Account account) where T : EVDALIX.Games.I0.SlotMachine
+		{
+			Environment.Instance.TargetProperty.GenesisAPIURL = "http://" + StandIn.GameServer.Host + ":" + server.HttpPort;
+			// Init builds the reels while they are hidden; the machine shows them once it has started.
+			return EnterRoom<T>(server, EVDALIX.ELTATEC.NEMOGameSSN.NGSSN_SLOTMACHINE_I0, m => m.ReelPlayer.Reels.Initialized && m.ReelPlayer.gameObject.activeInHierarchy, out account, category);
 		}
 
 		/// <summary>A new world in local mode with the given balance: enters the game's machine and waits for its reset.</summary>
