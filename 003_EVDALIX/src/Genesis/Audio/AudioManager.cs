@@ -657,7 +657,7 @@ namespace Genesis.Audio
 		 * \param sName Name of the background music to play
 		 * \param bLoop True if the sound file shall be played in a loop
 		 */
-		public virtual void PlayBGM( string sName, bool bLoop )
+		public virtual void PlayBGM( string sName, bool bLoop = false )
 		{
 			//No sound registered with this name?
 			if( !m_dictSounds.ContainsKey( sName ) )

@@ -44,7 +44,7 @@ namespace EVDALIX.Games.I0
                 i.gameObject.transform.localScale = mc_vScale;
             }
 
-            Util.DestroyAfterSeconds oDestroyTimer = oBonusParticle.AddComponent<Util.DestroyAfterSeconds>();
+            Genesis.Util.DestroyAfterSeconds oDestroyTimer = oBonusParticle.AddComponent<Genesis.Util.DestroyAfterSeconds>();
             oDestroyTimer.WaitTime = PlayTime;
         }
 
@@ -54,7 +54,7 @@ namespace EVDALIX.Games.I0
         /// </summary>
         public void Abort()
         {
-            var list = m_oReel.gameObject.GetComponentsInChildren<Util.DestroyAfterSeconds>();
+            var list = m_oReel.gameObject.GetComponentsInChildren<Genesis.Util.DestroyAfterSeconds>();
 
             if (null != list)
             {

@@ -43,6 +43,23 @@ namespace EVDALIX.Games.I0
 
 
 		/// <summary>
+		/// Symbols added later take the new look on every reel, the logo follows, and the transition of
+		/// the symbols on view raises TransitionComplete when it is done.
+		/// </summary>
+		public void ToggleBonus(bool bEnable)
+		{
+			m_bBonus = bEnable;
+			foreach (Reel oReel in Reels)
+				((MMScrollingReel)oReel).ToggleBonus(bEnable);
+
+			MMLogoController oLogo = Logo as MMLogoController;
+			if (null != oLogo)
+				oLogo.ToggleBonus(bEnable);
+
+			StartCoroutine(runTransitionLogic(bEnable));
+		}
+
+		/// <summary>
 		/// Only mirror symbols animate; the key is the symbol name plus "Trans" when entering bonus
 		/// or "Bonus" when leaving it.
 		/// </summary>

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Linq;
 using Genesis;
 using Genesis.Audio;
-using Genesis.EventMessages;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Events;
 
