@@ -708,7 +708,7 @@ namespace Genesis.Audio
 		 * \param sName Name of the background music
 		 * \param bFadeOut True if the sound shall be faded out, false otherwise
 		 */
-        public virtual void StopBGM( string sName, bool bFadeOut )
+        public virtual void StopBGM( string sName, bool bFadeOut = false )
         { 
             // Stopping is left to SoundSystem; the entry is removed later by MonitorAudioSrc.
             lock( m_oSoundLock )

@@ -2,13 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Genesis;
-using Genesis.Debugging;
-using Genesis.Logic;
-using Genesis.GameClient;
 using Genesis.Audio;
 using Genesis.Presentation.Wincycle;
 using Genesis.Presentation.Wincycle.BigWin;
-using EVDALIX.Resources;
 using System;
 using EVDALIX.UI;
 

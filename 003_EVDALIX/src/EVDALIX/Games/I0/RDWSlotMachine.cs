@@ -3,13 +3,10 @@ using System;
 using EVDALIX.Games.I0;
 using System.Collections;
 using Genesis.M4.BusinessLogic;
-using EVDALIX.SoundSystem;
 
 
 namespace EVDALIX.Games.I0
 {
-    using Helpers;
-    using Presentation;
 
 
 

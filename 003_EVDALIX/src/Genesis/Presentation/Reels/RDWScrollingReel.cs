@@ -5,7 +5,6 @@ using UnityEngine;
 using Genesis.Presentation;
 using Genesis.Presentation.Symbols;
 using Genesis.Presentation.Symbols.Flexible;
-using Genesis.M4.PaylineRendering;
 using Genesis.M4.BusinessLogic;
 using Genesis.Audio;
 

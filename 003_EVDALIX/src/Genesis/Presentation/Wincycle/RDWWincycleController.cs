@@ -119,6 +119,24 @@ namespace Genesis.Presentation.Wincycle
         }
 
         /// <summary>
+        /// Plays the SCATTER symbols now on the reels, so they animate from the start of the win
+        /// presentation, a bonus trigger without a scatter prize included.
+        /// </summary>
+        public void CheckScatterAnim()
+        {
+            for (int i = 0; i < reels.Columns; i++)
+            {
+                for (int j = 0; j < reels.Rows; j++)
+                {
+                    if (reels.Reels[i].Symbols[j].SymbolName.Equals("SCATTER"))
+                    {
+                        reels.Reels[i].Symbols[j].Play(false);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// A badge on a winning cell is pulled forward to z -60 so it draws above the win frame.
         /// </summary>
         void PullWiningBonusWildMultiplier(int winingIdx)
@@ -342,7 +360,7 @@ namespace Genesis.Presentation.Wincycle
             allWins.Clear();
             int idx = 0;
             long lastPrize = 0;
-            foreach (M4.PaylineData pd in LineWins)
+            foreach (M4.BusinessLogic.PaylineData pd in LineWins)
             {
                 for (int i = 0; i < 5; i++)
                 {
