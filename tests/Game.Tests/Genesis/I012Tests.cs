@@ -73,5 +73,65 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+
+		[Fact]
+		public void FreeSpinsShowEachWildsMultiplierAndPayTheirDoubledScatters()
+		{
+			// A seed whose first draw shows three scatters and whose free spins show a WILD and do not retrigger.
+			M4GameDefinition game = M4Games.All["REINDEER_WILDS_M4"];
+			int seed = Enumerable.Range(1, 100000).First(s =>
+			{
+				System.Random draws = new System.Random(s);
+				if (game.CountScatters(game.DrawReels(draws)) < game.ScattersForFreeSpins)
+					return false;
+				bool wild = false;
+				for (int i = 0; i < game.FreeSpinsAwarded; i++)
+				{
+					Reel[] reels = game.DrawReels(draws);
+					wild |= game.DrawWildMultipliers(reels, draws).Length > 0;
+					if (game.CountScatters(reels) >= game.ScattersForFreeSpins)
+						return false;
+				}
+				return wild;
+			});
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			Account account;
+			RDWSlotMachine machine = this.OpenMachine(out account);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			Transform badges = null;
+			bool intro = false, tapped = false, summary = false;
+			System.Collections.Generic.HashSet<string> shown = new System.Collections.Generic.HashSet<string>();
+			Assert.True(RunUntil(() =>
+			{
+				badges = badges ?? GameObject.Find("ReelPlayer/AnimationSet/ReelAnimation_MultiplierNumber").transform;
+				foreach (Transform badge in badges)
+					if (badge.gameObject.activeSelf)
+						shown.Add(badge.Find("spNum").GetComponent<SpriteRenderer>().sprite.name);
+				// Once the intro has closed, the player taps spin to start the free spins.
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+			}, 60));
+
+			RDWFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<RDWFreeSpinProperties>();
+			Assert.Equal(game.FreeSpinsAwarded, free.SpinSummaries.Length);
+			Assert.Equal(free.SpinSummaries.SelectMany(s => s.WildMultiplers).Select(m => "x" + m).Distinct().OrderBy(n => n), shown.OrderBy(n => n));
+			// Each free spin's win holds its scatter prize times its multiplier, which the client applies to the scatter wins.
+			foreach (RDWSpinSummary spin in free.SpinSummaries)
+				Assert.Equal(spin.TotalWonThisRound, spin.LineWins.Sum(w => w.Prize) + spin.Multiplier * spin.ScatterWins.Sum(w => w.Prize));
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
 	}
 }
