@@ -179,7 +179,7 @@ namespace StandIn
 						{
 							{ "index", 1L }, { "serial", 1L }, { "state", 0L }, { "type", "E" }, { "title", "Weekly event" },
 							{ "image_url", this.WebBase + "/images/event-1.png" }, { "launch_url", this.WebBase + "/event/1" },
-							{ "lobby_image_url", null },
+							{ "lobby_image_url", this.WebBase + "/images/event-1-lobby.png" },
 							{ "start_date", Date(now.Date.AddDays(-1)) }, { "end_date", Date(now.Date.AddDays(6)) },
 						},
 					}

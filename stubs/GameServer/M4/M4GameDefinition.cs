@@ -126,9 +126,18 @@ namespace StandIn.M4
 			return this.Play(request, totalBet, random);
 		}
 
+		/// <summary>The reels a development spin names (M4GameService sets them for its play); the next draw shows them.</summary>
+		public Reel[] Forced;
+
 		/// <summary>Random stops: each reel shows Rows symbols from its stop down, wrapping; ReelPosition is one-based.</summary>
 		public Reel[] DrawReels(Random random)
 		{
+			if (this.Forced != null)
+			{
+				Reel[] forced = this.Forced;
+				this.Forced = null;
+				return forced;
+			}
 			Reel[] reels = new Reel[this.Strips.Length];
 			for (int r = 0; r < reels.Length; r++)
 			{

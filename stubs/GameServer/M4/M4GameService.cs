@@ -1,7 +1,8 @@
 // Stand-in for the M4 game service of the I0 games: HTTP/JSON under /m4/{gameservice|development}/.
 // A login takes the one-time token the KLP contents call /genesis_ott handed out and gives the
 // account's user id (and a cookie naming it); init opens a session on a game of M4Games; spins draw
-// random stops on that game's strips, pay its lines and scatters, and move the account's balance.
+// random stops on that game's strips (a development spin: the reels it names), pay its lines and scatters,
+// and move the account's balance.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -135,12 +136,19 @@ namespace StandIn.M4
 			switch (verb)
 			{
 				case "play/spin":
-				case "play/dev/spin":
 				{
 					SpinRequest request = FromJson<SpinRequest>(body);
 					if (request == null)
 						throw new M4Error(400, "No spin request");
 					return this.Spin(current, request, true);
+				}
+				case "play/dev/spin":
+				{
+					// An injected spin: the request and the reels (a gaff, one reel a column) it is to show.
+					DevelopmentSpinRequest dev = FromJson<DevelopmentSpinRequest>(body);
+					if (dev == null || dev.request == null)
+						throw new M4Error(400, "No spin request");
+					return this.Spin(current, dev.request, true, null, dev.matrix);
 				}
 				case "play/run_feature":
 				case "play/dev/run_feature":
@@ -190,7 +198,7 @@ namespace StandIn.M4
 		}
 
 		/// <summary>One spin, or (run given) a feature the game plays on it; its result is the game's.</summary>
-		string Spin(Session session, SpinRequest request, bool charge, FeatureRunRequest run = null)
+		string Spin(Session session, SpinRequest request, bool charge, FeatureRunRequest run = null, Reel[] forced = null)
 		{
 			M4GameDefinition game = session.Game;
 			long totalBet = request.TotalBet();
@@ -198,10 +206,24 @@ namespace StandIn.M4
 				throw new M4Error(400, "Invalid amount bet");
 			if (charge && totalBet > session.Account.Balance)
 				throw new M4Error(402, "Insufficient funds");
-			JObject result = run == null ? game.Play(request, totalBet, this.Random) : game.RunFeature(run, request, totalBet, this.Random);
+			game.Forced = forced;
+			JObject result;
+			try
+			{
+				result = run == null ? game.Play(request, totalBet, this.Random) : game.RunFeature(run, request, totalBet, this.Random);
+			}
+			finally
+			{
+				game.Forced = null;
+			}
 
 			if (charge)
+			{
 				session.Account.Balance -= totalBet;
+				// The machine's room counts the paid spin (level and quest notices).
+				if (session.Account.Room != null && session.Account.Room.Handler is Rooms.I0Room room)
+					room.OnM4Spin(session.Account, totalBet);
+			}
 			session.Account.Balance += (long)result["total_win"];
 			session.LastRequest = request;
 

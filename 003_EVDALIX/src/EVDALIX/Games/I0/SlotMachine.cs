@@ -1348,7 +1348,30 @@ namespace EVDALIX.Games.I0
             {
                 // standard response
                 SpinRequest req = CreateSpinRequest();
-                EvsaVoClient.Instance.Spin(req);
+                if (null != debugGaff)
+                {
+                    // A gaff goes with the spin to the development service, which plays the reels it names.
+                    Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
+                    devReq.request = req;
+                    devReq.matrix = new Reel[debugGaff.Count];
+                    for (int ii = 0; ii < debugGaff.Count; ++ii)
+                    {
+                        devReq.matrix[ii] = new Reel();
+                        devReq.matrix[ii].Position = ii;
+                        devReq.matrix[ii].Symbols = new ReelSymbol[debugGaff[ii].Count];
+                        for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
+                        {
+                            devReq.matrix[ii].Symbols[jj] = new ReelSymbol();
+                            devReq.matrix[ii].Symbols[jj].Symbol = debugGaff[ii][jj];
+                            devReq.matrix[ii].Symbols[jj].Index = jj;
+                        }
+                    }
+                    EvsaVoClient.Instance.InjectedSpin(devReq);
+                }
+                else
+                {
+                    EvsaVoClient.Instance.Spin(req);
+                }
             }
             return true;
         }

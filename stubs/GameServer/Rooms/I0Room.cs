@@ -1,0 +1,28 @@
+// Stand-in for the game server: the room of an I0 machine. The machine plays its spins at the M4 game
+// service, which reports each paid one here (OnM4Spin); the room answers join, sit-down and exit and sends
+// the level and quest notices of those spins, as every slot room does (SlotRoom).
+using EVDALIX.ELTATEC;
+
+namespace StandIn.Rooms
+{
+	public class I0Room : SlotRoom
+	{
+		public I0Room(Room room) : base(room)
+		{
+		}
+
+		/// <summary>An I0 machine sends the room no group of its own; its game group carries only the state requests.</summary>
+		protected override GameAdlGroupID Group { get { return GameAdlGroupID.GAGID_Game; } }
+
+		protected override void OnMachine(Account account, RoomFrame frame)
+		{
+		}
+
+		/// <summary>A paid spin the M4 service played for the account seated here.</summary>
+		public void OnM4Spin(Account account, long totalBet)
+		{
+			if (account == this.Player)
+				this.OnPaidSpin(account, totalBet);
+		}
+	}
+}
