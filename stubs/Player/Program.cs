@@ -1,5 +1,6 @@
 // The host's part of the engine: a console player that runs the game's scenes on the engine stand-in.
-// Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast]
+// Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast] [--from-start]
+// --from-start plays Startup to the lobby (signed in, the game server's session open), then loads the scene.
 // Input: a line "<object path> [message]" on standard input sends that message (default OnClick, a tap) to that object on the next frame.
 using System;
 using System.Collections.Concurrent;
@@ -34,34 +35,41 @@ namespace Player
 			string scene = "Startup";
 			int frames = -1;
 			float delta = 1f / 30f;
-			bool pace = true;
+			bool pace = true, fromStart = false;
 			for (int i = 0; i < args.Length; i++)
 			{
 				if (args[i] == "--frames" && i + 1 < args.Length) frames = int.Parse(args[++i]);
 				else if (args[i] == "--delta" && i + 1 < args.Length) delta = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture);
 				else if (args[i] == "--fast") pace = false;
+				else if (args[i] == "--from-start") fromStart = true;
 				else if (!args[i].StartsWith("--")) scene = args[i];
-				else { Console.Error.WriteLine("usage: Player [scene] [--frames N] [--delta seconds] [--fast]"); return 64; }
+				else { Console.Error.WriteLine("usage: Player [scene] [--frames N] [--delta seconds] [--fast] [--from-start]"); return 64; }
 			}
 			try { SearchAssemblies.Add(Assembly.Load("Game")); }
 			catch (Exception e) { Console.Error.WriteLine("The Game assembly could not be loaded: " + e.Message); }
 			new Thread(() => { string line; while ((line = Console.In.ReadLine()) != null) input.Enqueue(line.Trim()); }) { IsBackground = true }.Start();
-			return Run(scene, frames, delta, pace);
+			return Run(scene, frames, delta, pace, fromStart);
 		}
 
-		/// <summary>Starts the scene and runs frames until Application.Quit or the frame limit (negative: none). Returns the exit code.</summary>
-		public static int Run(string scene, int frames, float delta, bool pace)
+		/// <summary>Starts the scene (from start: Startup, and the scene once the lobby is reached) and runs frames until Application.Quit or the frame limit (negative: none). Returns the exit code.</summary>
+		public static int Run(string scene, int frames, float delta, bool pace, bool fromStart = false)
 		{
 			failed = false;
 			EngineLoop.FrameDelta = delta;
 			EngineLoop.QuitRequested = false;
 			EngineLoop.SceneLoader = StartScene;
-			EngineLoop.LoadScene(scene);
+			string after = fromStart ? scene : null;
+			EngineLoop.LoadScene(fromStart ? "Startup" : scene);
 			Stopwatch clock = Stopwatch.StartNew();
 			for (int n = 0; !failed && !EngineLoop.QuitRequested && (frames < 0 || n < frames); n++)
 			{
 				if (input.TryDequeue(out string line) && line.Length > 0)
 					Deliver(line);
+				if (after != null && EngineLoop.ActiveScene == "Lobby")
+				{
+					EngineLoop.LoadScene(after);
+					after = null;
+				}
 				EngineLoop.RunFrame();
 				if (pace)
 				{

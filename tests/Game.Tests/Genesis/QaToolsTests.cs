@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
@@ -5,6 +6,7 @@ using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
 using Game.Tests.Shell;
 using UnityEngine;
+using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
@@ -48,6 +50,37 @@ namespace Game.Tests.Genesis
 			{
 				StartupTests.Leave(server);
 			}
+		}
+			[Fact]
+		public void The_soak_tester_plays_its_test_to_the_end_and_logs_the_RTP_it_measured()
+		{
+			StandIn.GameServer server = StartupTests.StartServer();
+			List<string> log = new List<string>();
+			Application.LogCallback listen = (text, stack, type) => { lock (log) log.Add(text); };
+			Application.logMessageReceivedThreaded += listen;
+			try
+			{
+				EVDALIX.Environment.Instance.TargetProperty.GenesisAPIURL = "http://" + StandIn.GameServer.Host + ":" + server.HttpPort;
+				StartupTests.EnterLobby(server);
+				EngineLoop.LoadScene("ServerTester");
+				global::Genesis.UnitTests.Server.ServerTest soak = null;
+				Assert.True(StartupTests.RunUntil(() => (soak = GameObject.Find("ServerTester/Tests/SavanahKing")?.GetComponent<global::Genesis.UnitTests.Server.ServerTest>()) != null && soak.IsFinished && Logged(log, "SavanahKing: 100 spins"), 60));
+				lock (log)
+				{
+					Assert.Equal(soak.NumberOfSpins, log.Count(l => l.StartsWith("SavanahKing: spin ")));
+					Assert.Matches(@"^SavanahKing: 100 spins, RTP \d+\.\d\d% \(expected 97%\)$", log.First(l => l.StartsWith("SavanahKing: 100 spins")));
+				}
+			}
+			finally
+			{
+				Application.logMessageReceivedThreaded -= listen;
+				StartupTests.Leave(server);
+			}
+		}
+
+		static bool Logged(List<string> log, string start)
+		{
+			lock (log) return log.Any(l => l.StartsWith(start));
 		}
 	}
 }
