@@ -1356,15 +1356,9 @@ namespace EVDALIX.Games.I0
                     devReq.matrix = new Reel[debugGaff.Count];
                     for (int ii = 0; ii < debugGaff.Count; ++ii)
                     {
-                        devReq.matrix[ii] = new Reel();
-                        devReq.matrix[ii].Position = ii;
-                        devReq.matrix[ii].Symbols = new ReelSymbol[debugGaff[ii].Count];
+                        devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
                         for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
-                        {
-                            devReq.matrix[ii].Symbols[jj] = new ReelSymbol();
-                            devReq.matrix[ii].Symbols[jj].Symbol = debugGaff[ii][jj];
-                            devReq.matrix[ii].Symbols[jj].Index = jj;
-                        }
+                            devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
                     }
                     EvsaVoClient.Instance.InjectedSpin(devReq);
                 }
