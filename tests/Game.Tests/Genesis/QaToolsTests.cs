@@ -64,11 +64,11 @@ namespace Game.Tests.Genesis
 				StartupTests.EnterLobby(server);
 				EngineLoop.LoadScene("ServerTester");
 				global::Genesis.UnitTests.Server.ServerTest soak = null;
-				Assert.True(StartupTests.RunUntil(() => (soak = GameObject.Find("ServerTester/Tests/SavanahKing")?.GetComponent<global::Genesis.UnitTests.Server.ServerTest>()) != null && soak.IsFinished && Logged(log, "SavanahKing: 100 spins"), 60));
+				Assert.True(StartupTests.RunUntil(() => (soak = GameObject.Find("ServerTester/Tests/MirrorMagic")?.GetComponent<global::Genesis.UnitTests.Server.ServerTest>()) != null && soak.IsFinished && Logged(log, "MirrorMagic: 100 spins"), 60));
 				lock (log)
 				{
-					Assert.Equal(soak.NumberOfSpins, log.Count(l => l.StartsWith("SavanahKing: spin ")));
-					Assert.Matches(@"^SavanahKing: 100 spins, RTP \d+\.\d\d% \(expected 97%\)$", log.First(l => l.StartsWith("SavanahKing: 100 spins")));
+					Assert.Equal(soak.NumberOfSpins, log.Count(l => l.StartsWith("MirrorMagic: spin ")));
+					Assert.Matches(@"^MirrorMagic: 100 spins, RTP \d+\.\d\d% \(expected 97%\)$", log.First(l => l.StartsWith("MirrorMagic: 100 spins")));
 				}
 			}
 			finally
