@@ -1,5 +1,5 @@
 // Stand-in for the M4 game service of the I0 games: HTTP/JSON under /m4/{gameservice|development}/.
-// A login takes the one-time token the KLP contents call /genesis_ott handed out and gives the
+// A login takes a token the KLP contents call /genesis_ott handed out (it stays good for its account) and gives the
 // account's user id (and a cookie naming it); init opens a session on a game of M4Games; spins draw
 // random stops on that game's strips (a development spin: the reels it names), pay its lines and scatters,
 // and move the account's balance.
@@ -106,7 +106,6 @@ namespace StandIn.M4
 				Account owner;
 				if (token == null || token.Value == null || !this.otts.TryGetValue(token.Value, out owner))
 					throw new M4Error(401, "Invalid token");
-				this.otts.Remove(token.Value);
 				account = owner;
 				this.users[UserId(account)] = account;
 				this.lastLogin = account;
