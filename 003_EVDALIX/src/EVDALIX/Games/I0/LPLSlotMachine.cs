@@ -590,6 +590,40 @@ namespace EVDALIX.Games.I0 {
             SetupValuesAndStartWinCycle(lastSpinResult.SpinResult.TotalLineWins, TotalBetMoney);
         }
 
+        /// <summary>
+        /// Respins the reels the scatter feature names: the scatters on the other reels play, then
+        /// those reels spin and stop on the respun reels; OnBonusComplete goes on from there.
+        /// </summary>
+        void StartRespin() {
+            List<int> reelsToRespin = lPLFreeSpinProperties.ReelsToRespin.Select(x => (int)x).ToList();
+            // A respun reel stops on its top symbol's one-based position, the form in which
+            // LPLScrollingReel counts respin stops.
+            List<long> reelStopPositions = reelsToRespin.Select(x => lPLFreeSpinProperties.RespunReels[x].Symbols[0].ReelPosition).ToList();
+            int[] allReels = Linq.Range(0, reelPlayer.Reels.Columns).ToArray();
+            int[] heldReels = allReels.Except(reelsToRespin).ToArray();
+
+            lplReelPlayer.EvBonusComplete += OnBonusComplete;
+            lplReelPlayer.StartRespin(reelsToRespin, reelStopPositions, FindScatterInfosFromReelIndexes(heldReels),
+                HasFreeSpinData() ? FindScatterInfosFromReelIndexes(allReels) : null);
+        }
+
+        /// <summary>
+        /// The scatters on the given reels: of the respun reels once the feature has respun them,
+        /// else of the spin.
+        /// </summary>
+        IList<LPLScatterInfo> FindScatterInfosFromReelIndexes(int[] reelIndexes) {
+            Reel[] reels = lPLFreeSpinProperties.RespunReels ?? lastSpinResult.SpinResult.Reels;
+            List<LPLScatterInfo> scatterInfos = new List<LPLScatterInfo>();
+            foreach (int reelIndex in reelIndexes) {
+                for (int row = 0; row < reels[reelIndex].Symbols.Length; row++) {
+                    if (reels[reelIndex].Symbols[row].Symbol.Equals("SCATTER")) {
+                        scatterInfos.Add(new LPLScatterInfo(reelIndex, row));
+                    }
+                }
+            }
+            return scatterInfos;
+        }
+
         bool IsTriggerRespin(int iBonusIdx) {
             bool bAvailable = false;
             // A respin needs a scatter item at that index and a non-empty ReelsToRespin in the

@@ -33,7 +33,7 @@ namespace EVDALIX.Games.I0
                 partialTrasition.gameObject.SetActive(false);            
             }
 
-            OnAnimationFinished();
+            OnAnimationFinished(null);
         }
     }
 }

@@ -4,6 +4,7 @@ namespace EVDALIX.Games.I0
     using System.Collections;
     using System.Collections.Generic;
     using Genesis.Audio;
+    using Genesis.Presentation.ReelAimationSet;
     using Genesis.Presentation.Reels;
     using Genesis.Presentation.Wincycle;
     using UnityEngine;
@@ -158,6 +159,78 @@ namespace EVDALIX.Games.I0
                 lplWinCycle.ScatterPlayFinish += OnScatterPlayFinish;
                 lplWinCycle.ShowScatterFeature(scatterInfos);
             }
+        }
+
+        /// <summary>
+        /// The scatters that stay have played: the other reels spin again and stop on the respin's
+        /// positions.
+        /// </summary>
+        private void OnScatterPlayFinish(object sender, EventArgs e)
+        {
+            lplWinCycle.ScatterPlayFinish -= OnScatterPlayFinish;
+
+            if (IsLegalRespinData(m_RespinData))
+            {
+                lplReelSet.OnRespinComplete += OnRespinComplete;
+                lplReelSet.StartRespin(m_RespinData);
+            }
+        }
+
+        /// <summary>
+        /// The respin has stopped; EvBonusComplete tells the machine.
+        /// </summary>
+        private void OnRespinComplete(object sender, EventArgs e)
+        {
+            lplReelSet.OnRespinComplete -= OnRespinComplete;
+            OnBonusComplete(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Plays, or hides, the reel animation of the given key on the given symbol cells, and
+        /// records what plays so StopAllSymbolAnimations can take it down.
+        /// </summary>
+        public void ToggleSpecifySymbolsAnimation(IList<int> symbolIndexes, string animationKey, bool isPlay)
+        {
+            ReelAimation animation = lplWinCycle.ReelAnimationSet.GetReelAimationByKey(animationKey);
+            for (int i = 0; i < symbolIndexes.Count; i++)
+            {
+                if (isPlay)
+                {
+                    animation.Play(symbolIndexes[i]);
+                }
+                else
+                {
+                    animation.Hide(symbolIndexes[i]);
+                }
+            }
+
+            if (isPlay)
+            {
+                playSymbolAnimationInfos[animationKey] = new PlaySymbolAnimationInfo(symbolIndexes, animationKey);
+            }
+            else
+            {
+                playSymbolAnimationInfos.Remove(animationKey);
+            }
+            IsPlaySymbolAnimations = playSymbolAnimationInfos.Count > 0;
+        }
+
+        /// <summary>
+        /// Hides every symbol animation ToggleSpecifySymbolsAnimation has played.
+        /// </summary>
+        public void StopAllSymbolAnimations()
+        {
+            foreach (PlaySymbolAnimationInfo info in playSymbolAnimationInfos.Values)
+            {
+                ReelAimation animation = lplWinCycle.ReelAnimationSet.GetReelAimationByKey(info.animationKey);
+                for (int i = 0; i < info.symbolIndexes.Count; i++)
+                {
+                    animation.Hide(info.symbolIndexes[i]);
+                }
+                info.Clear();
+            }
+            playSymbolAnimationInfos.Clear();
+            IsPlaySymbolAnimations = false;
         }
 
         void OnBonusComplete(object sender, EventArgs e)

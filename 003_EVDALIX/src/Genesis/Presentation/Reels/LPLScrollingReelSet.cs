@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using EVDALIX.Games.I0.I005;
+using Genesis.Presentation.Reels.Events;
 using UnityEngine;
 
 namespace Genesis.Presentation.Reels
@@ -60,6 +61,76 @@ namespace Genesis.Presentation.Reels
             reel.ReadyToStopSymbolCount = reelReadyToStopSymbolCount;
 
             return lplScrollingReel;
+        }
+
+        /// <summary>
+        /// Spins the respin's reels one after another at the respin speed. Once all of them run,
+        /// they are stopped on the respin's positions after respinToStopInterval; OnRespinComplete
+        /// is raised when the last one has stopped.
+        /// </summary>
+        public void StartRespin(LPLRespinData respinData)
+        {
+            if (!IsLegalRespinData(respinData.reelsToSpinIndexes, respinData.reelStopPosition))
+            {
+                return;
+            }
+
+            m_RespinData = respinData;
+            IsOnRespin = true;
+            m_iSpinSpecifyCount = respinData.reelsToSpinIndexes.Count;
+            m_iSpinFinishCount = 0;
+            m_iStopFinieshCount = 0;
+            for (int i = 0; i < m_iSpinSpecifyCount; i++)
+            {
+                LPLScrollingReel reel = (LPLScrollingReel)Reels[respinData.reelsToSpinIndexes[i]];
+                reel.IsOnRespin = true;
+                reel.StartDelay = respinStartInitDelay + respinStartInterval * i;
+                reel.StopDelay = respinStopInitDelay + respinStopInterval * i;
+                reel.ScrollSpeed = respinStartScrollSpeed;
+                reel.ReelSpin += OnRespinReelSpin;
+                reel.ReelReadyToStop += OnReelReadyToStop;
+                reel.ReelStop += OnRespinReelStop;
+                reel.Spin();
+            }
+        }
+
+        private void OnRespinReelSpin(object sender, ReelSpinEvent e)
+        {
+            ((Reel)sender).ReelSpin -= OnRespinReelSpin;
+            m_iSpinFinishCount++;
+            if (IsSpinReelsComplete())
+            {
+                StartCoroutine(StopRespinReelsAfterInterval());
+            }
+        }
+
+        /// <summary>
+        /// The last respun reel to stop ends the respin: the reels leave the respin state and get
+        /// their base delays and speeds back.
+        /// </summary>
+        private void OnRespinReelStop(object sender, ReelStopEvent e)
+        {
+            ScrollingReel reel = (ScrollingReel)sender;
+            reel.ReelStop -= OnRespinReelStop;
+            reel.ReelReadyToStop -= OnReelReadyToStop;
+            m_iStopFinieshCount++;
+            if (!IsStopReelsComplete())
+            {
+                return;
+            }
+
+            IsOnRespin = false;
+            for (int i = 0; i < m_RespinData.reelsToSpinIndexes.Count; i++)
+            {
+                ((LPLScrollingReel)Reels[m_RespinData.reelsToSpinIndexes[i]]).IsOnRespin = false;
+            }
+            ResetDelayTimeToDefault();
+            ResetScrollSpeedToDefault();
+
+            if (OnRespinComplete != null)
+            {
+                OnRespinComplete(this, EventArgs.Empty);
+            }
         }
 
         // 告诉客户端那一列停，转到什么位置

@@ -299,6 +299,50 @@ namespace Genesis.Presentation.Wincycle
 		}
 
 		/// <summary>
+		/// Plays the symbols on the reels whose names are given and dims every other symbol.
+		/// </summary>
+		public void HighlightSpecialSymbols(string[] symbolNames)
+		{
+			foreach (var reel in this.reels.Reels)
+			{
+				foreach (Symbol symbol in reel.Symbols)
+				{
+					if (Array.IndexOf(symbolNames, symbol.SymbolName) >= 0)
+					{
+						symbol.Play(false);
+					}
+					else
+					{
+						symbol.Lose(true);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Plays the win movie of each scatter given; ScatterPlayFinish is raised once all of them
+		/// have finished. The scatters are put in the respin state, the one in which they report
+		/// their movie's end.
+		/// </summary>
+		public void ShowScatterFeature(IList<LPLScatterInfo> scatterInfos)
+		{
+			if (!this.IsLegalScatterInfo(scatterInfos))
+			{
+				return;
+			}
+
+			this.totalScatterShowCount = scatterInfos.Count;
+			this.currentScatterShowCount = 0;
+			for (int i = 0; i < scatterInfos.Count; i++)
+			{
+				LPLGAFSymbol symbol = (LPLGAFSymbol)this.reels.Reels[scatterInfos[i].reelIndex].Symbols[scatterInfos[i].rowIndex];
+				symbol.IsRespin = true;
+				symbol.SpecialSymbolWinMovieFinish += OnSpecialSymbolWinMovieFinish;
+				symbol.Play(false);
+			}
+		}
+
+		/// <summary>
 		/// Raises ScatterPlayFinish once the count of finished scatter movies equals
 		/// totalScatterShowCount, and unsubscribes each symbol as it reports.
 		/// </summary>

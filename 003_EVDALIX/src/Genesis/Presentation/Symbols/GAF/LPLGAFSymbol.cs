@@ -264,6 +264,17 @@ namespace Genesis.Presentation.Symbols.GAF
             ShowWinBigNumber(false, 0);
         }
         
+        /// <summary>
+        /// Shows the given sprite and hides the symbol's other sprites.
+        /// </summary>
+        private void ActiveSpecifySprite(SpriteRenderer sprite)
+        {
+            foreach (SpriteRenderer s in sprites)
+            {
+                EnableSpriteInternal(s, s == sprite);
+            }
+        }
+
         private void UsingLoseSprite()
         {       
             ActiveSpecifySprite(LoseSprite);
