@@ -228,8 +228,8 @@ namespace EVDALIX.Games.I0
 
 		public virtual void OnLockWild(List<int> lockWildProperties)
 		{
-			// One callback is expected per entry; an empty list never raises LockWildComplete.
-			iLockCounter = lockWildProperties.Count;
+			// The win cycle raises LockWildComplete once, when the whole list is locked.
+			iLockCounter = 1;
 			this.WinCycle.LockWildComplete += OnLockWildCallBack;
 			this.WinCycle.OnLockWild(lockWildProperties);
 		}

@@ -1,4 +1,3 @@
-using EVDALIX.Layout;
 using EVDALIX.UI;
 using Genesis.Audio;
 using Genesis.Presentation.Wincycle.BigWin;

@@ -1,6 +1,7 @@
 using Genesis.Presentation.Reels;
 using Genesis.M4.BusinessLogic;
 using EVDALIX.Games.I0.I007;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 using UnityEngine;
 
 namespace EVDALIX.Games.I0

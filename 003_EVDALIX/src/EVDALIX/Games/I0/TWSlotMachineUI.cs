@@ -1,11 +1,6 @@
 using UnityEngine;
-using EVDALIX.I0.UI;
-using Genesis.I0.BaseMachine.Reels;
 using Genesis.Presentation.UI;
-using Genesis.Slot.Gameplay;
-using Genesis.Framework.System;
 using EVDALIX.UI;
-using EVDALIX.I0.UI.Widgets;
 
 namespace EVDALIX.Games.I0
 {

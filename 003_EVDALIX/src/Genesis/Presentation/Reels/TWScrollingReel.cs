@@ -98,7 +98,7 @@ namespace Genesis.Presentation.Reels
 
       for (int i = 0; i < m_nRows + 1; i++)
       {
-        int index = m_nStopIndex + (m_nRows - 1) - i;
+        int index = (int)m_nStopIndex + (m_nRows - 1) - i;
         // Wraps the index into the strip. With stop 0, 3 rows and 20 strip entries, the indices
         // are 2, 1, 0, then -1 becomes 19.
         if (index < 0)

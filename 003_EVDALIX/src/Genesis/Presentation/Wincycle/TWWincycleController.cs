@@ -29,9 +29,9 @@ namespace Genesis.Presentation.Wincycle
 
 		public override void ShowWin( int nLine, int nNumSymbols, long nPrize, bool bPlayAudio, bool IsRightToLeft )
 		{	
-			if( null != reelWinSymbolController )
+			if( null != lstLockedPositions )
 			{
-				if( reelWinSymbolController.Count > 0 )
+				if( lstLockedPositions.Count > 0 )
 				{
 					OnLockWildLineWin(nLine, nNumSymbols, nPrize, bPlayAudio);
 					return;
@@ -104,11 +104,11 @@ namespace Genesis.Presentation.Wincycle
 		{
 			if( null != twBackgroundController )
 			{
-				if( lockWildSymbolIndices.Count > 0 )
+				if( lstLockedPositionsToTransition.Count > 0 )
 				{
 					// Indices are column-major; with 3 rows, index 7 gives column 2 and row 1.
-					int column	= lockWildSymbolIndices[0] / reels.Rows;
-					int row		= lockWildSymbolIndices[0] - (column * reels.Rows);
+					int column	= lstLockedPositionsToTransition[0] / reels.Rows;
+					int row		= lstLockedPositionsToTransition[0] - (column * reels.Rows);
 					twBackgroundController.StartFeature(column, row);
 					// Gives the background feature time to run before the wild transition is
 					// completed.

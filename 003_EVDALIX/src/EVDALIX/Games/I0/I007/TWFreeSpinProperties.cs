@@ -54,7 +54,7 @@ namespace EVDALIX.Games.I0.I007
 				{
 					subSpinSummary[i] = properties.TigerSpins[i];
 					// Copies the float win into the base field, so the two round totals agree.
-					subSpinSummary[i].TotalWonThisRound = subSpinSummary[i].TotalWinThisRound;
+					subSpinSummary[i].TotalWonThisRound = (long)subSpinSummary[i].TotalWinThisRound;
 					SpinSummaries[i] =subSpinSummary[i];
 				}
 				else if(properties.SpinSummaries != null)

@@ -9,7 +9,6 @@ using Genesis.M4.BusinessLogic;
 using Genesis.M4.Events;
 using Genesis.M4.Web.Client;
 using Genesis.Presentation.Reels;
-using ReadyFrame;
 using Genesis.Audio;
 using Genesis.M4;
 using Genesis.Presentation.Wincycle;
@@ -334,8 +333,8 @@ namespace EVDALIX.Games.I0.I007
             x.FeatureToPlay.FeatureRunner = "com.genesis.m4.ext.tw.v1.SelectWeatherRunner";
             // The player's pick is sent as "Day" followed by the item index.
             x.FeatureToPlay.PlayerChoices = new string[1]{ "Day" + itemIdx };
-            // Local and DQ targets use the dev feature call; every other target uses the live one.
-            if ( Environment.Instance.Target == EnvironmentField.Target.LOCAL
+            // Dev and DQ targets use the dev feature call; every other target uses the live one.
+            if ( Environment.Instance.Target == EnvironmentField.Target.Dev
                 || Environment.Instance.Target == EnvironmentField.Target.DQ
                 )
             {

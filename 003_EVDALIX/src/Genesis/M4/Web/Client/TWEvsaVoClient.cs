@@ -60,7 +60,8 @@ namespace Genesis.M4.Web.Client
       // _sessionId.
       base._sessionId = initResponse.SessionToken;
 
-      OnInitGameCallback();
+      // The stored user data is read first: its answer asks for the last spin, whose answer raises init.
+      requestHelper("{}", getBaseUserDataUrl() + "read/" + base._sessionId, onUserDataReceived);
       return;
 
 
@@ -163,7 +164,7 @@ namespace Genesis.M4.Web.Client
 
       FeatureRunRequest featureReq = createFeatureRequest();
       // The DEV and DQ targets both go through the dev feature call.
-      if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.DEV ||
+      if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.Dev ||
           EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.DQ)
       {
         EvsaVoClient.Instance.InvokeFeatureDev(featureReq);

@@ -1,7 +1,4 @@
 using GAF.Core;
-using Genesis.Framework.System;
-using Genesis.Slot;
-using Genesis.Slot.Gameplay;
 using UnityEngine;
 
 namespace Genesis.Presentation.Symbols.GAF

@@ -1,0 +1,138 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using EVDALIX;
+using EVDALIX.DataPool;
+using EVDALIX.Games.I0;
+using EVDALIX.Games.I0.I007;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.Web.Client;
+using Newtonsoft.Json.Linq;
+using StandIn;
+using StandIn.M4;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests.Genesis
+{
+	/// <summary>
+	/// I007 (TW) entered from the lobby against the stand-in: its spins, and the day pick whose weather plays the free
+	/// spins (the pick goes to the M4 service by run_feature).
+	/// </summary>
+	[Collection("Engine")]
+	public class I007Tests : IDisposable
+	{
+		readonly GameServer server = new GameServer();
+
+		public I007Tests()
+		{
+			this.server.Start(0, 0);
+		}
+
+		public void Dispose()
+		{
+			Game.Tests.Shell.StartupTests.Leave(this.server);
+		}
+
+		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
+		static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				EngineLoop.RunFrame();
+				System.Threading.Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		[Fact]
+		public void I007OpensThenASpinStopsOnTheAnswerAndPaysIt()
+		{
+			Account account;
+			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
+			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
+
+			for (int reel = 0; reel < answer.SpinResult.Reels.Length; reel++)
+				for (int row = 0; row < 3; row++)
+					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		static SlotMachine.EState State(SlotMachine machine)
+		{
+			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+		}
+
+		/// <summary>A seed whose first spin offers the day pick and whose chosen day brings the weather.</summary>
+		static int SeedFor(string weather, int day)
+		{
+			TWGame game = (TWGame)M4Games.All["TW_M4_V1_RECORDER"];
+			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
+			return Enumerable.Range(1, 100000).First(s =>
+			{
+				System.Random draws = new System.Random(s);
+				JObject spin = game.Play(request, 25, draws);
+				if (spin["state"] == null)
+					return false;
+				FeatureRunRequest run = new FeatureRunRequest { FeatureToPlay = new CanPlayFeatureMessage { PlayerChoices = new string[] { "Day" + day } } };
+				JObject properties = (JObject)game.RunFeature(run, request, 25, draws)["bonus"]["bonus_data"][0]["properties"];
+				// Snow: a spin that locks two WILDs at once.
+				int[] locked = properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*]").Select(t => t["wilds_this_run"] == null ? 0 : t["wilds_this_run"].SelectTokens("[*].symbols[*].symbol").Count(x => (string)x == "WILD")).ToArray();
+				return (string)properties["day" + day] == weather && (weather != "Snow" || locked.Where((n, i) => n - (i > 0 ? locked[i - 1] : 0) >= 2).Any());
+			});
+		}
+
+		[Theory]
+		[InlineData("Sunny")]
+		[InlineData("Windy")]
+		[InlineData("Snow")]
+		[InlineData("Rain")]
+		public void TheDayPickedPlaysItsWeathersFreeSpinsToTheEnd(string weather)
+		{
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(SeedFor(weather, 2));
+			Account account;
+			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
+			System.Collections.Generic.List<SpinResponse> answers = new System.Collections.Generic.List<SpinResponse>();
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e.response);
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+
+			GameObject selector = GameObject.Find("FeatureSelector");
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIntro, 30));
+			selector.transform.Find("Day2").SendMessage("OnClick");
+			Assert.True(RunUntil(() => selector.transform.Find("BtnNext").gameObject.activeSelf));
+			SpinResponse answer = answers.Last();
+			TWFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<TWFreeSpinProperties>();
+			free.InitProperties();
+			Assert.Equal(weather, free.SelectedWeather);
+			selector.transform.Find("BtnNext").SendMessage("OnClick");
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIdle));
+			machine.OnClickSpin();
+
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool summary = false;
+			Assert.True(RunUntil(() =>
+			{
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && State(machine) == SlotMachine.EState.eBet;
+			}, 120));
+			Assert.Equal(2, answers.Count);
+			Assert.Equal(before - machine.TotalBetMoney + answers.Sum(a => a.SpinResult.TotalWin), MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+	}
+}
