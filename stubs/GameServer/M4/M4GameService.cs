@@ -37,6 +37,8 @@ namespace StandIn.M4
 		readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 		readonly Dictionary<string, string> userData = new Dictionary<string, string>();
+		/// <summary>Each player's last spin result of each game, which a later session asks for (last_spin).</summary>
+		readonly Dictionary<string, string> lastSpins = new Dictionary<string, string>();
 		Account lastLogin;
 
 		public void Register(GameServer server)
@@ -165,7 +167,10 @@ namespace StandIn.M4
 				}
 				case "last_spin":
 				case "dev/last_spin":
-					return current.LastSpin ?? "{}";
+				{
+					string last;
+					return this.lastSpins.TryGetValue(UserId(account) + "/" + current.Game.Id, out last) ? last : "{}";
+				}
 				case "user_data/read":
 				{
 					string data;
@@ -208,6 +213,7 @@ namespace StandIn.M4
 			JObject json = JObject.FromObject(new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo" }, Serializer());
 			json["spin_result"] = result;
 			session.LastSpin = json.ToString(Formatting.None);
+			this.lastSpins[UserId(session.Account) + "/" + game.Id] = result.ToString(Formatting.None);
 			return session.LastSpin;
 		}
 

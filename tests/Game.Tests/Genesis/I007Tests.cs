@@ -76,19 +76,28 @@ namespace Game.Tests.Genesis
 			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
 		}
 
+		static readonly TWGame TW = (TWGame)M4Games.All["TW_M4_V1_RECORDER"];
+		static readonly SpinRequest Request = new SpinRequest { Bet = 1, Lines = 25 };
+
+		/// <summary>The draws of a seed: a spin, then (when it offers the day pick) the day's feature; null without the pick.</summary>
+		static JObject Feature(int seed, int day)
+		{
+			System.Random draws = new System.Random(seed);
+			if (TW.Play(Request, 25, draws)["state"] == null)
+				return null;
+			FeatureRunRequest run = new FeatureRunRequest { FeatureToPlay = new CanPlayFeatureMessage { PlayerChoices = new string[] { "Day" + day } } };
+			return TW.RunFeature(run, Request, 25, draws);
+		}
+
 		/// <summary>A seed whose first spin offers the day pick and whose chosen day brings the weather.</summary>
 		static int SeedFor(string weather, int day)
 		{
-			TWGame game = (TWGame)M4Games.All["TW_M4_V1_RECORDER"];
-			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
 			return Enumerable.Range(1, 100000).First(s =>
 			{
-				System.Random draws = new System.Random(s);
-				JObject spin = game.Play(request, 25, draws);
-				if (spin["state"] == null)
+				JObject feature = Feature(s, day);
+				if (feature == null)
 					return false;
-				FeatureRunRequest run = new FeatureRunRequest { FeatureToPlay = new CanPlayFeatureMessage { PlayerChoices = new string[] { "Day" + day } } };
-				JObject properties = (JObject)game.RunFeature(run, request, 25, draws)["bonus"]["bonus_data"][0]["properties"];
+				JObject properties = (JObject)feature["bonus"]["bonus_data"][0]["properties"];
 				// Snow: a spin that locks two WILDs at once.
 				int[] locked = properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*]").Select(t => t["wilds_this_run"] == null ? 0 : t["wilds_this_run"].SelectTokens("[*].symbols[*].symbol").Count(x => (string)x == "WILD")).ToArray();
 				return (string)properties["day" + day] == weather && (weather != "Snow" || locked.Where((n, i) => n - (i > 0 ? locked[i - 1] : 0) >= 2).Any());
@@ -133,6 +142,29 @@ namespace Game.Tests.Genesis
 			Assert.Equal(before - machine.TotalBetMoney + answers.Sum(a => a.SpinResult.TotalWin), MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void ADayPickLeftOpenIsPlayedOnTheNextEntryAndItsWinCredited()
+		{
+			int seed = SeedFor("Sunny", 0);
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			Account account;
+			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
+			machine.OnClickSpin();
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIntro, 30));
+			long left;
+			lock (this.server.Sync)
+				left = account.Balance;
+
+			// The next entry (a new world) asks for the last spin, plays its open pick on a day of its own and credits it.
+			Account again;
+			Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out again);
+			Assert.Same(account, again);
+			long[] wins = Enumerable.Range(0, 5).Select(d => (long)Feature(seed, d)["total_win"]).ToArray();
+			lock (this.server.Sync)
+				Assert.Contains(account.Balance - left, wins);
+			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 		}
 	}
 }

@@ -18,7 +18,7 @@ namespace StandIn.M4
 	{
 		public const string WeatherRunner = "com.genesis.m4.ext.tw.v1.SelectWeatherRunner";
 		/// <summary>The weathers a day may bring (the client's names) and the free spins each plays.</summary>
-		public static readonly Dictionary<string, int> WeatherSpins = new Dictionary<string, int> { { "Sunny", 8 }, { "Windy", 10 }, { "Snow", 8 }, { "Rain", 10 } };
+		public static readonly Dictionary<string, int> WeatherSpins = new Dictionary<string, int> { { "Sunny", 5 }, { "Windy", 6 }, { "Snow", 6 }, { "Rain", 6 } };
 		public long[] SunMultipliers = { 2, 3 };
 		public int RetriggerSpins = 5;
 
