@@ -98,7 +98,9 @@ namespace Game.Tests.Genesis
 				if (feature == null)
 					return false;
 				JObject properties = (JObject)feature["bonus"]["bonus_data"][0]["properties"];
-				// Snow: a spin that locks two WILDs at once.
+				// No retrigger (a short round); snow: a spin that locks two WILDs at once.
+				if (properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*].caused_retrigger").Any(t => (bool)t))
+					return false;
 				int[] locked = properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*]").Select(t => t["wilds_this_run"] == null ? 0 : t["wilds_this_run"].SelectTokens("[*].symbols[*].symbol").Count(x => (string)x == "WILD")).ToArray();
 				return (string)properties["day" + day] == weather && (weather != "Snow" || locked.Where((n, i) => n - (i > 0 ? locked[i - 1] : 0) >= 2).Any());
 			});
