@@ -1,8 +1,5 @@
 using UnityEngine;
 using Genesis.M4.BusinessLogic;
-using Genesis.ClientComponentFramework;
-using Genesis.CommunicationModel;
-using Genesis.SlotGame;
 
 
 namespace EVDALIX.Games.I0

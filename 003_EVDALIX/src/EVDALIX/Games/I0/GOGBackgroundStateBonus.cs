@@ -1,8 +1,5 @@
 using UnityEngine;
 using Genesis.M4.BusinessLogic;
-using Genesis.ClientComponentFramework;
-using Genesis.CommunicationModel;
-using Genesis.SlotGame;
 using Genesis.Presentation.Reels;
 
 namespace EVDALIX.Games.I0

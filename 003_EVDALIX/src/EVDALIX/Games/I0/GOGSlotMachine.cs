@@ -1,19 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using EVDALIX.Games.I0.I010;
-using Genesis.ClientComponentFramework;
-using Genesis.CommunicationModel;
 using Genesis.M4.BusinessLogic;
-using Genesis.SlotGame;
-using Genesis.Analytics;
 using Genesis.Presentation;
-using EVDALIX.Message;
 using EVDALIX.DataPool;
-using Genesis.Utilities;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Reels;
 using Genesis.Audio;
-using EVDALIX.Audio;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 
 namespace EVDALIX.Games.I0
 {

@@ -1,6 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using GAF.Unity;
 using GAF.Core;
 
 namespace EVDALIX.Games.I0

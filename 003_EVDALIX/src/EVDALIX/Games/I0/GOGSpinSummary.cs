@@ -1,4 +1,3 @@
-using Genesis.CommunicationModel;
 using Genesis.M4.BusinessLogic;
 
 namespace EVDALIX.Games.I0

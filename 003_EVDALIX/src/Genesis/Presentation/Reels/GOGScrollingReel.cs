@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using EVDALIX.Audio;
 using Genesis.Audio.I010;
 using Genesis.Presentation.Reels;
 using UnityEngine;

@@ -3,7 +3,6 @@ using Genesis.Presentation.Reels.Events;
 using Genesis.M4.BusinessLogic;
 using UnityEngine;
 using Genesis.Presentation;
-using Genesis.ClientComponentFramework;
 using Genesis.Presentation.Symbols;
 
 namespace Genesis.Presentation.Reels
@@ -48,7 +47,7 @@ namespace Genesis.Presentation.Reels
         /// <summary>
         /// Entries map to reels by index, so newReels must not be longer than Reels.
         /// </summary>
-        public void SetSymbols(Reel[] newReels)
+        public void SetSymbols(Genesis.M4.BusinessLogic.Reel[] newReels)
         {
             for (int i = 0; i < newReels.Length; i++)
             {

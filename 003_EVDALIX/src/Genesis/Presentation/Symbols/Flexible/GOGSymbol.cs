@@ -1,6 +1,5 @@
 using UnityEngine;
 using GAF.Core;
-using GAF.Unity;
 
 namespace Genesis.Presentation.Symbols.Flexible
 {
