@@ -74,7 +74,7 @@ namespace Game.Tests.Genesis
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
 			[Fact]
-		public void FreeSpinsTurnTheGridThreeTimesAndPayEachTurnsLines()
+		public void FreeSpinsTurnTheGridAQuarterFourTimesAndPayEachTurnsLines()
 		{
 			// A seed whose first draw shows three scatters and whose free spins do not retrigger.
 			M4GameDefinition game = M4Games.All["GIZA_M4_V1"];
@@ -95,9 +95,12 @@ namespace Game.Tests.Genesis
 			Transform dialog = GameObject.Find("DialogMessage").transform;
 			Animator frame = GameObject.Find("Background/ReelBG").GetComponent<Animator>();
 			System.Collections.Generic.List<string> states = new System.Collections.Generic.List<string>();
+			System.Collections.Generic.List<long> shown = new System.Collections.Generic.List<long>();
 			bool intro = false, tapped = false, summary = false;
 			Assert.True(RunUntil(() =>
 			{
+				if (machine.IsFreeSpin && (shown.Count == 0 || shown[shown.Count - 1] != MyInfo.Instance.Balance))
+					shown.Add(MyInfo.Instance.Balance);
 				string state = new[] { "Door_Opening", "Door_Closing", "Rotate_Background_1", "Rotate_Background_2", "Rotate_Background_3", "Rotate_Background_4" }
 					.FirstOrDefault(n => frame.GetCurrentAnimatorStateInfo(0).IsName(n));
 				if (state != null && (states.Count == 0 || states[states.Count - 1] != state))
@@ -118,6 +121,17 @@ namespace Game.Tests.Genesis
 			Assert.Equal(game.FreeSpinsAwarded, free.BonusSpins.Length);
 			string[] turns = { "Rotate_Background_1", "Rotate_Background_2", "Rotate_Background_3", "Rotate_Background_4" };
 			Assert.Equal(new[] { "Door_Opening" }.Concat(Enumerable.Repeat(turns, free.BonusSpins.Length).SelectMany(t => t)).Concat(new[] { "Door_Closing" }), states.SkipWhile(n => n != "Door_Opening"));
+			// The balance shown grows turn by turn: each turn's lines, and the spin's scatter prize, as the turn is shown.
+			long paid = answer.CurrentBalance - answer.SpinResult.TotalBonusWins;
+			System.Collections.Generic.List<long> expected = new System.Collections.Generic.List<long> { paid };
+			foreach (GOGSpinSummary spin in free.BonusSpins)
+			{
+				PaylineData[][] lines = { spin.FirstPayline, spin.FirstRotationPayline, spin.SecondRotationPayline, spin.ThirdRotationPayline };
+				for (int turn = 0; turn < 4; turn++)
+					expected.Add(paid + lines.Take(turn + 1).Sum(l => l.Sum(w => w.Prize)) + spin.ScatterWins.Sum(w => w.Prize));
+				paid += spin.TotalRoundWin;
+			}
+			Assert.Equal(expected.Where((b, i) => i == 0 || b != expected[i - 1]), shown);
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
