@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Genesis.Communication;
-using Genesis.Communication.Config;
 
 
 namespace Genesis.Audio

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using Genesis.Audio;
-using Genesis.GameClient.M4;
 using UnityEngine;
-using UnityEngine.Experimental.Director;
 
 namespace EVDALIX.Games.I0
 {

@@ -1,5 +1,4 @@
 using Genesis;
-using Opencoding.Shared;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,14 +9,11 @@ using Events = Genesis.M4.Events;
 namespace EVDALIX.Games.I0
 {
     using DataPool = EVDALIX.DataPool;
-    using Device = EVDALIX.Device;
     using Vibration = EVDALIX.Vibration;
     using Web = Genesis.M4.Web;
 
 	using M4 = Genesis.M4;
 
-    using I013 = EVDALIX.Games.I0.I013;
-	using CommonReel = Genesis.Common.Reel;
     using BusinessReel = Genesis.M4.BusinessLogic.Reel;
     using BusinessReelSymbol = Genesis.M4.BusinessLogic.ReelSymbol;
 

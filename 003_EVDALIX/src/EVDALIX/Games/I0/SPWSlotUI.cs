@@ -1,6 +1,5 @@
 using UnityEngine;
 using EVDALIX;
-using EVDALIX.Utility;
 
 namespace EVDALIX.Games.I0
 {

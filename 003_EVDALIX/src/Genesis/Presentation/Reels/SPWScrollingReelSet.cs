@@ -3,11 +3,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using GAF.Core;
 using Genesis.Presentation.Symbols;
-using Genesis.Physics;
-using Genesis.Framework;
 using Genesis.M4.BusinessLogic;
 using Genesis.Audio;
-using Genesis.Presentation.Animation;
 using Genesis.Presentation.Symbols.Flexible;
 
 using EVDALIX.Games.I0.I013;
@@ -76,7 +73,7 @@ namespace Genesis.Presentation.Reels
 			}
 		}
 
-        public void SetSymbols(Reel[] newReels)
+        public void SetSymbols(Genesis.M4.BusinessLogic.Reel[] newReels)
         {
             for (int i = 0; i < newReels.Length; i++)
             {

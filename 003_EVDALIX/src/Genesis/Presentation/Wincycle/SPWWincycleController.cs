@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Genesis.GameClient.M4;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Paylines;
 using Genesis.Presentation.ReelAimationSet;

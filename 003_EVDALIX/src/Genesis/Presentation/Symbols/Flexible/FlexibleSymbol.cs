@@ -167,7 +167,7 @@ namespace Genesis.Presentation.Symbols.Flexible
 
         }
 
-        protected virtual bool PlayMovieClip(GAFMovieClip clip, bool bLoop)
+        protected virtual bool PlayMovieClip(GAFMovieClip clip, bool bLoop = false)
         {
             if(clip == null)
                 return false;

@@ -4,11 +4,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using I013 = EVDALIX.Games.I0.I013;
 using Audio = Genesis.Audio;
-using V2 = Genesis.V2;
 
 
 namespace Genesis.Presentation.Symbols.Flexible
 {
+    using GAF = global::GAF;
+
     public class SPWSymbol : FlexibleSymbol
     {
         [SerializeField]
@@ -155,10 +156,6 @@ namespace EVDALIX.Games.I0
 {
     using BusinessReel = Genesis.M4.BusinessLogic.Reel;
     using BusinessReelSymbol = Genesis.M4.BusinessLogic.ReelSymbol;
-    using I003 = EVDALIX.Games.I0.I003;
-    using I013 = EVDALIX.Games.I0.I013;
-    using ReelSetResult = Genesis.M4.BusinessLogic.ReelSetResult;
-    using ReelSetResultBroadcast = Genesis.M4.BusinessLogic.ReelSetResultBroadcast;
 
     public class SPWSlotMachineReelPlayer : SlotReelPlayer
     {
