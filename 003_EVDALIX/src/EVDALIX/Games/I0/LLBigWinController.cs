@@ -1,7 +1,6 @@
 using Genesis.Presentation;
 using UnityEngine;
 using System.Collections;
-using UnityEngine.Experimental.Director;
 using EVDALIX.UI;
 using Genesis.Presentation.Wincycle.BigWin;
 using Genesis.Audio;

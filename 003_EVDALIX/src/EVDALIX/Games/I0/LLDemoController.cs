@@ -2,14 +2,12 @@ using UnityEngine;
 #if DBINSTALLED
 using KLPClient;
 #else
-using Genesis.M4.Model;
 #endif
 
 
 using Genesis;
 using Genesis.M4;
 using Genesis.M4.BusinessLogic;
-using Genesis.GuiHelpers;
 using Genesis.Demo;
 
 using Genesis.Demo.NGUI;

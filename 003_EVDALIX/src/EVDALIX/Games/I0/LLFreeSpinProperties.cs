@@ -1,7 +1,5 @@
 using Genesis.M4.BusinessLogic;
-using EVDALIX.Games.M4;
 using UnityEngine;
-using Microsoft.Practices.Unity;
 
 namespace EVDALIX.Games.I0
 {
@@ -31,7 +29,7 @@ namespace EVDALIX.Games.I0
                 if(null != SpinSummaries[i])
                 {
                     SpinSummaries[i].CausedRetrigger = SpinSummaries[i].Retrigger;
-                    SpinSummaries[i].TotalWonThisRound = SpinSummaries[i].TotalWinThisRound;
+                    SpinSummaries[i].TotalWonThisRound = (long)SpinSummaries[i].TotalWinThisRound;
                     if(null != SpinSummaries[i].ReelWins)
                     {
                         SpinSummaries[i].LineWins = new PaylineData[ SpinSummaries[i].ReelWins.Length ];

@@ -1,7 +1,5 @@
 using EVDALIX;
-using EVDALIX.Config;
 using UnityEngine;
-using EVDALIX.Audio;
 using GAF;
 using GAF.Core;
 using GAFInternal.Core;

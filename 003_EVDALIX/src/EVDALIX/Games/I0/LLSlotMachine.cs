@@ -5,25 +5,16 @@ using System.Collections;
 using Genesis;
 using Genesis.Presentation.Symbols.GAF;
 using Genesis.Audio;
-using Genesis.Backbone;
-using Genesis.Debugging;
-using Genesis.Description;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Genesis.Presentation;
-using EVDALIX.Config;
-using Microsoft.Practices.Unity;
-using Genesis.M4.Presentation;
 using Genesis.Presentation.Symbols;
-using Genesis.M4.DataAccess;
 using Genesis.Presentation.Reels.Events;
 using Genesis.M4.BusinessLogic;
+using Genesis.M4.Events;
 using EVDALIX.DataPool;
-using Constants = EVDALIX.Config.Constants;
-using FluentNetwork;
-using Genesis.M4.Network;
-using EVDALIX.Games.Messages;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 
 namespace EVDALIX.Games.I0
 {
@@ -54,6 +45,12 @@ namespace EVDALIX.Games.I0
         /// </summary>
         protected override void SetFreeSpinBonusData()
         {
+            // The demo button's bonus round carries no properties: its free spins are the demo controller's.
+            if(null == lastSpinResult.SpinResult.Bonus.BonusData[ 0 ].Properties)
+            {
+                SetDemoFreeSpinBonusData();
+                return;
+            }
             // Only the first bonus entry is read, and InitProperties must run before freeSpinBonus
             // is exposed to the base class.
             llFreeSpinProperties = lastSpinResult.SpinResult.Bonus.BonusData[ 0 ].Properties.PopulateArtifact<LLFreeSpinProperties>();
@@ -64,6 +61,24 @@ namespace EVDALIX.Games.I0
 
         protected override void SetDemoFreeSpinBonusData()
         {
+            llFreeSpinProperties = ((LLDemoController)demoController).GetFreeSpinData();
+            freeSpinBonus = llFreeSpinProperties;
+        }
+
+        /// <summary>
+        /// A bonus round set by the demo button takes the answer's place, its win counted in the spin's.
+        /// </summary>
+        protected override void OnSpinComplete(object sender, SpinResponseEvent e)
+        {
+            LLDemoController llDemoController = demoController as LLDemoController;
+            BonusRound demoBonusRound = (null != llDemoController) ? llDemoController.RemoveBonusRoundnData() : null;
+            if(null != demoBonusRound)
+            {
+                e.response.SpinResult.Bonus = demoBonusRound;
+                e.response.SpinResult.TotalWin += demoBonusRound.TotalBonusWinThisRound - e.response.SpinResult.TotalBonusWins;
+                e.response.SpinResult.TotalBonusWins = demoBonusRound.TotalBonusWinThisRound;
+            }
+            base.OnSpinComplete(sender, e);
         }
 
         /// <summary>

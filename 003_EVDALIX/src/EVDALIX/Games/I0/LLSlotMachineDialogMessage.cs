@@ -2,11 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using EVDALIX;
-using EVDALIX.Utility;
 using Genesis.Audio;
-using EVDALIX.Audio;
-using EVDALIX.Config;
-using EVDALIX.Utility.Localization;
 
 namespace EVDALIX.Games.I0
 {

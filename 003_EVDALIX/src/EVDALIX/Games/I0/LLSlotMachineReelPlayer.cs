@@ -1,5 +1,3 @@
-using Genesis.Backbone;
-using Genesis.Description;
 using Genesis.Presentation;
 using Genesis.Presentation.Reels;
 using System;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Microsoft.Practices.Unity;
 using Genesis.M4.BusinessLogic;
 
 namespace EVDALIX.Games.I0
