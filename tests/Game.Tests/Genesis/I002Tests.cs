@@ -67,15 +67,16 @@ namespace Game.Tests.Genesis
 		}
 
 		/// <summary>
-		/// Runs the free spins from their intro to their summary closed; gives the reels as each spin left them (the
-		/// last frame before the next spin started, and the end).
+		/// Runs the free spins from their intro to their summary closed, tapping spin once they wait for it; gives the
+		/// reels as each spin left them (the last frame before the next spin started, and the end).
 		/// </summary>
 		static List<string[][]> PlayFreeSpinsToTheEnd(LLSlotMachine machine)
 		{
 			Transform dialog = GameObject.Find("DialogMessage").transform;
 			List<string[][]> left = new List<string[][]>();
 			string[][] last = null;
-			bool spinning = false, intro = false, summary = false;
+			UIImageButton spin = GameObject.Find("UI/imBtnSpin").GetComponent<UIImageButton>();
+			bool spinning = false, intro = false, tapped = false, summary = false;
 			Assert.True(RunUntil(() =>
 			{
 				bool now = machine.ReelPlayer.Reels.IsSpinning();
@@ -85,6 +86,11 @@ namespace Game.Tests.Genesis
 				if (!now)
 					last = Shown(machine);
 				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf && spin.isEnabled)
+				{
+					tapped = true;
+					spin.SendMessage("OnClick");
+				}
 				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
 				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
 			}, 60));
