@@ -142,7 +142,7 @@ namespace StandIn
 			while (this.running)
 			{
 				Thread.Sleep(500);
-				List<KlpSession> silent = new List<KlpSession>();
+				List<KlpSession> silent = new List<KlpSession>(), quiet = new List<KlpSession>();
 				lock (this.Sync)
 				{
 					DateTime now = DateTime.Now;
@@ -151,6 +151,9 @@ namespace StandIn
 						bool paused = session.Account != null && session.Account.PausedUntil > now;
 						if (!paused && (now - session.LastReceived).TotalSeconds > this.SessionTimeoutSeconds)
 							silent.Add(session);
+						// A client that only receives does not ping: the gateway pings a link quiet for a third of the time.
+						else if (!paused && (now - session.LastReceived).TotalSeconds > this.SessionTimeoutSeconds / 3 && (now - session.LastPinged).TotalSeconds > this.SessionTimeoutSeconds / 3)
+							quiet.Add(session);
 					}
 					foreach (Account account in this.accountsByGsn.Values)
 					{
@@ -160,6 +163,8 @@ namespace StandIn
 				}
 				foreach (KlpSession session in silent)
 					session.Close();
+				foreach (KlpSession session in quiet)
+					session.Ping();
 			}
 		}
 

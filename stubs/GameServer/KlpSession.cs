@@ -30,6 +30,8 @@ namespace StandIn
 		public DateTime LastReceived = DateTime.Now;
 		/// <summary>Pings received on this link.</summary>
 		public int PingCount;
+		/// <summary>When the gateway last pinged this link.</summary>
+		public DateTime LastPinged = DateTime.Now;
 
 		public KlpSession(GameServer server, Func<byte[]> read, Action<byte[]> write, Action close)
 		{
@@ -123,6 +125,15 @@ namespace StandIn
 			{
 				ThreadPool.QueueUserWorkItem(delegate { this.Close(); });
 			}
+		}
+
+		/// <summary>The gateway's ping, which the client answers with a pong.</summary>
+		public void Ping()
+		{
+			this.LastPinged = DateTime.Now;
+			U2C.Ping ping = new U2C.Ping();
+			ping.Time_stamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			this.SendGateway(U2C.MessageType.kPing, ping);
 		}
 
 		public void SendGateway(U2C.MessageType type, TBase thrift)
