@@ -1,11 +1,7 @@
 using UnityEngine;
 using GAF.Core;
-using GAF.Core.Assets;
-using GAF.Core.Players;
-using GAF.Extensions.UI;
 using EVDALIX.UI;
 using Genesis;
-using Genesis.GameClient;
 using Genesis.Audio;
 
 namespace EVDALIX.Games.I0

@@ -1,33 +1,15 @@
 using UnityEngine;
 using EVDALIX.DataPool;
-using Opencoding.CommandHandlerSystem;
-using DevelopmentHacks;
 using Genesis.Presentation.Reels;
-using Genesis.M4.Managers;
 using Genesis.M4.BusinessLogic;
 using System.Linq;
 using Genesis.Presentation.Reels.Events;
-using Genesis.Framework.Enums;
 using System.Collections.Generic;
-using Genesis.Presentation.UGUI.Slots;
-using Opencoding.DebugHandlerSystem;
-using Genesis.M4.Android.BusinessLogic;
-using Genesis.Math;
-using Genesis.M4.Android.Network;
-using Genesis.M4.Math;
 using Genesis.Presentation.Symbols.GAF;
-using Genesis.Presentation.UGUI;
-using Genesis.Framework.Networking;
 using Genesis.Presentation;
-using Genesis.Presentation.Scene;
 using System;
-using EVDALIX.Audio;
-using KLPGameServices;
 using Genesis.Presentation.Reels.Behaviours;
 using Genesis.Presentation.Symbols;
-using Opencoding.Console;
-using Opencoding.CommandHandlers;
-using DG.Tweening;
 
 namespace EVDALIX.Games.I0
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using Genesis.Presentation;
 using System.Collections;
 using UnityEngine.UI;
-using EVDALIX.Audio;
 
 namespace EVDALIX.Games.I0
 {

@@ -4,9 +4,7 @@ using Genesis.Presentation.Reels;
 using Genesis.Presentation.Symbols;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Reels.Events;
-using Genesis.Presentation.Settings;
 using Genesis.Presentation.Wincycle;
-using Genesis.Presentation.EFX;
 using System;
 
 namespace EVDALIX.Games.I0

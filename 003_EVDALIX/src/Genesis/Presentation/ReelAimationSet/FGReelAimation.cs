@@ -1,6 +1,5 @@
 using GAF.Core;
 using Genesis.Presentation.Symbols;
-using Genesis.Utilities;
 using UnityEngine;
 
 namespace Genesis.Presentation.ReelAimationSet

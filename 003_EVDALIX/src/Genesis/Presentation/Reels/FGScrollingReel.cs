@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Genesis.Presentation.Symbols; 
 using Genesis.Presentation.Symbols.GAF;
-using Genesis.Presentation.Configuration;
 
 namespace Genesis.Presentation.Reels
 {

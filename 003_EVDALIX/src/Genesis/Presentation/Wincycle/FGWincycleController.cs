@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Genesis.Presentation.Wincycle;
-using Genesis.Presentation.Wincycle.Random;
 using Genesis.Audio;
 using EVDALIX.Games.I0;
 using Genesis.Presentation.Symbols;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GAF.Core;
-using GAF.Assets;
 
 namespace Genesis.Presentation.Symbols.GAF
 {
