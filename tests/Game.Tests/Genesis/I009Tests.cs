@@ -70,5 +70,60 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+
+		[Fact]
+		public void FreeSpinsSplitTheirFruitOnTheReelsAndPayTheSplitLines()
+		{
+			// A seed whose first draw shows three scatters, whose free spins do not retrigger and whose first one splits
+			// a fruit on a paying line.
+			FGGame game = (FGGame)M4Games.All["FRUITY_GROOVES_M4_V1"];
+			int seed = Enumerable.Range(1, 100000).First(s =>
+			{
+				System.Random draws = new System.Random(s);
+				if (game.CountScatters(game.DrawReels(draws)) < game.ScattersForFreeSpins)
+					return false;
+				bool splitWin = false;
+				for (int i = 0; i < game.FreeSpinsAwarded; i++)
+				{
+					Reel[] reels = game.DrawReels(draws);
+					PaylineData[] wins = game.LineWins(reels, 1, 50).ToArray();
+					game.ScatterWin(reels, 50);
+					FGBonusProperties split = game.Split(reels, wins, draws);
+					splitWin |= i == 0 && split.SplitPaylines.Any(w => w.LineNumber == 0);
+					if (game.CountScatters(reels) >= game.ScattersForFreeSpins)
+						return false;
+				}
+				return splitWin;
+			});
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			Account account;
+			FGSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FGSlotMachine>(this.server, 9, out account);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			GameObject split = GameObject.Find("ReelPlayer").transform.Find("ReelAnimations").gameObject;
+			bool intro = false, splitShown = false, summary = false;
+			Assert.True(RunUntil(() =>
+			{
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				splitShown |= split.GetComponentsInChildren<GAF.Core.GAFMovieClip>().Length > 0;
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+			}, 60));
+
+			Assert.True(intro);
+			Assert.True(splitShown);
+			FGFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FGFreeSpinProperties>();
+			free.InitProperties();
+			Assert.Equal(game.FreeSpinsAwarded, free.SpinSummaries.Length);
+			Assert.True(free.SpinSummaries[0].SplittingTriggered);
+			Assert.Equal(free.SpinSummaries[0].TotalWonThisRound, free.SpinSummaries[0].LineWins.Sum(w => w.Prize) + free.SpinSummaries[0].ScatterWins.Sum(w => w.Prize));
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
 	}
 }

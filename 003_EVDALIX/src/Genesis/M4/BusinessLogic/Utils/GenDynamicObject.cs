@@ -367,6 +367,12 @@ namespace Genesis.M4.BusinessLogic.Utils
         /// </summary>
         public virtual object ToType(Type conversionType, IFormatProvider provider)
         {
+            // A field of this same type keeps the node, so a nested artifact can still be populated from it.
+            if (conversionType == typeof(GenDynamicObject))
+            {
+                return this;
+            }
+
             //Ideally we would use ITypeFactory here, but we can't because we can't inject because GenDynamicObject
             //(or our constructor) will be deserialized automatically.
             FieldInfo[] aFields = conversionType.GetFields(BindingFlags.Public | BindingFlags.Instance);
