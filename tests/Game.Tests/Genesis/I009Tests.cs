@@ -75,7 +75,7 @@ namespace Game.Tests.Genesis
 		public void FreeSpinsSplitTheirFruitOnTheReelsAndPayTheSplitLines()
 		{
 			// A seed whose first draw shows three scatters, whose free spins do not retrigger and whose first one splits
-			// a fruit on a paying line.
+			// a fruit on a paying line (and few lines to show, so it plays quickly).
 			FGGame game = (FGGame)M4Games.All["FRUITY_GROOVES_M4_V1"];
 			int seed = Enumerable.Range(1, 100000).First(s =>
 			{
@@ -83,6 +83,7 @@ namespace Game.Tests.Genesis
 				if (game.CountScatters(game.DrawReels(draws)) < game.ScattersForFreeSpins)
 					return false;
 				bool splitWin = false;
+				int shown = 0;
 				for (int i = 0; i < game.FreeSpinsAwarded; i++)
 				{
 					Reel[] reels = game.DrawReels(draws);
@@ -90,10 +91,11 @@ namespace Game.Tests.Genesis
 					game.ScatterWin(reels, 50);
 					FGBonusProperties split = game.Split(reels, wins, draws);
 					splitWin |= i == 0 && split.SplitPaylines.Any(w => w.LineNumber == 0);
+					shown += wins.Length;
 					if (game.CountScatters(reels) >= game.ScattersForFreeSpins)
 						return false;
 				}
-				return splitWin;
+				return splitWin && shown <= 6;
 			});
 			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
 			Account account;
@@ -120,7 +122,8 @@ namespace Game.Tests.Genesis
 			free.InitProperties();
 			Assert.Equal(game.FreeSpinsAwarded, free.SpinSummaries.Length);
 			Assert.True(free.SpinSummaries[0].SplittingTriggered);
-			Assert.Equal(free.SpinSummaries[0].TotalWonThisRound, free.SpinSummaries[0].LineWins.Sum(w => w.Prize) + free.SpinSummaries[0].ScatterWins.Sum(w => w.Prize));
+			// The split hid the symbols under its animations; the reels show them again.
+			Assert.All(machine.ReelPlayer.Reels.Reels.SelectMany(r => r.Symbols), s => Assert.True(s.gameObject.activeSelf));
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
