@@ -35,7 +35,7 @@ namespace StandIn
 				Console.WriteLine("[GameServer] unknown message " + datagram.Category + "/" + datagram.Type);
 				return;
 			}
-			if (!(request is C2U.Ping || request is C2U.ForwardMessage))
+			if (!(request is C2U.Ping || request is C2U.Pong || request is C2U.ForwardMessage))
 				Console.WriteLine("[GameServer] " + request.GetType().Name);
 
 			switch ((P.MessageCategory)datagram.Category)
