@@ -1,4 +1,3 @@
-using Assets.Resources.Genesis.Configuration;
 using EVDALIX.DataPool;
 using Genesis.Audio;
 using Genesis.M4.BusinessLogic;

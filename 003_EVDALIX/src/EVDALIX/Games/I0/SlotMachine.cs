@@ -1702,7 +1702,7 @@ namespace EVDALIX.Games.I0
         /// <param name="delay">time between animations</param>
         /// <param name="reward">Reward.</param>
         /// <param name="isPlaying">If set to <c>true</c> is playing.</param>
-        protected IEnumerator OnResultWin(float delay, long reward, bool isPlaying)
+        protected IEnumerator OnResultWin(float delay, long reward, bool isPlaying = false)
         {
             if (Logic.IsMegaWin(TotalBetMoney, reward))
             {
