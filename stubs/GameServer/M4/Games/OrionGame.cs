@@ -24,9 +24,9 @@ namespace StandIn.M4
 			this.Strips = new string[][]
 			{
 				"ORION A NINE BULL K TEN SCATTER Q HARE J NINE SCORPION A TEN K Q BULL NINE J HARE TEN SCATTER A K J Q".Split(' '),
-				"SCORPION K TEN WILD WILD WILD WILD Q NINE BULL J A HARE TEN SCATTER K ORION Q NINE J BULL TEN A HARE NINE SCATTER K".Split(' '),
-				"HARE Q NINE ORION J TEN SCATTER A BULL K NINE WILD WILD WILD WILD Q SCORPION TEN J A HARE NINE K SCATTER BULL TEN Q".Split(' '),
-				"BULL J TEN SCORPION A NINE WILD WILD WILD WILD K HARE Q TEN SCATTER J ORION A NINE K BULL TEN Q HARE SCATTER NINE J".Split(' '),
+				"SCORPION K TEN WILD WILD WILD WILD Q NINE BULL J A HARE TEN SCATTER K ORION Q NINE J BULL TEN A HARE NINE J K".Split(' '),
+				"HARE Q NINE ORION J TEN SCATTER A BULL K NINE WILD WILD WILD WILD Q SCORPION TEN J A HARE NINE K ORION BULL TEN Q".Split(' '),
+				"BULL J TEN SCORPION A NINE WILD WILD WILD WILD K HARE Q TEN SCATTER J ORION A NINE K BULL TEN Q HARE A NINE J".Split(' '),
 				"NINE TEN ORION Q SCATTER K A SCORPION J BULL NINE HARE TEN Q A K BULL J NINE HARE SCATTER TEN ORION".Split(' '),
 			};
 			this.Pays = new Dictionary<string, long[]>
@@ -65,8 +65,7 @@ namespace StandIn.M4
 			{
 				List<OrionSpinSummary> summaries = new List<OrionSpinSummary>();
 				int left = this.FreeSpinsAwarded;
-				// Retriggers add spins; the cap keeps a run of retriggers finite.
-				while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
+				while (left > 0)
 				{
 					left--;
 					OrionSpinSummary summary = new OrionSpinSummary();
@@ -77,7 +76,8 @@ namespace StandIn.M4
 					summary.LineWins = this.LineWins(slid, betPerLine, lines).ToArray();
 					summary.ScatterWins = this.ScatterWins(slid, totalBet);
 					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					if (this.CountScatters(slid) >= this.ScattersForFreeSpins)
+					// Retriggers add spins (the client adds 8 for each) up to a cap that keeps a run of them finite.
+					if (this.CountScatters(slid) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
 					{
 						summary.CausedRetrigger = true;
 						left += this.FreeSpinsAwarded;
