@@ -82,7 +82,7 @@ namespace Player
 			return failed ? 2 : EngineLoop.ExitCode;
 		}
 
-		/// <summary>The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at that path.</summary>
+		/// <summary>The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at that path, unless it is a disabled button.</summary>
 		public static void Deliver(string line)
 		{
 			string message = "OnClick";
@@ -93,8 +93,13 @@ namespace Player
 				target = GameObject.Find(line.Substring(0, space));
 				message = line.Substring(space + 1);
 			}
+			Collider collider = target == null ? null : target.GetComponent<Collider>();
+			UIImageButton image = target == null ? null : target.GetComponent<UIImageButton>();
+			UIButton button = target == null ? null : target.GetComponent<UIButton>();
 			if (target == null)
 				Console.WriteLine("[Player] no active object at '" + line + "'");
+			else if ((collider != null && !collider.enabled) || (image != null && !image.isEnabled) || (button != null && !button.isEnabled))
+				Console.WriteLine("[Player] '" + line + "' is disabled");
 			else
 				target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
 		}
