@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EVDALIX.Slot;
 using UnityEngine;
 
 namespace EVDALIX.Games.I0 {

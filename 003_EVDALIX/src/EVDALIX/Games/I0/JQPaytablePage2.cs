@@ -1,4 +1,3 @@
-using EVDALIX.Slot;
 using UnityEngine;
 using GAF.Core;
 using GAFInternal.Core;

@@ -117,6 +117,21 @@ namespace EVDALIX.Games.I0
                 OnSwitchSymbolComplete(this, EventArgs.Empty);
             }
         }
+
+        /// <summary>
+        /// Switches every flat index to its symbol, then raises OnSwitchSymbolComplete once.
+        /// </summary>
+        public void SwitchReelSymbol(IDictionary<int, string> symbols)
+        {
+            foreach (KeyValuePair<int, string> symbol in symbols)
+            {
+                Reels[symbol.Key / Rows].SwitchReelSymbol((symbol.Key % Rows) + 1, symbol.Value);
+            }
+            if (OnSwitchSymbolComplete != null)
+            {
+                OnSwitchSymbolComplete(this, EventArgs.Empty);
+            }
+        }
     }
 
     [Serializable]

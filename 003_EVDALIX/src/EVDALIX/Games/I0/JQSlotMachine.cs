@@ -7,6 +7,7 @@ using Genesis.M4.Web.Client;
 using Genesis.M4.Events;
 using EVDALIX.Games.I0.I006;
 using Genesis.M4.BusinessLogic;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 using System;
 using Genesis.M4.BusinessLogic.Artifacts;
 using EVDALIX.Tools;
@@ -223,7 +224,7 @@ namespace EVDALIX.Games.I0
             SetupReelStopPositions(baseSpinProperties.Reels);
             if (e.response.SpinResult.State != null && e.response.SpinResult.State.PointsState != null)
                 SetupGemCountAndPointData(e.response.SpinResult.State.PointsState);
-            M_State = (M_bIsFreeSpin ? EState.eFreeSpinWinPresentation : EState.eBaseSpinWinPresentation);
+            M_State = (M_bIsFreeSpin ? EState.eFreeSpinWinPresentation : EState.eWinPresentation);
             reelPlayer.Reels.SpinComplete += OnReelSpinFinished;
 
             if (bIsWaitResultTimeout)

@@ -77,6 +77,26 @@ namespace EVDALIX.Games.I0
             jqReelSet.SwitchReelSymbol(replacedSymbolIndexes);
         }
 
+        /// <summary>
+        /// Plays the switch animation on each replaced slot, then switches the symbols once it has
+        /// played for CloseSwtichSymbolDelayTime; SymbolSwitchInBonus follows.
+        /// </summary>
+        public void OnReelSetSwitchSymbol(IDictionary<int, string> replacedSymbolIndexes)
+        {
+            jqReelSet.OnSwitchSymbolComplete += OnReelSetSwitchSymbolFinished;
+
+            Genesis.Presentation.ReelAimationSet.ReelAimation tmpAnimation = m_AimatinSet.GetReelAimationByKey("SwitchSymbol");
+            if (tmpAnimation != null)
+            {
+                foreach (int symbolIdx in replacedSymbolIndexes.Keys)
+                {
+                    tmpAnimation.Play(symbolIdx);
+                }
+            }
+
+            StartCoroutine(StartSwitchReelSymbolInFewSeconds(CloseSwtichSymbolDelayTime, replacedSymbolIndexes));
+        }
+
         // All symbol switch animation is complete.
         protected void OnReelSetSwitchSymbolFinished(object sender, System.EventArgs e)
         {

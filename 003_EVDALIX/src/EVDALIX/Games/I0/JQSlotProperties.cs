@@ -1,6 +1,4 @@
 using UnityEngine;
-using EVDALIX.Slot;
-using Genesis.SlotMachine.GameLogic;
 using Genesis.M4.BusinessLogic;
 using System.Linq;
 using System;

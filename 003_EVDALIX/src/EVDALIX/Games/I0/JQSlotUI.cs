@@ -1,10 +1,6 @@
 using UnityEngine;
-using Genesis.SmartFoxClient;
 
-using Genesis.SmartFoxClient.Slots;
-using EVDALIX.ScriptExt;
 
-using Sfs2X.Entities.Data;
 
 namespace EVDALIX.Games.I0
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Genesis.SlotMachine;
 using GAF.Core;
 using GAFInternal.Core;
 using Genesis.Audio;

@@ -1,15 +1,7 @@
 using UnityEngine;
-using Genesis.Animations;
-using Genesis.SlotMachine;
 using EVDALIX;
-using EVDALIX.Slot;
-using Genesis.EventTools;
 using Genesis.Audio;
-using Genesis.Animations.Claw;
-using EVDALIX.SimpleLocalization;
-using Genesis.SlotMachine.GameLogic;
 using Genesis.M4.BusinessLogic;
-using Debug = Genesis.Debug;
 using GAF.Core;
 
 namespace EVDALIX.Games.I0

@@ -80,6 +80,29 @@ namespace EVDALIX.Games.I0.I006
 		void Start()
 		{}
 
+		/// <summary>
+		/// Starts the bonus on its prizes, in the order the heads will pay them: one head is cut per
+		/// prize, every head starts uncut, and the intro plays before the heads can be picked.
+		/// </summary>
+		public void Entry(IList<HydraData> hydraData)
+		{
+			TotalPickCount = hydraData.Count;
+			CuttedOffSequence = 0;
+			hydraScores = new Queue<HydraData>(hydraData);
+
+			beCuttedHydraReactClips.Clear();
+			for (int i = 0; i < HydraReactClips.Count; i++)
+				beCuttedHydraReactClips.Add(i + 1, HydraReactClips[i]);
+			remainingHeadSelectClips = new List<HydraSelectingController>(HeadSelectClips);
+
+			foreach (var label in WinLabels)
+				label.text = string.Empty;
+			Instruction.text = SingletonNetwork<LocalizationSystem>.Instance.Localize(InstructionLocalizationKey);
+
+			Background.SetActive(true);
+			IntroAnimationSet.Play();
+		}
+
 		public void Exit(){
 			foreach (var headSelect in HeadSelectClips) {
 				headSelect.gameObject.SetActive (false);

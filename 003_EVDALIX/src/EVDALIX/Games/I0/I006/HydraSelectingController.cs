@@ -1,16 +1,8 @@
 using UnityEngine;
 using System;
-using Genesis.Animations;
-using Genesis.SlotMachine;
 using EVDALIX;
-using EVDALIX.Slot;
-using Genesis.EventTools;
 using Genesis.Audio;
-using Genesis.Animations.Claw;
-using EVDALIX.SimpleLocalization;
-using Genesis.SlotMachine.GameLogic;
 using Genesis.M4.BusinessLogic;
-using Debug = Genesis.Debug;
 using GAF.Core;
 
 namespace EVDALIX.Games.I0.I006

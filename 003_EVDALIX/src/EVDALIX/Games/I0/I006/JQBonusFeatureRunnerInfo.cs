@@ -1,4 +1,3 @@
-using EVDALIX.Games.I0.I005;
 using Genesis.M4.BusinessLogic;
 
 namespace EVDALIX.Games.I0.I006

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using EVDALIX.Games.I0.I005;
 using System;
 
 namespace EVDALIX.Games.I0.I006
@@ -99,6 +98,25 @@ namespace EVDALIX.Games.I0.I006
 			return descriptionKey;
 		}
 
+		/// <summary>
+		/// Hands each offered bonus its feature request at its level; a bonus opens once the gems
+		/// reach its unlock count. The selector runs until one of them answers.
+		/// </summary>
+		public void UpdateFeatureRunners(IList<JQBonusFeatureRunnerInfo> featureRunnerInfos, int gemCount)
+		{
+			bonusFeatureRunnerInfos = featureRunnerInfos;
+			IsRunning = featureRunnerInfos.Count > 0;
+
+			foreach (JQBonusFeatureRunnerInfo info in featureRunnerInfos)
+			{
+				JQWaitForSelectBonus bonus = DicWaitForSelectBonuses[info.BonusType];
+				if (gemCount >= bonus.UnlockBonusGemCount)
+				{
+					bonus.Unlock(info.Level, info.FeatureRunner);
+				}
+			}
+		}
+
 		public void StartIntro()
 		{
 			foreach (TweenPosition tween in this.BonusObjecTweens)
@@ -133,9 +151,9 @@ namespace EVDALIX.Games.I0.I006
 				int bonusIndex = UnityEngine.Random.Range(0, bonusFeatureRunnerInfos.Count);
 				JQBonusFeatureRunnerInfo selectedBonusInfo = bonusFeatureRunnerInfos[bonusIndex];
 
-				// EXP and DQ targets use the development invoke path; all other targets use the
+				// Dev and DQ targets use the development invoke path; all other targets use the
 				// normal one.
-				if (Environment.Instance.Target == EnvironmentField.Target.EXP || Environment.Instance.Target == EnvironmentField.Target.DQ)
+				if (Environment.Instance.Target == EnvironmentField.Target.Dev || Environment.Instance.Target == EnvironmentField.Target.DQ)
 				{
 					Genesis.M4.Web.Client.EvsaVoClient.Instance.InvokeFeatureDev(selectedBonusInfo.FeatureRunner);
 				}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Genesis.Animations;
 using Genesis.Audio;
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using System;
 
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
-using Genesis.M4.Controller;
 using Genesis.M4.Events;
 
 namespace EVDALIX.Games.I0.I006
@@ -93,7 +92,7 @@ namespace EVDALIX.Games.I0.I006
 				// Subscribe before invoking so a fast response is not missed; the handler
 				// unsubscribes itself, so each click receives one response.
 				EvsaVoClient.Instance.spinCompleted += OnReceiveFeatureDataComplete;
-				if (Environment.Instance.Target == EnvironmentField.Target.INTELLI || Environment.Instance.Target == EnvironmentField.Target.DQ)
+				if (Environment.Instance.Target == EnvironmentField.Target.Dev || Environment.Instance.Target == EnvironmentField.Target.DQ)
 					EvsaVoClient.Instance.InvokeFeatureDev(FeatureRunner);
 				else
 					EvsaVoClient.Instance.InvokeFeature (FeatureRunner);
