@@ -126,6 +126,12 @@ namespace StandIn.M4
 			return this.Play(request, totalBet, random);
 		}
 
+		/// <summary>What a result adds to the balance: its total win (a game whose feature results count wins paid before overrides it).</summary>
+		public virtual long Payout(JObject result, FeatureRunRequest run)
+		{
+			return (long)result["total_win"];
+		}
+
 		/// <summary>The reels a development spin names (M4GameService sets them for its play); the next draw shows them.</summary>
 		public Reel[] Forced;
 

@@ -224,7 +224,7 @@ namespace StandIn.M4
 				if (session.Account.Room != null && session.Account.Room.Handler is Rooms.I0Room room)
 					room.OnM4Spin(session.Account, totalBet);
 			}
-			session.Account.Balance += (long)result["total_win"];
+			session.Account.Balance += game.Payout(result, run);
 			session.LastRequest = request;
 
 			JObject json = JObject.FromObject(new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo" }, Serializer());
