@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using EVDALIX.DataPool;
+using EVDALIX.Tools;
 using EVDALIX.Games.I0;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
@@ -30,6 +31,8 @@ namespace Game.Tests.Genesis
 
 		public void Dispose()
 		{
+			this.game.PointsPerShield = 1;
+			this.game.StompChance = this.game.ShieldChance = 0.5;
 			Game.Tests.Shell.StartupTests.Leave(this.server);
 		}
 
@@ -51,16 +54,86 @@ namespace Game.Tests.Genesis
 			return Game.Tests.Shell.StartupTests.EnterI0Machine<JQSlotMachine>(this.server, 6, out account);
 		}
 
-		/// <summary>The service draws from this seed: a first spin (its reels and its order) that shows three scatters.</summary>
-		void SeedATriggeringSpin()
+		/// <summary>The service draws from the first seed whose spins (reels, then the order's two draws) pass the check.</summary>
+		void Seed(Func<System.Random, bool> spins)
 		{
-			int seed = Enumerable.Range(1, 100000).First(s => this.game.CountScatters(this.game.DrawReels(new System.Random(s))) >= this.game.ScattersForFreeSpins);
+			int seed = Enumerable.Range(1, 100000).First(s => spins(new System.Random(s)));
 			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
 		}
 
-		[Fact]
-		public void I006OpensThenASpinStopsOnTheAnswerAndPaysIt()
+		Reel[] Spin(System.Random draws)
 		{
+			Reel[] reels = this.game.DrawReels(draws);
+			draws.Next();
+			draws.Next();
+			return reels;
+		}
+
+		bool Triggers(Reel[] reels)
+		{
+			return this.game.CountScatters(reels) >= this.game.ScattersForFreeSpins;
+		}
+
+		static int Shields(Reel[] reels)
+		{
+			return reels.Sum(r => r.Symbols.Count(s => s.Symbol == JQGame.Shield));
+		}
+
+		static string[] Shown(JQSlotMachine machine)
+		{
+			return machine.ReelPlayer.Reels.Reels.SelectMany(r => r.Symbols.Select(s => s.SymbolName)).ToArray();
+		}
+
+		static string[] Cells(Reel[] reels)
+		{
+			return reels.SelectMany(r => r.Symbols.Select(s => s.Symbol)).ToArray();
+		}
+
+		/// <summary>Opens the machine (after `spins` spins that fill the gem bar when asked), spins the seeded trigger and picks the bonus.</summary>
+		JQSlotMachine ChooseBonus(string bonus, out Account account, out SpinResponse trigger, Func<SpinResponse> last, Action<SpinResponse> answers, out long before, int spins = 0)
+		{
+			JQSlotMachine machine = this.OpenMachine(out account);
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers(e.response);
+			for (int i = 0; i < spins; i++)
+			{
+				machine.OnClickSpin();
+				Assert.True(RunUntil(() => machine.IsEnableChangeBet && GameObject.Find("UI/imBtnSpin").GetComponent<UIImageButton>().isEnabled, 30));
+			}
+			before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			GameObject choice = null;
+			Assert.True(RunUntil(() => (choice = GameObject.Find("BonusSelector/" + bonus + "/Button")) != null, 30));
+			trigger = last();
+			choice.SendMessage("OnClick");
+			return machine;
+		}
+
+		/// <summary>Frames until the bonus summary has shown and closed; the free spins start on a tap, shields are picked as they show.</summary>
+		static bool PlayToTheSummary(JQSlotMachine machine, Action each = null)
+		{
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, tapped = false, summary = false;
+			return RunUntil(() =>
+			{
+				if (each != null)
+					each();
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				// The summary, not a retrigger's notice (its count and a second line).
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf && !dialog.Find("FreeSpinWinNotify/MessageLabel").GetComponent<UILabel>().text.Contains("\n");
+				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+			}, 120);
+		}
+
+		[Fact]
+		public void I006OpensThenASpinStopsOnTheAnswerPaysItAndFillsTheGemBar()
+		{
+			// A spin that shows shields and no bonus.
+			this.Seed(d => { Reel[] reels = this.Spin(d); return Shields(reels) > 1 && !this.Triggers(reels); });
 			Account account;
 			JQSlotMachine machine = this.OpenMachine(out account);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
@@ -71,7 +144,9 @@ namespace Game.Tests.Genesis
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
 			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
+			Transform gems = GameObject.Find("GemBar/Gems").transform;
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance
+				&& gems.Cast<Transform>().Count(g => g.gameObject.activeSelf) == Shields(answer.SpinResult.Reels), 30));
 
 			for (int reel = 0; reel < 5; reel++)
 				for (int row = 0; row < 3; row++)
@@ -84,36 +159,123 @@ namespace Game.Tests.Genesis
 		[Fact]
 		public void TheChosenCyclopsFreeSpinsPlayToTheEndAndPayTheirWins()
 		{
-			this.SeedATriggeringSpin();
+			this.Seed(d => this.Triggers(this.Spin(d)));
 			Account account;
-			JQSlotMachine machine = this.OpenMachine(out account);
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
-			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
+			SpinResponse trigger, answer = null;
+			long before;
+			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, () => answer, r => answer = r, out before);
+			Assert.True(PlayToTheSummary(machine));
 
-			GameObject choice = null;
-			Assert.True(RunUntil(() => (choice = GameObject.Find("BonusSelector/Cyclops/Button")) != null, 30));
-			SpinResponse spin = answer;
-			choice.SendMessage("OnClick");
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, tapped = false, summary = false;
-			Assert.True(RunUntil(() =>
+			FreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
+			Assert.Equal(this.game.FreeSpinsByLevel[1], free.FreeSpins);
+			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), answer.SpinResult.TotalBonusWins);
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void EachCutHydraHeadShowsItsPrizeAndTheirSumIsPaid()
+		{
+			this.Seed(d => this.Triggers(this.Spin(d)));
+			Account account;
+			SpinResponse trigger, answer = null;
+			long before;
+			JQSlotMachine machine = this.ChooseBonus("Hydra", out account, out trigger, () => answer, r => answer = r, out before);
+			Assert.True(RunUntil(() => answer != trigger && GameObject.Find("Hydra/Heads/Head1") != null, 30));
+			JQHydraBonusProperties hydra = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQHydraBonusProperties>();
+
+			// One head after the other, each once the cut before it has played out.
+			GameObject instruction = GameObject.Find("Hydra/Instruction");
+			for (int head = 1; head <= hydra.PickedItems.Length; head++)
 			{
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				// The summary, not a retrigger's notice (its count and a second line).
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf && !dialog.Find("FreeSpinWinNotify/MessageLabel").GetComponent<UILabel>().text.Contains("\n");
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 120));
+				GameObject.Find("Hydra/Heads/Head" + head + "/Collider").SendMessage("OnClick");
+				Assert.True(RunUntil(() => !instruction.activeSelf));
+				Assert.True(RunUntil(() => instruction.activeSelf));
+				Assert.Equal(CommonTools.MoneyFormat(hydra.PickedItems[head - 1].Prize, MoneyCurrency.None, MoneyType.FullMoney, true, false, false, true), GameObject.Find("Hydra/Labels/Label" + head).GetComponent<UILabel>().text);
+			}
+			Assert.True(PlayToTheSummary(machine));
+
+			Assert.Equal(hydra.PickedItems.Sum(p => p.Prize), answer.SpinResult.TotalBonusWins);
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void TheChosenSkeletonsFreeSpinsPlayToTheEndAndPayTheirWins()
+		{
+			this.Seed(d => this.Triggers(this.Spin(d)));
+			Account account;
+			SpinResponse trigger, answer = null;
+			long before;
+			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, () => answer, r => answer = r, out before);
+			Assert.True(PlayToTheSummary(machine));
 
 			FreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
 			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), answer.SpinResult.TotalBonusWins);
-			Assert.Equal(before - machine.TotalBetMoney + spin.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		/// <summary>A spin whose shields fill the gem bar (30 gems each), then the trigger: its bonus is at level 3.</summary>
+		void SeedALevel3Trigger()
+		{
+			this.game.PointsPerShield = 30;
+			this.Seed(d => { Reel[] first = this.Spin(d); return Shields(first) > 0 && !this.Triggers(first) && this.Triggers(this.Spin(d)); });
+		}
+
+		[Fact]
+		public void AtLevel3TheCyclopsStompsCellsIntoWildsThatPay()
+		{
+			this.SeedALevel3Trigger();
+			this.game.StompChance = 1;
+			Account account;
+			SpinResponse trigger, answer = null;
+			long before;
+			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, () => answer, r => answer = r, out before, 1);
+			Assert.True(PlayToTheSummary(machine));
+
+			JQCyclopsLv3FreeSpinSummary[] spins = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQCyclopsLv3FreeSpinProperties>().SpinSummaries;
+			Assert.All(spins, s => Assert.True(s.SubFeatureTriggered));
+			// The reels end on the last spin's stomped cells; its wins are those of the stomped reels.
+			JQCyclopsLv3BonusProperties stomp = spins.Last().NestedBonuses[0].Properties.PopulateArtifact<JQCyclopsLv3BonusProperties>();
+			Assert.Equal(Cells(stomp.SubstitutedReels), Shown(machine));
+			Assert.NotEqual(Cells(spins.Last().Reels), Shown(machine));
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void AtLevel3TheSkeletonsShieldsPickedTurnIntoTheirSymbolOrPayTheirPrize()
+		{
+			this.SeedALevel3Trigger();
+			this.game.ShieldChance = 1;
+			Account account;
+			SpinResponse trigger, answer = null;
+			long before;
+			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, () => answer, r => answer = r, out before, 1);
+			int picks = 0;
+			Assert.True(PlayToTheSummary(machine, () =>
+			{
+				GameObject shield = GameObject.Find("ShieldsPanel/0");
+				if (shield != null && !machine.IsInvoking("StartShieldTrasition"))
+				{
+					picks++;
+					shield.SendMessage("OnClick");
+				}
+			}));
+
+			StandardSpinSummary[] spins = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>().SpinSummaries;
+			Assert.Equal(spins.Length, picks);
+			JQLv3NastedBonusProperties shields = spins.Last().NestedBonuses[0].Properties.PopulateArtifact<JQLv3NastedBonusProperties>();
+			// A symbol's shields end as that symbol; a prize's stay blank and show the prize picked.
+			Assert.Equal(Cells(shields.SubstitutedReels ?? spins.Last().Reels), Shown(machine));
+			if (shields.SubstitutedReels == null)
+				Assert.Equal(shields.CreditPrizeWin.ToString(), GameObject.Find("MACHINE-I006").transform.Find("ShieldsPanel/Label0").GetComponent<UILabel>().text);
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}

@@ -29,6 +29,8 @@ namespace StandIn.M4
 		/// <summary>The Hydra's prizes by level, and the multiplier picked last from level 2.</summary>
 		public int[] HydraPrizesByLevel = { 0, 3, 3, 4 };
 		public long[] HydraMultipliers = { 2, 3 };
+		/// <summary>The gems each SHIELD shown collects.</summary>
+		public int PointsPerShield = 1;
 		/// <summary>Of a level 3 spin, the chance that the Cyclops stomps or that shields show.</summary>
 		public double StompChance = 0.5, ShieldChance = 0.5;
 
@@ -114,13 +116,13 @@ namespace StandIn.M4
 
 			int held = this.GemsOf(request);
 			int shields = reels.Sum(r => r.Symbols.Count(s => s.Symbol == Shield));
-			int collected = Math.Min(shields, JQBonusDefine.MAX_GEM_COUNT - held);
+			int collected = Math.Min(shields * this.PointsPerShield, JQBonusDefine.MAX_GEM_COUNT - held);
 			string order = random.Next().ToString("x8") + random.Next().ToString("x8");
 			StateContainer state = new StateContainer { Order = order, SpinRequestKey = Key(order + request.SignableData()) };
 			state.PointsState = new PointsContainer
 			{
 				CurrentPoints = new PointData[] { new PointData { Symbol = Shield, Points = held } },
-				PointsCollectedThisRound = collected > 0 ? new PointsCollectedData[] { new PointsCollectedData { Symbol = Shield, OfKind = shields, Points = collected, Multiplier = 1 } } : new PointsCollectedData[0],
+				PointsCollectedThisRound = collected > 0 ? new PointsCollectedData[] { new PointsCollectedData { Symbol = Shield, OfKind = shields, Points = collected, Multiplier = this.PointsPerShield } } : new PointsCollectedData[0],
 			};
 			this.gems[state.SpinRequestKey] = held + collected;
 			if (this.CountScatters(reels) >= this.ScattersForFreeSpins)
@@ -290,7 +292,10 @@ namespace StandIn.M4
 			summary.Reels = shown;
 			summary.LineWins = shields.PaylineData;
 			scatters.Add(blank);
-			return Json(shields);
+			// The select type is the client's own reading of the rest.
+			JObject json = (JObject)Json(shields);
+			json.Remove("bonus_select_type");
+			return json;
 		}
 	}
 }

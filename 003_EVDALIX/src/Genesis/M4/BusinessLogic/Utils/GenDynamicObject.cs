@@ -367,6 +367,9 @@ namespace Genesis.M4.BusinessLogic.Utils
         /// </summary>
         public virtual object ToType(Type conversionType, IFormatProvider provider)
         {
+            // A GenDynamicObject field (a nested bonus's Properties) keeps the node itself, to be populated later.
+            if (conversionType == typeof(GenDynamicObject))
+                return this;
             //Ideally we would use ITypeFactory here, but we can't because we can't inject because GenDynamicObject
             //(or our constructor) will be deserialized automatically.
             FieldInfo[] aFields = conversionType.GetFields(BindingFlags.Public | BindingFlags.Instance);
