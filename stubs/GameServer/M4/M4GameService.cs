@@ -1,5 +1,5 @@
 // Stand-in for the M4 game service of the I0 games: HTTP/JSON under /m4/{gameservice|development}/.
-// A login takes the one-time token the KLP contents call /genesis_ott handed out and gives the
+// A login takes a token the KLP contents call /genesis_ott handed out (it stays good for its account) and gives the
 // account's user id (and a cookie naming it); init opens a session on a game of M4Games; spins draw
 // random stops on that game's strips (a development spin: the reels it names), pay its lines and scatters,
 // and move the account's balance.
@@ -38,6 +38,8 @@ namespace StandIn.M4
 		readonly Dictionary<string, Account> users = new Dictionary<string, Account>();
 		readonly Dictionary<string, Session> sessions = new Dictionary<string, Session>();
 		readonly Dictionary<string, string> userData = new Dictionary<string, string>();
+		/// <summary>Each player's last spin result of each game, which a later session asks for (last_spin).</summary>
+		readonly Dictionary<string, string> lastSpins = new Dictionary<string, string>();
 		Account lastLogin;
 
 		public void Register(GameServer server)
@@ -106,7 +108,6 @@ namespace StandIn.M4
 				Account owner;
 				if (token == null || token.Value == null || !this.otts.TryGetValue(token.Value, out owner))
 					throw new M4Error(401, "Invalid token");
-				this.otts.Remove(token.Value);
 				account = owner;
 				this.users[UserId(account)] = account;
 				this.lastLogin = account;
@@ -173,7 +174,10 @@ namespace StandIn.M4
 				}
 				case "last_spin":
 				case "dev/last_spin":
-					return current.LastSpin ?? "{}";
+				{
+					string last;
+					return this.lastSpins.TryGetValue(UserId(account) + "/" + current.Game.Id, out last) ? last : "{}";
+				}
 				case "user_data/read":
 				{
 					string data;
@@ -230,6 +234,7 @@ namespace StandIn.M4
 			JObject json = JObject.FromObject(new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo" }, Serializer());
 			json["spin_result"] = result;
 			session.LastSpin = json.ToString(Formatting.None);
+			this.lastSpins[UserId(session.Account) + "/" + game.Id] = result.ToString(Formatting.None);
 			return session.LastSpin;
 		}
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using EVDALIX.Games.I0.I005;
 using System;
 
 namespace EVDALIX.Games.I0.I006
