@@ -21,10 +21,12 @@ namespace Game.Tests.Genesis
 	{
 		readonly GameServer server = new GameServer();
 		readonly JQGame game = (JQGame)M4Games.All["JASON_V2"];
+		readonly int[] freeSpinsByLevel;
 
 		public I006Tests()
 		{
 			this.server.Start(0, 0);
+			this.freeSpinsByLevel = this.game.FreeSpinsByLevel;
 			Game.Tests.Shell.StartupTests.UseGame();
 			Game.Tests.Shell.StartupTests.ResetWorld();
 		}
@@ -32,6 +34,7 @@ namespace Game.Tests.Genesis
 		public void Dispose()
 		{
 			this.game.PointsPerShield = 1;
+			this.game.FreeSpinsByLevel = this.freeSpinsByLevel;
 			this.game.StompChance = this.game.ShieldChance = 0.5;
 			Game.Tests.Shell.StartupTests.Leave(this.server);
 		}
@@ -219,10 +222,11 @@ namespace Game.Tests.Genesis
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
 
-		/// <summary>A spin whose shields fill the gem bar (30 gems each), then the trigger: its bonus is at level 3.</summary>
+		/// <summary>A spin whose shields fill the gem bar (30 gems each), then the trigger: its bonus is at level 3 (of 3 free spins).</summary>
 		void SeedALevel3Trigger()
 		{
 			this.game.PointsPerShield = 30;
+			this.game.FreeSpinsByLevel = new int[] { 0, 0, 0, 3 };
 			this.Seed(d => { Reel[] first = this.Spin(d); return Shields(first) > 0 && !this.Triggers(first) && this.Triggers(this.Spin(d)); });
 		}
 

@@ -26,6 +26,8 @@ namespace StandIn.M4
 		public static readonly string[] Runners = { "CyclopsFreeSpinRunner", "HydraPickRunner", "SkeletonsFreeSpinRunner" };
 		/// <summary>Free spins of the Cyclops and the Skeletons by level (index = level).</summary>
 		public int[] FreeSpinsByLevel = { 0, 6, 8, 10 };
+		/// <summary>What three scatters in a free spin add.</summary>
+		public int RetriggerSpins = 3;
 		/// <summary>The Hydra's prizes by level, and the multiplier picked last from level 2.</summary>
 		public int[] HydraPrizesByLevel = { 0, 3, 3, 4 };
 		public long[] HydraMultipliers = { 2, 3 };
@@ -207,8 +209,8 @@ namespace StandIn.M4
 				if (this.CountScatters(reels) >= this.ScattersForFreeSpins)
 				{
 					summary.CausedRetrigger = true;
-					summary.RetriggerAmount = this.FreeSpinsByLevel[level];
-					left += this.FreeSpinsByLevel[level];
+					summary.RetriggerAmount = this.RetriggerSpins;
+					left += this.RetriggerSpins;
 				}
 				JObject json = (JObject)Json(summary);
 				if (nested != null)
