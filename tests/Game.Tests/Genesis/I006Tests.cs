@@ -22,6 +22,8 @@ namespace Game.Tests.Genesis
 		readonly GameServer server = new GameServer();
 		readonly JQGame game = (JQGame)M4Games.All["JASON_V2"];
 		readonly int[] freeSpinsByLevel;
+		/// <summary>The service's last answer.</summary>
+		SpinResponse answer;
 
 		public I006Tests()
 		{
@@ -54,7 +56,9 @@ namespace Game.Tests.Genesis
 
 		JQSlotMachine OpenMachine(out Account account)
 		{
-			return Game.Tests.Shell.StartupTests.EnterI0Machine<JQSlotMachine>(this.server, 6, out account);
+			JQSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<JQSlotMachine>(this.server, 6, out account);
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => this.answer = e.response;
+			return machine;
 		}
 
 		/// <summary>The service draws from the first seed whose spins (reels, then the order's two draws) pass the check.</summary>
@@ -93,10 +97,9 @@ namespace Game.Tests.Genesis
 		}
 
 		/// <summary>Opens the machine (after `spins` spins that fill the gem bar when asked), spins the seeded trigger and picks the bonus.</summary>
-		JQSlotMachine ChooseBonus(string bonus, out Account account, out SpinResponse trigger, Func<SpinResponse> last, Action<SpinResponse> answers, out long before, int spins = 0)
+		JQSlotMachine ChooseBonus(string bonus, out Account account, out SpinResponse trigger, out long before, int spins = 0)
 		{
 			JQSlotMachine machine = this.OpenMachine(out account);
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers(e.response);
 			for (int i = 0; i < spins; i++)
 			{
 				machine.OnClickSpin();
@@ -106,9 +109,17 @@ namespace Game.Tests.Genesis
 			machine.OnClickSpin();
 			GameObject choice = null;
 			Assert.True(RunUntil(() => (choice = GameObject.Find("BonusSelector/" + bonus + "/Button")) != null, 30));
-			trigger = last();
+			trigger = this.answer;
 			choice.SendMessage("OnClick");
 			return machine;
+		}
+
+		/// <summary>The bonus's answer is paid: the shown balance and the account's hold the spin's and the bonus's wins.</summary>
+		void AssertPaid(JQSlotMachine machine, Account account, SpinResponse trigger, long before)
+		{
+			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + this.answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(this.answer.CurrentBalance, account.Balance);
 		}
 
 		/// <summary>Frames until the bonus summary has shown and closed; the free spins start on a tap, shields are picked as they show.</summary>
@@ -142,21 +153,19 @@ namespace Game.Tests.Genesis
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 			Assert.Equal(25, machine.BetLineCount);
 
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
 			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
 			Transform gems = GameObject.Find("GemBar/Gems").transform;
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance
-				&& gems.Cast<Transform>().Count(g => g.gameObject.activeSelf) == Shields(answer.SpinResult.Reels), 30));
+			Assert.True(RunUntil(() => this.answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == this.answer.CurrentBalance
+				&& gems.Cast<Transform>().Count(g => g.gameObject.activeSelf) == Shields(this.answer.SpinResult.Reels), 30));
 
 			for (int reel = 0; reel < 5; reel++)
 				for (int row = 0; row < 3; row++)
-					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+					Assert.Equal(this.answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
+			Assert.Equal(before - machine.TotalBetMoney + this.answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+				Assert.Equal(this.answer.CurrentBalance, account.Balance);
 		}
 
 		[Fact]
@@ -164,17 +173,15 @@ namespace Game.Tests.Genesis
 		{
 			this.Seed(d => this.Triggers(this.Spin(d)));
 			Account account;
-			SpinResponse trigger, answer = null;
+			SpinResponse trigger;
 			long before;
-			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, () => answer, r => answer = r, out before);
+			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, out before);
 			Assert.True(PlayToTheSummary(machine));
 
-			FreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
+			FreeSpinProperties free = this.answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
 			Assert.Equal(this.game.FreeSpinsByLevel[1], free.FreeSpins);
-			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), answer.SpinResult.TotalBonusWins);
-			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), this.answer.SpinResult.TotalBonusWins);
+			this.AssertPaid(machine, account, trigger, before);
 		}
 
 		[Fact]
@@ -182,11 +189,11 @@ namespace Game.Tests.Genesis
 		{
 			this.Seed(d => this.Triggers(this.Spin(d)));
 			Account account;
-			SpinResponse trigger, answer = null;
+			SpinResponse trigger;
 			long before;
-			JQSlotMachine machine = this.ChooseBonus("Hydra", out account, out trigger, () => answer, r => answer = r, out before);
-			Assert.True(RunUntil(() => answer != trigger && GameObject.Find("Hydra/Heads/Head1") != null, 30));
-			JQHydraBonusProperties hydra = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQHydraBonusProperties>();
+			JQSlotMachine machine = this.ChooseBonus("Hydra", out account, out trigger, out before);
+			Assert.True(RunUntil(() => this.answer != trigger && GameObject.Find("Hydra/Heads/Head1") != null, 30));
+			JQHydraBonusProperties hydra = this.answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQHydraBonusProperties>();
 
 			// One head after the other, each once the cut before it has played out.
 			GameObject instruction = GameObject.Find("Hydra/Instruction");
@@ -199,10 +206,8 @@ namespace Game.Tests.Genesis
 			}
 			Assert.True(PlayToTheSummary(machine));
 
-			Assert.Equal(hydra.PickedItems.Sum(p => p.Prize), answer.SpinResult.TotalBonusWins);
-			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+			Assert.Equal(hydra.PickedItems.Sum(p => p.Prize), this.answer.SpinResult.TotalBonusWins);
+			this.AssertPaid(machine, account, trigger, before);
 		}
 
 		[Fact]
@@ -210,16 +215,14 @@ namespace Game.Tests.Genesis
 		{
 			this.Seed(d => this.Triggers(this.Spin(d)));
 			Account account;
-			SpinResponse trigger, answer = null;
+			SpinResponse trigger;
 			long before;
-			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, () => answer, r => answer = r, out before);
+			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, out before);
 			Assert.True(PlayToTheSummary(machine));
 
-			FreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
-			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), answer.SpinResult.TotalBonusWins);
-			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+			FreeSpinProperties free = this.answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>();
+			Assert.Equal(free.SpinSummaries.Sum(s => s.TotalWonThisRound), this.answer.SpinResult.TotalBonusWins);
+			this.AssertPaid(machine, account, trigger, before);
 		}
 
 		/// <summary>A spin whose shields fill the gem bar (30 gems each), then the trigger: its bonus is at level 3 (of 3 free spins).</summary>
@@ -236,20 +239,18 @@ namespace Game.Tests.Genesis
 			this.SeedALevel3Trigger();
 			this.game.StompChance = 1;
 			Account account;
-			SpinResponse trigger, answer = null;
+			SpinResponse trigger;
 			long before;
-			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, () => answer, r => answer = r, out before, 1);
+			JQSlotMachine machine = this.ChooseBonus("Cyclops", out account, out trigger, out before, 1);
 			Assert.True(PlayToTheSummary(machine));
 
-			JQCyclopsLv3FreeSpinSummary[] spins = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQCyclopsLv3FreeSpinProperties>().SpinSummaries;
+			JQCyclopsLv3FreeSpinSummary[] spins = this.answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<JQCyclopsLv3FreeSpinProperties>().SpinSummaries;
 			Assert.All(spins, s => Assert.True(s.SubFeatureTriggered));
 			// The reels end on the last spin's stomped cells; its wins are those of the stomped reels.
 			JQCyclopsLv3BonusProperties stomp = spins.Last().NestedBonuses[0].Properties.PopulateArtifact<JQCyclopsLv3BonusProperties>();
 			Assert.Equal(Cells(stomp.SubstitutedReels), Shown(machine));
 			Assert.NotEqual(Cells(spins.Last().Reels), Shown(machine));
-			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+			this.AssertPaid(machine, account, trigger, before);
 		}
 
 		[Fact]
@@ -258,9 +259,9 @@ namespace Game.Tests.Genesis
 			this.SeedALevel3Trigger();
 			this.game.ShieldChance = 1;
 			Account account;
-			SpinResponse trigger, answer = null;
+			SpinResponse trigger;
 			long before;
-			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, () => answer, r => answer = r, out before, 1);
+			JQSlotMachine machine = this.ChooseBonus("Skeletons", out account, out trigger, out before, 1);
 			int picks = 0;
 			Assert.True(PlayToTheSummary(machine, () =>
 			{
@@ -272,16 +273,14 @@ namespace Game.Tests.Genesis
 				}
 			}));
 
-			StandardSpinSummary[] spins = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>().SpinSummaries;
+			StandardSpinSummary[] spins = this.answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FreeSpinProperties>().SpinSummaries;
 			Assert.Equal(spins.Length, picks);
 			JQLv3NastedBonusProperties shields = spins.Last().NestedBonuses[0].Properties.PopulateArtifact<JQLv3NastedBonusProperties>();
 			// A symbol's shields end as that symbol; a prize's stay blank and show the prize picked.
 			Assert.Equal(Cells(shields.SubstitutedReels ?? spins.Last().Reels), Shown(machine));
 			if (shields.SubstitutedReels == null)
 				Assert.Equal(shields.CreditPrizeWin.ToString(), GameObject.Find("MACHINE-I006").transform.Find("ShieldsPanel/Label0").GetComponent<UILabel>().text);
-			Assert.Equal(before - machine.TotalBetMoney + trigger.SpinResult.TotalWin + answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
+			this.AssertPaid(machine, account, trigger, before);
 		}
 	}
 }
