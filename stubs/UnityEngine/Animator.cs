@@ -68,6 +68,8 @@ namespace UnityEngine
 		// listed takes the length of the controller's clip of that name, else 0.
 		[SerializeField] Dictionary<string, float> StateLengths = new Dictionary<string, float>();
 		[SerializeField] List<string> LoopingStates = new List<string>();
+		// The controller's layer names by index, where a prefab names its layers (GetLayerIndex finds them).
+		[SerializeField] List<string> LayerNames = new List<string>();
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 		public float speed { get; set; } = 1f;
@@ -143,7 +145,7 @@ namespace UnityEngine
 			AnimationClip c = this.runtimeAnimatorController != null ? Array.Find(this.runtimeAnimatorController.animationClips, x => x != null && x.name == l.state) : null;
 			return c == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = c, weight = 1f } };
 		}
-		public int GetLayerIndex(string layerName) { return this.layers.FindIndex(l => l.name == layerName); }
+		public int GetLayerIndex(string layerName) { int i = this.LayerNames.IndexOf(layerName); return i >= 0 ? i : this.layers.FindIndex(l => l.name == layerName); }
 		public string GetLayerName(int layerIndex) { return this.LayerAt(layerIndex).name; }
 		public float GetLayerWeight(int layerIndex) { return this.LayerAt(layerIndex).weight; }
 		public void SetLayerWeight(int layerIndex, float weight) { this.LayerAt(layerIndex).weight = weight; }

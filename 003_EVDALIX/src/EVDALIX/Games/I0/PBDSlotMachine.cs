@@ -2,18 +2,13 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Genesis.Exceptions;
-using Genesis.Serialization;
 using Genesis.M4.Events;
 using Genesis.M4.Web.Client;
 using Genesis.Presentation;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Symbols;
-using Genesis.Presentation.Symbols.Events;
-using Genesis.Foundation;
 using Genesis.Audio;
-using SI.IAPPlugin;
 using EVDALIX.DataPool;
 using EVDALIX.UI;
 

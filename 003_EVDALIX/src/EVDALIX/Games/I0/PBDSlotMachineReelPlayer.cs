@@ -1,10 +1,9 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Genesis.Exceptions;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Reels;
-using Genesis.Foundation;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 
 namespace EVDALIX.Games.I0
 {

@@ -86,7 +86,7 @@ namespace EVDALIX.Games.I0
 
 			// Outside the idle state the counter is hidden and the button disabled, whatever
 			// isEnable is.
-			if (M_MachineStatus == E_MachineStatus.eMachineStatus_Idle)
+			if (M_MachineStatus == E_MachineStatus.eBase)
 			{
 				// A positive counter means autoplay is running, so the button shows the stop icon,
 				// the remaining count and the frame sprites.

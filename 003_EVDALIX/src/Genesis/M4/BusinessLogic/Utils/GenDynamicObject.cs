@@ -126,8 +126,9 @@ namespace Genesis.M4.BusinessLogic.Utils
                 }
 
                 FieldInfo fieldInfo = eiField.First();
-                // Array fields are rebuilt element by element. Each element goes through
-                // Convert.ChangeType, which calls back into ToType on the element node.
+                // Array fields are rebuilt element by element. A scalar element converts its value, as a
+                // scalar field does; any other goes through Convert.ChangeType, which calls back into
+                // ToType on the element node.
                 if (fieldInfo.FieldType.IsArray)
                 {
                     if (itKV.Value.ArrayValues != null)
@@ -136,7 +137,7 @@ namespace Genesis.M4.BusinessLogic.Utils
                         Array arrPro = Array.CreateInstance(fieldInfo.FieldType.GetElementType(), itKV.Value.ArrayValues.Length);
                         for (int i = 0; i < itKV.Value.ArrayValues.Length; ++i)
                         {
-                            arrPro.SetValue(Convert.ChangeType(toCopy[i], fieldInfo.FieldType.GetElementType()), i);
+                            arrPro.SetValue(Convert.ChangeType(toCopy[i].Value ?? toCopy[i], fieldInfo.FieldType.GetElementType()), i);
                         }
                         fieldInfo.SetValue(item, arrPro);
                     }

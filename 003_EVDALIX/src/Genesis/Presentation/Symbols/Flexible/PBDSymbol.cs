@@ -219,6 +219,23 @@ namespace Genesis.Presentation.Symbols.Flexible
 			}
 		}
 
+		/// <summary>
+		/// Shows the child "Num" that closePinaraPrize hides, counting the prize up on UIMoney.
+		/// </summary>
+		public void showPinataPrize(float prize, int reel, int pos)
+		{
+			if(null != transform.Find("Num"))
+			{
+				transform.Find("Num").gameObject.SetActive(true);
+			}
+
+			if(null != UIMoney)
+			{
+				UIMoney.Reset();
+				UIMoney.Money = (long)prize;
+			}
+		}
+
 		public void closePinaraPrize()
 		{
 			// Hides the child named "Num", if present, which shows the symbol's prize.
