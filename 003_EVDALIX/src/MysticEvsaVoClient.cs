@@ -1,11 +1,9 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Genesis.M4.Audio;
 using Genesis.M4.Events;
 using Genesis.M4.Web.Client;
 using Genesis.M4.Web.Data;
-using Genesis.M4.Web.Data.Responses.RunParts;
 using Genesis.M4.BusinessLogic;
 using System.Linq;
 using StartResponse = Genesis.M4.Web.Data.UserSessionStartResponse;
@@ -98,7 +96,7 @@ public class MysticEvsaVoClient : EvsaVoClient {
     private void saveServerUserData() {
         string userDataUrl = getBaseUserDataUrl() + "write/" + _sessionId;
         // In development the write URL gets an extra fixed user segment.
-        if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentTarget.DEVELOPMENT)
+        if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.Dev)
             userDataUrl += "/testUser1";
 
         requestHelper(JsonRestClient.ToJsonString(serverUserData), userDataUrl, onServerUserDataSaved);

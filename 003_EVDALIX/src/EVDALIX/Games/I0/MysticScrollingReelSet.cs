@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 using Genesis;
 using Genesis.M4.BusinessLogic;
-using Genesis.Plot;
 using Genesis.Presentation.Reels;
-using Genesis.Presentation.Effects;
 using EVDALIX.Games.I0.I008;
 
 namespace EVDALIX.Games.I0 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Genesis.M4.BusinessLogic;
-using Genesis.Plot;
 using Genesis.Presentation.Symbols;
 using Genesis.Audio;
 

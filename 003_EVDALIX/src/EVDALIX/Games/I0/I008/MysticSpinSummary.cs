@@ -45,21 +45,21 @@ namespace EVDALIX.Games.I0.I008
                 for (int r = 0; r < origin.Symbols.Length; r ++)
                 {
                     // Example: with 3 rows, reel position 2 and symbol index 1 give key 2*3+1 = 7.
-                    int key = origin.Position * origin.Symbols.Length + origin.Symbols[r].Index;
+                    int key = origin.Position * origin.Symbols.Length + (int)origin.Symbols[r].Index;
                     if (!locks.ContainsKey(key))
                     {
                         // Wild matching ignores case; "*" in the substitute reel means the cell
                         // stays unlocked.
                         if (origin.Symbols[r].Symbol.ToLower() == "wild")
                         {
-                            locks.Add(key, new LockedSymbol(origin.Symbols[r].Symbol, origin.Position, origin.Symbols[r].Index));
+                            locks.Add(key, new LockedSymbol(origin.Symbols[r].Symbol, origin.Position, (int)origin.Symbols[r].Index));
                             debugOutput += " [ " + origin.Symbols[r].Symbol + " @ " + c + ":" + r + "]";
                         }
                         else if (after.Symbols[r].Symbol != "*")
                         {
                             // The locked row comes from the substitute reel's own index, not the
                             // original's.
-                            locks.Add(key, new LockedSymbol(after.Symbols[r].Symbol, origin.Position, after.Symbols[r].Index));
+                            locks.Add(key, new LockedSymbol(after.Symbols[r].Symbol, origin.Position, (int)after.Symbols[r].Index));
                             debugOutput += " [ " + origin.Symbols[r].Symbol + "=>" + after.Symbols[r].Symbol + " @ " + c + ":" + r + "]";
                         }
                     }

@@ -125,8 +125,8 @@ namespace EVDALIX.Games.I0.I008
             FeatureRunner.FeatureToPlay.PlayerChoices = new string[] { string.Format("{0}:{1}", PLAYER_CHOICES_PREFIX, SymbolID) };
 
             // invoke the featute
-            if (EnvironmentField.Target.PROD == global::Environment.Instance.Target || 
-                EnvironmentField.Target.DQ == global::Environment.Instance.Target)
+            if (EnvironmentField.Target.Dev == EVDALIX.Environment.Instance.Target || 
+                EnvironmentField.Target.DQ == EVDALIX.Environment.Instance.Target)
             {
                 EvsaVoClient.Instance.InvokeFeatureDev(this.FeatureRunner);
             }
