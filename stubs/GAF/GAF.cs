@@ -76,9 +76,11 @@ namespace GAFInternal.Core
 			}
 		}
 
+		/// <summary>Stops and goes back to the first frame, so the next play runs the clip (and its triggers) again.</summary>
 		public void stop()
 		{
 			this.playing = false;
+			this.currentFrame = 0;
 		}
 
 		public void gotoAndStop(uint frameNumber)
