@@ -158,7 +158,9 @@ namespace ELTATEC
         }
 
         /// <summary>
-        /// True when a ping is due; the ping clock restarts when it answers true.
+        /// True when a ping is due, a third of the keep-alive time after the last one (what the gateway
+        /// receives keeps the session, so its own messages do not stand for the client's); the ping clock
+        /// restarts when it answers true.
         /// </summary>
         public bool IsPingTime()
         {
@@ -168,7 +170,7 @@ namespace ELTATEC
                     return false;
                 DateTime now = DateTime.Now;
                 double interval = keepAliveTimeOutSeconds / 3.0;
-                if ((now - lastReceived).TotalSeconds < interval || (now - lastPing).TotalSeconds < interval)
+                if ((now - lastPing).TotalSeconds < interval)
                     return false;
                 lastPing = now;
                 return true;
