@@ -82,8 +82,8 @@ namespace StandIn.M4
 				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
 				List<long[]> wildMultipliers = new List<long[]>();
 				int left = this.FreeSpinsAwarded;
-				// Retriggers add spins; the cap keeps a run of retriggers finite.
-				while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
+				// Retriggers add spins while the run stays within the cap, which keeps it finite.
+				while (left > 0)
 				{
 					left--;
 					StandardSpinSummary summary = new StandardSpinSummary();
@@ -94,7 +94,7 @@ namespace StandIn.M4
 					ScatterWin freeScatter = this.ScatterWin(summary.Reels, totalBet);
 					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
 					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins)
+					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
 					{
 						summary.CausedRetrigger = true;
 						summary.RetriggerAmount = this.FreeSpinsAwarded;
