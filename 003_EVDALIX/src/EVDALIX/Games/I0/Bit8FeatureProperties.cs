@@ -1,6 +1,5 @@
 using UnityEngine;
 using Genesis.M4.BusinessLogic;
-using Genesis.Tools;
 
 namespace EVDALIX.Games.I0
 {

@@ -7,12 +7,12 @@ using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Reels.Behaviours;
 using Genesis.M4.BusinessLogic;
-using Genesis.WinFramework.Logic;
 using EVDALIX.DataPool;
 using GAF;
 using Genesis.Presentation.Symbols.Flexible;
 using Genesis.Audio;
 using EVDALIX.Tools;
+using Reel = Genesis.Presentation.Reels.Reel;
 namespace EVDALIX.Games.I0
 {
 	#region SlotMachine

@@ -1,7 +1,5 @@
 using UnityEngine;
 using EVDALIX.Tools;
-using EVDALIX.SlotsTools;
-using EVDALIX.I18n;
 
 namespace EVDALIX.Games.I0
 {
@@ -75,9 +73,9 @@ namespace EVDALIX.Games.I0
       //! set autoBetPopuo to be false;
       CommonTools.SetActive( objAutoSpinPopup, false );
       
-      // Autoplay can only be switched while the machine is in eOver; in any other status the
+      // Autoplay can only be switched while the machine is in eBase; in any other status the
       // button is forced off and the counter hidden, whatever isEnable says.
-      if ( CeClientSlotUI.MachineStatus.eOver == M_MachineStatus )
+      if ( E_MachineStatus.eBase == M_MachineStatus )
       {
         // A positive counter means autoplay is running, so the button shows the stop-autoplay
         // frame with the remaining spins.

@@ -1,15 +1,8 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Genesis.Common;
-using Genesis.Common.Defaults;
-using Genesis.Communication;
-using Genesis.Diagnostics;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Symbols;
-using Genesis.Probability;
-using Genesis.Utility;
-using Genesis.Utility.Asserts;
 using Genesis.Audio;
 using Genesis.Presentation.Symbols.Flexible;
 

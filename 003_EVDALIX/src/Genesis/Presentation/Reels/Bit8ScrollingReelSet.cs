@@ -1,13 +1,6 @@
 using UnityEngine;
 using System;
-using UnityEngine.Internal;
-using Genesis.Common;
-using Genesis.Communication;
-using Genesis.Diagnostics;
 using Genesis.M4.BusinessLogic;
-using Genesis.Probability;
-using Genesis.Tools;
-using Genesis.Utility.Asserts;
 
 namespace Genesis.Presentation.Reels
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Genesis.UI;
 using Genesis.Presentation.Paylines;
 using Genesis.Audio;
 

@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using NodeModel;
-using Category;
 using GAF;
-using KLPClient;
 using Genesis.Audio;
 
 namespace EVDALIX.Games.I0.I016
@@ -252,7 +249,7 @@ namespace EVDALIX.Games.I0.I016
                     ETs[i.ID].ETAttack(v3);
                     // The shield loses one glass per attacker, each 0.5 s after the hit animation.
                     yield return new WaitForSeconds(0.5f);
-                    Glasses.ShieldDown();
+                    Glasses.closeGlasses();
                 }               
             }
         }

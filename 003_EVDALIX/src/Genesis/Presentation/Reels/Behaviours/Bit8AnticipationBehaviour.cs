@@ -1,7 +1,5 @@
 using UnityEngine;
-using Genesis.Utility.Asserts;
 using Genesis.Audio;
-using EVDALIX.Audio;
 using EVDALIX.Games.I0;
 using EVDALIX.Games.I0.I016;
 

@@ -1,13 +1,9 @@
 using GAF;
 using GAF.Core;
-using GAF.Display;
-using Genesis.WinFramework.Logic.toSort;
 using EVDALIX.Games.I0.I016;
 using EVDALIX.DataPool;
-using Genesis.Presentation.State;
 using UnityEngine;
 using System;
-using Genesis.WinFramework.Logic;
 
 namespace Genesis.Presentation.Symbols.Flexible
 {
