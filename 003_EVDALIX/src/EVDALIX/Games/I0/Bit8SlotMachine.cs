@@ -254,6 +254,12 @@ namespace EVDALIX.Games.I0
 					confirmedWin += bitFeatureProperties.CascadeSummaries[i].CreditPrizes[j];
 					confirmedBalance +=  bitFeatureProperties.CascadeSummaries[i].CreditPrizes[j];
 				}
+				// The line wins of the cascades before this one were paid when they were shown.
+				if(i < cascadeId && bitFeatureProperties.CascadeSummaries[i].ReelWins != null)
+				{
+					foreach(PaylineData win in bitFeatureProperties.CascadeSummaries[i].ReelWins)
+						confirmedBalance += win.Prize;
+				}
 			}	
 			updateMoney(confirmedWin, confirmedBalance);
 			

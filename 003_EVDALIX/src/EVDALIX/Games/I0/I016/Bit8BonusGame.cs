@@ -179,8 +179,6 @@ namespace EVDALIX.Games.I0.I016
             int attackAmount = ExplodeET();            
             if(attackAmount>0)
             {
-                // The round end only follows the no-attack branch; when attacks exist, nothing in
-                // AttackShield calls EndOfBonusRound.
                 StartCoroutine(AttackShield(attackAmount));
             }
             else
@@ -252,6 +250,8 @@ namespace EVDALIX.Games.I0.I016
                     Glasses.closeGlasses();
                 }               
             }
+            yield return new WaitForSeconds(1f);
+            EndOfBonusRound();
         }
 
         void OnCannonsCanPick()
