@@ -5,7 +5,8 @@
 //   brought in is shot in the next cascade.
 // - "Pick Feature": three SCATTERs or more open the shield game. In each round intruders (PIC1..PIC4) attack the five
 //   lanes: one in the three lanes the player picks (LaneAttacked below 3) explodes for its prize, one in the other two
-//   breaks a shield; the rounds go on until the shields are gone. Each scatter past the third adds to its multiplier.
+//   breaks a shield; the rounds go on until the shields are gone. Each scatter past the third (to five) adds to its
+//   multiplier.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -81,7 +82,7 @@ namespace StandIn.M4
 			int scatters = this.CountScatters(result.Reels);
 			if (scatters >= this.ScattersForFreeSpins)
 			{
-				Bit8FeatureProperties shields = this.ShieldGame(scatters - this.ScattersForFreeSpins + 1, totalBet, random);
+				Bit8FeatureProperties shields = this.ShieldGame(Math.Min(scatters, this.ScatterPays.Length - 1) - this.ScattersForFreeSpins + 1, totalBet, random);
 				bonuses.Add(new BonusData { BonusType = "Pick Feature", TotalBonusWin = shields.TotalWonBeforeMultiplier * shields.Multiplier, FeatureId = 2 });
 				properties.Add(shields);
 			}
