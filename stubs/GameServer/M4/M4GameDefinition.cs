@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
 using Newtonsoft.Json.Linq;
@@ -28,6 +30,18 @@ namespace StandIn.M4
 		public long[] FreeSpinWildMultipliers = new long[0];
 		public double[] BetsPerLine = new double[] { 1 };
 		public double DefaultBet = 1;
+
+		public M4GameDefinition()
+		{
+		}
+
+		/// <summary>A game of the id on the lines, its reel strips written one a string with their symbols apart by spaces.</summary>
+		public M4GameDefinition(string id, LinesArtifact lines, params string[] strips)
+		{
+			this.Id = id;
+			this.Lines = lines;
+			this.Strips = strips.Select(s => s.Split(' ')).ToArray();
+		}
 
 		/// <summary>What init sends: the strips, lines and bets (line games map each bet to itself).</summary>
 		public SimpleGameArtifact ToArtifact()
@@ -65,59 +79,20 @@ namespace StandIn.M4
 		/// </summary>
 		public virtual JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			ScatterWin scatter = this.ScatterWin(result.Reels, totalBet);
-			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
-			JObject properties = null;
-			if (this.FreeSpinsAwarded > 0 && this.CountScatters(result.Reels) >= this.ScattersForFreeSpins)
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random);
+			if (this.FreeSpinsAwarded <= 0 || this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
+				return Answer(result);
+			List<long[]> wildMultipliers = new List<long[]>();
+			// Retriggers add spins while the run stays within the cap.
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, true, n => this.FreeSpin(n, betPerLine, lines, totalBet, random, wildMultipliers));
+			JObject properties = FreeSpinsJson(this.FreeSpinsAwarded, summaries, (json, i) =>
 			{
-				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
-				List<long[]> wildMultipliers = new List<long[]>();
-				int left = this.FreeSpinsAwarded;
-				// Retriggers add spins while the run stays within the cap, which keeps it finite.
-				while (left > 0)
-				{
-					left--;
-					StandardSpinSummary summary = new StandardSpinSummary();
-					summary.SpinNumber = summaries.Count + 1;
-					summary.Reels = this.DrawReels(random);
-					wildMultipliers.Add(this.DrawWildMultipliers(summary.Reels, random));
-					summary.LineWins = this.LineWins(summary.Reels, betPerLine, lines, wildMultipliers[wildMultipliers.Count - 1]).ToArray();
-					ScatterWin freeScatter = this.ScatterWin(summary.Reels, totalBet);
-					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
-					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
-					{
-						summary.CausedRetrigger = true;
-						summary.RetriggerAmount = this.FreeSpinsAwarded;
-						left += this.FreeSpinsAwarded;
-					}
-					summaries.Add(summary);
-				}
-				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-				result.TotalBonusWins = bonusWin;
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
-				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = this.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
-				properties = JObject.FromObject(free, M4GameService.Serializer());
-				for (int i = 0; i < summaries.Count; i++)
-					if (wildMultipliers[i] != null)
-						properties["spin_summaries"][i]["wild_multiplers"] = new JArray(wildMultipliers[i]);
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			if (properties != null)
-				json["bonus"]["bonus_data"][0]["properties"] = properties;
-			return json;
+				if (wildMultipliers[i] != null)
+					json["wild_multiplers"] = new JArray(wildMultipliers[i]);
+			});
+			return Answer(result, "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), properties);
 		}
 
 		/// <summary>A feature the client runs (run_feature) on a spin already paid for: by default it plays that spin again, free.</summary>
@@ -235,12 +210,179 @@ namespace StandIn.M4
 			return new ScatterWin { Symbol = this.Scatter, OfKind = count, Prize = prize, Configuration = reels };
 		}
 
+		/// <summary>The reels' scatter win, if they have one.</summary>
+		public ScatterWin[] ScatterWins(Reel[] reels, long totalBet)
+		{
+			ScatterWin scatter = this.ScatterWin(reels, totalBet);
+			return scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+		}
+
 		long Prize(string symbol, int count)
 		{
 			long[] pays;
 			if (!this.Pays.TryGetValue(symbol, out pays) || count >= pays.Length)
 				return 0;
 			return pays[count];
+		}
+
+		/// <summary>The lines a request plays: those it names, else all of them.</summary>
+		protected int LinesOf(SpinRequest request)
+		{
+			return request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
+		}
+
+		/// <summary>The bet on each line: the request's bet when it names its lines, else its bet spread over all of them.</summary>
+		protected long BetPerLine(SpinRequest request)
+		{
+			return request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / this.Lines.NumberOfLines);
+		}
+
+		/// <summary>A paid spin's draw, its line wins and (scatters) its scatter win, and their totals.</summary>
+		protected SpinResult LineSpin(long betPerLine, int lines, long totalBet, Random random, bool scatters = true)
+		{
+			SpinResult result = new SpinResult();
+			result.Reels = this.DrawReels(random);
+			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
+			result.ScatterWins = scatters ? this.ScatterWins(result.Reels, totalBet) : new ScatterWin[0];
+			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
+			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
+			return result;
+		}
+
+		/// <summary>A result on the reels of the spin a feature was won on, with no wins of its own.</summary>
+		protected static SpinResult FeatureResult(FeatureRunRequest run)
+		{
+			return new SpinResult { Reels = run.CurrentReels, ReelWins = new PaylineData[0], ScatterWins = new ScatterWin[0] };
+		}
+
+		/// <summary>A free spin on the strips: its draw and its wins, each WILD multiplying by the multiplier drawn for it (listed) when the game has them.</summary>
+		protected StandardSpinSummary FreeSpin(int number, long betPerLine, int lines, long totalBet, Random random, List<long[]> wildMultipliers = null)
+		{
+			StandardSpinSummary summary = new StandardSpinSummary { SpinNumber = number, Reels = this.DrawReels(random) };
+			long[] multipliers = this.DrawWildMultipliers(summary.Reels, random);
+			if (wildMultipliers != null)
+				wildMultipliers.Add(multipliers);
+			return this.Pay(summary, summary.Reels, summary.Reels, betPerLine, lines, totalBet, multipliers);
+		}
+
+		/// <summary>A free spin's line wins on the reels that pay, its scatter win on the reels drawn, and their total.</summary>
+		protected T Pay<T>(T summary, Reel[] paying, Reel[] drawn, long betPerLine, int lines, long totalBet, long[] wildMultipliers = null) where T : StandardSpinSummary
+		{
+			summary.LineWins = this.LineWins(paying, betPerLine, lines, wildMultipliers).ToArray();
+			summary.ScatterWins = this.ScatterWins(drawn, totalBet);
+			summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
+			return summary;
+		}
+
+		/// <summary>
+		/// Free spins played at once: spin(n) plays the n-th, and one that retriggers adds more. retriggers says whether
+		/// a spin does and marks it (by default: its reels' scatters, marked CausedRetrigger and RetriggerAmount). The run
+		/// stops at ten times the spins awarded, which keeps it finite; capRetriggers keeps each retrigger within that cap.
+		/// </summary>
+		protected List<T> FreeSpinRun<T>(int awarded, int more, bool capRetriggers, Func<int, T> spin, Func<T, bool> retriggers = null) where T : StandardSpinSummary
+		{
+			List<T> summaries = new List<T>();
+			int left = awarded;
+			while (left > 0 && summaries.Count < 10 * awarded)
+			{
+				left--;
+				T summary = spin(summaries.Count + 1);
+				if ((!capRetriggers || summaries.Count + 1 + left + more <= 10 * awarded) && (retriggers == null ? this.Retriggers(summary, more) : retriggers(summary)))
+					left += more;
+				summaries.Add(summary);
+			}
+			return summaries;
+		}
+
+		/// <summary>Whether a free spin's scatters retrigger; if so it says so, and how many spins they add.</summary>
+		bool Retriggers(StandardSpinSummary summary, int more)
+		{
+			if (this.CountScatters(summary.Reels) < this.ScattersForFreeSpins)
+				return false;
+			summary.CausedRetrigger = true;
+			summary.RetriggerAmount = more;
+			return true;
+		}
+
+		/// <summary>Free spins' properties (FreeSpinProperties); patch adds to each summary's JSON what the game's client reads there.</summary>
+		protected static JObject FreeSpinsJson<T>(long awarded, List<T> summaries, Action<JToken, int> patch = null) where T : StandardSpinSummary
+		{
+			JObject properties = (JObject)Json(new FreeSpinProperties { FreeSpins = awarded, Multiplier = 1, SpinSummaries = summaries.ToArray() });
+			for (int i = 0; patch != null && i < summaries.Count; i++)
+				patch(properties["spin_summaries"][i], i);
+			return properties;
+		}
+
+		/// <summary>The result as the client reads it, with the bonus played on it, if any (its type, win, properties and feature).</summary>
+		protected static JObject Answer(SpinResult result, string bonusType = null, long bonusWin = 0, object properties = null, int featureId = 1)
+		{
+			if (bonusType == null)
+				return Answer(result, new BonusData[0], new object[0]);
+			return Answer(result, new BonusData[] { new BonusData { BonusType = bonusType, TotalBonusWin = bonusWin, FeatureId = featureId } }, new object[] { properties });
+		}
+
+		/// <summary>The result as the client reads it: its bonuses, each with its properties, in its bonus round, their wins in its totals.</summary>
+		protected static JObject Answer(SpinResult result, BonusData[] bonuses, object[] properties)
+		{
+			if (bonuses.Length > 0)
+			{
+				result.TotalBonusWins = bonuses.Sum(b => b.TotalBonusWin);
+				result.Bonus = new BonusRound { TotalBonusWinThisRound = result.TotalBonusWins, BonusData = bonuses };
+			}
+			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
+			JObject json = (JObject)Json(result);
+			for (int i = 0; i < properties.Length; i++)
+				json["bonus"]["bonus_data"][i]["properties"] = Json(properties[i]);
+			return json;
+		}
+
+		/// <summary>A value as the client reads it (M4GameService's JSON rules).</summary>
+		protected static JToken Json(object value)
+		{
+			return JToken.FromObject(value, M4GameService.Serializer());
+		}
+
+		/// <summary>A key signing the text, as the service signs a spin request.</summary>
+		public static string Key(string signed)
+		{
+			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(signed)));
+		}
+
+		/// <summary>The state a spin hands back: a fresh order and the spin request's key signed under it.</summary>
+		protected static StateContainer SignedState(SpinRequest request, Random random)
+		{
+			string order = random.Next().ToString("x8") + random.Next().ToString("x8");
+			return new StateContainer { Order = order, SpinRequestKey = Key(order + request.SignableData()) };
+		}
+
+		/// <summary>The features the state offers to play, each signed under its order.</summary>
+		protected static void Offer(StateContainer state, params CanPlayFeatureMessage[] features)
+		{
+			foreach (CanPlayFeatureMessage feature in features)
+				feature.Key = Key(state.Order + feature.SignableData());
+			state.PlayableFeatures = new PlayableFeatureContainer { PlayableFeatures = features };
+		}
+
+		/// <summary>Whether an answer's scatter wins award the feature.</summary>
+		protected bool ScattersTrigger(JObject result)
+		{
+			return result["scatter_wins"].Any(w => (int)w["of_kind"] >= this.ScattersForFreeSpins);
+		}
+
+		/// <summary>The reels with each cell (reel * Rows + row, symbol) named by the rule, positions kept.</summary>
+		protected Reel[] Map(Reel[] reels, Func<int, string, string> rule)
+		{
+			return reels.Select((reel, r) => new Reel
+			{
+				Position = reel.Position,
+				Symbols = reel.Symbols.Select((s, row) => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = rule(r * this.Rows + row, s.Symbol) }).ToArray(),
+			}).ToArray();
+		}
+
+		/// <summary>Reels showing the columns of symbols (no strip positions).</summary>
+		protected static Reel[] ReelsOf(IEnumerable<IEnumerable<string>> columns)
+		{
+			return columns.Select((column, c) => new Reel { Position = c, Symbols = column.Select((s, r) => new ReelSymbol { Index = r, Symbol = s }).ToArray() }).ToArray();
 		}
 	}
 }

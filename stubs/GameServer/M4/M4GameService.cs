@@ -8,8 +8,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Security.Cryptography;
-using System.Text;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
 using Genesis.M4.Web.Data;
@@ -169,8 +167,7 @@ namespace StandIn.M4
 					SpinRequest request = FromJson<SpinRequest>(body);
 					if (request == null)
 						throw new M4Error(400, "No spin request");
-					byte[] hash = SHA256.HashData(Encoding.UTF8.GetBytes(current.Id + request.SignableData()));
-					return ToJson(new SpinRequestKeyResponse { Key = Convert.ToHexString(hash) });
+					return ToJson(new SpinRequestKeyResponse { Key = M4GameDefinition.Key(current.Id + request.SignableData()) });
 				}
 				case "last_spin":
 				case "dev/last_spin":

@@ -13,18 +13,13 @@ namespace StandIn.M4
 
 		static M4Games()
 		{
-			Add(new M4GameDefinition
+			Add(new M4GameDefinition("SAVANAH_KING_96_M4", DefaultLineArtifacts.Three_By_Five_25_Line,
+				"LION A NINE ZEBRA K TEN SCATTER Q GIRAFFE J NINE ELEPHANT A TEN WILD K Q ZEBRA NINE J GIRAFFE TEN A",
+				"ELEPHANT K TEN WILD Q NINE ZEBRA J A GIRAFFE TEN SCATTER K LION Q NINE J ZEBRA TEN A GIRAFFE NINE K",
+				"GIRAFFE Q NINE LION J TEN SCATTER A ZEBRA K NINE WILD Q ELEPHANT TEN J A GIRAFFE NINE K ZEBRA TEN Q",
+				"ZEBRA J TEN ELEPHANT A NINE WILD K GIRAFFE Q TEN SCATTER J LION A NINE K ZEBRA TEN Q GIRAFFE NINE J",
+				"NINE TEN LION Q SCATTER K A ELEPHANT J WILD ZEBRA NINE GIRAFFE TEN Q A K ZEBRA J NINE GIRAFFE TEN LION")
 			{
-				Id = "SAVANAH_KING_96_M4",
-				Lines = DefaultLineArtifacts.Three_By_Five_25_Line,
-				Strips = new string[][]
-				{
-					Strip("LION A NINE ZEBRA K TEN SCATTER Q GIRAFFE J NINE ELEPHANT A TEN WILD K Q ZEBRA NINE J GIRAFFE TEN A"),
-					Strip("ELEPHANT K TEN WILD Q NINE ZEBRA J A GIRAFFE TEN SCATTER K LION Q NINE J ZEBRA TEN A GIRAFFE NINE K"),
-					Strip("GIRAFFE Q NINE LION J TEN SCATTER A ZEBRA K NINE WILD Q ELEPHANT TEN J A GIRAFFE NINE K ZEBRA TEN Q"),
-					Strip("ZEBRA J TEN ELEPHANT A NINE WILD K GIRAFFE Q TEN SCATTER J LION A NINE K ZEBRA TEN Q GIRAFFE NINE J"),
-					Strip("NINE TEN LION Q SCATTER K A ELEPHANT J WILD ZEBRA NINE GIRAFFE TEN Q A K ZEBRA J NINE GIRAFFE TEN LION"),
-				},
 				Pays = new Dictionary<string, long[]>
 				{
 					{ "WILD",     new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -43,7 +38,6 @@ namespace StandIn.M4
 				FreeSpinsAwarded = 10,
 				FreeSpinWildMultipliers = new long[] { 2, 3 },
 				BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 },
-				DefaultBet = 1,
 			});
 			foreach (Type game in typeof(M4Games).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(M4GameDefinition)) && !t.IsAbstract))
 				Add((M4GameDefinition)Activator.CreateInstance(game));
@@ -52,11 +46,6 @@ namespace StandIn.M4
 		static void Add(M4GameDefinition game)
 		{
 			All[game.Id] = game;
-		}
-
-		static string[] Strip(string symbols)
-		{
-			return symbols.Split(' ');
 		}
 	}
 }

@@ -26,19 +26,14 @@ namespace StandIn.M4
 		public Dictionary<string, long> IntruderPrizes = new Dictionary<string, long> { { "PIC1", 5 }, { "PIC2", 3 }, { "PIC3", 2 }, { "PIC4", 1 } };
 		public int StartingShields = 3;
 
-		public Bit8Game()
+		// Asteroids stand three or more apart on a strip, so a reel never shows two.
+		public Bit8Game() : base("M4-0062", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"PIC1 A TEN PIC3 K ASTEROID Q PIC2 J TEN WILD A PIC4 K Q SCATTER J PIC1 TEN A PIC3 Q K PIC2 J TEN PIC4 A Q K",
+			"PIC2 K Q WILD J TEN ASTEROID A PIC1 ASTEROID K PIC3 Q SCATTER J TEN PIC4 A K PIC2 Q J WILD TEN A PIC3 K J Q TEN",
+			"PIC3 Q J ASTEROID A K SCATTER TEN PIC1 Q WILD J PIC2 A TEN K PIC4 SCATTER Q J A PIC3 TEN K PIC1 Q A J TEN K",
+			"PIC4 J A PIC1 TEN ASTEROID K Q ASTEROID PIC3 J WILD A SCATTER TEN PIC2 K Q J PIC4 A TEN K PIC1 Q SCATTER J A K TEN",
+			"PIC1 TEN K PIC2 Q A ASTEROID J PIC3 TEN WILD K SCATTER A Q PIC4 J TEN K A PIC2 Q J PIC1 TEN A K Q J TEN")
 		{
-			this.Id = "M4-0062";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			// Asteroids stand three or more apart on a strip, so a reel never shows two.
-			this.Strips = new string[][]
-			{
-				"PIC1 A TEN PIC3 K ASTEROID Q PIC2 J TEN WILD A PIC4 K Q SCATTER J PIC1 TEN A PIC3 Q K PIC2 J TEN PIC4 A Q K".Split(' '),
-				"PIC2 K Q WILD J TEN ASTEROID A PIC1 ASTEROID K PIC3 Q SCATTER J TEN PIC4 A K PIC2 Q J WILD TEN A PIC3 K J Q TEN".Split(' '),
-				"PIC3 Q J ASTEROID A K SCATTER TEN PIC1 Q WILD J PIC2 A TEN K PIC4 SCATTER Q J A PIC3 TEN K PIC1 Q A J TEN K".Split(' '),
-				"PIC4 J A PIC1 TEN ASTEROID K Q ASTEROID PIC3 J WILD A SCATTER TEN PIC2 K Q J PIC4 A TEN K PIC1 Q SCATTER J A K TEN".Split(' '),
-				"PIC1 TEN K PIC2 Q A ASTEROID J PIC3 TEN WILD K SCATTER A Q PIC4 J TEN K A PIC2 Q J PIC1 TEN A K Q J TEN".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -54,22 +49,14 @@ namespace StandIn.M4
 			};
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>The line spin, then its cascades and its shield game, in that order, in the bonus data.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			ScatterWin scatter = this.ScatterWin(result.Reels, totalBet);
-			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random);
 
 			List<BonusData> bonuses = new List<BonusData>();
 			List<Bit8FeatureProperties> properties = new List<Bit8FeatureProperties>();
@@ -86,18 +73,7 @@ namespace StandIn.M4
 				bonuses.Add(new BonusData { BonusType = "Pick Feature", TotalBonusWin = shields.TotalWonBeforeMultiplier * shields.Multiplier, FeatureId = 2 });
 				properties.Add(shields);
 			}
-
-			if (bonuses.Count > 0)
-			{
-				result.TotalBonusWins = bonuses.Sum(b => b.TotalBonusWin);
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = result.TotalBonusWins, BonusData = bonuses.ToArray() };
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			for (int i = 0; i < properties.Count; i++)
-				json["bonus"]["bonus_data"][i]["properties"] = JObject.FromObject(properties[i], M4GameService.Serializer());
-			return json;
+			return Answer(result, bonuses.ToArray(), properties.ToArray());
 		}
 
 		/// <summary>The cascades of the asteroids in view, one after another while the strips bring asteroids in.</summary>
@@ -111,7 +87,7 @@ namespace StandIn.M4
 			while (cascades.Count < 10 && view.Any(v => v.Contains(Asteroid)))
 			{
 				CascadeSummary cascade = new CascadeSummary { CascadeIndex = cascades.Count };
-				cascade.SymbolsToReplace = Reels(view.Select(v => v.Select(s => s == Asteroid ? "Replace" : s)));
+				cascade.SymbolsToReplace = ReelsOf(view.Select(v => v.Select(s => s == Asteroid ? "Replace" : s)));
 				cascade.CreditPrizes = view.SelectMany(v => v.Where(s => s == Asteroid)).Select(s => this.AsteroidPrizes[random.Next(this.AsteroidPrizes.Length)] * totalBet).ToArray();
 				for (int c = 0; c < view.Length; c++)
 					for (int shot = view[c].RemoveAll(s => s == Asteroid); shot > 0; shot--)
@@ -119,7 +95,7 @@ namespace StandIn.M4
 						view[c].Insert(0, this.Strips[c][above[c]]);
 						above[c] = (above[c] - 1 + this.Strips[c].Length) % this.Strips[c].Length;
 					}
-				cascade.CascadedReels = Reels(view);
+				cascade.CascadedReels = ReelsOf(view);
 				cascade.ReelWins = this.LineWins(cascade.CascadedReels, betPerLine, lines).Where(w => shown.Add(Key(w))).ToArray();
 				cascades.Add(cascade);
 			}
@@ -129,11 +105,6 @@ namespace StandIn.M4
 		static string Key(PaylineData win)
 		{
 			return win.LineNumber + " " + win.Symbol + " " + win.OfKind;
-		}
-
-		static Reel[] Reels(IEnumerable<IEnumerable<string>> columns)
-		{
-			return columns.Select((column, c) => new Reel { Position = c, Symbols = column.Select((s, r) => new ReelSymbol { Index = r, Symbol = s }).ToArray() }).ToArray();
 		}
 
 		/// <summary>The shield game's rounds: three to seven intruders each (as many as it has places for), until the shields are gone.</summary>

@@ -17,19 +17,14 @@ namespace StandIn.M4
 		public static readonly string[] SplitSymbols = { "STRAWBERRY", "PINEAPPLE", "WATERMELON", "GRAPES" };
 		public const int MostSplits = 3;
 
-		public FGGame()
+		public FGGame() : base("FRUITY_GROOVES_M4_V1", DefaultLineArtifacts.Four_By_Five_50_Line,
+			"STRAWBERRY LEMON CHERRY PLUM SCATTER ORANGE GRAPES LEMON WILD CHERRY PINEAPPLE PLUM ORANGE WATERMELON LEMON CHERRY GRAPES PLUM ORANGE STRAWBERRY CHERRY LEMON",
+			"PINEAPPLE ORANGE PLUM WILD LEMON CHERRY WATERMELON ORANGE SCATTER PLUM STRAWBERRY LEMON CHERRY GRAPES ORANGE PLUM PINEAPPLE LEMON CHERRY WATERMELON ORANGE PLUM",
+			"WATERMELON CHERRY LEMON ORANGE SCATTER PLUM STRAWBERRY CHERRY WILD LEMON GRAPES ORANGE PLUM PINEAPPLE CHERRY LEMON WATERMELON ORANGE PLUM GRAPES CHERRY LEMON",
+			"GRAPES PLUM ORANGE LEMON WILD CHERRY PINEAPPLE PLUM SCATTER ORANGE STRAWBERRY LEMON CHERRY WATERMELON PLUM ORANGE GRAPES LEMON CHERRY PINEAPPLE PLUM ORANGE",
+			"CHERRY STRAWBERRY LEMON PLUM ORANGE SCATTER GRAPES CHERRY LEMON WILD PLUM WATERMELON ORANGE CHERRY PINEAPPLE LEMON PLUM GRAPES ORANGE CHERRY STRAWBERRY LEMON")
 		{
-			this.Id = "FRUITY_GROOVES_M4_V1";
 			this.Rows = 4;
-			this.Lines = DefaultLineArtifacts.Four_By_Five_50_Line;
-			this.Strips = new string[][]
-			{
-				"STRAWBERRY LEMON CHERRY PLUM SCATTER ORANGE GRAPES LEMON WILD CHERRY PINEAPPLE PLUM ORANGE WATERMELON LEMON CHERRY GRAPES PLUM ORANGE STRAWBERRY CHERRY LEMON".Split(' '),
-				"PINEAPPLE ORANGE PLUM WILD LEMON CHERRY WATERMELON ORANGE SCATTER PLUM STRAWBERRY LEMON CHERRY GRAPES ORANGE PLUM PINEAPPLE LEMON CHERRY WATERMELON ORANGE PLUM".Split(' '),
-				"WATERMELON CHERRY LEMON ORANGE SCATTER PLUM STRAWBERRY CHERRY WILD LEMON GRAPES ORANGE PLUM PINEAPPLE CHERRY LEMON WATERMELON ORANGE PLUM GRAPES CHERRY LEMON".Split(' '),
-				"GRAPES PLUM ORANGE LEMON WILD CHERRY PINEAPPLE PLUM SCATTER ORANGE STRAWBERRY LEMON CHERRY WATERMELON PLUM ORANGE GRAPES LEMON CHERRY PINEAPPLE PLUM ORANGE".Split(' '),
-				"CHERRY STRAWBERRY LEMON PLUM ORANGE SCATTER GRAPES CHERRY LEMON WILD PLUM WATERMELON ORANGE CHERRY PINEAPPLE LEMON PLUM GRAPES ORANGE CHERRY STRAWBERRY LEMON".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",       new long[] { 0, 0, 5, 50, 200, 1000 } },
@@ -45,7 +40,6 @@ namespace StandIn.M4
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50, 100 };
 			this.FreeSpinsAwarded = 8;
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>
@@ -54,61 +48,24 @@ namespace StandIn.M4
 		/// </summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			ScatterWin scatter = this.ScatterWin(result.Reels, totalBet);
-			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
-			JObject properties = null;
-			if (this.CountScatters(result.Reels) >= this.ScattersForFreeSpins)
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random);
+			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
+				return Answer(result);
+			List<FGBonusProperties> splits = new List<FGBonusProperties>();
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, false, n =>
 			{
-				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
-				List<FGBonusProperties> splits = new List<FGBonusProperties>();
-				int left = this.FreeSpinsAwarded;
-				// Retriggers add spins; the cap keeps a run of retriggers finite.
-				while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
-				{
-					left--;
-					StandardSpinSummary summary = new StandardSpinSummary();
-					summary.SpinNumber = summaries.Count + 1;
-					summary.Reels = this.DrawReels(random);
-					summary.LineWins = this.LineWins(summary.Reels, betPerLine, lines).ToArray();
-					ScatterWin freeScatter = this.ScatterWin(summary.Reels, totalBet);
-					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
-					FGBonusProperties split = this.Split(summary.Reels, summary.LineWins, random);
-					summary.NestedBonuses = new BonusData[] { new BonusData { BonusType = "Splitting", TotalBonusWin = split.TotalBonusWin } };
-					summary.TotalWonThisRound = split.TotalBonusWin + summary.ScatterWins.Sum(w => w.Prize);
-					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins)
-					{
-						summary.CausedRetrigger = true;
-						summary.RetriggerAmount = this.FreeSpinsAwarded;
-						left += this.FreeSpinsAwarded;
-					}
-					summaries.Add(summary);
-					splits.Add(split);
-				}
-				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-				result.TotalBonusWins = bonusWin;
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
-				FreeSpinProperties free = new FreeSpinProperties { FreeSpins = this.FreeSpinsAwarded, Multiplier = 1, FreeSpinsPlayed = 0, SpinSummaries = summaries.ToArray() };
-				properties = JObject.FromObject(free, M4GameService.Serializer());
-				// Each free spin's split goes in its nested bonus, where FGFreeSpinProperties reads it.
-				for (int i = 0; i < splits.Count; i++)
-					properties["spin_summaries"][i]["nested_bonuses"][0]["properties"] = JObject.FromObject(splits[i], M4GameService.Serializer());
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			if (properties != null)
-				json["bonus"]["bonus_data"][0]["properties"] = properties;
-			return json;
+				StandardSpinSummary summary = this.FreeSpin(n, betPerLine, lines, totalBet, random);
+				FGBonusProperties split = this.Split(summary.Reels, summary.LineWins, random);
+				summary.NestedBonuses = new BonusData[] { new BonusData { BonusType = "Splitting", TotalBonusWin = split.TotalBonusWin } };
+				summary.TotalWonThisRound = split.TotalBonusWin + summary.ScatterWins.Sum(w => w.Prize);
+				splits.Add(split);
+				return summary;
+			});
+			// Each free spin's split goes in its nested bonus, where FGFreeSpinProperties reads it.
+			JObject properties = FreeSpinsJson(this.FreeSpinsAwarded, summaries, (summary, i) => summary["nested_bonuses"][0]["properties"] = Json(splits[i]));
+			return Answer(result, "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), properties);
 		}
 
 		/// <summary>

@@ -8,8 +8,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using EVDALIX.Games.I0;
 using EVDALIX.Games.I0.I006;
 using Genesis.M4.BusinessLogic;
@@ -39,18 +37,13 @@ namespace StandIn.M4
 		/// <summary>The gems held after each spin, by the spin key its answer gave.</summary>
 		readonly Dictionary<string, int> gems = new Dictionary<string, int>();
 
-		public JQGame()
+		public JQGame() : base("JASON_V2", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"JASON A SHIELD TEN MEDEA K SCATTER Q HERCULES J SHIELD ARGO A TEN WILD K Q MEDEA SHIELD J SCATTER HERCULES TEN A",
+			"MEDEA K SHIELD WILD Q TEN HERCULES J A SCATTER ARGO SHIELD K JASON Q TEN J SHIELD MEDEA A SCATTER ARGO TEN K",
+			"HERCULES Q SHIELD JASON J TEN SCATTER A MEDEA K SHIELD WILD Q ARGO TEN J A SHIELD HERCULES SCATTER K MEDEA TEN Q",
+			"ARGO J SHIELD MEDEA A TEN WILD K HERCULES Q SHIELD SCATTER J JASON A TEN K SHIELD ARGO Q MEDEA SCATTER TEN J",
+			"TEN SHIELD JASON Q SCATTER K A MEDEA J WILD SHIELD HERCULES TEN ARGO Q A SCATTER K SHIELD J TEN ARGO MEDEA JASON")
 		{
-			this.Id = "JASON_V2";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				Strip("JASON A SHIELD TEN MEDEA K SCATTER Q HERCULES J SHIELD ARGO A TEN WILD K Q MEDEA SHIELD J SCATTER HERCULES TEN A"),
-				Strip("MEDEA K SHIELD WILD Q TEN HERCULES J A SCATTER ARGO SHIELD K JASON Q TEN J SHIELD MEDEA A SCATTER ARGO TEN K"),
-				Strip("HERCULES Q SHIELD JASON J TEN SCATTER A MEDEA K SHIELD WILD Q ARGO TEN J A SHIELD HERCULES SCATTER K MEDEA TEN Q"),
-				Strip("ARGO J SHIELD MEDEA A TEN WILD K HERCULES Q SHIELD SCATTER J JASON A TEN K SHIELD ARGO Q MEDEA SCATTER TEN J"),
-				Strip("TEN SHIELD JASON Q SCATTER K A MEDEA J WILD SHIELD HERCULES TEN ARGO Q A SCATTER K SHIELD J TEN ARGO MEDEA JASON"),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",     new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -66,22 +59,6 @@ namespace StandIn.M4
 			};
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 };
-			this.DefaultBet = 1;
-		}
-
-		static string[] Strip(string symbols)
-		{
-			return symbols.Split(' ');
-		}
-
-		static string Key(string signed)
-		{
-			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(signed)));
-		}
-
-		static JToken Json(object value)
-		{
-			return JToken.FromObject(value, M4GameService.Serializer());
 		}
 
 		/// <summary>The SHIELD points a request sends back (those the spin before it started with).</summary>
@@ -119,8 +96,7 @@ namespace StandIn.M4
 			int held = this.GemsOf(request);
 			int shields = reels.Sum(r => r.Symbols.Count(s => s.Symbol == Shield));
 			int collected = Math.Min(shields * this.PointsPerShield, JQBonusDefine.MAX_GEM_COUNT - held);
-			string order = random.Next().ToString("x8") + random.Next().ToString("x8");
-			StateContainer state = new StateContainer { Order = order, SpinRequestKey = Key(order + request.SignableData()) };
+			StateContainer state = SignedState(request, random);
 			state.PointsState = new PointsContainer
 			{
 				CurrentPoints = new PointData[] { new PointData { Symbol = Shield, Points = held } },
@@ -128,15 +104,7 @@ namespace StandIn.M4
 			};
 			this.gems[state.SpinRequestKey] = held + collected;
 			if (this.CountScatters(reels) >= this.ScattersForFreeSpins)
-			{
-				CanPlayFeatureMessage[] features = new CanPlayFeatureMessage[Runners.Length];
-				for (int i = 0; i < features.Length; i++)
-				{
-					features[i] = new CanPlayFeatureMessage { Parent = i + 1, FeatureRunner = Runners[i], PlayerChoices = new string[0] };
-					features[i].Key = Key(order + features[i].SignableData());
-				}
-				state.PlayableFeatures = new PlayableFeatureContainer { PlayableFeatures = features };
-			}
+				Offer(state, Runners.Select((runner, i) => new CanPlayFeatureMessage { Parent = i + 1, FeatureRunner = runner, PlayerChoices = new string[0] }).ToArray());
 			json["state"] = Json(state);
 			return json;
 		}
@@ -144,13 +112,12 @@ namespace StandIn.M4
 		/// <summary>The chosen feature at the level of the gems the triggering spin held; its total win adds the spin's wins.</summary>
 		public override JObject RunFeature(FeatureRunRequest run, SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
 			int level = JQBonusDefine.GetLevelByGemCount(Points(request));
 			if (level == JQBonusDefine.MAX_LEVEL && request.Key != null)
 				this.gems[request.Key] = 0;
-			ScatterWin scatter = this.ScatterWin(run.CurrentReels, totalBet);
-			long spinWin = this.LineWins(run.CurrentReels, betPerLine, lines).Sum(w => w.Prize) + (scatter == null ? 0 : scatter.Prize);
+			long spinWin = this.LineWins(run.CurrentReels, betPerLine, lines).Sum(w => w.Prize) + this.ScatterWins(run.CurrentReels, totalBet).Sum(w => w.Prize);
 
 			int feature = Array.IndexOf(Runners, run.FeatureToPlay.FeatureRunner);
 			JToken properties;
@@ -160,11 +127,8 @@ namespace StandIn.M4
 			else
 				properties = this.FreeSpins(feature == 0, level, betPerLine, lines, totalBet, random, out bonusWin);
 
-			BonusData bonus = new BonusData { BonusType = feature == 1 ? "HydraPick" : "FreeSpins", TotalBonusWin = bonusWin, FeatureId = feature + 1 };
-			SpinResult result = new SpinResult { Reels = run.CurrentReels, ReelWins = new PaylineData[0], ScatterWins = new ScatterWin[0], TotalBonusWins = bonusWin, TotalWin = spinWin + bonusWin };
-			result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin, BonusData = new BonusData[] { bonus } };
-			JObject json = (JObject)Json(result);
-			json["bonus"]["bonus_data"][0]["properties"] = properties;
+			JObject json = Answer(FeatureResult(run), feature == 1 ? "HydraPick" : "FreeSpins", bonusWin, properties, feature + 1);
+			json["total_win"] = spinWin + bonusWin;
 			return json;
 		}
 
@@ -189,41 +153,30 @@ namespace StandIn.M4
 		/// <summary>The Cyclops' or the Skeletons' free spins; at level 3 each Cyclops spin carries its stomp, a Skeletons spin maybe its shields.</summary>
 		JToken FreeSpins(bool cyclops, int level, long betPerLine, int lines, long totalBet, Random random, out long bonusWin)
 		{
-			List<JObject> summaries = new List<JObject>();
-			int left = this.FreeSpinsByLevel[level];
-			// Retriggers add spins; the cap keeps a run of retriggers finite.
-			while (left > 0 && summaries.Count < 10 * this.FreeSpinsByLevel[level])
+			List<JToken> nested = new List<JToken>();
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsByLevel[level], this.RetriggerSpins, false, n =>
 			{
-				left--;
 				Reel[] reels = this.DrawReels(random);
-				ScatterWin scatter = this.ScatterWin(reels, totalBet);
-				List<ScatterWin> scatters = scatter == null ? new List<ScatterWin>() : new List<ScatterWin> { scatter };
-				StandardSpinSummary summary = new StandardSpinSummary { SpinNumber = summaries.Count + 1, Reels = reels, LineWins = this.LineWins(reels, betPerLine, lines).ToArray() };
-				JToken nested = null;
+				List<ScatterWin> scatters = this.ScatterWins(reels, totalBet).ToList();
+				StandardSpinSummary summary = new StandardSpinSummary { SpinNumber = n, Reels = reels, LineWins = this.LineWins(reels, betPerLine, lines).ToArray() };
+				JToken bonus = null;
 				if (level == JQBonusDefine.MAX_LEVEL && cyclops)
-					nested = this.Stomp(summary, random.NextDouble() < this.StompChance, betPerLine, lines, random);
+					bonus = this.Stomp(summary, random.NextDouble() < this.StompChance, betPerLine, lines, random);
 				else if (level == JQBonusDefine.MAX_LEVEL && random.NextDouble() < this.ShieldChance)
-					nested = this.Shields(summary, scatters, betPerLine, lines, totalBet, random);
+					bonus = this.Shields(summary, scatters, betPerLine, lines, totalBet, random);
 				summary.ScatterWins = scatters.ToArray();
 				summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-				if (this.CountScatters(reels) >= this.ScattersForFreeSpins)
-				{
-					summary.CausedRetrigger = true;
-					summary.RetriggerAmount = this.RetriggerSpins;
-					left += this.RetriggerSpins;
-				}
-				JObject json = (JObject)Json(summary);
-				if (nested != null)
-					json["nested_bonuses"] = new JArray(new JObject(new JProperty("bonus_type", cyclops ? "CyclopsStomp" : "SkeletonsShields"), new JProperty("properties", nested)));
+				nested.Add(bonus);
+				return summary;
+			});
+			bonusWin = summaries.Sum(s => s.TotalWonThisRound);
+			return FreeSpinsJson(this.FreeSpinsByLevel[level], summaries, (json, i) =>
+			{
+				if (nested[i] != null)
+					json["nested_bonuses"] = new JArray(new JObject(new JProperty("bonus_type", cyclops ? "CyclopsStomp" : "SkeletonsShields"), new JProperty("properties", nested[i])));
 				if (cyclops && level == JQBonusDefine.MAX_LEVEL)
-					json["sub_feature_triggered"] = ((JObject)nested)["quantity_to_sub"].Value<long>() > 0;
-				summaries.Add(json);
-			}
-			bonusWin = summaries.Sum(s => (long)s["total_won_this_round"]);
-			FreeSpinProperties free = new FreeSpinProperties { FreeSpins = this.FreeSpinsByLevel[level], Multiplier = 1 };
-			JObject properties = (JObject)Json(free);
-			properties["spin_summaries"] = new JArray(summaries);
-			return properties;
+					json["sub_feature_triggered"] = ((JObject)nested[i])["quantity_to_sub"].Value<long>() > 0;
+			});
 		}
 
 		/// <summary>Cells of the reels other than scatters, n of them drawn without repeat.</summary>
@@ -237,18 +190,13 @@ namespace StandIn.M4
 			return cells.OrderBy(c => random.Next()).Take(n).ToList();
 		}
 
-		static Reel[] Copy(Reel[] reels)
-		{
-			return reels.Select(r => new Reel { Position = r.Position, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, Symbol = s.Symbol, ReelPosition = s.ReelPosition }).ToArray() }).ToArray();
-		}
-
 		/// <summary>A stomp turns 1 to 3 cells into WILDs (none when it does not come); the spin pays the reels it leaves.</summary>
 		JToken Stomp(StandardSpinSummary summary, bool stomps, long betPerLine, int lines, Random random)
 		{
 			JQCyclopsLv3BonusProperties stomp = new JQCyclopsLv3BonusProperties { SubstitutedSymbol = this.Wild, CarryDownMultiplier = 1 };
 			if (stomps)
 			{
-				stomp.SubstitutedReels = Copy(summary.Reels);
+				stomp.SubstitutedReels = this.Map(summary.Reels, (cell, s) => s);
 				List<int[]> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
 				foreach (int[] cell in cells)
 					stomp.SubstitutedReels[cell[0]].Symbols[cell[1]].Symbol = this.Wild;
@@ -267,7 +215,7 @@ namespace StandIn.M4
 		{
 			List<int[]> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
 			JQLv3NastedBonusProperties shields = new JQLv3NastedBonusProperties();
-			Reel[] shown = Copy(summary.Reels);
+			Reel[] shown = this.Map(summary.Reels, (cell, s) => s);
 			foreach (int[] cell in cells)
 				shown[cell[0]].Symbols[cell[1]].Symbol = Blank;
 			ScatterWin blank = new ScatterWin { Symbol = Blank, OfKind = cells.Count, Configuration = shown };
@@ -275,7 +223,7 @@ namespace StandIn.M4
 			{
 				string[] symbols = this.Pays.Keys.ToArray();
 				shields.SubstitutedSymbol = symbols[random.Next(symbols.Length)];
-				shields.SubstitutedReels = Copy(summary.Reels);
+				shields.SubstitutedReels = this.Map(summary.Reels, (cell, s) => s);
 				shields.SubstitutedConfig = summary.Reels.Select(r => new Reel { Position = r.Position, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, Symbol = "*" }).ToArray() }).ToArray();
 				foreach (int[] cell in cells)
 				{

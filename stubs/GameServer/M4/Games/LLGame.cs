@@ -15,19 +15,14 @@ namespace StandIn.M4
 	{
 		static readonly string[] TurningSymbols = { "PIC2", "PIC3", "PIC4" };
 
-		public LLGame()
+		public LLGame() : base("WHITE_BUFFALO_M4_GAME1_V1", new LinesArtifact { NumberOfLines = 20, Lines = DefaultLineArtifacts.Three_By_Five_25_Line.Lines.Take(20).ToList() },
+			"PIC1 A N PIC2 K T SCAT Q PIC3 J N PIC4 A T WILD K Q PIC2 N J PIC3 T A Q K",
+			"PIC2 K T WILD Q N PIC1 J A PIC3 T SCAT K PIC4 Q N J PIC2 T A PIC1 N K J Q",
+			"PIC3 Q N PIC1 J T SCAT A PIC2 K N WILD Q PIC4 T J A PIC3 N K PIC1 T Q J A",
+			"PIC4 J T PIC2 A N WILD K PIC1 Q T SCAT J PIC3 A N K PIC4 T Q PIC1 N J A K",
+			"N T PIC1 Q SCAT K A PIC3 J WILD PIC2 N PIC4 T Q A K PIC1 J N PIC3 T A Q K")
 		{
-			this.Id = "WHITE_BUFFALO_M4_GAME1_V1";
-			this.Lines = new LinesArtifact { NumberOfLines = 20, Lines = DefaultLineArtifacts.Three_By_Five_25_Line.Lines.Take(20).ToList() };
 			this.Scatter = "SCAT";
-			this.Strips = new string[][]
-			{
-				"PIC1 A N PIC2 K T SCAT Q PIC3 J N PIC4 A T WILD K Q PIC2 N J PIC3 T A Q K".Split(' '),
-				"PIC2 K T WILD Q N PIC1 J A PIC3 T SCAT K PIC4 Q N J PIC2 T A PIC1 N K J Q".Split(' '),
-				"PIC3 Q N PIC1 J T SCAT A PIC2 K N WILD Q PIC4 T J A PIC3 N K PIC1 T Q J A".Split(' '),
-				"PIC4 J T PIC2 A N WILD K PIC1 Q T SCAT J PIC3 A N K PIC4 T Q PIC1 N J A K".Split(' '),
-				"N T PIC1 Q SCAT K A PIC3 J WILD PIC2 N PIC4 T Q A K PIC1 J N PIC3 T A Q K".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -50,62 +45,27 @@ namespace StandIn.M4
 		/// <summary>A paid spin: the base game's stops and wins; three scatters play the free spins into the bonus data.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, request.Bet, lines).ToArray();
-			result.ScatterWins = this.ScatterWins(result.Reels, totalBet);
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
-			LLFreeSpinProperties free = null;
-			if (this.CountScatters(result.Reels) >= this.ScattersForFreeSpins)
-			{
-				free = this.PlayFreeSpins(request.Bet, lines, totalBet, random);
-				result.TotalBonusWins = free.SpinSummaries.Sum(s => (long)s.TotalWinThisRound);
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = result.TotalBonusWins };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "WHITE_BUFFALO_SPIN_FEATURE", TotalBonusWin = result.TotalBonusWins } };
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			if (free != null)
-				json["bonus"]["bonus_data"][0]["properties"] = JObject.FromObject(free, M4GameService.Serializer());
-			return json;
+			int lines = this.LinesOf(request);
+			SpinResult result = this.LineSpin(request.Bet, lines, totalBet, random);
+			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
+				return Answer(result);
+			LLFreeSpinProperties free = this.PlayFreeSpins(request.Bet, lines, totalBet, random);
+			return Answer(result, "WHITE_BUFFALO_SPIN_FEATURE", free.SpinSummaries.Sum(s => (long)s.TotalWinThisRound), free, 0);
 		}
 
 		/// <summary>The free spins: each turns its PIC symbols into PIC1 and pays on the turned reels; three scatters add the award again.</summary>
 		LLFreeSpinProperties PlayFreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			List<LLSpinSummary> summaries = new List<LLSpinSummary>();
-			int left = this.FreeSpinsAwarded;
-			// Retriggers add spins; the cap keeps a run of retriggers finite.
-			while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
+			List<LLSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, false, n =>
 			{
-				left--;
-				LLSpinSummary summary = new LLSpinSummary();
-				summary.SpinNumber = summaries.Count + 1;
-				summary.Reels = this.DrawReels(random);
-				summary.TxReels = summary.Reels.Select(r => new Reel
-				{
-					Position = r.Position,
-					Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = TurningSymbols.Contains(s.Symbol) ? "PIC1" : s.Symbol }).ToArray(),
-				}).ToArray();
+				LLSpinSummary summary = new LLSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
+				summary.TxReels = this.Map(summary.Reels, (cell, s) => TurningSymbols.Contains(s) ? "PIC1" : s);
 				summary.ReelWins = this.LineWins(summary.TxReels, betPerLine, lines).ToArray();
 				summary.ScatterWins = this.ScatterWins(summary.TxReels, totalBet);
 				summary.TotalWinThisRound = summary.ReelWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-				summary.Retrigger = this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins;
-				if (summary.Retrigger)
-					left += this.FreeSpinsAwarded;
-				summaries.Add(summary);
-			}
+				return summary;
+			}, summary => summary.Retrigger = this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins);
 			return new LLFreeSpinProperties { NumberOfSpins = this.FreeSpinsAwarded, SpinSummaries = summaries.ToArray() };
-		}
-
-		ScatterWin[] ScatterWins(Reel[] reels, long totalBet)
-		{
-			ScatterWin scatter = this.ScatterWin(reels, totalBet);
-			return scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
 		}
 	}
 }

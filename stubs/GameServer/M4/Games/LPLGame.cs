@@ -20,20 +20,15 @@ namespace StandIn.M4
 		public const string PotOfGold = "POT_OF_GOLD";
 		/// <summary>What a pot of gold may pay, in total bets.</summary>
 		public long[] PotPrizes = new long[] { 1, 2, 3, 5 };
-		public long RetriggerSpins = 5;
+		public int RetriggerSpins = 5;
 
-		public LPLGame()
+		public LPLGame() : base("LEPR_LEGENDS_V1", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"LEPRECHAUN A HAT SCATTER K Q POT_OF_GOLD J CLOVER A HARP K Q HAT J A CLOVER POT_OF_GOLD K Q",
+			"HARP K WILD Q SCATTER A J CLOVER POT_OF_GOLD K LEPRECHAUN Q HAT A J WILD K CLOVER Q A",
+			"CLOVER Q J WILD A SCATTER K HARP Q LEPRECHAUN J POT_OF_GOLD A HAT K Q WILD J CLOVER A",
+			"HAT J A LEPRECHAUN K WILD Q SCATTER J CLOVER A POT_OF_GOLD K HARP Q J WILD A HAT K",
+			"K A RAINBOW Q HAT J CLOVER K SCATTER A LEPRECHAUN Q HARP J K A HAT Q CLOVER J")
 		{
-			this.Id = "LEPR_LEGENDS_V1";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				"LEPRECHAUN A HAT SCATTER K Q POT_OF_GOLD J CLOVER A HARP K Q HAT J A CLOVER POT_OF_GOLD K Q".Split(' '),
-				"HARP K WILD Q SCATTER A J CLOVER POT_OF_GOLD K LEPRECHAUN Q HAT A J WILD K CLOVER Q A".Split(' '),
-				"CLOVER Q J WILD A SCATTER K HARP Q LEPRECHAUN J POT_OF_GOLD A HAT K Q WILD J CLOVER A".Split(' '),
-				"HAT J A LEPRECHAUN K WILD Q SCATTER J CLOVER A POT_OF_GOLD K HARP Q J WILD A HAT K".Split(' '),
-				"K A RAINBOW Q HAT J CLOVER K SCATTER A LEPRECHAUN Q HARP J K A HAT Q CLOVER J".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",       new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -49,20 +44,14 @@ namespace StandIn.M4
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.FreeSpinsAwarded = 8;
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>The line spin, then its rainbow and scatter features, in that order, in the bonus data.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			result.ScatterWins = new ScatterWin[0];
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random, false);
 
 			List<BonusData> bonuses = new List<BonusData>();
 			List<LPLFreeSpinProperties> properties = new List<LPLFreeSpinProperties>();
@@ -86,7 +75,7 @@ namespace StandIn.M4
 					scatter.RespunReels = reels;
 					scatters = this.CountScatters(reels);
 				}
-				ScatterWin win = new ScatterWin { Symbol = this.Scatter, OfKind = scatters, Prize = (scatters < this.ScatterPays.Length ? this.ScatterPays[scatters] : 0) * totalBet, Configuration = reels };
+				ScatterWin win = this.ScatterWin(reels, totalBet) ?? new ScatterWin { Symbol = this.Scatter, OfKind = scatters, Configuration = reels };
 				scatter.RespunScatterWins = new ScatterWin[] { win };
 				if (scatters >= this.ScattersForFreeSpins)
 				{
@@ -97,36 +86,23 @@ namespace StandIn.M4
 				bonuses.Add(new BonusData { BonusType = "SCATTER-FEATURE", TotalBonusWin = win.Prize + free, FeatureId = 2 });
 				properties.Add(scatter);
 			}
-
-			if (bonuses.Count > 0)
-			{
-				result.TotalBonusWins = bonuses.Sum(b => b.TotalBonusWin);
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = result.TotalBonusWins, BonusData = bonuses.ToArray() };
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			for (int i = 0; i < properties.Count; i++)
-				json["bonus"]["bonus_data"][i]["properties"] = JObject.FromObject(properties[i], M4GameService.Serializer());
-			return json;
+			return Answer(result, bonuses.ToArray(), properties.ToArray());
 		}
 
 		/// <summary>The free spins, played at once: raw draws, the wilds locked over them, their wins, pots and retriggers.</summary>
 		LPLSpinSummary[] FreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			List<LPLSpinSummary> summaries = new List<LPLSpinSummary>();
 			// Locked cells, numbered reel by reel: reel * Rows + row.
 			HashSet<int> locked = new HashSet<int>();
-			long left = this.FreeSpinsAwarded;
-			while (left > 0)
+			// Retriggers add spins while the run stays within its cap.
+			return this.FreeSpinRun(this.FreeSpinsAwarded, this.RetriggerSpins, true, n =>
 			{
-				left--;
-				LPLSpinSummary summary = new LPLSpinSummary { SpinNumber = summaries.Count + 1, ScatterWins = new ScatterWin[0] };
+				LPLSpinSummary summary = new LPLSpinSummary { SpinNumber = n, ScatterWins = new ScatterWin[0] };
 				summary.RawSpin = this.DrawReels(random);
-				summary.NewWilds = this.Cells(summary.RawSpin, (cell, symbol) => symbol == this.Wild && !locked.Contains(cell) ? this.Wild : "*");
+				summary.NewWilds = this.Map(summary.RawSpin, (cell, symbol) => symbol == this.Wild && !locked.Contains(cell) ? this.Wild : "*");
 				locked.UnionWith(this.CellsOf(summary.NewWilds, this.Wild));
-				summary.CurrentWilds = this.Cells(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : "*");
-				Reel[] played = this.Cells(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : symbol);
+				summary.CurrentWilds = this.Map(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : "*");
+				Reel[] played = this.Map(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : symbol);
 				summary.ReelWins = this.LineWins(played, betPerLine, lines).ToArray();
 				summary.RainbowFeature = this.RainbowFeature(summary.RawSpin, totalBet, random);
 				summary.RainbowTriggered = summary.RainbowFeature != null;
@@ -134,16 +110,13 @@ namespace StandIn.M4
 				summary.SymbolsUnlocked = summary.ReelWins.Any(w => this.CellsOf(w.Configuration, null).Overlaps(locked));
 				if (summary.SymbolsUnlocked)
 					locked.Clear();
-				// Retriggers add spins; the cap keeps a run of them finite.
-				if (this.CountScatters(summary.RawSpin) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.RetriggerSpins <= 10 * this.FreeSpinsAwarded)
-				{
-					summary.RetriggerWon = true;
-					summary.SpinsWon = this.RetriggerSpins;
-					left += this.RetriggerSpins;
-				}
-				summaries.Add(summary);
-			}
-			return summaries.ToArray();
+				return summary;
+			}, summary =>
+			{
+				summary.RetriggerWon = this.CountScatters(summary.RawSpin) >= this.ScattersForFreeSpins;
+				summary.SpinsWon = summary.RetriggerWon ? this.RetriggerSpins : 0;
+				return summary.RetriggerWon;
+			}).ToArray();
 		}
 
 		/// <summary>
@@ -152,22 +125,12 @@ namespace StandIn.M4
 		/// </summary>
 		public RainbowFeatureInfo RainbowFeature(Reel[] reels, long totalBet, Random random)
 		{
-			Reel[] config = this.Cells(reels, (cell, symbol) => symbol == Rainbow || symbol == PotOfGold ? symbol : "*");
+			Reel[] config = this.Map(reels, (cell, symbol) => symbol == Rainbow || symbol == PotOfGold ? symbol : "*");
 			HashSet<int> pots = this.CellsOf(config, PotOfGold);
 			if (pots.Count == 0 || this.CellsOf(config, Rainbow).Count == 0)
 				return null;
 			PotOfGoldInfo[] picks = pots.OrderBy(c => c).Select(c => new PotOfGoldInfo { Position = c, Prize = this.PotPrizes[random.Next(this.PotPrizes.Length)] * totalBet }).ToArray();
 			return new RainbowFeatureInfo { PrizesConfig = config, NumberOfPrizes = picks.Length, Picks = picks, TotalWon = picks.Sum(p => p.Prize) };
-		}
-
-		/// <summary>A view of the same shape whose cells (reel * Rows + row, symbol) are named by the given rule.</summary>
-		Reel[] Cells(Reel[] reels, Func<int, string, string> rule)
-		{
-			return reels.Select((reel, r) => new Reel
-			{
-				Position = reel.Position,
-				Symbols = reel.Symbols.Select((s, row) => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = rule(r * this.Rows + row, s.Symbol) }).ToArray(),
-			}).ToArray();
 		}
 
 		/// <summary>The cells showing the symbol (null: any but "*").</summary>

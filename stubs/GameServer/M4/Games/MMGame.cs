@@ -7,18 +7,13 @@ namespace StandIn.M4
 {
 	public class MMGame : M4GameDefinition
 	{
-		public MMGame()
+		public MMGame() : base("MIRROR_MAGIC_M4_V1", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"MAGE A NINE OWL K TEN SCATTER Q BOOK J NINE WITCH A TEN WILD K Q OWL NINE J BOOK TEN A",
+			"WITCH K TEN WILD Q NINE OWL J A BOOK TEN SCATTER K MAGE Q NINE J OWL TEN A BOOK NINE K",
+			"BOOK Q NINE MAGE J TEN SCATTER A OWL K NINE WILD Q WITCH TEN J A BOOK NINE K OWL TEN Q",
+			"OWL J TEN WITCH A NINE WILD K BOOK Q TEN SCATTER J MAGE A NINE K OWL TEN Q BOOK NINE J",
+			"NINE TEN MAGE Q SCATTER K A WITCH J WILD OWL NINE BOOK TEN Q A K OWL J NINE BOOK TEN MAGE")
 		{
-			this.Id = "MIRROR_MAGIC_M4_V1";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				Strip("MAGE A NINE OWL K TEN SCATTER Q BOOK J NINE WITCH A TEN WILD K Q OWL NINE J BOOK TEN A"),
-				Strip("WITCH K TEN WILD Q NINE OWL J A BOOK TEN SCATTER K MAGE Q NINE J OWL TEN A BOOK NINE K"),
-				Strip("BOOK Q NINE MAGE J TEN SCATTER A OWL K NINE WILD Q WITCH TEN J A BOOK NINE K OWL TEN Q"),
-				Strip("OWL J TEN WITCH A NINE WILD K BOOK Q TEN SCATTER J MAGE A NINE K OWL TEN Q BOOK NINE J"),
-				Strip("NINE TEN MAGE Q SCATTER K A WITCH J WILD OWL NINE BOOK TEN Q A K OWL J NINE BOOK TEN MAGE"),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",  new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -36,12 +31,6 @@ namespace StandIn.M4
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.FreeSpinsAwarded = 8;
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 };
-			this.DefaultBet = 1;
-		}
-
-		static string[] Strip(string symbols)
-		{
-			return symbols.Split(' ');
 		}
 	}
 }

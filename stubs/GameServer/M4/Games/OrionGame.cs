@@ -16,19 +16,14 @@ namespace StandIn.M4
 	{
 		public const string Replace = "Replace";
 
-		public OrionGame()
+		public OrionGame() : base("ORION_M4_V2", DefaultLineArtifacts.Four_By_Five_50_Line,
+			"ORION A NINE BULL K TEN SCATTER Q HARE J NINE SCORPION A TEN K Q BULL NINE J HARE TEN SCATTER A K J Q",
+			"SCORPION K TEN WILD WILD WILD WILD Q NINE BULL J A HARE TEN SCATTER K ORION Q NINE J BULL TEN A HARE NINE J K",
+			"HARE Q NINE ORION J TEN SCATTER A BULL K NINE WILD WILD WILD WILD Q SCORPION TEN J A HARE NINE K ORION BULL TEN Q",
+			"BULL J TEN SCORPION A NINE WILD WILD WILD WILD K HARE Q TEN SCATTER J ORION A NINE K BULL TEN Q HARE A NINE J",
+			"NINE TEN ORION Q SCATTER K A SCORPION J BULL NINE HARE TEN Q A K BULL J NINE HARE SCATTER TEN ORION")
 		{
-			this.Id = "ORION_M4_V2";
 			this.Rows = 4;
-			this.Lines = DefaultLineArtifacts.Four_By_Five_50_Line;
-			this.Strips = new string[][]
-			{
-				"ORION A NINE BULL K TEN SCATTER Q HARE J NINE SCORPION A TEN K Q BULL NINE J HARE TEN SCATTER A K J Q".Split(' '),
-				"SCORPION K TEN WILD WILD WILD WILD Q NINE BULL J A HARE TEN SCATTER K ORION Q NINE J BULL TEN A HARE NINE J K".Split(' '),
-				"HARE Q NINE ORION J TEN SCATTER A BULL K NINE WILD WILD WILD WILD Q SCORPION TEN J A HARE NINE K ORION BULL TEN Q".Split(' '),
-				"BULL J TEN SCORPION A NINE WILD WILD WILD WILD K HARE Q TEN SCATTER J ORION A NINE K BULL TEN Q HARE A NINE J".Split(' '),
-				"NINE TEN ORION Q SCATTER K A SCORPION J BULL NINE HARE TEN Q A K BULL J NINE HARE SCATTER TEN ORION".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",     new long[] { 0, 0, 0, 50, 200, 1000 } },
@@ -51,51 +46,20 @@ namespace StandIn.M4
 		/// <summary>A paid spin; its scatters may award free spins, each played at once into the bonus data with its wild slides.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			result.ScatterWins = this.ScatterWins(result.Reels, totalBet);
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
-			if (this.CountScatters(result.Reels) >= this.ScattersForFreeSpins)
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random);
+			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
+				return Answer(result);
+			// Retriggers add spins (the client adds 8 for each) while the run stays within its cap.
+			List<OrionSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, true, n =>
 			{
-				List<OrionSpinSummary> summaries = new List<OrionSpinSummary>();
-				int left = this.FreeSpinsAwarded;
-				while (left > 0)
-				{
-					left--;
-					OrionSpinSummary summary = new OrionSpinSummary();
-					summary.SpinNumber = summaries.Count + 1;
-					summary.Reels = this.DrawReels(random);
-					summary.WildPositions = this.WildPositions(summary.Reels);
-					Reel[] slid = this.Slid(summary.WildPositions);
-					summary.LineWins = this.LineWins(slid, betPerLine, lines).ToArray();
-					summary.ScatterWins = this.ScatterWins(slid, totalBet);
-					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					// Retriggers add spins (the client adds 8 for each) up to a cap that keeps a run of them finite.
-					if (this.CountScatters(slid) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
-					{
-						summary.CausedRetrigger = true;
-						left += this.FreeSpinsAwarded;
-					}
-					summaries.Add(summary);
-				}
-				long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-				result.TotalBonusWins = bonusWin;
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
-				JObject properties = JObject.FromObject(new FreeSpinProperties { FreeSpins = this.FreeSpinsAwarded, Multiplier = 1, SpinSummaries = summaries.ToArray() }, M4GameService.Serializer());
-				result.TotalWin = result.TotalLineWins + result.TotalScatterWins + bonusWin;
-				JObject json = JObject.FromObject(result, M4GameService.Serializer());
-				json["bonus"]["bonus_data"][0]["properties"] = properties;
-				return json;
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalScatterWins;
-			return JObject.FromObject(result, M4GameService.Serializer());
+				OrionSpinSummary summary = new OrionSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
+				summary.WildPositions = this.WildPositions(summary.Reels);
+				Reel[] slid = this.Slid(summary.WildPositions);
+				return this.Pay(summary, slid, slid, betPerLine, lines, totalBet);
+			}, summary => summary.CausedRetrigger = this.CountScatters(this.Slid(summary.WildPositions)) >= this.ScattersForFreeSpins);
+			return Answer(result, "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), FreeSpinsJson(this.FreeSpinsAwarded, summaries));
 		}
 
 		/// <summary>
@@ -104,32 +68,18 @@ namespace StandIn.M4
 		/// </summary>
 		public Reel[] WildPositions(Reel[] reels)
 		{
-			return reels.Select(reel =>
+			bool[] cut = reels.Select(reel =>
 			{
 				int wilds = reel.Symbols.Count(s => s.Symbol == this.Wild);
-				bool cut = wilds > 0 && wilds < this.Rows && (reel.Symbols[0].Symbol == this.Wild || reel.Symbols[this.Rows - 1].Symbol == this.Wild);
-				return new Reel
-				{
-					Position = reel.Position,
-					Symbols = reel.Symbols.Select(s => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = cut && s.Symbol != this.Wild ? Replace : s.Symbol }).ToArray(),
-				};
+				return wilds > 0 && wilds < this.Rows && (reel.Symbols[0].Symbol == this.Wild || reel.Symbols[this.Rows - 1].Symbol == this.Wild);
 			}).ToArray();
+			return this.Map(reels, (cell, symbol) => cut[cell / this.Rows] && symbol != this.Wild ? Replace : symbol);
 		}
 
 		/// <summary>The reels as the slides leave them: each Replace cell is a WILD.</summary>
 		Reel[] Slid(Reel[] wildPositions)
 		{
-			return wildPositions.Select(reel => new Reel
-			{
-				Position = reel.Position,
-				Symbols = reel.Symbols.Select(s => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = s.Symbol == Replace ? this.Wild : s.Symbol }).ToArray(),
-			}).ToArray();
-		}
-
-		ScatterWin[] ScatterWins(Reel[] reels, long totalBet)
-		{
-			ScatterWin scatter = this.ScatterWin(reels, totalBet);
-			return scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+			return this.Map(wildPositions, (cell, symbol) => symbol == Replace ? this.Wild : symbol);
 		}
 	}
 }

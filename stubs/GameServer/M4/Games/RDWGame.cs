@@ -15,19 +15,14 @@ namespace StandIn.M4
 		/// <summary>What a free spin's scatter prize is multiplied by.</summary>
 		public long FreeSpinScatterMultiplier = 2;
 
-		public RDWGame()
+		public RDWGame() : base("REINDEER_WILDS_M4", DefaultLineArtifacts.Four_By_Five_50_Line,
+			"REINDEER A TEN BEAR K SCATTER Q WOLF J TEN FOX A OWL K WILD Q J BEAR TEN WOLF A K FOX Q OWL J",
+			"BEAR K Q WILD J TEN REINDEER A OWL SCATTER K FOX Q WOLF J TEN A BEAR K OWL Q FOX J WOLF TEN A",
+			"WOLF Q TEN REINDEER J A SCATTER K BEAR Q WILD TEN FOX J OWL A K WOLF Q BEAR TEN FOX J OWL A K",
+			"FOX J A WOLF TEN K WILD Q OWL J SCATTER A REINDEER K TEN BEAR Q FOX J WOLF A OWL K BEAR TEN Q",
+			"OWL TEN K REINDEER Q SCATTER A BEAR J WILD FOX TEN WOLF K Q A OWL J BEAR TEN FOX K WOLF Q A J")
 		{
-			this.Id = "REINDEER_WILDS_M4";
 			this.Rows = 4;
-			this.Lines = DefaultLineArtifacts.Four_By_Five_50_Line;
-			this.Strips = new string[][]
-			{
-				"REINDEER A TEN BEAR K SCATTER Q WOLF J TEN FOX A OWL K WILD Q J BEAR TEN WOLF A K FOX Q OWL J".Split(' '),
-				"BEAR K Q WILD J TEN REINDEER A OWL SCATTER K FOX Q WOLF J TEN A BEAR K OWL Q FOX J WOLF TEN A".Split(' '),
-				"WOLF Q TEN REINDEER J A SCATTER K BEAR Q WILD TEN FOX J OWL A K WOLF Q BEAR TEN FOX J OWL A K".Split(' '),
-				"FOX J A WOLF TEN K WILD Q OWL J SCATTER A REINDEER K TEN BEAR Q FOX J WOLF A OWL K BEAR TEN Q".Split(' '),
-				"OWL TEN K REINDEER Q SCATTER A BEAR J WILD FOX TEN WOLF K Q A OWL J BEAR TEN FOX K WOLF Q A J".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",     new long[] { 0, 0, 5, 50, 250, 1000 } },
@@ -46,7 +41,6 @@ namespace StandIn.M4
 			this.FreeSpinsAwarded = 8;
 			this.FreeSpinWildMultipliers = new long[] { 2, 3, 4, 5 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>The line game's spin, each free spin's scatter prize multiplied into its win and the bonus totals.</summary>

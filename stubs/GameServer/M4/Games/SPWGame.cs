@@ -19,18 +19,13 @@ namespace StandIn.M4
 		public const string BonusType = "SW-SPIN";
 		public const string Expanding = "WILD_Expanding";
 
-		public SPWGame()
+		public SPWGame() : base("SW_M4_V1", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"PIC1 A WILD_Normal K Q PIC2 J TEN WILD_Double A PIC3 K Q J WILD_Expanding TEN PIC4 A K Q WILD_ExtraFG J TEN PIC2",
+			"A WILD_Normal PIC2 K Q J TEN WILD_Triple PIC1 A K Q J WILD_Expanding PIC3 TEN A K PIC4 WILD_ExtraFG Q J TEN K",
+			"PIC3 K A WILD_Normal Q J TEN PIC1 A WILD_Double K Q J PIC2 TEN WILD_Triple A K PIC4 Q J WILD_Expanding TEN A",
+			"PIC4 A K Q PIC1 J TEN A PIC2 K Q J TEN PIC3 A K Q J PIC4 TEN A K PIC1 Q J",
+			"K PIC2 A Q J PIC3 TEN K A PIC1 Q J TEN PIC4 K A Q J PIC2 TEN K A PIC3 Q J")
 		{
-			this.Id = "SW_M4_V1";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				"PIC1 A WILD_Normal K Q PIC2 J TEN WILD_Double A PIC3 K Q J WILD_Expanding TEN PIC4 A K Q WILD_ExtraFG J TEN PIC2".Split(' '),
-				"A WILD_Normal PIC2 K Q J TEN WILD_Triple PIC1 A K Q J WILD_Expanding PIC3 TEN A K PIC4 WILD_ExtraFG Q J TEN K".Split(' '),
-				"PIC3 K A WILD_Normal Q J TEN PIC1 A WILD_Double K Q J PIC2 TEN WILD_Triple A K PIC4 Q J WILD_Expanding TEN A".Split(' '),
-				"PIC4 A K Q PIC1 J TEN A PIC2 K Q J TEN PIC3 A K Q J PIC4 TEN A K PIC1 Q J".Split(' '),
-				"K PIC2 A Q J PIC3 TEN K A PIC1 Q J TEN PIC4 K A Q J PIC2 TEN K A PIC3 Q J".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -45,44 +40,30 @@ namespace StandIn.M4
 				{ "TEN",  new long[] { 0, 0, 0, 5, 20, 80 } },
 			};
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>A line spin; a WILD on each of reels 1 to 3 plays the bonus at once into its properties.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
 			SpinResult result = new SpinResult();
 			result.Reels = this.DrawReels(random);
 			List<string> wilds = result.Reels.SelectMany(r => r.Symbols).Select(s => s.Symbol).Where(s => s.StartsWith(this.Wild)).ToList();
-			PaylineData[] wins = this.LineWins(Plain(result.Reels), betPerLine, lines).ToArray();
+			// Every kind of WILD pays as the plain WILD the pays know.
+			PaylineData[] wins = this.LineWins(this.Map(result.Reels, (cell, s) => s.StartsWith(this.Wild) ? this.Wild : s), betPerLine, lines).ToArray();
 			result.ScatterWins = new ScatterWin[0];
-			JObject properties = null;
 			if (wilds.Count < 3)
 			{
 				result.ReelWins = wins;
 				result.TotalLineWins = wins.Sum(w => w.Prize);
+				return Answer(result);
 			}
-			else
-			{
-				// The triggering spin's line wins belong to the bonus, as its first result.
-				result.ReelWins = new PaylineData[0];
-				SPWFreeSpinProperties bonus = this.FreeSpins(wilds, betPerLine, lines, random);
-				bonus.SpinResult[0] = new SPWSpinResult { Reels = result.Reels, LineWins = wins };
-				long bonusWin = wins.Sum(w => w.Prize) + bonus.SpinResult.Skip(1).Sum(s => s.TotalWinThisRound);
-				result.TotalBonusWins = bonusWin;
-				result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-				result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = BonusType, TotalBonusWin = bonusWin, FeatureId = 1 } };
-				properties = JObject.FromObject(bonus, M4GameService.Serializer());
-			}
-			result.TotalWin = result.TotalLineWins + result.TotalBonusWins;
-
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			if (properties != null)
-				json["bonus"]["bonus_data"][0]["properties"] = properties;
-			return json;
+			// The triggering spin's line wins belong to the bonus, as its first result.
+			result.ReelWins = new PaylineData[0];
+			SPWFreeSpinProperties bonus = this.FreeSpins(wilds, betPerLine, lines, random);
+			bonus.SpinResult[0] = new SPWSpinResult { Reels = result.Reels, LineWins = wins };
+			return Answer(result, BonusType, wins.Sum(w => w.Prize) + bonus.SpinResult.Skip(1).Sum(s => s.TotalWinThisRound), bonus);
 		}
 
 		/// <summary>The free spins the trigger's wilds award, drawn on the free-spin strips (result 0 is left to the caller).</summary>
@@ -102,22 +83,15 @@ namespace StandIn.M4
 				SPWSpinResult spin = new SPWSpinResult { BonusSpinNum = i, OriginalReels = reels, FinalReels = reels };
 				if (expanding)
 				{
-					spin.FinalReels = reels.Select(r => r.Symbols.Any(s => s.Symbol == this.Wild) ? new Reel { Position = r.Position, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = this.Wild }).ToArray() } : r).ToArray();
-					spin.ExpandingWilds = spin.FinalReels.Where((r, c) => r != reels[c]).ToArray();
+					spin.FinalReels = this.Map(reels, (cell, s) => reels[cell / this.Rows].Symbols.Any(x => x.Symbol == this.Wild) ? this.Wild : s);
+					spin.ExpandingWilds = spin.FinalReels.Where((r, c) => reels[c].Symbols.Any(s => s.Symbol == this.Wild)).ToArray();
 				}
-				spin.LineWins = this.LineWins(spin.FinalReels, betPerLine, lines).ToArray();
-				foreach (PaylineData win in spin.LineWins)
-					win.Prize *= multiplier;
+				// The multiplier multiplies each line's prize.
+				spin.LineWins = this.LineWins(spin.FinalReels, betPerLine * multiplier, lines).ToArray();
 				spin.TotalWinThisRound = spin.LineWins.Sum(w => w.Prize);
 				bonus.SpinResult[i] = spin;
 			}
 			return bonus;
-		}
-
-		/// <summary>The reels with every kind of WILD read as the plain WILD the pays know.</summary>
-		Reel[] Plain(Reel[] reels)
-		{
-			return reels.Select(r => new Reel { Position = r.Position, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = s.Symbol.StartsWith(this.Wild) ? this.Wild : s.Symbol }).ToArray() }).ToArray();
 		}
 	}
 }

@@ -5,8 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using EVDALIX.Games.I0.I007;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
@@ -22,18 +20,13 @@ namespace StandIn.M4
 		public long[] SunMultipliers = { 2, 3 };
 		public int RetriggerSpins = 5;
 
-		public TWGame()
+		public TWGame() : base("TW_M4_V1_RECORDER", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"TIGER A NINE CRANE K TEN SCATTER Q PANDA J NINE CARP A TEN WILD K Q CRANE NINE SCATTER J PANDA TEN A",
+			"CARP K TEN WILD Q NINE CRANE J A PANDA TEN SCATTER K TIGER Q NINE J CRANE TEN A SCATTER PANDA NINE K",
+			"PANDA Q NINE TIGER J TEN SCATTER A CRANE K NINE WILD Q CARP TEN J A SCATTER PANDA NINE K CRANE TEN Q",
+			"CRANE J TEN CARP SCATTER A NINE WILD K PANDA Q TEN SCATTER J TIGER A NINE K CRANE TEN Q PANDA NINE J",
+			"NINE TEN TIGER Q SCATTER K A CARP J WILD CRANE NINE PANDA TEN SCATTER Q A K CRANE J NINE PANDA TEN TIGER")
 		{
-			this.Id = "TW_M4_V1_RECORDER";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				Strip("TIGER A NINE CRANE K TEN SCATTER Q PANDA J NINE CARP A TEN WILD K Q CRANE NINE SCATTER J PANDA TEN A"),
-				Strip("CARP K TEN WILD Q NINE CRANE J A PANDA TEN SCATTER K TIGER Q NINE J CRANE TEN A SCATTER PANDA NINE K"),
-				Strip("PANDA Q NINE TIGER J TEN SCATTER A CRANE K NINE WILD Q CARP TEN J A SCATTER PANDA NINE K CRANE TEN Q"),
-				Strip("CRANE J TEN CARP SCATTER A NINE WILD K PANDA Q TEN SCATTER J TIGER A NINE K CRANE TEN Q PANDA NINE J"),
-				Strip("NINE TEN TIGER Q SCATTER K A CARP J WILD CRANE NINE PANDA TEN SCATTER Q A K CRANE J NINE PANDA TEN TIGER"),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",  new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -50,31 +43,17 @@ namespace StandIn.M4
 			};
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 };
-			this.DefaultBet = 1;
-		}
-
-		static string[] Strip(string symbols)
-		{
-			return symbols.Split(' ');
-		}
-
-		static string Key(string signed)
-		{
-			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(signed)));
 		}
 
 		/// <summary>A spin whose scatters win the bonus carries the day pick as its playable feature.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
 			JObject json = base.Play(request, totalBet, random);
-			if (json["scatter_wins"].Any(w => (int)w["of_kind"] >= this.ScattersForFreeSpins))
+			if (this.ScattersTrigger(json))
 			{
-				string order = random.Next().ToString("x8") + random.Next().ToString("x8");
-				CanPlayFeatureMessage pick = new CanPlayFeatureMessage { Parent = 1, FeatureRunner = WeatherRunner, PlayerChoices = new string[0] };
-				pick.Key = Key(order + pick.SignableData());
-				StateContainer state = new StateContainer { Order = order, SpinRequestKey = Key(order + request.SignableData()) };
-				state.PlayableFeatures = new PlayableFeatureContainer { PlayableFeatures = new CanPlayFeatureMessage[] { pick } };
-				json["state"] = JObject.FromObject(state, M4GameService.Serializer());
+				StateContainer state = SignedState(request, random);
+				Offer(state, new CanPlayFeatureMessage { Parent = 1, FeatureRunner = WeatherRunner, PlayerChoices = new string[0] });
+				json["state"] = Json(state);
 			}
 			return json;
 		}
@@ -82,49 +61,28 @@ namespace StandIn.M4
 		/// <summary>The day pick: five days of weather are drawn, the chosen day's weather plays its free spins.</summary>
 		public override JObject RunFeature(FeatureRunRequest run, SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
 			string[] weathers = WeatherSpins.Keys.ToArray();
 			string[] days = Enumerable.Range(0, 5).Select(d => weathers[random.Next(weathers.Length)]).ToArray();
 			int day = int.Parse(run.FeatureToPlay.PlayerChoices[0].Substring("Day".Length));
 			string weather = days[day];
 			long multiplier = weather == "Sunny" ? this.SunMultipliers[random.Next(this.SunMultipliers.Length)] : 1;
 
-			List<TWSpinSummary> summaries = new List<TWSpinSummary>();
 			HashSet<int> snow = new HashSet<int>();
-			int left = WeatherSpins[weather];
-			// Retriggers add spins; the cap keeps a run of retriggers finite.
-			while (left > 0 && summaries.Count < 10 * WeatherSpins[weather])
+			// The sun's multiplier multiplies each line's prize.
+			List<TWSpinSummary> summaries = this.FreeSpinRun(WeatherSpins[weather], this.RetriggerSpins, false, n =>
 			{
-				left--;
-				TWSpinSummary summary = new TWSpinSummary { SpinNumber = summaries.Count + 1, Reels = this.DrawReels(random) };
+				TWSpinSummary summary = new TWSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				Reel[] played = this.Weather(weather, summary, snow, random);
-				summary.LineWins = this.LineWins(played, betPerLine, lines).ToArray();
-				ScatterWin scatter = this.ScatterWin(summary.Reels, totalBet);
-				summary.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-				foreach (PaylineData win in summary.LineWins)
-					win.Prize *= multiplier;
-				summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-				if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins)
-				{
-					summary.CausedRetrigger = true;
-					summary.RetriggerAmount = this.RetriggerSpins;
-					left += this.RetriggerSpins;
-				}
-				summaries.Add(summary);
-			}
+				return this.Pay(summary, played, summary.Reels, betPerLine * multiplier, lines, totalBet);
+			});
 
-			long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-			SpinResult result = new SpinResult { Reels = run.CurrentReels, ReelWins = new PaylineData[0], ScatterWins = new ScatterWin[0], TotalWin = bonusWin, TotalBonusWins = bonusWin };
-			result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-			result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
 			TWFreeSpinProperties pick = new TWFreeSpinProperties { Day0 = days[0], Day1 = days[1], Day2 = days[2], Day3 = days[3], Day4 = days[4], SelectedDay = day };
-			JObject properties = JObject.FromObject(pick, M4GameService.Serializer());
+			JObject properties = (JObject)Json(pick);
 			TWSubFreeSpinProperties free = new TWSubFreeSpinProperties { FreeSpins = WeatherSpins[weather], Multiplier = multiplier, SpinSummaries = summaries.ToArray() };
-			properties["weather"] = new JObject(new JProperty("subfeature", new JArray(new JObject(new JProperty("properties", JObject.FromObject(free, M4GameService.Serializer()))))));
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			json["bonus"]["bonus_data"][0]["properties"] = properties;
-			return json;
+			properties["weather"] = new JObject(new JProperty("subfeature", new JArray(new JObject(new JProperty("properties", Json(free))))));
+			return Answer(FeatureResult(run), "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), properties);
 		}
 
 		/// <summary>
@@ -166,12 +124,7 @@ namespace StandIn.M4
 		Reel[] Mark(string[][] cells, IEnumerable<int> at, string symbol)
 		{
 			HashSet<int> marked = new HashSet<int>(at);
-			return Reels(cells.Select((column, c) => column.Select((s, r) => marked.Contains(c * this.Rows + r) ? symbol : s).ToArray()).ToArray());
-		}
-
-		static Reel[] Reels(string[][] cells)
-		{
-			return cells.Select((column, c) => new Reel { Position = c, Symbols = column.Select((s, r) => new ReelSymbol { Index = r, Symbol = s }).ToArray() }).ToArray();
+			return ReelsOf(cells.Select((column, c) => column.Select((s, r) => marked.Contains(c * this.Rows + r) ? symbol : s)));
 		}
 
 		/// <summary>
@@ -192,7 +145,7 @@ namespace StandIn.M4
 				bool up = wilds[wilds.Length - 1] == this.Rows - 1;
 				nudged[c] = Enumerable.Range(0, this.Rows).Select(r => up ? (r + move < this.Rows ? column[r + move] : this.Wild) : (r < move ? this.Wild : column[r - move])).ToArray();
 			}
-			return Reels(nudged);
+			return ReelsOf(nudged);
 		}
 	}
 }
