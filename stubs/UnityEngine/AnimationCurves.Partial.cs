@@ -2,7 +2,8 @@
 // "m_IsActive", curve), the curves a scene's clips carry to show and hide child objects). While a clip of an Animation
 // plays, the engine samples each such curve after Update and sets the object at the path (from the Animation's object;
 // "" is that object) active when the curve's value at the clip's time is not 0: a bool property samples stepped, the
-// last key at or before the time. A clip that ends is sampled once at its end; then the objects stay as left.
+// last key at or before the time. A clip that ends is sampled once at its end; then the objects stay as left. An Animator
+// samples its state's clip likewise; a prefab's inline clip gives its curves as "active": {"Child/Path": [[time, 0|1], ..]}.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Hosting;
@@ -21,6 +22,29 @@ namespace UnityEngine
 			if (curve == null || curve.length == 0) return;
 			this.activeCurves.Add(new KeyValuePair<string, AnimationCurve>(relativePath ?? "", curve));
 			ActiveCurves.Ensure();
+		}
+
+		Dictionary<string, float[][]> active
+		{
+			set { foreach (KeyValuePair<string, float[][]> c in value) this.SetActiveCurve(c.Key, typeof(GameObject), "m_IsActive", new AnimationCurve(Array.ConvertAll(c.Value, k => new Keyframe(k[0], k[1])))); }
+		}
+	}
+
+	public partial class Animator
+	{
+		internal void SampleActiveCurves()
+		{
+			AnimatorState s = this.runtimeAnimatorController != null ? this.runtimeAnimatorController.StateNamed(this.layers[0].state) : null;
+			if (s == null || s.motion == null) return;
+			float t = (Time.time - this.layers[0].start) * this.speed;
+			foreach (KeyValuePair<string, AnimationCurve> c in s.motion.activeCurves)
+			{
+				Transform target = c.Key == "" ? this.transform : this.transform.Find(c.Key);
+				Keyframe[] keys = c.Value.keys;
+				int k = 0;
+				while (k + 1 < keys.Length && keys[k + 1].time <= t) k++;
+				if (target != null && target.gameObject.activeSelf != (keys[k].value != 0f)) target.gameObject.SetActive(keys[k].value != 0f);
+			}
 		}
 	}
 
@@ -79,6 +103,7 @@ namespace UnityEngine
 					foreach (Component c in go.components.ToArray())
 					{
 						if (c is Animation a && !a.destroyed && a.enabled) a.SampleActiveCurves();
+						else if (c is Animator m && !m.destroyed && m.enabled) m.SampleActiveCurves();
 					}
 				}
 			}

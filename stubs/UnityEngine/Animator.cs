@@ -105,13 +105,13 @@ namespace UnityEngine
 		{
 			Layer l = this.LayerAt(layer);
 			string dot = stateName != null && stateName.StartsWith(l.name + ".", StringComparison.Ordinal) ? stateName.Substring(l.name.Length + 1) : stateName;
-			if (l.state != dot && l.state != "") foreach (StateMachineBehaviour b in this.behaviours.ToArray()) b.OnStateExit(this, this.Info(l), Math.Max(0, layer));
+			if (l.state != dot && l.state != "") foreach (StateMachineBehaviour b in this.BehavioursOf(l.state)) b.OnStateExit(this, this.Info(l), Math.Max(0, layer));
 			bool restart = l.state != dot || !float.IsNegativeInfinity(normalizedTime);
 			l.state = dot;
 			if (restart) l.start = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * this.LengthOf(dot) / (this.speed != 0f ? this.speed : 1f));
 			this.playback = true;
 			AnimationEvents.Ensure();
-			foreach (StateMachineBehaviour b in this.behaviours.ToArray()) b.OnStateEnter(this, this.Info(l), Math.Max(0, layer));
+			foreach (StateMachineBehaviour b in this.BehavioursOf(dot)) b.OnStateEnter(this, this.Info(l), Math.Max(0, layer));
 		}
 		public void Play(int stateNameHash) { this.Play(stateNameHash, -1, float.NegativeInfinity); }
 		public void Play(int stateNameHash, int layer) { this.Play(stateNameHash, layer, float.NegativeInfinity); }

@@ -3,7 +3,8 @@
 // state (or from any state) to another when all conditions on parameters hold (If/IfNot for bools and triggers, Equals,
 // NotEqual, Greater, Less for numbers), a transition with an exit time only once the state has played that far
 // (normalized; reached by the last frame, so its events up to there were sent). A trigger is used up by the transition it fires. Each frame, after Update, every running Animator with
-// such a controller takes at most one transition (its first state on start and again after it was disabled).
+// such a controller takes at most one transition (its first state on start and again after it was disabled). A state's
+// behaviours (StateMachineBehaviours given as {"type":..,fields}) hear of its enter and exit.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Hosting;
@@ -35,6 +36,7 @@ namespace UnityEngine
 		public string name;
 		public AnimationClip motion;
 		public AnimatorStateTransition[] transitions = new AnimatorStateTransition[0];
+		public StateMachineBehaviour[] behaviours = new StateMachineBehaviour[0];
 	}
 
 	public partial class RuntimeAnimatorController
@@ -136,6 +138,15 @@ namespace UnityEngine
 		}
 
 		internal void StopMachine() { this.machineRunning = false; }
+
+		// The behaviours told of a state's enter and exit: the animator's own and that state's in the controller.
+		List<StateMachineBehaviour> BehavioursOf(string state)
+		{
+			List<StateMachineBehaviour> all = new List<StateMachineBehaviour>(this.behaviours);
+			AnimatorState s = this.runtimeAnimatorController != null ? this.runtimeAnimatorController.StateNamed(state) : null;
+			if (s != null) all.AddRange(s.behaviours);
+			return all;
+		}
 	}
 
 	internal static class AnimatorControllers

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using EVDALIX;
-using Genesis.Configuration;
 using Genesis.Util;
 
 namespace Genesis.Audio

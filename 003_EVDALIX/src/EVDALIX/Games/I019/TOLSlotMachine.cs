@@ -1,18 +1,10 @@
 using UnityEngine;
 using System.Linq;
 using System.Reflection;
-using Event;
-using Network;
 using EVDALIX;
-using EVDALIX.Web;
-using EVDALIX.Choice;
-using EVDALIX.Sound;
 using EVDALIX.Games.I019;
 using EVDALIX.DataPool;
 using Genesis;
-using Genesis.Configuration;
-using Genesis.App.Container;
-using Genesis.Display.Container;
 using Genesis.M4;
 using Genesis.Audio;
 using Genesis.Presentation.Reels;
@@ -20,11 +12,8 @@ using Genesis.Presentation.Symbols;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Reels.Behaviours;
 using System;
-using Genesis.Bootstrap;
-using Genesis.M4.Web.Services;
 using Genesis.M4.Web.Client;
 using Genesis.M4.Events;
-using KLPClient;
 using EVDALIX.Games.I0;
 
 namespace EVDALIX.Games.I019
@@ -164,7 +153,7 @@ namespace EVDALIX.Games.I019
                 SetFreeSpinBonusData();
             }
 
-            M_State = M_bIsFreeSpin ? EState.ePlayerStopped_FreeSpin : EState.ePlayerStopped_BG;
+            M_State = M_bIsFreeSpin ? EState.eFreeSpin : EState.eSpin;
             SetReelSpinCompleteEvent();
             if (bIsWaitResultTimeout)
                 StopAllReels();

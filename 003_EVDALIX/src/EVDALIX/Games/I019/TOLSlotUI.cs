@@ -70,7 +70,7 @@ namespace EVDALIX.Games.I019
             // The autoplay popup is closed on every call, whichever state follows.
             EVDALIX.Tools.CommonTools.SetActive(this.objAutoSpinPopup, false);
 
-            if (M_MachineStatus == E_MACHINE_STATUS.base_game)
+            if (M_MachineStatus == E_MachineStatus.eBase)
             {
                 // A positive counter means autoplay is running, so the button acts as its stop
                 // control.

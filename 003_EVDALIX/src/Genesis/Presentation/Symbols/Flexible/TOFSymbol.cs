@@ -7,7 +7,7 @@ namespace Genesis.Presentation.Symbols.Flexible
     public class TOFSymbol : FlexibleSymbol
     {
         [UnityEngine.SerializeField]
-        protected GAF.Core.GAFMovieClip WinMovie;
+        protected global::GAF.Core.GAFMovieClip WinMovie;
         protected override void SetAnimatorStatus(E_Status status)
         {
             // With a win movie assigned, the animator is hidden so it never draws over the movie
