@@ -30,7 +30,8 @@ public class BSDEvsaVoClient : EvsaVoClient
 		responseHelper(OnInitGame);
 		initResponse = JsonRestClient.FromJsonString<UserSessionStartResponse>(e.Data);
 		_sessionId = initResponse.SessionToken;
-		executeInitEvent();
+		// The stored user data is read first: its answer asks for the last spin, whose answer raises init.
+		requestHelper("{}", getBaseUserDataUrl() + "read/" + _sessionId, onUserDataReceived);
 	}
 
 	private void executeInitEvent()
@@ -126,7 +127,7 @@ public class BSDEvsaVoClient : EvsaVoClient
 		// The choice string has the form "SubSymbolStickyWildBehaviour:PIC2".
 		featureRequest.FeatureToPlay.PlayerChoices = new string[] { string.Format("{0}:{1}", PLAYER_CHOICES_PREFIX, getRandomFeatureSymbol()) };
 		var target = EVDALIX.Environment.Instance.Target;
-		if (target == EVDALIX.EnvironmentField.Target.DEV || target == EVDALIX.EnvironmentField.Target.DQ)
+		if (target == EVDALIX.EnvironmentField.Target.Dev || target == EVDALIX.EnvironmentField.Target.DQ)
 		{
 			EvsaVoClient.Instance.InvokeFeatureDev(featureRequest);
 		}
@@ -201,7 +202,7 @@ public class BSDEvsaVoClient : EvsaVoClient
 	private void saveServerUserData()
 	{
 		string url = getBaseUserDataUrl() + "write/" + _sessionId;
-		if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.DEV)
+		if (EVDALIX.Environment.Instance.Target == EVDALIX.EnvironmentField.Target.Dev)
 		{
 			url += "/testUser1";
 		}

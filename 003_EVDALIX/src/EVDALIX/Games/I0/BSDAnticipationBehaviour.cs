@@ -2,7 +2,6 @@ using Genesis.Audio;
 using GAF.Core;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Behaviours;
-using Genesis.Presentation.Utility;
 using System.Collections;
 using UnityEngine;
 using Genesis.Util;

@@ -24,7 +24,7 @@ namespace EVDALIX.Games.I0
 		//------------------------------------------------
 		//	notify animation control
 		//------------------------------------------------
-		public override void ShowDialogMessage(SlotDialogMessage.E_DialogStatus staus, string addtionalInfo)
+		public override void ShowDialogMessage(E_DialogStatus staus, string addtionalInfo)
 		{
 			strAddtionalInfo = addtionalInfo;
 			eCurrentStatus = staus;

@@ -150,7 +150,7 @@ namespace EVDALIX.Games.I0
             {
                 if (M_lFreeSpinCount > 0)
                 {
-                    if (!PlayFreeSpin())
+                    if (!PlayFreeSpin(false))
                     {
                         // If PlayFreeSpin fails but the state is already eFreeSpin, another path
                         // has taken over, so the bet state is not restored.
@@ -343,7 +343,7 @@ namespace EVDALIX.Games.I0
             // The chosen item is sent to the server as a choice for the sticky wild behaviour.
             oFeatureRunRequest.FeatureToPlay.PlayerChoices = new string[] { "SubSymbolStickyWildBehaviour:" + item };
             // This will invoke the reels running now.
-            if (Environment.Instance.Target == EnvironmentField.Target.M3 ||
+            if (Environment.Instance.Target == EnvironmentField.Target.Dev ||
                 Environment.Instance.Target == EnvironmentField.Target.DQ)
             {
                 EvsaVoClient.Instance.InvokeFeatureDev(oFeatureRunRequest);
@@ -568,7 +568,7 @@ namespace EVDALIX.Games.I0
             }
             else
             {
-                if (PlayFreeSpin())
+                if (PlayFreeSpin(true))
                 {
                     if (UISlotMachine != null)
                     {

@@ -5,9 +5,6 @@ using Genesis.Presentation.Reels.Events;
 using Genesis.M4.BusinessLogic;
 using Genesis.Presentation.Symbols;
 using Genesis.Presentation.Wincycle;
-using Genesis.Tween.Orchestration;
-using Genesis.Tween;
-using Genesis.Tween.Orchestration.ComponentPooling;
 using Reel = Genesis.M4.BusinessLogic.Reel;
 
 namespace EVDALIX.Games.I0

@@ -1,4 +1,3 @@
-using Talvodor;
 using EVDALIX.Games.I0.I014;
 using EVDALIX.Tools;
 using Genesis.M4.BusinessLogic;
@@ -72,7 +71,7 @@ namespace EVDALIX.Games.I0
 			CommonTools.SetActive(objAutoSpinPopup, false);
 
 			switch (M_MachineStatus) {
-				case E_MachineStatus.Base:
+				case E_MachineStatus.eBase:
 					// While auto spins remain, the button shows the stop look and the remaining
 					// count.
 					if (iAutoBetCounter > 0) {

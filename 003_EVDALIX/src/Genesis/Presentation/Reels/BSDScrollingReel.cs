@@ -3,10 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using Genesis.M4.BusinessLogic;
-using Genesis.M4.Game.Slot;
 using Genesis.Presentation.Symbols;
 using Genesis.Presentation.Symbols.Flexible;
-using Genesis.Presentation.Utility;
 using EVDALIX.Games.I0.I014;
 
 namespace Genesis.Presentation.Reels

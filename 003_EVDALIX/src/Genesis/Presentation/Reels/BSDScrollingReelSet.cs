@@ -64,7 +64,7 @@ namespace Genesis.Presentation.Reels
 
 		//------------------------------------------------
 		//  overwrite reel strips and decision symbol by new M4 response
-		public void SetSymbols(Reel[] newReels)
+		public void SetSymbols(Genesis.M4.BusinessLogic.Reel[] newReels)
 		{
 			for (int i = 0; i < newReels.Length; i++)
 			{

@@ -303,7 +303,7 @@ namespace Genesis.Presentation.Wincycle
 				// In infinite mode, all wins are shown briefly and CycleComplete is raised first,
 				// then 10 individual cycles follow. A negative count other than Infinity would
 				// loop forever, since only positive counts are decremented.
-				if (timesToLoop == (int)CycleOptions.Infinity)
+				if (timesToLoop == INFINITE_CYCLES)
 				{
 					if(bLineWins)
 					{

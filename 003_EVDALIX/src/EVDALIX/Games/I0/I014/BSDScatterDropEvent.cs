@@ -1,5 +1,4 @@
 using EVDALIX.Games.I0;
-using EVDALIX.Manager;
 
 
 namespace EVDALIX.Games.I0.I014

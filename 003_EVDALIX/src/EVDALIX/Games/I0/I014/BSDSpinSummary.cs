@@ -28,7 +28,7 @@ namespace EVDALIX.Games.I0.I014
 				// position throws.
 				alreadyLockedSymbolsMap.Add( ( lk.Column * 4 ) + lk.Row, lk );
 			}
-			var eol = Environment.NewLine;
+			var eol = System.Environment.NewLine;
 			// Text log of the locks; it is built but never returned.
 			var output = SpinNumber + ": win: " + this.TotalWonThisRound + eol;
 			for (var i = 0; i < Reels.Length; i++)

@@ -1,5 +1,4 @@
 using GAF.Core;
-using Genesis.Logging;
 using Genesis.Presentation.Symbols;
 using UnityEngine;
 using Genesis.M4.BusinessLogic;
@@ -59,7 +58,7 @@ namespace Genesis.Presentation.Symbols.Flexible
             if (null != WinMovie)
             {
                 WinMovie.enabled = true;
-                bool playResult = PlayMovieClip(WinMovie);
+                bool playResult = PlayMovieClip(WinMovie, true);
             }
             else
             {
