@@ -7,12 +7,12 @@ using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Reels.Behaviours;
 using Genesis.M4.BusinessLogic;
-using Genesis.WinFramework.Logic;
 using EVDALIX.DataPool;
 using GAF;
 using Genesis.Presentation.Symbols.Flexible;
 using Genesis.Audio;
 using EVDALIX.Tools;
+using Reel = Genesis.Presentation.Reels.Reel;
 namespace EVDALIX.Games.I0
 {
 	#region SlotMachine
@@ -253,6 +253,12 @@ namespace EVDALIX.Games.I0
 				{
 					confirmedWin += bitFeatureProperties.CascadeSummaries[i].CreditPrizes[j];
 					confirmedBalance +=  bitFeatureProperties.CascadeSummaries[i].CreditPrizes[j];
+				}
+				// The line wins of the cascades before this one were paid when they were shown.
+				if(i < cascadeId && bitFeatureProperties.CascadeSummaries[i].ReelWins != null)
+				{
+					foreach(PaylineData win in bitFeatureProperties.CascadeSummaries[i].ReelWins)
+						confirmedBalance += win.Prize;
 				}
 			}	
 			updateMoney(confirmedWin, confirmedBalance);
