@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Experimental.Director;
 using EVDALIX.UI;
 using Genesis.Audio;
 

@@ -1351,16 +1351,7 @@ namespace EVDALIX.Games.I0
                 if (null != debugGaff)
                 {
                     // A gaff goes with the spin to the development service, which plays the reels it names.
-                    Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
-                    devReq.request = req;
-                    devReq.matrix = new Reel[debugGaff.Count];
-                    for (int ii = 0; ii < debugGaff.Count; ++ii)
-                    {
-                        devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
-                        for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
-                            devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
-                    }
-                    EvsaVoClient.Instance.InjectedSpin(devReq);
+                    EvsaVoClient.Instance.InjectedSpin(CreateDevelopmentSpinRequest(req));
                 }
                 else
                 {
@@ -1368,6 +1359,21 @@ namespace EVDALIX.Games.I0
                 }
             }
             return true;
+        }
+
+        /// <summary>The spin request with the gaff's reels, one symbol list a reel, for the development service.</summary>
+        protected Genesis.M4.Web.Data.DevelopmentSpinRequest CreateDevelopmentSpinRequest(SpinRequest req)
+        {
+            Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
+            devReq.request = req;
+            devReq.matrix = new Reel[debugGaff.Count];
+            for (int ii = 0; ii < debugGaff.Count; ++ii)
+            {
+                devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
+                for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
+                    devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
+            }
+            return devReq;
         }
 
         protected virtual SpinRequest CreateSpinRequest()

@@ -4,11 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using Genesis.M4.BusinessLogic;
-using Genesis.M4.Helper.Promotions;
 using Genesis.Presentation.Symbols;
-using Genesis.Presentation.Weighting;
 using Genesis.Audio;
-using Genesis.M4.Helper.JackpotsAndPromotions;
 
 namespace Genesis.Presentation.Wincycle
 {

@@ -85,6 +85,11 @@ namespace Genesis.Presentation.Wincycle
 		{
 			foreach( KeyValuePair<int, int> oPosition in ieSymbols )
 			{
+				// A negative position marks a win off the reels (a credit prize, a multiplier): no cell.
+				if( oPosition.Key < 0 )
+				{
+					continue;
+				}
 				reels.Reels[ oPosition.Value ].Symbols[ oPosition.Key ].Stop();
 
 				int nIndex = WinIndicator.GetIndex( oPosition.Key, oPosition.Value, reels.Rows, reels.Columns );
@@ -104,6 +109,10 @@ namespace Genesis.Presentation.Wincycle
 			string sSymbolName = null;
 			foreach( KeyValuePair<int, int> oPosition in ieSymbols )
 			{
+				if( oPosition.Key < 0 )
+				{
+					continue;
+				}
 				Genesis.Presentation.Symbols.Symbol oSymbol = reels.Reels[ oPosition.Value ].Symbols[ oPosition.Key ];
 				oSymbol.Play( false );
 

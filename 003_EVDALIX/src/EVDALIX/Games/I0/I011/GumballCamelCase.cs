@@ -8,7 +8,7 @@ namespace EVDALIX.Games.I0.I011
     /// </summary>
     public class GumballCamelCase : CamelCase
     {
-        protected internal override string ResolvePropertyName(string propertyName)
+        protected override string ResolvePropertyName(string propertyName)
         {
             if (propertyName.Contains("Gumball"))
                 return propertyName;

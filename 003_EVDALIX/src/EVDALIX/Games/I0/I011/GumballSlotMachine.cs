@@ -4,19 +4,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
-using Genesis.M4.Web.Client.Stubs;
 using Genesis.M4.Web.Data;
-using Genesis.M4.Terminal.BusinessLogic;
 using Genesis.M4.Events;
-using Genesis.M4.Exceptions;
-using Genesis.M4.Resources;
-using GSchema = Genesis.M4.Terminal.BusinessLogic.GameSchema;
-using Genesis.Gaffing;
-using Genesis.Gaffing.Identity;
-using Genesis.Gaffing.Attributes;
-using GResult = Genesis.Gaffing.Results.AttributeResult;
-using GmResult = Genesis.Gaffing.Results.CompoundResult;
-using Genesis.Gaffing.Initialization;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Wincycle;
 using Genesis.Presentation.Reels.Events;
@@ -270,6 +259,12 @@ namespace EVDALIX.Games.I0.I011
 
             SpinRequest spinRequest = CreateSpinRequest();
 
+            // A demo button's gaff goes with the spin as its player choice (GumballEvsaVoClient.demoType).
+            if (null != debugGaff)
+            {
+                ((GumballEvsaVoClient)EvsaVoClient.Instance).OverridenInjectedSpin(CreateDevelopmentSpinRequest(spinRequest));
+                return true;
+            }
             EvsaVoClient.Instance.Spin(spinRequest);
             return true;
         }

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
-using Genesis.M4.Exceptions;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Wincycle;
-using Genesis.Presentation.Reels.Bonus.Events;
-using Genesis.M4.Resources;
 
 namespace EVDALIX.Games.I0.I011
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Genesis.M4.Events;
-using Genesis.M4.Utils;
 using Genesis.M4.Web.Client;
 using Genesis.M4.Web.Data;
 

@@ -12,7 +12,7 @@ namespace EVDALIX.Games.I0.I011
 
         public PaylineData[] Paylines;
 
-        public float TotalWinThisRound;
+        public long TotalWinThisRound;
 
         /// <summary>
         /// Set by InitProperties to the single bonus chosen from the four fields below.

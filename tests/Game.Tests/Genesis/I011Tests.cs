@@ -1,0 +1,184 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using EVDALIX.DataPool;
+using EVDALIX.Games.I0;
+using EVDALIX.Games.I0.I011;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.Events;
+using Genesis.M4.Web.Client;
+using Newtonsoft.Json.Linq;
+using StandIn;
+using StandIn.M4;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests.Genesis
+{
+	/// <summary>
+	/// I011 (Gumball) entered from the lobby against the stand-in: each spin is its four-request chain, whose run drops a
+	/// gumball; the balls' features, the free games and the demo button's reels.
+	/// </summary>
+	[Collection("Engine")]
+	public class I011Tests : IDisposable
+	{
+		readonly GameServer server = Game.Tests.Shell.StartupTests.StartServer();
+
+		public void Dispose()
+		{
+			Game.Tests.Shell.StartupTests.Leave(this.server);
+		}
+
+		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
+		static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				EngineLoop.RunFrame();
+				System.Threading.Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		static SlotMachine.EState State(SlotMachine machine)
+		{
+			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+		}
+
+		static readonly GumballGame Gumball = (GumballGame)M4Games.All["GUMBALL_M4_V1_RECORDER"];
+
+		/// <summary>The bonus data of a seed's first run: its ball (properties) and the ball's feature (nested bonuses).</summary>
+		static JObject FirstRun(int seed)
+		{
+			GumballFeatureRunRequest run = new GumballFeatureRunRequest { Order = "o", SpinRequest = new SpinRequest { Bet = 1, Lines = 25 } };
+			return (JObject)Gumball.RunFeature(run, run.SpinRequest, 25, new System.Random(seed))["bonus"]["bonus_data"][0];
+		}
+
+		/// <summary>A seed whose first run drops the ball (free games: without a retrigger among them).</summary>
+		static int SeedFor(string ball)
+		{
+			return Enumerable.Range(1, 100000).First(s =>
+			{
+				JObject data = FirstRun(s);
+				return (string)data["properties"]["picked_gumball"] == ball
+					&& !data.SelectTokens("nested_bonuses[0].properties.spin_summaries[*].caused_retrigger").Any(t => (bool)t);
+			});
+		}
+
+		GumballSlotMachine Open(int seed, out Account account)
+		{
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			return Game.Tests.Shell.StartupTests.EnterI0Machine<GumballSlotMachine>(this.server, 11, out account);
+		}
+
+		static string[][] Shown(SlotMachine machine)
+		{
+			return machine.ReelPlayer.Reels.Reels.Select(r => r.Symbols.Select(s => s.SymbolName).ToArray()).ToArray();
+		}
+
+		static string[][] Cells(Reel[] reels)
+		{
+			return reels.Select(r => r.Symbols.Select(s => s.Symbol).ToArray()).ToArray();
+		}
+
+		[Fact]
+		public void I011OpensThenASpinStopsOnTheAnswerAndPaysIt()
+		{
+			Account account;
+			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
+
+			SpinResponseEvent answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && State(machine) == SlotMachine.EState.eBet));
+
+			Assert.Equal(Cells(answer.response.SpinResult.Reels), Shown(machine));
+			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.response.CurrentBalance, account.Balance);
+		}
+
+		/// <summary>Each ball's feature plays on the reels (its WILDs and upgrades swap the cells) and its win is paid.</summary>
+		[Theory]
+		[InlineData("RANDOM_MULTIPLIER")]
+		[InlineData("RANDOM_WILDS")]
+		[InlineData("RANDOM_SYMBOL_UPGRADE")]
+		[InlineData("LARGE_CREDIT_PRIZE")]
+		public void ABallsFeaturePlaysOnTheReelsAndItsWinIsPaid(string ball)
+		{
+			Account account;
+			int seed = SeedFor(ball);
+			GumballSlotMachine machine = this.Open(seed, out account);
+			SpinResponseEvent answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
+			// The win cycle shows a credit prize (a win off the reels) among the scatter wins.
+			List<string> exceptions = new List<string>();
+			Application.LogCallback listen = (text, stack, type) => { if (type == LogType.Exception) lock (exceptions) exceptions.Add(text); };
+			Application.logMessageReceivedThreaded += listen;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && State(machine) == SlotMachine.EState.eBet, 30));
+			Application.logMessageReceivedThreaded -= listen;
+			Assert.Empty(exceptions);
+
+			string played = ball == "RANDOM_WILDS" ? "nested_bonuses[0].properties.substituted_reels" : ball == "RANDOM_SYMBOL_UPGRADE" ? "nested_bonuses[0].properties.replaced_reels" : "properties.reels";
+			Assert.Equal(FirstRun(seed).SelectToken(played).Select(r => r["symbols"].Select(c => (string)c["symbol"]).ToArray()).ToArray(), Shown(machine));
+			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.response.CurrentBalance, account.Balance);
+		}
+
+		/// <summary>The demo button's reels go with the spin as its player choice; the development service plays them.</summary>
+		[Fact]
+		public void TheDemoButtonsReelsArePlayedAndShown()
+		{
+			Account account;
+			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			SpinResponseEvent answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
+			long before = MyInfo.Instance.Balance;
+			GameObject.Find("Demo/Reels").SendMessage("OnClick");
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && State(machine) == SlotMachine.EState.eBet, 30));
+
+			// The scene form's demo reels: five PIC1 on the middle line.
+			string[][] demo = { new[] { "A", "PIC1", "K" }, new[] { "Q", "PIC1", "J" }, new[] { "T", "PIC1", "N" }, new[] { "K", "PIC1", "A" }, new[] { "J", "PIC1", "Q" } };
+			Assert.Equal(demo, Cells(answer.response.SpinResult.Reels));
+			Assert.Equal(demo, Shown(machine));
+			Assert.Contains(answer.response.SpinResult.ReelWins, w => w.LineNumber == 1 && w.Symbol == "PIC1" && w.OfKind == 5);
+			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+		}
+
+		[Fact]
+		public void FreeGamesPlayToTheEndAndPayTheirWins()
+		{
+			Account account;
+			GumballSlotMachine machine = this.Open(SeedFor("FREE_GAMES"), out account);
+			List<SpinResponseEvent> answers = new List<SpinResponseEvent>();
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e);
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIdle, 30));
+			machine.OnClickSpin();
+
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool summary = false;
+			Assert.True(RunUntil(() =>
+			{
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && State(machine) == SlotMachine.EState.eBet;
+			}, 120));
+			Assert.Single(answers);
+			Assert.Equal(before - machine.TotalBetMoney + answers[0].response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answers[0].response.CurrentBalance, account.Balance);
+		}
+	}
+}
