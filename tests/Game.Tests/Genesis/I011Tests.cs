@@ -25,9 +25,19 @@ namespace Game.Tests.Genesis
 	public class I011Tests : IDisposable
 	{
 		readonly GameServer server = Game.Tests.Shell.StartupTests.StartServer();
+		/// <summary>The exceptions the game logs (the engine logs those its callbacks and coroutines throw).</summary>
+		readonly List<string> exceptions = new List<string>();
+		readonly Application.LogCallback listen;
+
+		public I011Tests()
+		{
+			this.listen = (text, stack, type) => { if (type == LogType.Exception) lock (this.exceptions) this.exceptions.Add(text); };
+			Application.logMessageReceivedThreaded += this.listen;
+		}
 
 		public void Dispose()
 		{
+			Application.logMessageReceivedThreaded -= this.listen;
 			Game.Tests.Shell.StartupTests.Leave(this.server);
 		}
 
@@ -102,6 +112,8 @@ namespace Game.Tests.Genesis
 
 			Assert.Equal(Cells(answer.response.SpinResult.Reels), Shown(machine));
 			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			// The first entry has no last spin to restore.
+			Assert.Empty(this.exceptions);
 			lock (this.server.Sync)
 				Assert.Equal(answer.response.CurrentBalance, account.Balance);
 		}
@@ -119,15 +131,11 @@ namespace Game.Tests.Genesis
 			GumballSlotMachine machine = this.Open(seed, out account);
 			SpinResponseEvent answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
-			// The win cycle shows a credit prize (a win off the reels) among the scatter wins.
-			List<string> exceptions = new List<string>();
-			Application.LogCallback listen = (text, stack, type) => { if (type == LogType.Exception) lock (exceptions) exceptions.Add(text); };
-			Application.logMessageReceivedThreaded += listen;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
 			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && State(machine) == SlotMachine.EState.eBet, 30));
-			Application.logMessageReceivedThreaded -= listen;
-			Assert.Empty(exceptions);
+			// The win cycle shows a credit prize (a win off the reels) among the scatter wins.
+			Assert.Empty(this.exceptions);
 
 			string played = ball == "RANDOM_WILDS" ? "nested_bonuses[0].properties.substituted_reels" : ball == "RANDOM_SYMBOL_UPGRADE" ? "nested_bonuses[0].properties.replaced_reels" : "properties.reels";
 			Assert.Equal(FirstRun(seed).SelectToken(played).Select(r => r["symbols"].Select(c => (string)c["symbol"]).ToArray()).ToArray(), Shown(machine));
@@ -154,6 +162,26 @@ namespace Game.Tests.Genesis
 			Assert.Equal(demo, Shown(machine));
 			Assert.Contains(answer.response.SpinResult.ReelWins, w => w.LineNumber == 1 && w.Symbol == "PIC1" && w.OfKind == 5);
 			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
+		}
+
+		/// <summary>The next entry asks for the last spin (last_spin): its bet and the gumballs it left are shown again.</summary>
+		[Fact]
+		public void TheNextEntryRestoresTheLastSpinsBetAndGumballs()
+		{
+			Account account;
+			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			UILabel gumballs = GameObject.Find("GumballMachine/GumballsLeft").GetComponent<UILabel>();
+			machine.OnClickBetMoneyPlus();
+			int bet = machine.BetMoneyPerLine;
+			machine.OnClickSpin();
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eBet && gumballs.text == (GumballGame.Gumballs - 1).ToString(), 30));
+
+			Account again;
+			machine = Game.Tests.Shell.StartupTests.EnterI0Machine<GumballSlotMachine>(this.server, 11, out again);
+			Assert.Same(account, again);
+			Assert.NotEqual(1, bet);
+			Assert.Equal(bet, machine.BetMoneyPerLine);
+			Assert.Equal((GumballGame.Gumballs - 1).ToString(), GameObject.Find("GumballMachine/GumballsLeft").GetComponent<UILabel>().text);
 		}
 
 		[Fact]
