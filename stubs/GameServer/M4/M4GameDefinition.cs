@@ -86,8 +86,8 @@ namespace StandIn.M4
 				List<StandardSpinSummary> summaries = new List<StandardSpinSummary>();
 				List<long[]> wildMultipliers = new List<long[]>();
 				int left = this.FreeSpinsAwarded;
-				// Retriggers add spins; the cap keeps a run of retriggers finite.
-				while (left > 0 && summaries.Count < 10 * this.FreeSpinsAwarded)
+				// Retriggers add spins while the run stays within the cap, which keeps it finite.
+				while (left > 0)
 				{
 					left--;
 					StandardSpinSummary summary = new StandardSpinSummary();
@@ -98,7 +98,7 @@ namespace StandIn.M4
 					ScatterWin freeScatter = this.ScatterWin(summary.Reels, totalBet);
 					summary.ScatterWins = freeScatter == null ? new ScatterWin[0] : new ScatterWin[] { freeScatter };
 					summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins)
+					if (this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins && summaries.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
 					{
 						summary.CausedRetrigger = true;
 						summary.RetriggerAmount = this.FreeSpinsAwarded;
@@ -128,6 +128,12 @@ namespace StandIn.M4
 		public virtual JObject RunFeature(FeatureRunRequest run, SpinRequest request, long totalBet, Random random)
 		{
 			return this.Play(request, totalBet, random);
+		}
+
+		/// <summary>What a result adds to the balance: its total win (a game whose feature results count wins paid before overrides it).</summary>
+		public virtual long Payout(JObject result, FeatureRunRequest run)
+		{
+			return (long)result["total_win"];
 		}
 
 		/// <summary>The reels a development spin names (M4GameService sets them for its play); the next draw shows them.</summary>
