@@ -9,22 +9,14 @@ using Genesis.M4.BusinessLogic;
 using Genesis.M4;
 using Genesis.Presentation.Reels;
 using Genesis.Demo;
-using Genesis.Utility;
 using Genesis.Audio;
-using Genesis.Encryption;
-using Genesis.M4.Lobby;
 
-using Genesis.Configuration;
-using Genesis.Controller;
 using EVDALIX.Games.I0.I017;
 using Genesis.Presentation.ReelAimationSet;
 using Genesis.Presentation.Symbols.Flexible;
-using EVDALIX.Audio.Event;
-using Genesis.Utils;
 using Genesis.Demo.NGUI;
-using EVDALIX.Console;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 using EVDALIX.DataPool;
-using Opencoding.Console;
 
 namespace EVDALIX.Games.I0
 {
@@ -178,7 +170,7 @@ namespace EVDALIX.Games.I0
 				reelStopPositions[iReel] = (CurrentReel.Symbols[0].ReelPosition - 1);
 			}
 
-			M_State = M_bIsFreeSpin ? SlotMachine.EState.eFreeSpin : SlotMachine.EState.eSpinning;
+			M_State = M_bIsFreeSpin ? SlotMachine.EState.eFreeSpin : SlotMachine.EState.eSpin;
             SetReelSpinCompleteEvent();
 
 			// if time out force stop
@@ -328,7 +320,7 @@ namespace EVDALIX.Games.I0
 				} else {
 
 					// play another round of free spins
-					if (PlayFreeSpin ()) {
+					if (PlayFreeSpin (true)) {
 						if (UISlotMachine != null) {
 							if (M_lFreeSpinCount > 0) {
 								FTSlotUI _FTSlotUI = UISlotMachine as FTSlotUI;
@@ -489,7 +481,7 @@ namespace EVDALIX.Games.I0
 				// play another round of free spins
 				if (M_lFreeSpinCount > 0)
 				{
-					if (!PlayFreeSpin ()) {
+					if (!PlayFreeSpin (false)) {
 						if (M_State == SlotMachine.EState.eFreeSpin) {
 							return;
 						}

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-using CalroVan.CondorStateMachineFramework;
 using EVDALIX.Tools;
-using EVDALIX.Game.sm;
 
 namespace EVDALIX.Games.I0
 {
@@ -88,7 +86,7 @@ namespace EVDALIX.Games.I0
 
             // Auto-spin is offered only in the normal state; in bonus or any other state the
             // button is forced off whatever isEnable says.
-            if ( M_MachineStatus == E_MachineStatus.eNoneStatus )
+            if ( M_MachineStatus == E_MachineStatus.eBase )
             {
                 // A positive counter means auto-spin is running: show the stop frame and the
                 // number of spins left.

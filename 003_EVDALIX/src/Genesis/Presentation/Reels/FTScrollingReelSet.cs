@@ -12,7 +12,7 @@ namespace Genesis.Presentation.Reels
         private int cascadingReelsCount;
         public EventHandler<EventArgs> OnCascadeDone;
 
-        public void SetSymbols(Reel[] newReels)
+        public void SetSymbols(Genesis.M4.BusinessLogic.Reel[] newReels)
         {
             // this.Reels must have at least as many reels as newReels, and each must be an
             // FTScrollingReel.
@@ -35,7 +35,7 @@ namespace Genesis.Presentation.Reels
             // 2, because the row is passed plus one.
             this.Reels[nSymbolIndex / Rows].HideReelSymbol((nSymbolIndex % Rows) + 1);
         }
-        public void PlayCascadeRound(Reel[] symbToReplace, Reel[] cascadedReels)
+        public void PlayCascadeRound(Genesis.M4.BusinessLogic.Reel[] symbToReplace, Genesis.M4.BusinessLogic.Reel[] cascadedReels)
         {
             cascadingReelsCount = 0;
             for (int i = 0; i < symbToReplace.Length; i++)
@@ -74,7 +74,7 @@ namespace Genesis.Presentation.Reels
             }
         }
 
-        public void PlayCoinCascadeRound(Reel[] symbToReplace, Reel[] cascadedReels)
+        public void PlayCoinCascadeRound(Genesis.M4.BusinessLogic.Reel[] symbToReplace, Genesis.M4.BusinessLogic.Reel[] cascadedReels)
         {
             cascadingReelsCount = 0;
             // Only reel index 2 is checked and cascaded in this round.
