@@ -76,9 +76,11 @@ namespace GAFInternal.Core
 			}
 		}
 
+		/// <summary>Stops and goes back to the first frame, so the next play starts the clip over.</summary>
 		public void stop()
 		{
 			this.playing = false;
+			this.currentFrame = 0;
 		}
 
 		public void gotoAndStop(uint frameNumber)

@@ -113,7 +113,7 @@ namespace EVDALIX.Games.I0
 
 			SpinRequest Request = CreateSpinRequest();
 
-			EvsaVoClient.Instance.Spin(Request);
+			SendSpin(Request);
 
 			return true;
 		}

@@ -1347,27 +1347,31 @@ namespace EVDALIX.Games.I0
             else
             {
                 // standard response
-                SpinRequest req = CreateSpinRequest();
-                if (null != debugGaff)
-                {
-                    // A gaff goes with the spin to the development service, which plays the reels it names.
-                    Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
-                    devReq.request = req;
-                    devReq.matrix = new Reel[debugGaff.Count];
-                    for (int ii = 0; ii < debugGaff.Count; ++ii)
-                    {
-                        devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
-                        for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
-                            devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
-                    }
-                    EvsaVoClient.Instance.InjectedSpin(devReq);
-                }
-                else
-                {
-                    EvsaVoClient.Instance.Spin(req);
-                }
+                SendSpin(CreateSpinRequest());
             }
             return true;
+        }
+
+        /// <summary>Sends the spin; with a gaff, to the development service, which plays the reels it names.</summary>
+        protected void SendSpin(SpinRequest req)
+        {
+            if (null != debugGaff)
+            {
+                Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
+                devReq.request = req;
+                devReq.matrix = new Reel[debugGaff.Count];
+                for (int ii = 0; ii < debugGaff.Count; ++ii)
+                {
+                    devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
+                    for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
+                        devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
+                }
+                EvsaVoClient.Instance.InjectedSpin(devReq);
+            }
+            else
+            {
+                EvsaVoClient.Instance.Spin(req);
+            }
         }
 
         protected virtual SpinRequest CreateSpinRequest()

@@ -1,0 +1,139 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using EVDALIX.DataPool;
+using EVDALIX.Games.I0;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.Web.Client;
+using Genesis.Presentation.Reels;
+using Newtonsoft.Json.Linq;
+using StandIn;
+using StandIn.M4;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+
+namespace Game.Tests.Genesis
+{
+	/// <summary>
+	/// I017 (FT) entered from the lobby against the stand-in game server: a winning spin whose cascades play to their
+	/// end, and free spins whose cascades and coins play to the end.
+	/// </summary>
+	[Collection("Engine")]
+	public class I017Tests : IDisposable
+	{
+		readonly GameServer server = new GameServer();
+
+		public I017Tests()
+		{
+			this.server.Start(0, 0);
+			Game.Tests.Shell.StartupTests.UseGame();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+		}
+
+		public void Dispose()
+		{
+			Game.Tests.Shell.StartupTests.Leave(this.server);
+		}
+
+		static bool RunUntil(Func<bool> condition, double seconds = 20)
+		{
+			Stopwatch watch = Stopwatch.StartNew();
+			while (!condition())
+			{
+				if (watch.Elapsed.TotalSeconds > seconds)
+					return false;
+				EngineLoop.RunFrame();
+				Thread.Sleep(1);
+			}
+			return true;
+		}
+
+		static SlotMachine.EState State(SlotMachine machine)
+		{
+			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+		}
+
+		/// <summary>Seeds the M4 service with the first seed whose first spin (at the opening bet) the condition accepts.</summary>
+		JObject SeedFirstSpin(Func<JObject, bool> condition)
+		{
+			M4GameDefinition game = M4Games.All["FORTUNE_TURTLE_V1"];
+			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
+			int seed = Enumerable.Range(1, 100000).First(s => condition(game.Play(request, 25, new System.Random(s))));
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			return game.Play(request, 25, new System.Random(seed));
+		}
+
+		[Fact]
+		public void I017OpensThenASpinCascadesToItsEndAndPaysIt()
+		{
+			// A win with two cascades, the second of which also turns a cell WILD; no free spins.
+			JObject spin = this.SeedFirstSpin(s => s.SelectToken("bonus.bonus_data[0].nested_bonuses") == null
+				&& s.SelectTokens("bonus.bonus_data[0].properties.cascade_spin_summaries[*]").Count() == 3
+				&& s.SelectToken("bonus.bonus_data[0].properties.cascade_spin_summaries[1].symbol_replacements") != null);
+			Account account;
+			FTSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FTSlotMachine>(this.server, 17, out account);
+			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			int cascades = 0;
+			((FTScrollingReelSet)machine.ReelPlayer.Reels).OnCascadeDone += (sender, e) => cascades++;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
+			Assert.True(RunUntil(() => cascades == 3 && State(machine) == SlotMachine.EState.eBet));
+
+			// The reels show the last cascade's layout.
+			JToken last = spin.SelectToken("bonus.bonus_data[0].properties.cascade_spin_summaries[2].raw_reels_after_cascade");
+			for (int reel = 0; reel < 5; reel++)
+				for (int row = 0; row < 3; row++)
+					Assert.Equal((string)last[reel]["symbols"][row]["symbol"], machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void ThreeScattersPlayTheFreeSpinsWithCascadesAndCoinsToTheEnd()
+		{
+			// Free spins whose third coin adds two more, and some of which cascade.
+			JObject spin = this.SeedFirstSpin(s => s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].current_coins").Any(c => (long)c == 3)
+				&& s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].cascade_summaries[*]").Count() > 2);
+			JToken free = spin.SelectToken("bonus.bonus_data[0].nested_bonuses[0].properties");
+			Account account;
+			FTSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FTSlotMachine>(this.server, 17, out account);
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			int stops = 0, cascades = 0;
+			machine.ReelPlayer.Reels.SpinComplete += (sender, e) => stops++;
+			((FTScrollingReelSet)machine.ReelPlayer.Reels).OnCascadeDone += (sender, e) => cascades++;
+			long before = MyInfo.Instance.Balance;
+			machine.OnClickSpin();
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, tapped = false;
+			Assert.True(RunUntil(() =>
+			{
+				// Once the intro has closed, the player taps spin to start the free spins.
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				return stops == 1 + free["spin_summaries"].Count() && State(machine) == SlotMachine.EState.eBet;
+			}, 180));
+
+			// Every cascade and every coin of the base spin and the free spins played.
+			int expected = spin.SelectTokens("bonus.bonus_data[0].properties.cascade_spin_summaries[*]").Count()
+				+ free.SelectTokens("spin_summaries[*].cascade_summaries[*]").Count() + free.SelectTokens("spin_summaries[*].coin_cascade_data[*]").Count();
+			Assert.Equal(expected, cascades);
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+	}
+}
