@@ -8,6 +8,7 @@ using EVDALIX.Games.I0;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
 using Genesis.Presentation.Reels;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
@@ -56,14 +57,18 @@ namespace Game.Tests.Genesis
 			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
 		}
 
-		/// <summary>Seeds the M4 service with the first seed whose first spin (at the opening bet) the condition accepts.</summary>
-		JObject SeedFirstSpin(Func<JObject, bool> condition)
+		/// <summary>
+		/// Seeds the M4 service with the first seed whose first spin (at the opening bet, on the reels given if any) the
+		/// condition accepts.
+		/// </summary>
+		JObject SeedFirstSpin(Func<JObject, bool> condition, Reel[] forced = null)
 		{
 			M4GameDefinition game = M4Games.All["FORTUNE_TURTLE_V1"];
 			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
-			int seed = Enumerable.Range(1, 100000).First(s => condition(game.Play(request, 25, new System.Random(s))));
+			Func<int, JObject> play = s => { game.Forced = forced; return game.Play(request, 25, new System.Random(s)); };
+			int seed = Enumerable.Range(1, 100000).First(s => condition(play(s)));
 			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			return game.Play(request, 25, new System.Random(seed));
+			return play(seed);
 		}
 
 		[Fact]
@@ -80,13 +85,17 @@ namespace Game.Tests.Genesis
 			SpinResponse answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			int cascades = 0;
+			string[] stopped = null;
 			((FTScrollingReelSet)machine.ReelPlayer.Reels).OnCascadeDone += (sender, e) => cascades++;
+			machine.ReelPlayer.Reels.SpinComplete += (sender, e) => stopped = machine.ReelPlayer.Reels.Reels.SelectMany(r => r.Symbols.Select(s => s.SymbolName)).ToArray();
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
 			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
 			Assert.True(RunUntil(() => cascades == 3 && State(machine) == SlotMachine.EState.eBet));
 
-			// The reels show the last cascade's layout.
+			// The reels stopped on the answer, then show the last cascade's layout.
+			Assert.Equal(answer.SpinResult.Reels.SelectMany(r => r.Symbols.Select(s => s.Symbol)), stopped);
+
 			JToken last = spin.SelectToken("bonus.bonus_data[0].properties.cascade_spin_summaries[2].raw_reels_after_cascade");
 			for (int reel = 0; reel < 5; reel++)
 				for (int row = 0; row < 3; row++)
@@ -97,14 +106,18 @@ namespace Game.Tests.Genesis
 		}
 
 		[Fact]
-		public void ThreeScattersPlayTheFreeSpinsWithCascadesAndCoinsToTheEnd()
+		public void TheQaFreeSpinButtonPlaysTheFreeSpinsWithCascadesAndCoinsToTheEnd()
 		{
-			// Free spins whose third coin adds two more, and some of which cascade.
-			JObject spin = this.SeedFirstSpin(s => s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].current_coins").Any(c => (long)c == 3)
-				&& s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].cascade_summaries[*]").Count() > 2);
-			JToken free = spin.SelectToken("bonus.bonus_data[0].nested_bonuses[0].properties");
 			Account account;
 			FTSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FTSlotMachine>(this.server, 17, out account);
+			// The QA tool's free-spin button forces three scatters; the draw gives free spins whose third coin adds two
+			// more, and some of which cascade.
+			GameObject button = GameObject.Find("MACHINE-I017/Demo/FreeSpins");
+			string[][] columns = { new[] { "A", "SCATTER", "K" }, new[] { "Q", "J", "SCATTER" }, new[] { "SCATTER", "TEN", "KOI" }, new[] { "K", "A", "Q" }, new[] { "J", "FAN", "TEN" } };
+			Reel[] gaff = columns.Select((r, c) => new Reel { Position = c, Symbols = r.Select((n, i) => new ReelSymbol { Symbol = n, Index = i }).ToArray() }).ToArray();
+			JObject spin = this.SeedFirstSpin(s => s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].current_coins").Any(c => (long)c == 3)
+				&& s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].cascade_summaries[*]").Count() > 2, gaff);
+			JToken free = spin.SelectToken("bonus.bonus_data[0].nested_bonuses[0].properties");
 
 			SpinResponse answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
@@ -112,7 +125,7 @@ namespace Game.Tests.Genesis
 			machine.ReelPlayer.Reels.SpinComplete += (sender, e) => stops++;
 			((FTScrollingReelSet)machine.ReelPlayer.Reels).OnCascadeDone += (sender, e) => cascades++;
 			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
+			button.SendMessage("OnClick");
 			Transform dialog = GameObject.Find("DialogMessage").transform;
 			bool intro = false, tapped = false;
 			Assert.True(RunUntil(() =>
@@ -131,6 +144,7 @@ namespace Game.Tests.Genesis
 			int expected = spin.SelectTokens("bonus.bonus_data[0].properties.cascade_spin_summaries[*]").Count()
 				+ free.SelectTokens("spin_summaries[*].cascade_summaries[*]").Count() + free.SelectTokens("spin_summaries[*].coin_cascade_data[*]").Count();
 			Assert.Equal(expected, cascades);
+			Assert.Equal(gaff.SelectMany(r => r.Symbols.Select(s => s.Symbol)), answer.SpinResult.Reels.SelectMany(r => r.Symbols.Select(s => s.Symbol)));
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
