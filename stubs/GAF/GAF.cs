@@ -76,7 +76,7 @@ namespace GAFInternal.Core
 			}
 		}
 
-		/// <summary>Stops and goes back to the first frame, so the next play starts the clip over.</summary>
+		/// <summary>Stops and goes back to the first frame.</summary>
 		public void stop()
 		{
 			this.playing = false;
