@@ -113,7 +113,11 @@ namespace EVDALIX.Games.I0
 
 			SpinRequest Request = CreateSpinRequest();
 
-			SendSpin(Request);
+			// A demo button's gaff goes with the spin to the development service, which plays the reels it names.
+			if (null != debugGaff)
+				EvsaVoClient.Instance.InjectedSpin(CreateDevelopmentSpinRequest(Request));
+			else
+				EvsaVoClient.Instance.Spin(Request);
 
 			return true;
 		}

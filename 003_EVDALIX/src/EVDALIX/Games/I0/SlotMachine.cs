@@ -1347,31 +1347,33 @@ namespace EVDALIX.Games.I0
             else
             {
                 // standard response
-                SendSpin(CreateSpinRequest());
+                SpinRequest req = CreateSpinRequest();
+                if (null != debugGaff)
+                {
+                    // A gaff goes with the spin to the development service, which plays the reels it names.
+                    EvsaVoClient.Instance.InjectedSpin(CreateDevelopmentSpinRequest(req));
+                }
+                else
+                {
+                    EvsaVoClient.Instance.Spin(req);
+                }
             }
             return true;
         }
 
-        /// <summary>Sends the spin; with a gaff, to the development service, which plays the reels it names.</summary>
-        protected void SendSpin(SpinRequest req)
+        /// <summary>The spin request with the gaff's reels, one symbol list a reel, for the development service.</summary>
+        protected Genesis.M4.Web.Data.DevelopmentSpinRequest CreateDevelopmentSpinRequest(SpinRequest req)
         {
-            if (null != debugGaff)
+            Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
+            devReq.request = req;
+            devReq.matrix = new Reel[debugGaff.Count];
+            for (int ii = 0; ii < debugGaff.Count; ++ii)
             {
-                Genesis.M4.Web.Data.DevelopmentSpinRequest devReq = new Genesis.M4.Web.Data.DevelopmentSpinRequest();
-                devReq.request = req;
-                devReq.matrix = new Reel[debugGaff.Count];
-                for (int ii = 0; ii < debugGaff.Count; ++ii)
-                {
-                    devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
-                    for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
-                        devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
-                }
-                EvsaVoClient.Instance.InjectedSpin(devReq);
+                devReq.matrix[ii] = new Reel { Position = ii, Symbols = new ReelSymbol[debugGaff[ii].Count] };
+                for (int jj = 0; jj < debugGaff[ii].Count; ++jj)
+                    devReq.matrix[ii].Symbols[jj] = new ReelSymbol { Symbol = debugGaff[ii][jj], Index = jj };
             }
-            else
-            {
-                EvsaVoClient.Instance.Spin(req);
-            }
+            return devReq;
         }
 
         protected virtual SpinRequest CreateSpinRequest()
