@@ -44,7 +44,13 @@ namespace StandIn.M4
 		{
 			this.Id = id;
 			this.Lines = lines;
-			this.Strips = strips.Select(s => s.Split(' ')).ToArray();
+			this.Strips = StripsOf(strips);
+		}
+
+		/// <summary>Reel strips written one a string, their symbols apart by spaces.</summary>
+		protected static string[][] StripsOf(params string[] strips)
+		{
+			return strips.Select(s => s.Split(' ')).ToArray();
 		}
 
 		/// <summary>What init sends: the strips, lines and bets (line games map each bet to itself).</summary>
@@ -90,7 +96,8 @@ namespace StandIn.M4
 				return Answer(result);
 			List<long[]> wildMultipliers = new List<long[]>();
 			// Retriggers add spins while the run stays within the cap.
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, true, n => this.FreeSpin(n, betPerLine, lines, totalBet, random, wildMultipliers));
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n => this.FreeSpin(n, betPerLine, lines, totalBet, random, wildMultipliers),
+				(summary, room) => this.Retrigger(summary, summary.Reels, this.FreeSpinsAwarded, room));
 			JObject properties = FreeSpinsJson(this.FreeSpinsAwarded, summaries, (json, i) =>
 			{
 				if (wildMultipliers[i] != null)
@@ -279,33 +286,32 @@ namespace StandIn.M4
 		}
 
 		/// <summary>
-		/// Free spins played at once: spin(n) plays the n-th, and one that retriggers adds more. retriggers says whether
-		/// a spin does and marks it (by default: its reels' scatters, marked CausedRetrigger and RetriggerAmount). The run
-		/// stops at ten times the spins awarded, which keeps it finite; capRetriggers keeps each retrigger within that cap.
+		/// Free spins played at once: spin(n) plays the n-th, added(summary, room) gives the spins it adds (its retriggers).
+		/// A cap of ten times the spins awarded keeps the run finite: the run stops there, or (capRetriggers) room tells
+		/// each spin how many more spins the cap has place for.
 		/// </summary>
-		protected List<T> FreeSpinRun<T>(int awarded, int more, bool capRetriggers, Func<int, T> spin, Func<T, bool> retriggers = null) where T : StandardSpinSummary
+		protected List<T> FreeSpinRun<T>(int awarded, bool capRetriggers, Func<int, T> spin, Func<T, int, int> added)
 		{
 			List<T> summaries = new List<T>();
 			int left = awarded;
-			while (left > 0 && summaries.Count < 10 * awarded)
+			while (left > 0 && (capRetriggers || summaries.Count < 10 * awarded))
 			{
 				left--;
 				T summary = spin(summaries.Count + 1);
-				if ((!capRetriggers || summaries.Count + 1 + left + more <= 10 * awarded) && (retriggers == null ? this.Retriggers(summary, more) : retriggers(summary)))
-					left += more;
+				left += added(summary, capRetriggers ? 10 * awarded - summaries.Count - 1 - left : int.MaxValue);
 				summaries.Add(summary);
 			}
 			return summaries;
 		}
 
-		/// <summary>Whether a free spin's scatters retrigger; if so it says so, and how many spins they add.</summary>
-		bool Retriggers(StandardSpinSummary summary, int more)
+		/// <summary>The spins a free spin's scatters (on the reels given) add, marked on it: more, where they retrigger and the room has place.</summary>
+		protected int Retrigger(StandardSpinSummary summary, Reel[] reels, int more, int room)
 		{
-			if (this.CountScatters(summary.Reels) < this.ScattersForFreeSpins)
-				return false;
+			if (this.CountScatters(reels) < this.ScattersForFreeSpins || more > room)
+				return 0;
 			summary.CausedRetrigger = true;
 			summary.RetriggerAmount = more;
-			return true;
+			return more;
 		}
 
 		/// <summary>Free spins' properties (FreeSpinProperties); patch adds to each summary's JSON what the game's client reads there.</summary>
@@ -381,6 +387,24 @@ namespace StandIn.M4
 				Position = reel.Position,
 				Symbols = reel.Symbols.Select((s, row) => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = rule(r * this.Rows + row, s.Symbol) }).ToArray(),
 			}).ToArray();
+		}
+
+		/// <summary>The cells (reel * Rows + row) whose symbols pass the test, reel by reel.</summary>
+		protected List<int> Cells(Reel[] reels, Func<string, bool> test)
+		{
+			List<int> cells = new List<int>();
+			for (int r = 0; r < reels.Length; r++)
+				for (int row = 0; row < reels[r].Symbols.Length; row++)
+					if (test(reels[r].Symbols[row].Symbol))
+						cells.Add(r * this.Rows + row);
+			return cells;
+		}
+
+		/// <summary>The columns of symbols as reels (no strip positions), with the given cells (reel * Rows + row) showing the symbol.</summary>
+		protected Reel[] Mark(string[][] columns, IEnumerable<int> at, string symbol)
+		{
+			HashSet<int> marked = new HashSet<int>(at);
+			return ReelsOf(columns.Select((column, c) => column.Select((s, r) => marked.Contains(c * this.Rows + r) ? symbol : s)));
 		}
 
 		/// <summary>Reels showing the columns of symbols (no strip positions).</summary>

@@ -5,8 +5,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using EVDALIX.Games.I0.I014;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
@@ -19,28 +17,21 @@ namespace StandIn.M4
 		public const string StickyWildBehaviour = "SubSymbolStickyWildBehaviour";
 		public int FeatureFreeSpins = 8;
 		/// <summary>The free spins' strips, one WILD and one of each pick a strip (the client stops its reels on the names).</summary>
-		public string[][] FreeSpinStrips =
-		{
-			"PIC4 TEN A WILD J PIC5 PIC4 TEN TEN K PIC1 Q PIC4 J PIC4 K K Q PIC2 A J Q TEN K PIC4 Q PIC3 A A A PIC5 PIC5 SCATTER PIC5 J PIC5 Q J K TEN".Split(' '),
-			"K A TEN A WILD A PIC5 J Q PIC5 TEN J PIC1 A PIC4 PIC4 J Q J PIC2 PIC5 A PIC5 TEN PIC4 PIC3 J Q K PIC5 K SCATTER Q PIC4 PIC4 TEN Q TEN K K".Split(' '),
-			"Q PIC4 PIC5 TEN K WILD TEN TEN J PIC4 K A PIC5 J PIC1 J A Q J PIC5 PIC2 PIC4 A K PIC3 A K Q PIC4 PIC5 SCATTER K A Q TEN PIC4 TEN J Q PIC5".Split(' '),
-			"PIC4 TEN PIC4 K Q K WILD PIC5 Q TEN PIC5 A J J PIC4 Q PIC1 A TEN A PIC5 PIC2 PIC5 PIC3 A Q K J A SCATTER TEN PIC5 TEN J J K PIC4 PIC4 Q K".Split(' '),
-			"A PIC4 Q PIC4 PIC4 A K WILD K TEN PIC5 TEN J J PIC5 K J Q PIC1 J PIC5 K PIC3 PIC2 Q PIC4 TEN Q SCATTER A PIC5 TEN K PIC5 Q A TEN J A PIC4".Split(' '),
-		};
+		public string[][] FreeSpinStrips = StripsOf(
+			"PIC4 TEN A WILD J PIC5 PIC4 TEN TEN K PIC1 Q PIC4 J PIC4 K K Q PIC2 A J Q TEN K PIC4 Q PIC3 A A A PIC5 PIC5 SCATTER PIC5 J PIC5 Q J K TEN",
+			"K A TEN A WILD A PIC5 J Q PIC5 TEN J PIC1 A PIC4 PIC4 J Q J PIC2 PIC5 A PIC5 TEN PIC4 PIC3 J Q K PIC5 K SCATTER Q PIC4 PIC4 TEN Q TEN K K",
+			"Q PIC4 PIC5 TEN K WILD TEN TEN J PIC4 K A PIC5 J PIC1 J A Q J PIC5 PIC2 PIC4 A K PIC3 A K Q PIC4 PIC5 SCATTER K A Q TEN PIC4 TEN J Q PIC5",
+			"PIC4 TEN PIC4 K Q K WILD PIC5 Q TEN PIC5 A J J PIC4 Q PIC1 A TEN A PIC5 PIC2 PIC5 PIC3 A Q K J A SCATTER TEN PIC5 TEN J J K PIC4 PIC4 Q K",
+			"A PIC4 Q PIC4 PIC4 A K WILD K TEN PIC5 TEN J J PIC5 K J Q PIC1 J PIC5 K PIC3 PIC2 Q PIC4 TEN Q SCATTER A PIC5 TEN K PIC5 Q A TEN J A PIC4");
 
-		public BSDGame()
+		public BSDGame() : base("BOOM_SQUAD_V1_RECORDER", DefaultLineArtifacts.Four_By_Five_50_Line,
+			"PIC1 A TEN PIC4 K SCATTER Q PIC2 J TEN PIC5 A PIC3 K WILD Q J PIC4 TEN PIC2 A K PIC5 Q PIC3 J",
+			"PIC4 K Q WILD J TEN PIC1 A PIC3 SCATTER K PIC5 Q PIC2 J TEN A PIC4 K PIC3 Q PIC5 J PIC2 TEN A",
+			"PIC2 Q TEN PIC1 J A SCATTER K PIC4 Q WILD TEN PIC5 J PIC3 A K PIC2 Q PIC4 TEN PIC5 J PIC3 A K",
+			"PIC5 J A PIC2 TEN K WILD Q PIC3 J SCATTER A PIC1 K TEN PIC4 Q PIC5 J PIC2 A PIC3 K PIC4 TEN Q",
+			"PIC3 TEN K PIC1 Q SCATTER A PIC4 J WILD PIC5 TEN PIC2 K Q A PIC3 J PIC4 TEN PIC5 K PIC2 Q A J")
 		{
-			this.Id = "BOOM_SQUAD_V1_RECORDER";
 			this.Rows = 4;
-			this.Lines = DefaultLineArtifacts.Four_By_Five_50_Line;
-			this.Strips = new string[][]
-			{
-				"PIC1 A TEN PIC4 K SCATTER Q PIC2 J TEN PIC5 A PIC3 K WILD Q J PIC4 TEN PIC2 A K PIC5 Q PIC3 J".Split(' '),
-				"PIC4 K Q WILD J TEN PIC1 A PIC3 SCATTER K PIC5 Q PIC2 J TEN A PIC4 K PIC3 Q PIC5 J PIC2 TEN A".Split(' '),
-				"PIC2 Q TEN PIC1 J A SCATTER K PIC4 Q WILD TEN PIC5 J PIC3 A K PIC2 Q PIC4 TEN PIC5 J PIC3 A K".Split(' '),
-				"PIC5 J A PIC2 TEN K WILD Q PIC3 J SCATTER A PIC1 K TEN PIC4 Q PIC5 J PIC2 A PIC3 K PIC4 TEN Q".Split(' '),
-				"PIC3 TEN K PIC1 Q SCATTER A PIC4 J WILD PIC5 TEN PIC2 K Q A PIC3 J PIC4 TEN PIC5 K PIC2 Q A J".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 5, 50, 250, 1000 } },
@@ -57,82 +48,48 @@ namespace StandIn.M4
 			};
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
-		}
-
-		static string Key(string signed)
-		{
-			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(signed)));
 		}
 
 		/// <summary>The state each answer carries: its order and the key of the next request; the pick when offered.</summary>
-		JObject State(SpinRequest request, Random random, CanPlayFeatureMessage pick)
+		JToken State(SpinRequest request, Random random, CanPlayFeatureMessage pick)
 		{
-			string order = random.Next().ToString("x8") + random.Next().ToString("x8");
-			StateContainer state = new StateContainer { Order = order, SpinRequestKey = Key(order + request.SignableData()) };
+			StateContainer state = SignedState(request, random);
 			if (pick != null)
-			{
-				pick.Key = Key(order + pick.SignableData());
-				state.PlayableFeatures = new PlayableFeatureContainer { PlayableFeatures = new CanPlayFeatureMessage[] { pick } };
-			}
-			return JObject.FromObject(state, M4GameService.Serializer());
+				Offer(state, pick);
+			return Json(state);
 		}
 
 		/// <summary>The line game's spin; one whose scatters win the bonus carries the feature pick.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
 			JObject json = base.Play(request, totalBet, random);
-			bool bonus = json["scatter_wins"].Any(w => (int)w["of_kind"] >= this.ScattersForFreeSpins);
-			json["state"] = this.State(request, random, bonus ? new CanPlayFeatureMessage { Parent = 1, FeatureRunner = StickyWildBehaviour, PlayerChoices = new string[0] } : null);
+			json["state"] = this.State(request, random, this.ScattersTrigger(json) ? new CanPlayFeatureMessage { Parent = 1, FeatureRunner = StickyWildBehaviour, PlayerChoices = new string[0] } : null);
 			return json;
 		}
 
 		/// <summary>The pick's free spins, played at once: the WILDs and the chosen symbol lock as WILDs for the round.</summary>
 		public override JObject RunFeature(FeatureRunRequest run, SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
 			string choice = run.FeatureToPlay.PlayerChoices[0];
 			string chosen = choice.Substring(choice.IndexOf(':') + 1);
 
 			HashSet<int> locked = new HashSet<int>();
-			List<BSDSpinSummary> summaries = new List<BSDSpinSummary>();
-			int left = this.FeatureFreeSpins;
-			// Retriggers add spins; the cap keeps a run of retriggers finite.
-			while (left > 0 && summaries.Count < 10 * this.FeatureFreeSpins)
+			Reel[] played = null;
+			List<BSDSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, false, n =>
 			{
-				left--;
-				BSDSpinSummary summary = new BSDSpinSummary { SpinNumber = summaries.Count + 1, Reels = this.DrawFree(random) };
+				BSDSpinSummary summary = new BSDSpinSummary { SpinNumber = n, Reels = this.DrawFree(random) };
 				// The cells that lock on this spin, as the client reads them: a WILD landing, the chosen symbol to be made WILD.
 				summary.WildsThisRun = this.Cells(summary.Reels, (cell, s) => !locked.Contains(cell) && s == this.Wild ? this.Wild : "*");
 				summary.SymbolsToSub = this.Cells(summary.Reels, (cell, s) => !locked.Contains(cell) && s == chosen ? this.Wild : "*");
-				for (int cell = 0; cell < this.Strips.Length * this.Rows; cell++)
-				{
-					string symbol = summary.Reels[cell / this.Rows].Symbols[cell % this.Rows].Symbol;
-					if (symbol == this.Wild || symbol == chosen)
-						locked.Add(cell);
-				}
-				Reel[] played = this.Cells(summary.Reels, (cell, s) => locked.Contains(cell) ? this.Wild : s);
-				summary.LineWins = this.LineWins(played, betPerLine, lines).ToArray();
-				ScatterWin scatter = this.ScatterWin(played, totalBet);
-				summary.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-				summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
-				if (this.CountScatters(played) >= this.ScattersForFreeSpins)
-				{
-					summary.CausedRetrigger = true;
-					summary.RetriggerAmount = this.FeatureFreeSpins;
-					left += this.FeatureFreeSpins;
-				}
-				summaries.Add(summary);
-			}
+				locked.UnionWith(this.Cells(summary.Reels, s => s == this.Wild || s == chosen));
+				played = this.Cells(summary.Reels, (cell, s) => locked.Contains(cell) ? this.Wild : s);
+				return this.Pay(summary, played, played, betPerLine, lines, totalBet);
+			}, (summary, room) => this.Retrigger(summary, played, this.FeatureFreeSpins, room));
 
-			long bonusWin = summaries.Sum(s => s.TotalWonThisRound);
-			SpinResult result = new SpinResult { Reels = run.CurrentReels, ReelWins = new PaylineData[0], ScatterWins = new ScatterWin[0], TotalWin = bonusWin, TotalBonusWins = bonusWin };
-			result.Bonus = new BonusRound { TotalBonusWinThisRound = bonusWin };
-			result.Bonus.BonusData = new BonusData[] { new BonusData { BonusType = "FreeSpins", TotalBonusWin = bonusWin, FeatureId = 1 } };
 			BSDFreeSpinProperties free = new BSDFreeSpinProperties { FreeSpins = this.FeatureFreeSpins, Multiplier = 1, SpinSummaries = summaries.ToArray() };
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			json["bonus"]["bonus_data"][0]["properties"] = JObject.FromObject(free, M4GameService.Serializer());
+			JObject json = Answer(FeatureResult(run), "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), free);
 			json["state"] = this.State(request, random, null);
 			return json;
 		}

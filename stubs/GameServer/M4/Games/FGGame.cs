@@ -54,7 +54,7 @@ namespace StandIn.M4
 			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
 				return Answer(result);
 			List<FGBonusProperties> splits = new List<FGBonusProperties>();
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, false, n =>
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, false, n =>
 			{
 				StandardSpinSummary summary = this.FreeSpin(n, betPerLine, lines, totalBet, random);
 				FGBonusProperties split = this.Split(summary.Reels, summary.LineWins, random);
@@ -62,7 +62,7 @@ namespace StandIn.M4
 				summary.TotalWonThisRound = split.TotalBonusWin + summary.ScatterWins.Sum(w => w.Prize);
 				splits.Add(split);
 				return summary;
-			});
+			}, (summary, room) => this.Retrigger(summary, summary.Reels, this.FreeSpinsAwarded, room));
 			// Each free spin's split goes in its nested bonus, where FGFreeSpinProperties reads it.
 			JObject properties = FreeSpinsJson(this.FreeSpinsAwarded, summaries, (summary, i) => summary["nested_bonuses"][0]["properties"] = Json(splits[i]));
 			return Answer(result, "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), properties);

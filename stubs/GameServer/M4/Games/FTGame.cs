@@ -20,18 +20,13 @@ namespace StandIn.M4
 		public const string Coin = "COIN";
 		public const string Replace = "Replace";
 
-		public FTGame()
+		public FTGame() : base("FORTUNE_TURTLE_V1", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"TURTLE A KOI TEN K SCATTER Q LANTERN J A FAN TEN WILD K Q KOI J TEN A LANTERN K FAN Q J",
+			"KOI K TEN WILD Q A LANTERN J TEN SCATTER K FAN Q A TURTLE J TEN K KOI Q A LANTERN J FAN",
+			"LANTERN Q A TURTLE J TEN SCATTER K KOI A Q WILD J FAN TEN K A LANTERN Q J KOI TEN K FAN",
+			"FAN J TEN KOI A Q WILD K LANTERN Q TEN SCATTER J TURTLE A K Q KOI TEN J A FAN K LANTERN",
+			"A TEN TURTLE Q SCATTER K KOI J WILD LANTERN A FAN TEN Q K J KOI A TEN LANTERN Q FAN K J")
 		{
-			this.Id = "FORTUNE_TURTLE_V1";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				"TURTLE A KOI TEN K SCATTER Q LANTERN J A FAN TEN WILD K Q KOI J TEN A LANTERN K FAN Q J".Split(' '),
-				"KOI K TEN WILD Q A LANTERN J TEN SCATTER K FAN Q A TURTLE J TEN K KOI Q A LANTERN J FAN".Split(' '),
-				"LANTERN Q A TURTLE J TEN SCATTER K KOI A Q WILD J FAN TEN K A LANTERN Q J KOI TEN K FAN".Split(' '),
-				"FAN J TEN KOI A Q WILD K LANTERN Q TEN SCATTER J TURTLE A K Q KOI TEN J A FAN K LANTERN".Split(' '),
-				"A TEN TURTLE Q SCATTER K KOI J WILD LANTERN A FAN TEN Q K J KOI A TEN LANTERN Q FAN K J".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD",    new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -48,23 +43,14 @@ namespace StandIn.M4
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.FreeSpinsAwarded = 8;
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>A line spin, its cascades in the first bonus and, on three scatters, the free spins nested in it.</summary>
 		public override JObject Play(SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
-
-			SpinResult result = new SpinResult();
-			result.Reels = this.DrawReels(random);
-			result.ReelWins = this.LineWins(result.Reels, betPerLine, lines).ToArray();
-			ScatterWin scatter = this.ScatterWin(result.Reels, totalBet);
-			result.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
-			result.TotalLineWins = result.ReelWins.Sum(w => w.Prize);
-			result.TotalScatterWins = result.ScatterWins.Sum(w => w.Prize);
-
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
+			SpinResult result = this.LineSpin(betPerLine, lines, totalBet, random);
 			FTCascadeBonusProperties cascades = new FTCascadeBonusProperties { CascadeSpinSummaries = this.Cascades(result.Reels, result.ReelWins, result.ScatterWins, betPerLine, lines, totalBet, random) };
 			BonusData bonus = new BonusData { BonusType = "Cascade", TotalBonusWin = cascades.CascadeSpinSummaries.Sum(c => c.CascadeWins), FeatureId = 1 };
 			FTFreeSpinProperties free = null;
@@ -77,10 +63,10 @@ namespace StandIn.M4
 			result.Bonus = new BonusRound { TotalBonusWinThisRound = result.TotalBonusWins, BonusData = new BonusData[] { bonus } };
 			result.TotalWin = result.TotalLineWins + result.TotalScatterWins + result.TotalBonusWins;
 
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			json["bonus"]["bonus_data"][0]["properties"] = JObject.FromObject(cascades, M4GameService.Serializer());
+			JObject json = (JObject)Json(result);
+			json["bonus"]["bonus_data"][0]["properties"] = Json(cascades);
 			if (free != null)
-				json["bonus"]["bonus_data"][0]["nested_bonuses"][0]["properties"] = JObject.FromObject(free, M4GameService.Serializer());
+				json["bonus"]["bonus_data"][0]["nested_bonuses"][0]["properties"] = Json(free);
 			return json;
 		}
 
@@ -93,19 +79,18 @@ namespace StandIn.M4
 			{
 				FTCascadeSpinSummary cascade = new FTCascadeSpinSummary { CascadeIndex = cascades.Count };
 				Reel[] won = reels;
-				cascade.SymbolsToReplace = Mark(reels, (c, r) => lineWins.Any(w => w.Configuration[c].Symbols[r].Symbol != "*") || (!free && scatterWins.Length > 0 && won[c].Symbols[r].Symbol == this.Scatter));
+				cascade.SymbolsToReplace = this.Mark(reels, (c, r) => lineWins.Any(w => w.Configuration[c].Symbols[r].Symbol != "*") || (!free && scatterWins.Length > 0 && won[c].Symbols[r].Symbol == this.Scatter));
 				reels = cascade.RawReelsAfterCascade = this.Drop(cascade.SymbolsToReplace, random);
 				// One cascade in four turns a drawn cell (no scatter, no wild) WILD before it pays.
-				List<int> cells = Enumerable.Range(0, reels.Length * this.Rows).Where(i => reels[i / this.Rows].Symbols[i % this.Rows].Symbol != this.Scatter && reels[i / this.Rows].Symbols[i % this.Rows].Symbol != this.Wild).ToList();
+				List<int> cells = this.Cells(reels, s => s != this.Scatter && s != this.Wild);
 				if (cells.Count > 0 && random.Next(4) == 0)
 				{
 					int cell = cells[random.Next(cells.Count)];
-					cascade.SymbolReplacements = new SymbolReplacement[] { new SymbolReplacement { Symbol = this.Wild, Configuration = Mark(reels, (c, r) => c * this.Rows + r == cell) } };
-					reels = Mark(reels, (c, r) => c * this.Rows + r == cell, this.Wild);
+					cascade.SymbolReplacements = new SymbolReplacement[] { new SymbolReplacement { Symbol = this.Wild, Configuration = this.Mark(reels, (c, r) => c * this.Rows + r == cell) } };
+					reels = this.Mark(reels, (c, r) => c * this.Rows + r == cell, this.Wild);
 				}
 				lineWins = cascade.LineWins = this.LineWins(reels, betPerLine, lines).ToArray();
-				ScatterWin scatter = free ? null : this.ScatterWin(reels, totalBet);
-				scatterWins = cascade.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+				scatterWins = cascade.ScatterWins = free ? new ScatterWin[0] : this.ScatterWins(reels, totalBet);
 				cascade.CascadeWins = lineWins.Sum(w => w.Prize) + scatterWins.Sum(w => w.Prize);
 				cascades.Add(cascade);
 			}
@@ -115,37 +100,33 @@ namespace StandIn.M4
 		/// <summary>The free spins: each pays its line wins and its cascades; a coin is collected first.</summary>
 		FTFreeSpinProperties FreeSpins(long betPerLine, int lines, Random random)
 		{
-			List<FTSpinSummary> spins = new List<FTSpinSummary>();
-			int left = this.FreeSpinsAwarded, coins = 0;
-			while (left > 0)
+			int coins = 0;
+			List<FTSpinSummary> spins = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
 			{
-				left--;
-				FTSpinSummary spin = new FTSpinSummary { SpinNumber = spins.Count + 1 };
+				FTSpinSummary spin = new FTSpinSummary { SpinNumber = n };
 				Reel[] reels = spin.RawSpin = this.DrawReels(random);
 				// One free spin in three shows a COIN on the middle reel; it is collected and replaced before the spin pays.
 				if (random.Next(3) == 0)
 				{
 					int row = random.Next(this.Rows);
-					spin.RawSpin = Mark(reels, (c, r) => c == 2 && r == row, Coin);
-					FTCoinCascadeData coin = new FTCoinCascadeData { CascadeConfig = Mark(spin.RawSpin, (c, r) => c == 2 && r == row) };
+					spin.RawSpin = this.Mark(reels, (c, r) => c == 2 && r == row, Coin);
+					FTCoinCascadeData coin = new FTCoinCascadeData { CascadeConfig = this.Mark(spin.RawSpin, (c, r) => c == 2 && r == row) };
 					reels = coin.TxReels = this.Drop(coin.CascadeConfig, random);
 					spin.CoinCascadeData = new FTCoinCascadeData[] { coin };
 					coins++;
-					if (coins == 3 || coins == 6)
-						left += 2;
 				}
 				spin.CurrentCoins = coins;
 				spin.ReelWins = this.LineWins(reels, betPerLine, lines).ToArray();
 				spin.CascadeSummaries = this.Cascades(reels, spin.ReelWins, null, betPerLine, lines, 0, random);
 				spin.TotalWinThisRound = spin.ReelWins.Sum(w => w.Prize) + spin.CascadeSummaries.Sum(c => c.CascadeWins);
-				// Retriggers add spins while the run stays within the cap, which keeps it finite.
-				if (this.CountScatters(spin.RawSpin) >= this.ScattersForFreeSpins && spins.Count + 1 + left + this.FreeSpinsAwarded <= 10 * this.FreeSpinsAwarded)
-				{
-					spin.CausedRetrigger = true;
-					left += this.FreeSpinsAwarded;
-				}
-				spins.Add(spin);
-			}
+				return spin;
+			}, (spin, room) =>
+			{
+				// The third and the sixth coin add 2 spins; retriggers add spins while the run stays within the cap.
+				int coinSpins = spin.CoinCascadeData != null && (coins == 3 || coins == 6) ? 2 : 0;
+				spin.CausedRetrigger = this.CountScatters(spin.RawSpin) >= this.ScattersForFreeSpins && this.FreeSpinsAwarded <= room - coinSpins;
+				return coinSpins + (spin.CausedRetrigger ? this.FreeSpinsAwarded : 0);
+			});
 			return new FTFreeSpinProperties { FreeSpinsWon = this.FreeSpinsAwarded, SpinSummaries = spins.ToArray() };
 		}
 
@@ -164,9 +145,9 @@ namespace StandIn.M4
 		}
 
 		/// <summary>A copy of the reels whose chosen cells (column, row) show the symbol given (the cascade's mark by default).</summary>
-		static Reel[] Mark(Reel[] reels, Func<int, int, bool> chosen, string symbol = Replace)
+		Reel[] Mark(Reel[] reels, Func<int, int, bool> chosen, string symbol = Replace)
 		{
-			return reels.Select((reel, c) => new Reel { Position = reel.Position, Symbols = reel.Symbols.Select((s, r) => new ReelSymbol { Index = s.Index, ReelPosition = s.ReelPosition, Symbol = chosen(c, r) ? symbol : s.Symbol }).ToArray() }).ToArray();
+			return this.Map(reels, (cell, s) => chosen(cell / this.Rows, cell % this.Rows) ? symbol : s);
 		}
 	}
 }

@@ -60,7 +60,7 @@ namespace StandIn.M4
 		/// </summary>
 		GOGSpinSummary[] FreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			return this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, true, n =>
+			return this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
 			{
 				GOGSpinSummary spin = new GOGSpinSummary { SpinNumber = n, BaselineSpin = this.DrawReels(random), ScatterWins = new ScatterWin[0] };
 				PaylineData[][] turns = new PaylineData[4][];
@@ -73,12 +73,12 @@ namespace StandIn.M4
 				spin.ThirdRotationPayline = turns[3];
 				spin.TotalRoundWin = turns.Sum(t => t.Sum(w => w.Prize));
 				return spin;
-			}, spin =>
+			}, (spin, room) =>
 			{
-				if (this.CountScatters(spin.BaselineSpin) >= this.ScattersForFreeSpins)
+				if (this.CountScatters(spin.BaselineSpin) >= this.ScattersForFreeSpins && this.FreeSpinsAwarded <= room)
 					spin.ScatterWins = this.ScatterWins(spin.BaselineSpin, totalBet);
 				spin.TotalRoundWin += spin.ScatterWins.Sum(w => w.Prize);
-				return spin.ScatterWins.Length > 0;
+				return spin.ScatterWins.Length > 0 ? this.FreeSpinsAwarded : 0;
 			}).ToArray();
 		}
 

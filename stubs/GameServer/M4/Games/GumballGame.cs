@@ -6,8 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using EVDALIX.Games.I0.I011;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
@@ -32,18 +30,13 @@ namespace StandIn.M4
 		public string[] Upgraded = { "N", "T", "J", "Q", "K", "A" };
 		public string[] UpgradedTo = { "PIC1", "PIC2", "PIC3", "PIC4" };
 
-		public GumballGame()
+		public GumballGame() : base("GUMBALL_M4_V1_RECORDER", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"PIC1 A N PIC2 K T SCATTER Q PIC3 J N PIC4 A T WILD K Q PIC2 N J PIC3 T A",
+			"PIC4 K T WILD Q N PIC2 J A PIC3 T SCATTER K PIC1 Q N J PIC2 T A PIC3 N K",
+			"PIC3 Q N PIC1 J T SCATTER A PIC2 K N WILD Q PIC4 T J A PIC3 N K PIC2 T Q",
+			"PIC2 J T PIC4 A N WILD K PIC3 Q T SCATTER J PIC1 A N K PIC2 T Q PIC3 N J",
+			"N T PIC1 Q SCATTER K A PIC4 J WILD PIC2 N PIC3 T Q A K PIC2 J N PIC3 T PIC1")
 		{
-			this.Id = "GUMBALL_M4_V1_RECORDER";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				Strip("PIC1 A N PIC2 K T SCATTER Q PIC3 J N PIC4 A T WILD K Q PIC2 N J PIC3 T A"),
-				Strip("PIC4 K T WILD Q N PIC2 J A PIC3 T SCATTER K PIC1 Q N J PIC2 T A PIC3 N K"),
-				Strip("PIC3 Q N PIC1 J T SCATTER A PIC2 K N WILD Q PIC4 T J A PIC3 N K PIC2 T Q"),
-				Strip("PIC2 J T PIC4 A N WILD K PIC3 Q T SCATTER J PIC1 A N K PIC2 T Q PIC3 N J"),
-				Strip("N T PIC1 Q SCATTER K A PIC4 J WILD PIC2 N PIC3 T Q A K PIC2 J N PIC3 T PIC1"),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -60,21 +53,10 @@ namespace StandIn.M4
 			};
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10, 50 };
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50, 100 };
-			this.DefaultBet = 1;
 			this.FeatureRunRequestType = typeof(GumballFeatureRunRequest);
 			CanPlayFeatureMessage feature = new CanPlayFeatureMessage { Parent = 1, FeatureRunner = Runner, PlayerChoices = new string[0] };
 			feature.Key = Key(feature.SignableData());
 			this.Features = new CanPlayFeatureMessage[] { feature };
-		}
-
-		static string[] Strip(string symbols)
-		{
-			return symbols.Split(' ');
-		}
-
-		static string Key(string signed)
-		{
-			return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(signed)));
 		}
 
 		/// <summary>A ball by the weights; without free games once the free games have run long.</summary>
@@ -123,33 +105,31 @@ namespace StandIn.M4
 					games.Add(game);
 				}
 				freeWin = games.Sum(g => g.TotalWinThisRound);
-				JObject free = new JObject(new JProperty("rounds_to_run", this.FreeGames), new JProperty("spin_summaries", new JArray(games.Select(g => JObject.FromObject(g, M4GameService.Serializer())))));
-				nested = JObject.FromObject(new BonusData { BonusType = "GUMBALL_FREE_SPIN_BONUS", TotalBonusWin = freeWin, FeatureId = 2 }, M4GameService.Serializer());
+				JObject free = new JObject(new JProperty("rounds_to_run", this.FreeGames), new JProperty("spin_summaries", new JArray(games.Select(Json))));
+				nested = (JObject)Json(new BonusData { BonusType = "GUMBALL_FREE_SPIN_BONUS", TotalBonusWin = freeWin, FeatureId = 2 });
 				nested["properties"] = free;
 			}
 			else if (ball != "BLANK")
 			{
-				nested = JObject.FromObject(new BonusData { BonusType = ball, FeatureId = 2 }, M4GameService.Serializer());
-				nested["properties"] = JObject.FromObject((object)round.RandomWilds ?? (object)round.RandomSymbolUpgrade ?? (object)round.RandomMultiplier ?? round.LargeCreditPrize, M4GameService.Serializer());
+				nested = (JObject)Json(new BonusData { BonusType = ball, FeatureId = 2 });
+				nested["properties"] = Json((object)round.RandomWilds ?? (object)round.RandomSymbolUpgrade ?? (object)round.RandomMultiplier ?? round.LargeCreditPrize);
 			}
 			pick.TotalBonusWin = freeWin;
 
-			SpinResult result = new SpinResult { TotalLineWins = round.Paylines.Sum(w => w.Prize), TotalScatterWins = round.ScatterWins.Sum(w => w.Prize), TotalBonusWins = freeWin };
-			result.TotalWin = round.TotalWinThisRound + freeWin;
-			result.Bonus = new BonusRound { TotalBonusWinThisRound = freeWin, BonusData = new BonusData[] { pick } };
-			JObject json = JObject.FromObject(result, M4GameService.Serializer());
-			JObject data = (JObject)json["bonus"]["bonus_data"][0];
-			data["properties"] = JObject.FromObject(response, M4GameService.Serializer());
+			SpinResult result = new SpinResult { TotalLineWins = round.Paylines.Sum(w => w.Prize), TotalScatterWins = round.ScatterWins.Sum(w => w.Prize) };
+			JObject json = Answer(result, new BonusData[] { pick }, new object[] { response });
+			// The credit prize counts in the total win.
+			json["total_win"] = round.TotalWinThisRound + freeWin;
 			if (nested != null)
-				data["nested_bonuses"] = new JArray(nested);
+				json["bonus"]["bonus_data"][0]["nested_bonuses"] = new JArray(nested);
 
 			// The next run's state: the balls left (the client sends it back as its state data), and the request.
 			CanPlayFeatureMessage feature = new CanPlayFeatureMessage { Parent = 1, FeatureRunner = Runner, PlayerChoices = new string[] { next.ToString() } };
 			feature.Key = Key(run.Order + feature.SignableData());
 			StateContainer state = new StateContainer { Order = run.Order, SpinRequestKey = request.Key, PlayableFeatures = new PlayableFeatureContainer { PlayableFeatures = new CanPlayFeatureMessage[] { feature } } };
-			JObject stateJson = JObject.FromObject(state, M4GameService.Serializer());
+			JToken stateJson = Json(state);
 			stateJson["state_data"] = new JObject(new JProperty(Runner, next.ToString()));
-			stateJson["spin_request"] = JObject.FromObject(request, M4GameService.Serializer());
+			stateJson["spin_request"] = Json(request);
 			json["state"] = stateJson;
 			return json;
 		}
@@ -157,8 +137,8 @@ namespace StandIn.M4
 		/// <summary>One round of reels and its ball's feature: the cells it changes, its wins and its data.</summary>
 		GumballSpinSummary Round(string ball, SpinRequest request, long totalBet, Random random)
 		{
-			int lines = request.Lines > 0 ? request.Lines : this.Lines.NumberOfLines;
-			long betPerLine = request.Lines > 0 ? request.Bet : Math.Max(1, request.Bet / lines);
+			int lines = this.LinesOf(request);
+			long betPerLine = this.BetPerLine(request);
 			GumballSpinSummary round = new GumballSpinSummary { FeatureWon = ball, Reels = this.DrawReels(random) };
 			string[][] cells = round.Reels.Select(r => r.Symbols.Select(s => s.Symbol).ToArray()).ToArray();
 			Reel[] played = round.Reels;
@@ -167,7 +147,7 @@ namespace StandIn.M4
 			{
 				case "RANDOM_WILDS":
 				{
-					int[] wilds = Enumerable.Range(0, cells.Length * this.Rows).Where(i => cells[i / this.Rows][i % this.Rows] != this.Scatter && cells[i / this.Rows][i % this.Rows] != this.Wild).OrderBy(i => random.Next()).Take(1 + random.Next(3)).ToArray();
+					int[] wilds = this.Cells(round.Reels, s => s != this.Scatter && s != this.Wild).OrderBy(i => random.Next()).Take(1 + random.Next(3)).ToArray();
 					played = this.Mark(cells, wilds, this.Wild);
 					round.RandomWilds = new GumballAddedWildsBonusData { NumberOfRandomWilds = wilds.Length, SymbolsToReplace = this.Mark(cells, wilds, "Replace"), SubstitutedReels = played };
 					break;
@@ -176,7 +156,7 @@ namespace StandIn.M4
 				{
 					string[] shown = this.Upgraded.Where(s => cells.Any(c => c.Contains(s))).ToArray();
 					string from = shown.Length > 0 ? shown[random.Next(shown.Length)] : this.Upgraded[0];
-					int[] upgraded = Enumerable.Range(0, cells.Length * this.Rows).Where(i => cells[i / this.Rows][i % this.Rows] == from).ToArray();
+					List<int> upgraded = this.Cells(round.Reels, s => s == from);
 					GumballSymbolUpgradeBonusData upgrade = new GumballSymbolUpgradeBonusData { SymbolToUpgrade = from, SymbolToChangeTo = this.UpgradedTo[random.Next(this.UpgradedTo.Length)] };
 					played = this.Mark(cells, upgraded, upgrade.SymbolToChangeTo);
 					upgrade.ReplacedConfiguration = this.Mark(cells, upgraded, "Replace");
@@ -192,24 +172,15 @@ namespace StandIn.M4
 					round.RandomMultiplier = new GumballMultiplierBonusData { Multiplier = this.Multipliers[random.Next(this.Multipliers.Length)] };
 					break;
 			}
-			round.Paylines = this.LineWins(played, betPerLine, lines).ToArray();
-			foreach (PaylineData win in round.Paylines)
-				win.Prize *= round.RandomMultiplier != null ? round.RandomMultiplier.Multiplier : 1;
+			// The multiplier multiplies each line's prize.
+			round.Paylines = this.LineWins(played, betPerLine * (round.RandomMultiplier != null ? round.RandomMultiplier.Multiplier : 1), lines).ToArray();
 			if (round.RandomWilds != null)
 				round.RandomWilds.PaylineData = round.Paylines;
 			if (round.RandomSymbolUpgrade != null)
 				round.RandomSymbolUpgrade.PaylineData = round.Paylines;
-			ScatterWin scatter = this.ScatterWin(round.Reels, totalBet);
-			round.ScatterWins = scatter == null ? new ScatterWin[0] : new ScatterWin[] { scatter };
+			round.ScatterWins = this.ScatterWins(round.Reels, totalBet);
 			round.TotalWinThisRound = round.Paylines.Sum(w => w.Prize) + round.ScatterWins.Sum(w => w.Prize) + prize;
 			return round;
-		}
-
-		/// <summary>The cells as reels, with the given cells (reel times rows plus row) showing the symbol.</summary>
-		Reel[] Mark(string[][] cells, IEnumerable<int> at, string symbol)
-		{
-			HashSet<int> marked = new HashSet<int>(at);
-			return cells.Select((column, c) => new Reel { Position = c, Symbols = column.Select((s, r) => new ReelSymbol { Index = r, Symbol = marked.Contains(c * this.Rows + r) ? symbol : s }).ToArray() }).ToArray();
 		}
 	}
 }

@@ -154,7 +154,7 @@ namespace StandIn.M4
 		JToken FreeSpins(bool cyclops, int level, long betPerLine, int lines, long totalBet, Random random, out long bonusWin)
 		{
 			List<JToken> nested = new List<JToken>();
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsByLevel[level], this.RetriggerSpins, false, n =>
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsByLevel[level], false, n =>
 			{
 				Reel[] reels = this.DrawReels(random);
 				List<ScatterWin> scatters = this.ScatterWins(reels, totalBet).ToList();
@@ -168,7 +168,7 @@ namespace StandIn.M4
 				summary.TotalWonThisRound = summary.LineWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
 				nested.Add(bonus);
 				return summary;
-			});
+			}, (summary, room) => this.Retrigger(summary, summary.Reels, this.RetriggerSpins, room));
 			bonusWin = summaries.Sum(s => s.TotalWonThisRound);
 			return FreeSpinsJson(this.FreeSpinsByLevel[level], summaries, (json, i) =>
 			{
@@ -180,14 +180,9 @@ namespace StandIn.M4
 		}
 
 		/// <summary>Cells of the reels other than scatters, n of them drawn without repeat.</summary>
-		List<int[]> Cells(Reel[] reels, int n, Random random)
+		List<int> Cells(Reel[] reels, int n, Random random)
 		{
-			List<int[]> cells = new List<int[]>();
-			for (int r = 0; r < reels.Length; r++)
-				for (int row = 0; row < reels[r].Symbols.Length; row++)
-					if (reels[r].Symbols[row].Symbol != this.Scatter)
-						cells.Add(new int[] { r, row });
-			return cells.OrderBy(c => random.Next()).Take(n).ToList();
+			return this.Cells(reels, s => s != this.Scatter).OrderBy(c => random.Next()).Take(n).ToList();
 		}
 
 		/// <summary>A stomp turns 1 to 3 cells into WILDs (none when it does not come); the spin pays the reels it leaves.</summary>
@@ -196,10 +191,8 @@ namespace StandIn.M4
 			JQCyclopsLv3BonusProperties stomp = new JQCyclopsLv3BonusProperties { SubstitutedSymbol = this.Wild, CarryDownMultiplier = 1 };
 			if (stomps)
 			{
-				stomp.SubstitutedReels = this.Map(summary.Reels, (cell, s) => s);
-				List<int[]> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
-				foreach (int[] cell in cells)
-					stomp.SubstitutedReels[cell[0]].Symbols[cell[1]].Symbol = this.Wild;
+				List<int> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
+				stomp.SubstitutedReels = this.Map(summary.Reels, (cell, s) => cells.Contains(cell) ? this.Wild : s);
 				stomp.QuantityToSub = cells.Count;
 				stomp.PaylineData = this.LineWins(stomp.SubstitutedReels, betPerLine, lines).ToArray();
 				summary.LineWins = stomp.PaylineData;
@@ -213,23 +206,18 @@ namespace StandIn.M4
 		/// </summary>
 		JToken Shields(StandardSpinSummary summary, List<ScatterWin> scatters, long betPerLine, int lines, long totalBet, Random random)
 		{
-			List<int[]> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
+			List<int> cells = this.Cells(summary.Reels, 1 + random.Next(3), random);
 			JQLv3NastedBonusProperties shields = new JQLv3NastedBonusProperties();
-			Reel[] shown = this.Map(summary.Reels, (cell, s) => s);
-			foreach (int[] cell in cells)
-				shown[cell[0]].Symbols[cell[1]].Symbol = Blank;
+			Reel[] shown = this.Map(summary.Reels, (cell, s) => cells.Contains(cell) ? Blank : s);
 			ScatterWin blank = new ScatterWin { Symbol = Blank, OfKind = cells.Count, Configuration = shown };
 			if (random.Next(2) == 0)
 			{
 				string[] symbols = this.Pays.Keys.ToArray();
 				shields.SubstitutedSymbol = symbols[random.Next(symbols.Length)];
-				shields.SubstitutedReels = this.Map(summary.Reels, (cell, s) => s);
+				shields.SubstitutedReels = this.Map(summary.Reels, (cell, s) => cells.Contains(cell) ? shields.SubstitutedSymbol : s);
 				shields.SubstitutedConfig = summary.Reels.Select(r => new Reel { Position = r.Position, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index, Symbol = "*" }).ToArray() }).ToArray();
-				foreach (int[] cell in cells)
-				{
-					shields.SubstitutedReels[cell[0]].Symbols[cell[1]].Symbol = shields.SubstitutedSymbol;
-					shields.SubstitutedConfig[cell[0]].Symbols[cell[1]].Symbol = shields.SubstitutedSymbol;
-				}
+				foreach (int cell in cells)
+					shields.SubstitutedConfig[cell / this.Rows].Symbols[cell % this.Rows].Symbol = shields.SubstitutedSymbol;
 				shields.PaylineData = this.LineWins(shields.SubstitutedReels, betPerLine, lines).ToArray();
 			}
 			else

@@ -95,27 +95,27 @@ namespace StandIn.M4
 			// Locked cells, numbered reel by reel: reel * Rows + row.
 			HashSet<int> locked = new HashSet<int>();
 			// Retriggers add spins while the run stays within its cap.
-			return this.FreeSpinRun(this.FreeSpinsAwarded, this.RetriggerSpins, true, n =>
+			return this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
 			{
 				LPLSpinSummary summary = new LPLSpinSummary { SpinNumber = n, ScatterWins = new ScatterWin[0] };
 				summary.RawSpin = this.DrawReels(random);
 				summary.NewWilds = this.Map(summary.RawSpin, (cell, symbol) => symbol == this.Wild && !locked.Contains(cell) ? this.Wild : "*");
-				locked.UnionWith(this.CellsOf(summary.NewWilds, this.Wild));
+				locked.UnionWith(this.Cells(summary.NewWilds, s => s == this.Wild));
 				summary.CurrentWilds = this.Map(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : "*");
 				Reel[] played = this.Map(summary.RawSpin, (cell, symbol) => locked.Contains(cell) ? this.Wild : symbol);
 				summary.ReelWins = this.LineWins(played, betPerLine, lines).ToArray();
 				summary.RainbowFeature = this.RainbowFeature(summary.RawSpin, totalBet, random);
 				summary.RainbowTriggered = summary.RainbowFeature != null;
 				summary.TotalWonThisRound = summary.ReelWins.Sum(w => w.Prize) + (summary.RainbowTriggered ? summary.RainbowFeature.TotalWon : 0);
-				summary.SymbolsUnlocked = summary.ReelWins.Any(w => this.CellsOf(w.Configuration, null).Overlaps(locked));
+				summary.SymbolsUnlocked = summary.ReelWins.Any(w => locked.Overlaps(this.Cells(w.Configuration, s => s != "*")));
 				if (summary.SymbolsUnlocked)
 					locked.Clear();
 				return summary;
-			}, summary =>
+			}, (summary, room) =>
 			{
-				summary.RetriggerWon = this.CountScatters(summary.RawSpin) >= this.ScattersForFreeSpins;
+				summary.RetriggerWon = this.CountScatters(summary.RawSpin) >= this.ScattersForFreeSpins && this.RetriggerSpins <= room;
 				summary.SpinsWon = summary.RetriggerWon ? this.RetriggerSpins : 0;
-				return summary.RetriggerWon;
+				return (int)summary.SpinsWon;
 			}).ToArray();
 		}
 
@@ -126,22 +126,11 @@ namespace StandIn.M4
 		public RainbowFeatureInfo RainbowFeature(Reel[] reels, long totalBet, Random random)
 		{
 			Reel[] config = this.Map(reels, (cell, symbol) => symbol == Rainbow || symbol == PotOfGold ? symbol : "*");
-			HashSet<int> pots = this.CellsOf(config, PotOfGold);
-			if (pots.Count == 0 || this.CellsOf(config, Rainbow).Count == 0)
+			List<int> pots = this.Cells(config, s => s == PotOfGold);
+			if (pots.Count == 0 || this.Cells(config, s => s == Rainbow).Count == 0)
 				return null;
-			PotOfGoldInfo[] picks = pots.OrderBy(c => c).Select(c => new PotOfGoldInfo { Position = c, Prize = this.PotPrizes[random.Next(this.PotPrizes.Length)] * totalBet }).ToArray();
+			PotOfGoldInfo[] picks = pots.Select(c => new PotOfGoldInfo { Position = c, Prize = this.PotPrizes[random.Next(this.PotPrizes.Length)] * totalBet }).ToArray();
 			return new RainbowFeatureInfo { PrizesConfig = config, NumberOfPrizes = picks.Length, Picks = picks, TotalWon = picks.Sum(p => p.Prize) };
-		}
-
-		/// <summary>The cells showing the symbol (null: any but "*").</summary>
-		HashSet<int> CellsOf(Reel[] reels, string symbol)
-		{
-			HashSet<int> cells = new HashSet<int>();
-			for (int r = 0; r < reels.Length; r++)
-				for (int row = 0; row < reels[r].Symbols.Length; row++)
-					if (symbol == null ? reels[r].Symbols[row].Symbol != "*" : reels[r].Symbols[row].Symbol == symbol)
-						cells.Add(r * this.Rows + row);
-			return cells;
 		}
 	}
 }

@@ -64,7 +64,7 @@ namespace StandIn.M4
 			int lines = this.LinesOf(request);
 			long betPerLine = this.BetPerLine(request);
 			Dictionary<int, string> locked = new Dictionary<int, string>();
-			List<MysticSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, this.FeatureFreeSpins, false, n =>
+			List<MysticSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, false, n =>
 			{
 				Reel[] reels = this.DrawReels(random);
 				for (int c = 0; c < reels.Length; c++)
@@ -83,7 +83,7 @@ namespace StandIn.M4
 				summary.Reels = reels.Select(r => new Reel { Position = r.Position + 1, Symbols = r.Symbols.Select(s => new ReelSymbol { Index = s.Index + 1, ReelPosition = s.ReelPosition, Symbol = s.Symbol }).ToArray() }).ToArray();
 				summary.SymbolsToSub = this.Map(summary.Reels, (cell, s) => s == picked ? picked : "*");
 				return summary;
-			});
+			}, (summary, room) => this.Retrigger(summary, summary.Reels, this.FeatureFreeSpins, room));
 
 			SpinResult result = FeatureResult(run);
 			result.State = this.State(random);

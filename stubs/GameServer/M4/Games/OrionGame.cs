@@ -52,13 +52,13 @@ namespace StandIn.M4
 			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
 				return Answer(result);
 			// Retriggers add spins (the client adds 8 for each) while the run stays within its cap.
-			List<OrionSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, this.FreeSpinsAwarded, true, n =>
+			List<OrionSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
 			{
 				OrionSpinSummary summary = new OrionSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				summary.WildPositions = this.WildPositions(summary.Reels);
 				Reel[] slid = this.Slid(summary.WildPositions);
 				return this.Pay(summary, slid, slid, betPerLine, lines, totalBet);
-			}, summary => summary.CausedRetrigger = this.CountScatters(this.Slid(summary.WildPositions)) >= this.ScattersForFreeSpins);
+			}, (summary, room) => (summary.CausedRetrigger = this.CountScatters(this.Slid(summary.WildPositions)) >= this.ScattersForFreeSpins && this.FreeSpinsAwarded <= room) ? this.FreeSpinsAwarded : 0);
 			return Answer(result, "FreeSpins", summaries.Sum(s => s.TotalWonThisRound), FreeSpinsJson(this.FreeSpinsAwarded, summaries));
 		}
 

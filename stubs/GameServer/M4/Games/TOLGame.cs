@@ -20,18 +20,13 @@ namespace StandIn.M4
 		/// <summary>Most prizes a stage holds before its closing pick.</summary>
 		public const int MaxPrizes = 5;
 
-		public TOLGame()
+		public TOLGame() : base("TOL_M4_V2_RECORDER", DefaultLineArtifacts.Three_By_Five_25_Line,
+			"PIC1 A K SCATTER Q PIC2 J TEN A PIC3 K Q WILD J PIC4 TEN A SCATTER K Q PIC2 J TEN PIC1",
+			"A PIC2 K WILD Q J SCATTER TEN PIC1 A K Q PIC3 J TEN PIC4 A K SCATTER Q J WILD TEN K",
+			"PIC3 K A SCATTER Q J TEN PIC1 A WILD K Q J PIC2 TEN A K PIC4 SCATTER Q J TEN A Q",
+			"PIC4 A K Q PIC1 SCATTER J TEN A PIC2 K WILD Q J TEN PIC3 A K SCATTER Q J PIC4 TEN A",
+			"K PIC2 A SCATTER Q J PIC3 TEN K A PIC1 Q J TEN PIC4 K A SCATTER Q J PIC2 TEN K A Q")
 		{
-			this.Id = "TOL_M4_V2_RECORDER";
-			this.Lines = DefaultLineArtifacts.Three_By_Five_25_Line;
-			this.Strips = new string[][]
-			{
-				"PIC1 A K SCATTER Q PIC2 J TEN A PIC3 K Q WILD J PIC4 TEN A SCATTER K Q PIC2 J TEN PIC1".Split(' '),
-				"A PIC2 K WILD Q J SCATTER TEN PIC1 A K Q PIC3 J TEN PIC4 A K SCATTER Q J WILD TEN K".Split(' '),
-				"PIC3 K A SCATTER Q J TEN PIC1 A WILD K Q J PIC2 TEN A K PIC4 SCATTER Q J TEN A Q".Split(' '),
-				"PIC4 A K Q PIC1 SCATTER J TEN A PIC2 K WILD Q J TEN PIC3 A K SCATTER Q J PIC4 TEN A".Split(' '),
-				"K PIC2 A SCATTER Q J PIC3 TEN K A PIC1 Q J TEN PIC4 K A SCATTER Q J PIC2 TEN K A Q".Split(' '),
-			};
 			this.Pays = new Dictionary<string, long[]>
 			{
 				{ "WILD", new long[] { 0, 0, 10, 100, 500, 2000 } },
@@ -48,7 +43,6 @@ namespace StandIn.M4
 			// Every count that triggers the bonus pays (a forced grid may show up to 15).
 			this.ScatterPays = new long[] { 0, 0, 0, 2, 10 }.Concat(Enumerable.Repeat(50L, 11)).ToArray();
 			this.BetsPerLine = new double[] { 1, 2, 5, 10, 20, 50 };
-			this.DefaultBet = 1;
 		}
 
 		/// <summary>The line spin; three SCATTERs add the pick bonus, its stages nested level in level.</summary>
@@ -67,13 +61,13 @@ namespace StandIn.M4
 				picks.Add(new TOLPickElement { Position = picks.Count, Prize = 0 });
 				long stageWin = picks.Sum(p => (long)p.Prize);
 				bonusWin += stageWin;
-				JObject data = JObject.FromObject(new BonusData { BonusType = BonusType, TotalBonusWin = stageWin, FeatureId = stage + 1 }, M4GameService.Serializer());
-				data["properties"] = JObject.FromObject(new TOLFreeSpinProperties { PlayedBonusElements = picks.ToArray() }, M4GameService.Serializer());
+				JObject data = (JObject)Json(new BonusData { BonusType = BonusType, TotalBonusWin = stageWin, FeatureId = stage + 1 });
+				data["properties"] = Json(new TOLFreeSpinProperties { PlayedBonusElements = picks.ToArray() });
 				if (bonus != null)
 					data["nested_bonuses"] = new JArray(bonus);
 				bonus = data;
 			}
-			json["bonus"] = JObject.FromObject(new BonusRound { TotalBonusWinThisRound = bonusWin }, M4GameService.Serializer());
+			json["bonus"] = Json(new BonusRound { TotalBonusWinThisRound = bonusWin });
 			json["bonus"]["bonus_data"] = new JArray(bonus);
 			json["total_bonus_wins"] = bonusWin;
 			json["total_win"] = (long)json["total_win"] + bonusWin;

@@ -71,12 +71,12 @@ namespace StandIn.M4
 
 			HashSet<int> snow = new HashSet<int>();
 			// The sun's multiplier multiplies each line's prize.
-			List<TWSpinSummary> summaries = this.FreeSpinRun(WeatherSpins[weather], this.RetriggerSpins, false, n =>
+			List<TWSpinSummary> summaries = this.FreeSpinRun(WeatherSpins[weather], false, n =>
 			{
 				TWSpinSummary summary = new TWSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				Reel[] played = this.Weather(weather, summary, snow, random);
 				return this.Pay(summary, played, summary.Reels, betPerLine * multiplier, lines, totalBet);
-			});
+			}, (summary, room) => this.Retrigger(summary, summary.Reels, this.RetriggerSpins, room));
 
 			TWFreeSpinProperties pick = new TWFreeSpinProperties { Day0 = days[0], Day1 = days[1], Day2 = days[2], Day3 = days[3], Day4 = days[4], SelectedDay = day };
 			JObject properties = (JObject)Json(pick);
@@ -92,7 +92,7 @@ namespace StandIn.M4
 		Reel[] Weather(string weather, TWSpinSummary summary, HashSet<int> snow, Random random)
 		{
 			string[][] cells = summary.Reels.Select(r => r.Symbols.Select(s => s.Symbol).ToArray()).ToArray();
-			List<int> free = Enumerable.Range(0, cells.Length * this.Rows).Where(i => cells[i / this.Rows][i % this.Rows] != this.Scatter).ToList();
+			List<int> free = this.Cells(summary.Reels, s => s != this.Scatter);
 			switch (weather)
 			{
 				case "Rain":
@@ -118,13 +118,6 @@ namespace StandIn.M4
 					return this.Nudge(cells);
 			}
 			return summary.Reels;
-		}
-
-		/// <summary>The cells as reels, with the given cells (reel times rows plus row) showing the symbol.</summary>
-		Reel[] Mark(string[][] cells, IEnumerable<int> at, string symbol)
-		{
-			HashSet<int> marked = new HashSet<int>(at);
-			return ReelsOf(cells.Select((column, c) => column.Select((s, r) => marked.Contains(c * this.Rows + r) ? symbol : s)));
 		}
 
 		/// <summary>
