@@ -1,11 +1,9 @@
 using UnityEngine;
 
 using Genesis.Audio;
-using Genesis.Presentation.Animation;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Symbols;
-using Genesis.Presentation.Symbols.Managers;
 using GAF.Core;
 
 namespace EVDALIX.Games.I0
@@ -139,6 +137,13 @@ namespace EVDALIX.Games.I0
                 s.SetSymbols(newReels[i].Symbols);
             }
         }
+        public void ToggleBonus(bool bEnable)
+        {
+            m_bBonus = bEnable;
+            for (int i = 0; i < Reels.Count; i++)
+                GetScrollingReel(i).ToggleBonus(bEnable);
+        }
+
         public void SetStackWild(int ReelIdx, int WildIdx, bool bScrollDown)
         {
             CTCScrollingReel Reel = Reels[ReelIdx] as CTCScrollingReel;

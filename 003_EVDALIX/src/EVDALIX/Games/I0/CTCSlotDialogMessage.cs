@@ -1,7 +1,6 @@
 using UnityEngine;
 using EVDALIX.Games.I0.I018;
 using Genesis.Presentation.Symbols.Flexible;
-using Genesis.Presentation.Symbols.Managers;
 
 namespace EVDALIX.Games.I0
 {

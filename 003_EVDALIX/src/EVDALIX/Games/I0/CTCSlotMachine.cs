@@ -11,14 +11,13 @@ using Genesis.M4.Web.Client;
 using Genesis.Presentation.Reels;
 using Genesis.Presentation.Reels.Behaviours;
 using Genesis.Presentation.Reels.Events;
-using Genesis.Presentation.Reels.Utilities;
 using EVDALIX.Tools;
 
 using UnityEngine;
 
 using EVDALIX.Games.I0.I018;
 
-using LogEvent = Genesis.M4.Events.SlotActionLogEvent;
+using Reel = Genesis.M4.BusinessLogic.Reel;
 using Genesis.Demo;
 using Genesis.Demo.NGUI;
 using Genesis.Audio;

@@ -1,6 +1,5 @@
 namespace EVDALIX.Games.I0
 {
-	using Genesis.Presentation.Reel;
 	using System.Collections;
 	using System.Collections.Generic;
 	using UnityEngine;

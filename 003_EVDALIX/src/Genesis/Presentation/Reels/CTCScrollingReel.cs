@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Genesis.Presentation.Animation;
 using Genesis.Presentation.Reels.Events;
 using Genesis.Presentation.Symbols.Flexible;
 
@@ -26,6 +25,11 @@ namespace Genesis.Presentation.Reels
 
         private bool        withStack = false;
         private bool        bAnticipation = false;
+
+        /// <summary>
+        /// Height of one symbol of the reel.
+        /// </summary>
+        private float Height { get { return m_fSymbolHeight; } }
 
         public override void Init(List<String> lsSymbolNames, int nReelIndex, int nNumVisibleSymbols)
         {

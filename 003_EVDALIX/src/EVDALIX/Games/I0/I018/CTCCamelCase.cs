@@ -11,7 +11,7 @@ namespace EVDALIX.Games.I0.I018
         /// Names containing "Crosstown" keep their exact spelling; all others use the base
         /// camel-case conversion.
         /// </summary>
-        protected internal override string ResolvePropertyName(string propertyName)
+        protected override string ResolvePropertyName(string propertyName)
         {
             if (propertyName.Contains("Crosstown"))
                 return propertyName;

@@ -1,4 +1,3 @@
-using Genesis.Common;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -127,7 +126,7 @@ namespace EVDALIX.Games.I0.I018
 				// are not moved this spin.
 				if (chPos[i] == 5)
 				{
-					if (demoT != CTCDemoType.None)
+					if (demoT != CTCDemoType.none)
 					{
 						b_isDemoGame = true;
 						LastBaseGamePos = demoPos;

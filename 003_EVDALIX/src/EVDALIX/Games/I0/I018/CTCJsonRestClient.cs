@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Genesis.M4.Web.Client;
-using Genesis.M4.Utils;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;

@@ -6,7 +6,6 @@ using Genesis.M4.BusinessLogic;
 using Genesis.M4.Events;
 using System.Text;
 using Genesis.M4.Web.Data;
-using Genesis.M4.Utils.Extensions;
 using EVDALIX;
 using EVDALIX.Games.I0.I018;
 
@@ -31,7 +30,7 @@ namespace Genesis.M4.Web.Client
         {
             responseHelper(OnInitGame);
 
-            initResponse = FromJsonString<UserSessionStartResponse>(e.Data);
+            initResponse = JsonRestClient.FromJsonString<UserSessionStartResponse>(e.Data);
 
             // Every later URL carries this token, so it must be stored before the init callback
             // runs.
@@ -74,7 +73,7 @@ namespace Genesis.M4.Web.Client
             }
             else
             {
-                serverUserData = FromJsonString<ServerUserData>(e.Data);
+                serverUserData = JsonRestClient.FromJsonString<ServerUserData>(e.Data);
                 requestLastSpin();
             }
         }
@@ -95,7 +94,7 @@ namespace Genesis.M4.Web.Client
         {
             responseHelper(onLastSpinReceived);
 
-            lastSpinResult = FromJsonString<CTCSpinResult>(e.Data);
+            lastSpinResult = JsonRestClient.FromJsonString<CTCSpinResult>(e.Data);
 
             LastSpinReceivedCallBack(e);
         }
@@ -139,7 +138,7 @@ namespace Genesis.M4.Web.Client
 
             FeatureRunRequest		featureRunRequest		=	createFeatureRequest();
 
-            if(EVDALIX.Environment.Instance.Target == EnvironmentField.Target.DEV ||
+            if(EVDALIX.Environment.Instance.Target == EnvironmentField.Target.Dev ||
                EVDALIX.Environment.Instance.Target == EnvironmentField.Target.DQ
                )
             {
@@ -257,7 +256,7 @@ namespace Genesis.M4.Web.Client
         private void saveServerUserData()
         {
             string url = getBaseUserDataUrl() + "write/" + _sessionId;
-            requestHelper(ToJsonString(serverUserData), url, onServerUserDataSaved);
+            requestHelper(JsonRestClient.ToJsonString(serverUserData), url, onServerUserDataSaved);
         }
 
         protected void onServerUserDataSaved(object sender, PostEventArgs e)

@@ -2,7 +2,7 @@ namespace Genesis.Presentation.Symbols.Flexible
 {
     using EVDALIX;
 	using EVDALIX.Games.I0;
-	using GAF.Core;
+	using global::GAF.Core;
 	using UnityEngine;
 
 	public class CTCSymbol : FlexibleSymbol
