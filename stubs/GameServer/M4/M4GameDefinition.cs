@@ -28,6 +28,10 @@ namespace StandIn.M4
 		public long[] FreeSpinWildMultipliers = new long[0];
 		public double[] BetsPerLine = new double[] { 1 };
 		public double DefaultBet = 1;
+		/// <summary>The features a feature-only game lists (list_features); its client runs the first as its spin.</summary>
+		public CanPlayFeatureMessage[] Features = new CanPlayFeatureMessage[0];
+		/// <summary>The client's form of a feature run: a game's own may carry more (its state data).</summary>
+		public Type FeatureRunRequestType = typeof(FeatureRunRequest);
 
 		/// <summary>What init sends: the strips, lines and bets (line games map each bet to itself).</summary>
 		public SimpleGameArtifact ToArtifact()
@@ -128,6 +132,9 @@ namespace StandIn.M4
 
 		/// <summary>The reels a development spin names (M4GameService sets them for its play); the next draw shows them.</summary>
 		public Reel[] Forced;
+
+		/// <summary>The player's last result of this game (M4GameService sets it for its play), for a game whose state carries over.</summary>
+		public JObject LastResult;
 
 		/// <summary>Random stops: each reel shows Rows symbols from its stop down, wrapping; ReelPosition is one-based.</summary>
 		public Reel[] DrawReels(Random random)
