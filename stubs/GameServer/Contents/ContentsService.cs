@@ -17,7 +17,7 @@ namespace StandIn
 		public const long ErrorUnknownCommand = 400;
 		public const long ErrorBadRequest = 500;
 
-		private static readonly string[] Machines = { "A001", "A002", "A003", "A004", "B001", "C001", "D001", "D002", "D005", "E001", "F001", "G001", "G002", "H001", "I001", "I002", "I003", "I004", "I005", "I006", "I007", "I009", "I010", "I012", "I013" };
+		private static readonly string[] Machines = { "A001", "A002", "A003", "A004", "B001", "C001", "D001", "D002", "D005", "E001", "F001", "G001", "G002", "H001", "I001", "I002", "I003", "I004", "I005", "I006", "I007", "I009", "I010", "I012", "I013", "I018" };
 		/// <summary>Spin loot of each pay line (the daily-bonus slot's seven lines).</summary>
 		private static readonly long[] DailyPayTable = { 100000, 50000, 30000, 20000, 10000, 5000, 2000 };
 		/// <summary>Multipliers (percent) a box can hold; a round has nine boxes.</summary>

@@ -21,6 +21,7 @@ namespace StandIn.M4
 	public class M4GameService : IGameServerModule
 	{
 		const string CookieName = "m4user";
+		const string DevReels = "DEV:REELS|";
 
 		class Session
 		{
@@ -153,8 +154,6 @@ namespace StandIn.M4
 				}
 				case "play/run_feature":
 				case "play/dev/run_feature":
-				case "play/feature_only_game/run_feature":
-				case "play/feature_only_game/dev/run_feature":
 				{
 					// The feature belongs to a spin already paid for: it plays free on the request it names.
 					FeatureRunRequest run = FromJson<FeatureRunRequest>(body);
@@ -162,6 +161,18 @@ namespace StandIn.M4
 					if (request == null)
 						throw new M4Error(400, "No spin to run the feature on");
 					return this.Spin(current, request, false, run);
+				}
+				case "play/feature_only_game/run_feature":
+				case "play/feature_only_game/dev/run_feature":
+				{
+					// A feature-only game's spin is the run of its feature, paid; a development run may name the reels
+					// to show (its player choice: "DEV:REELS|" and the reels' JSON in Base64).
+					FeatureRunRequest run = string.IsNullOrWhiteSpace(body) ? null : (FeatureRunRequest)Serializer().Deserialize(new JsonTextReader(new StringReader(body)), current.Game.FeatureRunRequestType);
+					if (run == null || run.SpinRequest == null)
+						throw new M4Error(400, "No spin request");
+					string choice = verb.Contains("/dev/") && run.FeatureToPlay != null && run.FeatureToPlay.PlayerChoices != null ? run.FeatureToPlay.PlayerChoices.FirstOrDefault() : null;
+					Reel[] forced = choice != null && choice.StartsWith(DevReels) ? FromJson<Reel[]>(Encoding.UTF8.GetString(Convert.FromBase64String(choice.Substring(DevReels.Length)))) : null;
+					return this.Spin(current, run.SpinRequest, true, run, forced);
 				}
 				case "spin_request_key":
 				case "dev/spin_request_key":
@@ -187,7 +198,7 @@ namespace StandIn.M4
 					this.userData[UserId(account)] = body;
 					return "{\"success\":true}";
 				case "play/feature_only_game/list_features":
-					return "[]";
+					return ToJson(current.Game.Features);
 				case "play/feature_only_game/first_order":
 					return ToJson(new OrderResponse { Order = Guid.NewGuid().ToString("N") });
 			}
@@ -211,6 +222,8 @@ namespace StandIn.M4
 			if (charge && totalBet > session.Account.Balance)
 				throw new M4Error(402, "Insufficient funds");
 			game.Forced = forced;
+			string last;
+			game.LastResult = this.lastSpins.TryGetValue(UserId(session.Account) + "/" + game.Id, out last) ? JObject.Parse(last) : null;
 			JObject result;
 			try
 			{
