@@ -92,5 +92,34 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+			[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(2)]
+		public void AChickenThatCrossesPlaysItsBonusToTheEndAndPaysIt(int chicken)
+		{
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(SeedCrossing(chicken));
+			Account account;
+			CTCSlotMachine machine = this.Open(out account);
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			machine.OnClickSpin();
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, summary = false;
+			Assert.True(RunUntil(() =>
+			{
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf && State(machine) == SlotMachine.EState.eBet;
+			}, 120));
+
+			Assert.True(intro);
+			BonusData bonus = answer.SpinResult.Bonus.BonusData[1];
+			Assert.Equal(CTCGame.BonusTypes[chicken], bonus.BonusType);
+			Assert.True(bonus.TotalBonusWin > 0);
+			Assert.Equal(answer.CurrentBalance, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
 	}
 }
