@@ -187,7 +187,7 @@ namespace StandIn.M4
 				case "dev/last_spin":
 				{
 					string last;
-					return this.lastSpins.TryGetValue(UserId(account) + "/" + current.Game.Id, out last) ? last : "{}";
+					return this.lastSpins.TryGetValue(UserId(account) + "/" + current.Game.Id, out last) ? last : "null";
 				}
 				case "user_data/read":
 				{

@@ -121,5 +121,28 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+			[Fact]
+		public void ALaterSessionFindsTheChickensAndTheBetOfTheLastSpin()
+		{
+			CTCGame game = (CTCGame)M4Games.All["M4-0060"];
+			// A first draw that moves the first chicken a step, and no other.
+			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(Enumerable.Range(1, 100000).First(s =>
+			{
+				Reel[] reels = game.DrawReels(new System.Random(s));
+				return reels[0].Symbols[0].Symbol == game.Scatter && reels[1].Symbols[0].Symbol != game.Scatter && reels[0].Symbols[1].Symbol != game.Scatter && reels[0].Symbols[2].Symbol != game.Scatter;
+			}));
+			Account account;
+			CTCSlotMachine machine = this.Open(out account);
+			machine.OnClickBetMoneyPlus();
+			int bet = machine.BetMoneyPerLine;
+			machine.OnClickSpin();
+			Assert.True(RunUntil(() => MyInfo.Instance.Balance == account.Balance && State(machine) == SlotMachine.EState.eBet));
+
+			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.Disconnect();
+			Game.Tests.Shell.StartupTests.ResetWorld();
+			machine = this.Open(out account);
+			Assert.Equal(bet, machine.BetMoneyPerLine);
+			Assert.Equal(new long[] { 1, 0, 0 }, GameObject.Find("Chickens").GetComponent<CTCChickenController>().GetCurrentChickenPosition());
+		}
 	}
 }

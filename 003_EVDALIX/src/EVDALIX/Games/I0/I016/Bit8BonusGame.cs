@@ -2,10 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using NodeModel;
-using Category;
 using GAF;
-using KLPClient;
 using Genesis.Audio;
 
 namespace EVDALIX.Games.I0.I016
@@ -182,8 +179,6 @@ namespace EVDALIX.Games.I0.I016
             int attackAmount = ExplodeET();            
             if(attackAmount>0)
             {
-                // The round end only follows the no-attack branch; when attacks exist, nothing in
-                // AttackShield calls EndOfBonusRound.
                 StartCoroutine(AttackShield(attackAmount));
             }
             else
@@ -252,9 +247,11 @@ namespace EVDALIX.Games.I0.I016
                     ETs[i.ID].ETAttack(v3);
                     // The shield loses one glass per attacker, each 0.5 s after the hit animation.
                     yield return new WaitForSeconds(0.5f);
-                    Glasses.ShieldDown();
+                    Glasses.closeGlasses();
                 }               
             }
+            yield return new WaitForSeconds(1f);
+            EndOfBonusRound();
         }
 
         void OnCannonsCanPick()
