@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
+using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
 using EVDALIX.Games.I0.I018;
