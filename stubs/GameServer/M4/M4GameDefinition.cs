@@ -121,6 +121,9 @@ namespace StandIn.M4
 		/// <summary>The reels a development spin names (M4GameService sets them for its play); the next draw shows them.</summary>
 		public Reel[] Forced;
 
+		/// <summary>The player's last result of this game (M4GameService sets it for its play), for a game whose state carries over.</summary>
+		public JObject LastResult;
+
 		/// <summary>Random stops: each reel shows Rows symbols from its stop down, wrapping; ReelPosition is one-based.</summary>
 		public Reel[] DrawReels(Random random)
 		{
