@@ -113,15 +113,15 @@ namespace Game.Tests.Shell
 			if (start != null) new GameObject(start.Name).AddComponent(start);
 		}
 
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		internal static bool RunUntil(Func<bool> condition, double seconds = 20)
+		/// <summary>Frames on the simulated clock, with a little real time (ms a frame) for the loopback answers.</summary>
+		internal static bool RunUntil(Func<bool> condition, double seconds = 20, int sleep = 10)
 		{
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
 			while (!condition())
 			{
 				if (watch.Elapsed.TotalSeconds > seconds) return false;
 				EngineLoop.RunFrame();
-				System.Threading.Thread.Sleep(10);
+				System.Threading.Thread.Sleep(sleep);
 			}
 			return true;
 		}
@@ -155,8 +155,15 @@ namespace Game.Tests.Shell
 		internal static T EnterI0Machine<T>(StandIn.GameServer server, uint category, out StandIn.Account account) where T : EVDALIX.Games.I0.SlotMachine
 		{
 			Environment.Instance.TargetProperty.GenesisAPIURL = "http://" + StandIn.GameServer.Host + ":" + server.HttpPort;
-			// Init builds the reels while they are hidden; the machine shows them once it has started.
-			return EnterRoom<T>(server, EVDALIX.ELTATEC.NEMOGameSSN.NGSSN_SLOTMACHINE_I0, m => m.ReelPlayer.Reels.Initialized && m.ReelPlayer.gameObject.activeInHierarchy, out account, category);
+			// Init builds the reels while they are hidden; the machine shows them once it has started (I008 once the
+			// player has closed its intro panel, which waits for a tap when the loading page is gone).
+			return EnterRoom<T>(server, EVDALIX.ELTATEC.NEMOGameSSN.NGSSN_SLOTMACHINE_I0, m =>
+			{
+				GameObject intro = GameObject.Find("IntroPanel");
+				if (intro != null && intro.GetComponent<EVDALIX.Games.I0.I008.IntroPanel>().OnClosed != null && GameObject.Find("LoadingPage") == null)
+					intro.transform.Find("BtnClose").SendMessage("OnClick");
+				return m.ReelPlayer.Reels.Initialized && m.ReelPlayer.gameObject.activeInHierarchy;
+			}, out account, category);
 		}
 
 		/// <summary>A new world in local mode with the given balance: enters the game's machine and waits for its reset.</summary>

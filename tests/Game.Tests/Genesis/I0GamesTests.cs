@@ -1,0 +1,65 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using EVDALIX.DataPool;
+using EVDALIX.Games.I0;
+using Genesis.M4.BusinessLogic;
+using Genesis.M4.Web.Client;
+using StandIn;
+using StandIn.M4;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Genesis
+{
+	/// <summary>What every I0 game does the same way, each game's machine entered from the lobby against the stand-in.</summary>
+	[Collection("Engine")]
+	public class I0GamesTests : I0MachineTests
+	{
+		[Theory]
+		[InlineData(1, typeof(MMSlotMachine))]
+		[InlineData(2, typeof(LLSlotMachine))]
+		[InlineData(3, typeof(OrionSlotMachine))]
+		[InlineData(4, typeof(SKSlotMachine))]
+		[InlineData(5, typeof(LPLSlotMachine))]
+		[InlineData(6, typeof(JQSlotMachine))]
+		[InlineData(7, typeof(EVDALIX.Games.I0.I007.TWSlotMachine))]
+		[InlineData(8, typeof(MysticSlotMachine))]
+		[InlineData(9, typeof(FGSlotMachine))]
+		[InlineData(10, typeof(GOGSlotMachine))]
+		[InlineData(12, typeof(RDWSlotMachine))]
+		[InlineData(13, typeof(SPWSlotMachine))]
+		[InlineData(15, typeof(PBDSlotMachine))]
+		[InlineData(16, typeof(Bit8SlotMachine))]
+		public void TheGameOpensThenASpinStopsOnTheAnswerAndPaysIt(int category, Type machineType)
+		{
+			// The room entry (token, M4 login, init) opens the game's machine on the lines its init sent.
+			Account account;
+			SlotMachine machine = this.Open<SlotMachine>((uint)category, out account);
+			Assert.IsType(machineType, machine);
+			M4GameDefinition game = M4Games.All[(string)typeof(SlotMachine).GetProperty("GameInitName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine)];
+			Assert.Equal(game.Lines.NumberOfLines, machine.BetLineCount);
+			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
+			// A first spin that wins, with nothing more to play: no bonus win, no pick, no bonus but the record some games
+			// keep of each spin (JQ's base spin, PBD's wild bomb).
+			this.SeedFirstSpin(game, machine.BetLineCount, spin => (long)spin["total_win"] > 0 && (long)spin["total_bonus_wins"] == 0 && spin.SelectToken("state.playable_features") == null
+				&& spin.SelectTokens("bonus.bonus_data[*].bonus_type").All(t => (string)t == JQSlotMachine.BASE_SPIN || (string)t == "WildBomb"));
+
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			long before = MyInfo.Instance.Balance;
+			GameObject.Find("UI/imBtnSpin").SendMessage("OnClick");
+			// The shown balance pays the bet at once; the answer settles it.
+			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
+			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance, 30));
+
+			for (int reel = 0; reel < answer.SpinResult.Reels.Length; reel++)
+				for (int row = 0; row < answer.SpinResult.Reels[reel].Symbols.Length; row++)
+					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
+			Assert.True(answer.SpinResult.TotalWin > 0);
+			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+	}
+}
