@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using EVDALIX.DataPool;
 using EVDALIX.Tools;
 using EVDALIX.Games.I0;
@@ -10,16 +8,14 @@ using Genesis.M4.Web.Client;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
 {
 	/// <summary>I006 (JQ): gems collected by its spins, three scatters offering the Cyclops, Hydra and Skeletons bonuses.</summary>
 	[Collection("Engine")]
-	public class I006Tests : IDisposable
+	public class I006Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
 		readonly JQGame game = (JQGame)M4Games.All["JASON_V2"];
 		readonly int[] freeSpinsByLevel;
 		/// <summary>The service's last answer.</summary>
@@ -27,45 +23,22 @@ namespace Game.Tests.Genesis
 
 		public I006Tests()
 		{
-			this.server.Start(0, 0);
 			this.freeSpinsByLevel = this.game.FreeSpinsByLevel;
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			this.game.PointsPerShield = 1;
 			this.game.FreeSpinsByLevel = this.freeSpinsByLevel;
 			this.game.StompChance = this.game.ShieldChance = 0.5;
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
+			base.Dispose();
 		}
 
 		JQSlotMachine OpenMachine(out Account account)
 		{
-			JQSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<JQSlotMachine>(this.server, 6, out account);
+			JQSlotMachine machine = this.Open<JQSlotMachine>(6, out account);
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => this.answer = e.response;
 			return machine;
-		}
-
-		/// <summary>The service draws from the first seed whose spins (reels, then the order's two draws) pass the check.</summary>
-		void Seed(Func<System.Random, bool> spins)
-		{
-			int seed = Enumerable.Range(1, 100000).First(s => spins(new System.Random(s)));
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
 		}
 
 		Reel[] Spin(System.Random draws)
@@ -84,16 +57,6 @@ namespace Game.Tests.Genesis
 		static int Shields(Reel[] reels)
 		{
 			return reels.Sum(r => r.Symbols.Count(s => s.Symbol == JQGame.Shield));
-		}
-
-		static string[] Shown(JQSlotMachine machine)
-		{
-			return machine.ReelPlayer.Reels.Reels.SelectMany(r => r.Symbols.Select(s => s.SymbolName)).ToArray();
-		}
-
-		static string[] Cells(Reel[] reels)
-		{
-			return reels.SelectMany(r => r.Symbols.Select(s => s.Symbol)).ToArray();
 		}
 
 		/// <summary>Opens the machine (after `spins` spins that fill the gem bar when asked), spins the seeded trigger and picks the bonus.</summary>
@@ -144,28 +107,16 @@ namespace Game.Tests.Genesis
 		}
 
 		[Fact]
-		public void I006OpensThenASpinStopsOnTheAnswerPaysItAndFillsTheGemBar()
+		public void ASpinsShieldsFillTheGemBarAndTheSpinIsSettled()
 		{
 			// A spin that shows shields and no bonus.
 			this.Seed(d => { Reel[] reels = this.Spin(d); return Shields(reels) > 1 && !this.Triggers(reels); });
 			Account account;
 			JQSlotMachine machine = this.OpenMachine(out account);
-			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-			Assert.Equal(25, machine.BetLineCount);
-
-			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
 			Transform gems = GameObject.Find("GemBar/Gems").transform;
 			Assert.True(RunUntil(() => this.answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == this.answer.CurrentBalance
 				&& gems.Cast<Transform>().Count(g => g.gameObject.activeSelf) == Shields(this.answer.SpinResult.Reels), 30));
-
-			for (int reel = 0; reel < 5; reel++)
-				for (int row = 0; row < 3; row++)
-					Assert.Equal(this.answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.Equal(before - machine.TotalBetMoney + this.answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(this.answer.CurrentBalance, account.Balance);
 		}
 
 		[Fact]

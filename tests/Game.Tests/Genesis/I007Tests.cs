@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
@@ -11,90 +10,35 @@ using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
 {
 	/// <summary>
-	/// I007 (TW) entered from the lobby against the stand-in: its spins, and the day pick whose weather plays the free
+	/// I007 (TW) entered from the lobby against the stand-in: the day pick whose weather plays the free
 	/// spins (the pick goes to the M4 service by run_feature).
 	/// </summary>
 	[Collection("Engine")]
-	public class I007Tests : IDisposable
+	public class I007Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
-
-		public I007Tests()
-		{
-			this.server.Start(0, 0);
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				System.Threading.Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		[Fact]
-		public void I007OpensThenASpinStopsOnTheAnswerAndPaysIt()
-		{
-			Account account;
-			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
-			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
-			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
-			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
-
-			for (int reel = 0; reel < answer.SpinResult.Reels.Length; reel++)
-				for (int row = 0; row < 3; row++)
-					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
-		}
-
-		static SlotMachine.EState State(SlotMachine machine)
-		{
-			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
-		}
-
 		static readonly TWGame TW = (TWGame)M4Games.All["TW_M4_V1_RECORDER"];
 		static readonly SpinRequest Request = new SpinRequest { Bet = 1, Lines = 25 };
 
-		/// <summary>The draws of a seed: a spin, then (when it offers the day pick) the day's feature; null without the pick.</summary>
-		static JObject Feature(int seed, int day)
+		/// <summary>The draws of a spin, then (when it offers the day pick) of the day's feature; null without the pick.</summary>
+		static JObject Feature(System.Random draws, int day)
 		{
-			System.Random draws = new System.Random(seed);
 			if (TW.Play(Request, 25, draws)["state"] == null)
 				return null;
 			FeatureRunRequest run = new FeatureRunRequest { FeatureToPlay = new CanPlayFeatureMessage { PlayerChoices = new string[] { "Day" + day } } };
 			return TW.RunFeature(run, Request, 25, draws);
 		}
 
-		/// <summary>A seed whose first spin offers the day pick and whose chosen day brings the weather.</summary>
-		static int SeedFor(string weather, int day)
+		/// <summary>Seeds a first spin that offers the day pick and whose chosen day brings the weather.</summary>
+		int SeedFor(string weather, int day)
 		{
-			return Enumerable.Range(1, 100000).First(s =>
+			return this.Seed(draws =>
 			{
-				JObject feature = Feature(s, day);
+				JObject feature = Feature(draws, day);
 				if (feature == null)
 					return false;
 				JObject properties = (JObject)feature["bonus"]["bonus_data"][0]["properties"];
@@ -113,9 +57,9 @@ namespace Game.Tests.Genesis
 		[InlineData("Rain")]
 		public void TheDayPickedPlaysItsWeathersFreeSpinsToTheEnd(string weather)
 		{
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(SeedFor(weather, 2));
+			this.SeedFor(weather, 2);
 			Account account;
-			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
+			TWSlotMachine machine = this.Open<TWSlotMachine>(7, out account);
 			System.Collections.Generic.List<SpinResponse> answers = new System.Collections.Generic.List<SpinResponse>();
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e.response);
 			long before = MyInfo.Instance.Balance;
@@ -149,10 +93,9 @@ namespace Game.Tests.Genesis
 		[Fact]
 		public void ADayPickLeftOpenIsPlayedOnTheNextEntryAndItsWinCredited()
 		{
-			int seed = SeedFor("Sunny", 0);
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			int seed = this.SeedFor("Sunny", 0);
 			Account account;
-			TWSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out account);
+			TWSlotMachine machine = this.Open<TWSlotMachine>(7, out account);
 			machine.OnClickSpin();
 			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIntro, 30));
 			long left;
@@ -161,9 +104,9 @@ namespace Game.Tests.Genesis
 
 			// The next entry (a new world) asks for the last spin, plays its open pick on a day of its own and credits it.
 			Account again;
-			Game.Tests.Shell.StartupTests.EnterI0Machine<TWSlotMachine>(this.server, 7, out again);
+			this.Open<TWSlotMachine>(7, out again);
 			Assert.Same(account, again);
-			long[] wins = Enumerable.Range(0, 5).Select(d => (long)Feature(seed, d)["total_win"]).ToArray();
+			long[] wins = Enumerable.Range(0, 5).Select(d => (long)Feature(new System.Random(seed), d)["total_win"]).ToArray();
 			lock (this.server.Sync)
 				Assert.Contains(account.Balance - left, wins);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
@@ -10,83 +8,22 @@ using Genesis.M4.Web.Client;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
 {
 	/// <summary>I010 (GOG), a 4 by 4 line game whose free spins turn the grid, entered from the lobby against the stand-in.</summary>
 	[Collection("Engine")]
-	public class I010Tests : IDisposable
+	public class I010Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
-
-		public I010Tests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		GOGSlotMachine OpenMachine(out Account account)
-		{
-			return Game.Tests.Shell.StartupTests.EnterI0Machine<GOGSlotMachine>(this.server, 10, out account);
-		}
-
 		[Fact]
-		public void I010OpensThenASpinStopsOnTheAnswerAndPaysIt()
-		{
-			Account account;
-			GOGSlotMachine machine = this.OpenMachine(out account);
-			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-			Assert.Equal(10, machine.BetLineCount);
-
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
-			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
-			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance - answer.SpinResult.TotalBonusWins));
-
-			for (int reel = 0; reel < 4; reel++)
-				for (int row = 0; row < 4; row++)
-					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin - answer.SpinResult.TotalBonusWins, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
-		}
-			[Fact]
 		public void FreeSpinsTurnTheGridAQuarterFourTimesAndPayEachTurnsLines()
 		{
 			// A seed whose first draw shows three scatters and whose free spins do not retrigger.
 			M4GameDefinition game = M4Games.All["GIZA_M4_V1"];
-			int seed = Enumerable.Range(1, 100000).First(s =>
-			{
-				System.Random draws = new System.Random(s);
-				return game.CountScatters(game.DrawReels(draws)) >= game.ScattersForFreeSpins
-					&& Enumerable.Range(0, game.FreeSpinsAwarded).All(i => game.CountScatters(game.DrawReels(draws)) < game.ScattersForFreeSpins);
-			});
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
+			this.Seed(draws => FreeSpinsWithoutRetrigger(game, draws));
 			Account account;
-			GOGSlotMachine machine = this.OpenMachine(out account);
+			GOGSlotMachine machine = this.Open<GOGSlotMachine>(10, out account);
 
 			SpinResponse answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
 using EVDALIX.Games.I0.I011;
@@ -12,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
@@ -22,9 +20,8 @@ namespace Game.Tests.Genesis
 	/// gumball; the balls' features, the free games and the demo button's reels.
 	/// </summary>
 	[Collection("Engine")]
-	public class I011Tests : IDisposable
+	public class I011Tests : I0MachineTests
 	{
-		readonly GameServer server = Game.Tests.Shell.StartupTests.StartServer();
 		/// <summary>The exceptions the game logs (the engine logs those its callbacks and coroutines throw).</summary>
 		readonly List<string> exceptions = new List<string>();
 		readonly Application.LogCallback listen;
@@ -35,72 +32,38 @@ namespace Game.Tests.Genesis
 			Application.logMessageReceivedThreaded += this.listen;
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Application.logMessageReceivedThreaded -= this.listen;
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				System.Threading.Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		static SlotMachine.EState State(SlotMachine machine)
-		{
-			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
+			base.Dispose();
 		}
 
 		static readonly GumballGame Gumball = (GumballGame)M4Games.All["GUMBALL_M4_V1_RECORDER"];
 
-		/// <summary>The bonus data of a seed's first run: its ball (properties) and the ball's feature (nested bonuses).</summary>
-		static JObject FirstRun(int seed)
+		/// <summary>The bonus data of a first run: its ball (properties) and the ball's feature (nested bonuses).</summary>
+		static JObject FirstRun(System.Random draws)
 		{
 			GumballFeatureRunRequest run = new GumballFeatureRunRequest { Order = "o", SpinRequest = new SpinRequest { Bet = 1, Lines = 25 } };
-			return (JObject)Gumball.RunFeature(run, run.SpinRequest, 25, new System.Random(seed))["bonus"]["bonus_data"][0];
+			return (JObject)Gumball.RunFeature(run, run.SpinRequest, 25, draws)["bonus"]["bonus_data"][0];
 		}
 
-		/// <summary>A seed whose first run drops the ball (free games: without a retrigger among them).</summary>
-		static int SeedFor(string ball)
+		/// <summary>Seeds a first run that drops the ball (free games: without a retrigger among them); gives the seed.</summary>
+		int SeedFor(string ball)
 		{
-			return Enumerable.Range(1, 100000).First(s =>
+			return this.Seed(draws =>
 			{
-				JObject data = FirstRun(s);
+				JObject data = FirstRun(draws);
 				return (string)data["properties"]["picked_gumball"] == ball
 					&& !data.SelectTokens("nested_bonuses[0].properties.spin_summaries[*].caused_retrigger").Any(t => (bool)t);
 			});
-		}
-
-		GumballSlotMachine Open(int seed, out Account account)
-		{
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			return Game.Tests.Shell.StartupTests.EnterI0Machine<GumballSlotMachine>(this.server, 11, out account);
-		}
-
-		static string[][] Shown(SlotMachine machine)
-		{
-			return machine.ReelPlayer.Reels.Reels.Select(r => r.Symbols.Select(s => s.SymbolName).ToArray()).ToArray();
-		}
-
-		static string[][] Cells(Reel[] reels)
-		{
-			return reels.Select(r => r.Symbols.Select(s => s.Symbol).ToArray()).ToArray();
 		}
 
 		[Fact]
 		public void I011OpensThenASpinStopsOnTheAnswerAndPaysIt()
 		{
 			Account account;
-			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			this.SeedFor("BLANK");
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 
 			SpinResponseEvent answer = null;
@@ -127,8 +90,8 @@ namespace Game.Tests.Genesis
 		public void ABallsFeaturePlaysOnTheReelsAndItsWinIsPaid(string ball)
 		{
 			Account account;
-			int seed = SeedFor(ball);
-			GumballSlotMachine machine = this.Open(seed, out account);
+			int seed = this.SeedFor(ball);
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			SpinResponseEvent answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
 			long before = MyInfo.Instance.Balance;
@@ -138,7 +101,7 @@ namespace Game.Tests.Genesis
 			Assert.Empty(this.exceptions);
 
 			string played = ball == "RANDOM_WILDS" ? "nested_bonuses[0].properties.substituted_reels" : ball == "RANDOM_SYMBOL_UPGRADE" ? "nested_bonuses[0].properties.replaced_reels" : "properties.reels";
-			Assert.Equal(FirstRun(seed).SelectToken(played).Select(r => r["symbols"].Select(c => (string)c["symbol"]).ToArray()).ToArray(), Shown(machine));
+			Assert.Equal(FirstRun(new System.Random(seed)).SelectToken(played).Select(r => r["symbols"].Select(c => (string)c["symbol"]).ToArray()).ToArray(), Shown(machine));
 			Assert.Equal(before - machine.TotalBetMoney + answer.response.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.response.CurrentBalance, account.Balance);
@@ -149,7 +112,8 @@ namespace Game.Tests.Genesis
 		public void TheDemoButtonsReelsArePlayedAndShown()
 		{
 			Account account;
-			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			this.SeedFor("BLANK");
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			SpinResponseEvent answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e;
 			long before = MyInfo.Instance.Balance;
@@ -169,7 +133,8 @@ namespace Game.Tests.Genesis
 		public void TheNextEntryRestoresTheLastSpinsBetAndGumballs()
 		{
 			Account account;
-			GumballSlotMachine machine = this.Open(SeedFor("BLANK"), out account);
+			this.SeedFor("BLANK");
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			UILabel gumballs = GameObject.Find("GumballMachine/GumballsLeft").GetComponent<UILabel>();
 			machine.OnClickBetMoneyPlus();
 			int bet = machine.BetMoneyPerLine;
@@ -177,7 +142,7 @@ namespace Game.Tests.Genesis
 			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eBet && gumballs.text == (GumballGame.Gumballs - 1).ToString(), 30));
 
 			Account again;
-			machine = Game.Tests.Shell.StartupTests.EnterI0Machine<GumballSlotMachine>(this.server, 11, out again);
+			machine = this.Open<GumballSlotMachine>(11, out again);
 			Assert.Same(account, again);
 			Assert.NotEqual(1, bet);
 			Assert.Equal(bet, machine.BetMoneyPerLine);
@@ -188,7 +153,8 @@ namespace Game.Tests.Genesis
 		public void FreeGamesPlayToTheEndAndPayTheirWins()
 		{
 			Account account;
-			GumballSlotMachine machine = this.Open(SeedFor("FREE_GAMES"), out account);
+			this.SeedFor("FREE_GAMES");
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			List<SpinResponseEvent> answers = new List<SpinResponseEvent>();
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e);
 			long before = MyInfo.Instance.Balance;

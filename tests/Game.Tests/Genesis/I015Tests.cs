@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
 using EVDALIX.UI;
@@ -11,53 +9,24 @@ using Genesis.M4.Web.Client;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
 {
 	/// <summary>
-	/// I015 (PBD) entered from the lobby against the stand-in game server: a paid spin, and the wild's bonus that a
-	/// WILD on the middle reel starts: it shoots the PICs on the reels, each showing its prize, or drops its bomb.
+	/// I015 (PBD) entered from the lobby against the stand-in game server: the wild's bonus that a WILD on the middle
+	/// reel starts: it shoots the PICs on the reels, each showing its prize, or drops its bomb.
 	/// </summary>
 	[Collection("Engine")]
-	public class I015Tests : IDisposable
+	public class I015Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
 		readonly PBDGame game = (PBDGame)M4Games.All["M4-0058"];
-
-		public I015Tests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		/// <summary>Frames on the simulated clock, with a little real time for the loopback answers.</summary>
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
 
 		/// <summary>Opens the machine with the service's draws seeded so that its first reels pass the test.</summary>
 		PBDSlotMachine OpenMachine(Func<Reel[], bool> firstReels, out Account account)
 		{
-			int seed = Enumerable.Range(1, 100000).First(s => firstReels(this.game.DrawReels(new System.Random(s))));
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			return Game.Tests.Shell.StartupTests.EnterI0Machine<PBDSlotMachine>(this.server, 15, out account);
+			this.Seed(draws => firstReels(this.game.DrawReels(draws)));
+			return this.Open<PBDSlotMachine>(15, out account);
 		}
 
 		bool Bonus(Reel[] reels)
@@ -68,30 +37,6 @@ namespace Game.Tests.Genesis
 		static int Pics(Reel[] reels)
 		{
 			return reels.Sum(r => r.Symbols.Count(s => s.Symbol.StartsWith("PIC")));
-		}
-
-		[Fact]
-		public void I015OpensThenASpinStopsOnTheAnswerAndPaysIt()
-		{
-			Account account;
-			PBDSlotMachine machine = this.OpenMachine(reels => !this.Bonus(reels) && this.game.LineWins(reels, 1, 25).Count > 0, out account);
-			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-			Assert.Equal(25, machine.BetLineCount);
-
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
-			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
-			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
-
-			for (int reel = 0; reel < 5; reel++)
-				for (int row = 0; row < 3; row++)
-					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.True(answer.SpinResult.TotalWin > 0);
-			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
 
 		[Fact]

@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
 using Genesis.M4.BusinessLogic;
@@ -13,7 +10,6 @@ using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
@@ -23,40 +19,8 @@ namespace Game.Tests.Genesis
 	/// end, and free spins whose cascades and coins play to the end.
 	/// </summary>
 	[Collection("Engine")]
-	public class I017Tests : IDisposable
+	public class I017Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
-
-		public I017Tests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		static SlotMachine.EState State(SlotMachine machine)
-		{
-			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
-		}
-
 		/// <summary>
 		/// Seeds the M4 service with the first seed whose first spin (at the opening bet, on the reels given if any) the
 		/// condition accepts.
@@ -65,10 +29,8 @@ namespace Game.Tests.Genesis
 		{
 			M4GameDefinition game = M4Games.All["FORTUNE_TURTLE_V1"];
 			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
-			Func<int, JObject> play = s => { game.Forced = forced; return game.Play(request, 25, new System.Random(s)); };
-			int seed = Enumerable.Range(1, 100000).First(s => condition(play(s)));
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			return play(seed);
+			Func<System.Random, JObject> play = draws => { game.Forced = forced; return game.Play(request, 25, draws); };
+			return play(new System.Random(this.Seed(draws => condition(play(draws)))));
 		}
 
 		[Fact]
@@ -79,7 +41,7 @@ namespace Game.Tests.Genesis
 				&& s.SelectTokens("bonus.bonus_data[0].properties.cascade_spin_summaries[*]").Count() == 3
 				&& s.SelectToken("bonus.bonus_data[0].properties.cascade_spin_summaries[1].symbol_replacements") != null);
 			Account account;
-			FTSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FTSlotMachine>(this.server, 17, out account);
+			FTSlotMachine machine = this.Open<FTSlotMachine>(17, out account);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 
 			SpinResponse answer = null;
@@ -109,7 +71,7 @@ namespace Game.Tests.Genesis
 		public void TheQaFreeSpinButtonPlaysTheFreeSpinsWithCascadesAndCoinsToTheEnd()
 		{
 			Account account;
-			FTSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<FTSlotMachine>(this.server, 17, out account);
+			FTSlotMachine machine = this.Open<FTSlotMachine>(17, out account);
 			// The QA tool's free-spin button forces three scatters; the draw gives free spins whose third coin adds two
 			// more, and some of which cascade.
 			GameObject button = GameObject.Find("MACHINE-I017/Demo/FreeSpins");

@@ -1,7 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I019;
@@ -11,84 +9,23 @@ using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
 {
 	/// <summary>
-	/// I019 (TOL) entered from the lobby against the stand-in game server: a plain spin, and a spin whose three scatters
-	/// play the pick bonus, stage by stage, to the end.
+	/// I019 (TOL) entered from the lobby against the stand-in game server: a spin whose three scatters play the pick
+	/// bonus, stage by stage, to the end.
 	/// </summary>
 	[Collection("Engine")]
-	public class I019Tests : IDisposable
+	public class I019Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
-
-		public I019Tests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		/// <summary>Seeds the M4 service with the first seed whose first spin (at the opening bet) the condition accepts.</summary>
-		JObject SeedFirstSpin(Func<JObject, bool> condition)
-		{
-			M4GameDefinition game = M4Games.All["TOL_M4_V2_RECORDER"];
-			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
-			int seed = Enumerable.Range(1, 100000).First(s => condition(game.Play(request, 25, new System.Random(s))));
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
-			return game.Play(request, 25, new System.Random(seed));
-		}
-
-		[Fact]
-		public void I019OpensThenASpinStopsOnTheAnswerAndPaysIt()
-		{
-			this.SeedFirstSpin(spin => spin["bonus"] == null && (long)spin["total_win"] > 0);
-			Account account;
-			TOLSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TOLSlotMachine>(this.server, 19, out account);
-			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-
-			SpinResponse answer = null;
-			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
-			long before = MyInfo.Instance.Balance;
-			machine.OnClickSpin();
-			Assert.Equal(before - machine.TotalBetMoney, MyInfo.Instance.Balance);
-			Assert.True(RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
-
-			for (int reel = 0; reel < 5; reel++)
-				for (int row = 0; row < 3; row++)
-					Assert.Equal(answer.SpinResult.Reels[reel].Symbols[row].Symbol, machine.ReelPlayer.Reels.Reels[reel].Symbols[row].SymbolName);
-			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
-			lock (this.server.Sync)
-				Assert.Equal(answer.CurrentBalance, account.Balance);
-		}
-
 		[Fact]
 		public void ThreeScattersPlayThePickStagesToTheEnd()
 		{
-			JObject spin = this.SeedFirstSpin(s => s["bonus"] != null);
+			JObject spin = this.SeedFirstSpin(M4Games.All["TOL_M4_V2_RECORDER"], 25, s => s["bonus"] != null);
 			Account account;
-			TOLSlotMachine machine = Game.Tests.Shell.StartupTests.EnterI0Machine<TOLSlotMachine>(this.server, 19, out account);
+			TOLSlotMachine machine = this.Open<TOLSlotMachine>(19, out account);
 
 			SpinResponse answer = null;
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;

@@ -29,8 +29,10 @@ namespace Game.Tests.Genesis
 		[InlineData(10, typeof(GOGSlotMachine))]
 		[InlineData(12, typeof(RDWSlotMachine))]
 		[InlineData(13, typeof(SPWSlotMachine))]
+		[InlineData(14, typeof(BSDSlotMachine))]
 		[InlineData(15, typeof(PBDSlotMachine))]
 		[InlineData(16, typeof(Bit8SlotMachine))]
+		[InlineData(19, typeof(EVDALIX.Games.I019.TOLSlotMachine))]
 		public void TheGameOpensThenASpinStopsOnTheAnswerAndPaysIt(int category, Type machineType)
 		{
 			// The room entry (token, M4 login, init) opens the game's machine on the lines its init sent.
@@ -40,9 +42,10 @@ namespace Game.Tests.Genesis
 			M4GameDefinition game = M4Games.All[(string)typeof(SlotMachine).GetProperty("GameInitName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine)];
 			Assert.Equal(game.Lines.NumberOfLines, machine.BetLineCount);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
-			// A first spin that wins, with nothing more to play: no bonus win, no pick, no bonus but the record some games
-			// keep of each spin (JQ's base spin, PBD's wild bomb).
-			this.SeedFirstSpin(game, machine.BetLineCount, spin => (long)spin["total_win"] > 0 && (long)spin["total_bonus_wins"] == 0 && spin.SelectToken("state.playable_features") == null
+			// A first spin that wins, with nothing more to play: no bonus win, pick or points (JQ's gems), and no bonus but
+			// the record some games keep of each spin (JQ's base spin, PBD's wild bomb).
+			this.SeedFirstSpin(game, machine.BetLineCount, spin => (long)spin["total_win"] > 0 && (long)spin["total_bonus_wins"] == 0
+				&& spin.SelectToken("state.playable_features") == null && spin.SelectToken("state.points_state.points_collected_this_round[0]") == null
 				&& spin.SelectTokens("bonus.bonus_data[*].bonus_type").All(t => (string)t == JQSlotMachine.BASE_SPIN || (string)t == "WildBomb"));
 
 			SpinResponse answer = null;

@@ -72,6 +72,18 @@ namespace Game.Tests.Genesis
 			return passed;
 		}
 
+		/// <summary>The symbols the reels show, reel by reel.</summary>
+		protected static string[][] Shown(SlotMachine machine)
+		{
+			return machine.ReelPlayer.Reels.Reels.Select(r => r.Symbols.Select(s => s.SymbolName).ToArray()).ToArray();
+		}
+
+		/// <summary>The symbols of an answer's reels, reel by reel.</summary>
+		protected static string[][] Cells(Reel[] reels)
+		{
+			return reels.Select(r => r.Symbols.Select(s => s.Symbol).ToArray()).ToArray();
+		}
+
 		protected static SlotMachine.EState State(SlotMachine machine)
 		{
 			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
