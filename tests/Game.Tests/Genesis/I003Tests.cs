@@ -40,20 +40,7 @@ namespace Game.Tests.Genesis
 			((OrionSlotMachineReelPlayer)machine.ReelPlayer).ReelsSlideComplete += (sender, e) => slid.Add(Shown(machine));
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, tapped = false, summary = false;
-			Assert.True(RunUntil(() =>
-			{
-				// The player starts the free spins once their notice is gone.
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 60));
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true));
 
 			// Each free spin that cuts a wild stack ends with its reels as it pays them: the Replace cells are WILDs.
 			OrionFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<OrionFreeSpinProperties>();

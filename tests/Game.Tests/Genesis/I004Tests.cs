@@ -37,16 +37,8 @@ namespace Game.Tests.Genesis
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, summary = false;
-			Assert.True(RunUntil(() =>
-			{
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 60));
+			Assert.True(PlayFreeSpinsToTheSummary(machine, false));
 
-			Assert.True(intro);
 			Assert.Equal(game.FreeSpinsAwarded, answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<SKFreeSpinProperties>().SpinSummaries.Length);
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)

@@ -50,18 +50,10 @@ namespace Game.Tests.Genesis
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
 			GameObject split = GameObject.Find("ReelPlayer").transform.Find("ReelAnimations").gameObject;
-			bool intro = false, splitShown = false, summary = false;
-			Assert.True(RunUntil(() =>
-			{
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				splitShown |= split.GetComponentsInChildren<GAF.Core.GAFMovieClip>().Length > 0;
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 60));
+			bool splitShown = false;
+			Assert.True(PlayFreeSpinsToTheSummary(machine, false, () => splitShown |= split.GetComponentsInChildren<GAF.Core.GAFMovieClip>().Length > 0));
 
-			Assert.True(intro);
 			Assert.True(splitShown);
 			FGFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<FGFreeSpinProperties>();
 			free.InitProperties();

@@ -29,12 +29,10 @@ namespace Game.Tests.Genesis
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
 			Animator frame = GameObject.Find("Background/ReelBG").GetComponent<Animator>();
 			System.Collections.Generic.List<string> states = new System.Collections.Generic.List<string>();
 			System.Collections.Generic.List<long> shown = new System.Collections.Generic.List<long>();
-			bool intro = false, tapped = false, summary = false;
-			Assert.True(RunUntil(() =>
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true, () =>
 			{
 				if (machine.IsFreeSpin && (shown.Count == 0 || shown[shown.Count - 1] != MyInfo.Instance.Balance))
 					shown.Add(MyInfo.Instance.Balance);
@@ -42,15 +40,7 @@ namespace Game.Tests.Genesis
 					.FirstOrDefault(n => frame.GetCurrentAnimatorStateInfo(0).IsName(n));
 				if (state != null && (states.Count == 0 || states[states.Count - 1] != state))
 					states.Add(state);
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 60));
+			}));
 
 			// The doors open for the bonus, each free spin turns the grid a quarter four times (back to upright), and the
 			// doors close after it.

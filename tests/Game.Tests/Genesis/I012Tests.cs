@@ -29,26 +29,15 @@ namespace Game.Tests.Genesis
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
 			Transform badges = null;
-			bool intro = false, tapped = false, summary = false;
 			System.Collections.Generic.HashSet<string> shown = new System.Collections.Generic.HashSet<string>();
-			Assert.True(RunUntil(() =>
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true, () =>
 			{
 				badges = badges ?? GameObject.Find("ReelPlayer/AnimationSet/ReelAnimation_MultiplierNumber").transform;
 				foreach (Transform badge in badges)
 					if (badge.gameObject.activeSelf)
 						shown.Add(badge.Find("spNum").GetComponent<SpriteRenderer>().sprite.name);
-				// Once the intro has closed, the player taps spin to start the free spins.
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 60));
+			}));
 
 			RDWFreeSpinProperties free = answer.SpinResult.Bonus.BonusData[0].Properties.PopulateArtifact<RDWFreeSpinProperties>();
 			Assert.Equal(game.FreeSpinsAwarded, free.SpinSummaries.Length);

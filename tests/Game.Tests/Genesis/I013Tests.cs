@@ -37,20 +37,7 @@ namespace Game.Tests.Genesis
 			((SPWSlotMachineReelPlayer)machine.ReelPlayer).OnReelSlideComplete += (sender, e) => slides++;
 			long before = MyInfo.Instance.Balance;
 			machine.OnClickSpin();
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, tapped = false, summary = false;
-			Assert.True(RunUntil(() =>
-			{
-				// Once the intro has closed, the player taps spin to start the free spins.
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-				return summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
-			}, 120));
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true, null, 120));
 
 			Assert.Equal(1 + (int)spin.SelectToken("bonus.bonus_data[0].properties.total_bonus_spins"), stops);
 			Assert.Equal(expanding, slides);

@@ -6,6 +6,7 @@ using Genesis.M4.BusinessLogic;
 using Newtonsoft.Json.Linq;
 using StandIn;
 using StandIn.M4;
+using UnityEngine;
 using Xunit;
 using StartupTests = Game.Tests.Shell.StartupTests;
 
@@ -70,6 +71,29 @@ namespace Game.Tests.Genesis
 				passed |= any != null && any(reels, multipliers);
 			}
 			return passed;
+		}
+
+		/// <summary>
+		/// Frames until the free spins' intro has shown and their summary has shown and closed; once the intro has closed,
+		/// the player taps spin to start them where they wait for it. `each` runs first on every frame.
+		/// </summary>
+		protected static bool PlayFreeSpinsToTheSummary(SlotMachine machine, bool tap, Action each = null, double seconds = 60)
+		{
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, tapped = !tap, summary = false;
+			return RunUntil(() =>
+			{
+				if (each != null)
+					each();
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				summary |= dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+				return intro && summary && !dialog.Find("FreeSpinWinNotify").gameObject.activeSelf;
+			}, seconds);
 		}
 
 		/// <summary>The symbols the reels show, reel by reel.</summary>
