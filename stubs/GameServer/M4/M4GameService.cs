@@ -222,6 +222,8 @@ namespace StandIn.M4
 			if (charge && totalBet > session.Account.Balance)
 				throw new M4Error(402, "Insufficient funds");
 			game.Forced = forced;
+			string last;
+			game.LastResult = this.lastSpins.TryGetValue(UserId(session.Account) + "/" + game.Id, out last) ? JObject.Parse(last) : null;
 			JObject result;
 			try
 			{
