@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using EVDALIX;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
@@ -12,7 +9,6 @@ using Genesis.M4.Web.Client;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
-using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
@@ -22,54 +18,11 @@ namespace Game.Tests.Genesis
 	/// spin_request_key, run_feature; its chickens cross on CROSSWALKs, and the one that crosses opens its bonus.
 	/// </summary>
 	[Collection("Engine")]
-	public class I018Tests : IDisposable
+	public class I018Tests : I0MachineTests
 	{
-		readonly GameServer server = new GameServer();
-
-		public I018Tests()
-		{
-			this.server.Start(0, 0);
-			Game.Tests.Shell.StartupTests.UseGame();
-			Game.Tests.Shell.StartupTests.ResetWorld();
-		}
-
-		public void Dispose()
-		{
-			Game.Tests.Shell.StartupTests.Leave(this.server);
-		}
-
-		static bool RunUntil(Func<bool> condition, double seconds = 20)
-		{
-			Stopwatch watch = Stopwatch.StartNew();
-			while (!condition())
-			{
-				if (watch.Elapsed.TotalSeconds > seconds)
-					return false;
-				EngineLoop.RunFrame();
-				Thread.Sleep(1);
-			}
-			return true;
-		}
-
-		/// <summary>A seed whose first draw shows a CROSSWALK in the chicken's row on every reel: it crosses at once.</summary>
-		static int SeedCrossing(int chicken)
-		{
-			CTCGame game = (CTCGame)M4Games.All["M4-0060"];
-			return Enumerable.Range(1, 1000000).First(s =>
-			{
-				Reel[] reels = game.DrawReels(new System.Random(s));
-				return Enumerable.Range(0, chicken + 1).All(c => reels.All(r => (r.Symbols[c].Symbol == game.Scatter) == (c == chicken)));
-			});
-		}
-
-		static SlotMachine.EState State(SlotMachine machine)
-		{
-			return (SlotMachine.EState)typeof(SlotMachine).GetProperty("M_State", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine);
-		}
-
 		CTCSlotMachine Open(out Account account)
 		{
-			return Game.Tests.Shell.StartupTests.EnterI0Machine<CTCSlotMachine>(this.server, 18, out account);
+			return this.Open<CTCSlotMachine>(18, out account);
 		}
 
 		[Fact]
@@ -93,13 +46,20 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
-			[Theory]
+
+		[Theory]
 		[InlineData(0)]
 		[InlineData(1)]
 		[InlineData(2)]
 		public void AChickenThatCrossesPlaysItsBonusToTheEndAndPaysIt(int chicken)
 		{
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(SeedCrossing(chicken));
+			// A first draw that shows a CROSSWALK in the chicken's row on every reel: it crosses at once.
+			CTCGame game = (CTCGame)M4Games.All["M4-0060"];
+			this.Seed(draws =>
+			{
+				Reel[] reels = game.DrawReels(draws);
+				return Enumerable.Range(0, chicken + 1).All(c => reels.All(r => (r.Symbols[c].Symbol == game.Scatter) == (c == chicken)));
+			});
 			Account account;
 			CTCSlotMachine machine = this.Open(out account);
 			SpinResponse answer = null;
@@ -122,16 +82,17 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
-			[Fact]
+
+		[Fact]
 		public void ALaterSessionFindsTheChickensAndTheBetOfTheLastSpin()
 		{
 			CTCGame game = (CTCGame)M4Games.All["M4-0060"];
 			// A first draw that moves the first chicken a step, and no other.
-			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(Enumerable.Range(1, 100000).First(s =>
+			this.Seed(draws =>
 			{
-				Reel[] reels = game.DrawReels(new System.Random(s));
+				Reel[] reels = game.DrawReels(draws);
 				return reels[0].Symbols[0].Symbol == game.Scatter && reels[1].Symbols[0].Symbol != game.Scatter && reels[0].Symbols[1].Symbol != game.Scatter && reels[0].Symbols[2].Symbol != game.Scatter;
-			}));
+			});
 			Account account;
 			CTCSlotMachine machine = this.Open(out account);
 			machine.OnClickBetMoneyPlus();

@@ -41,7 +41,7 @@ namespace Game.Tests.Genesis
 		/// <summary>The service draws from the first seed whose draws pass the check; gives that seed.</summary>
 		protected int Seed(Func<System.Random, bool> draws)
 		{
-			int seed = Enumerable.Range(1, 100000).First(s => draws(new System.Random(s)));
+			int seed = Enumerable.Range(1, 1000000).First(s => draws(new System.Random(s)));
 			((M4GameService)this.server.Routes.Find("/m4/").Target).Random = new System.Random(seed);
 			return seed;
 		}
