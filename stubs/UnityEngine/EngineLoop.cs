@@ -388,7 +388,8 @@ namespace UnityEngine.Hosting
 				if (!(c is MonoBehaviour b) || b.destroyed) continue;
 				MethodInfo m = FindMethod(b.GetType(), name, hasValue ? 1 : 0);
 				if (m == null) continue;
-				if (hasValue && m.GetParameters().Length == 1 && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value)) continue;
+				// A value the one-parameter form cannot take goes to the form without parameters, if there is one.
+				if (hasValue && m.GetParameters().Length == 1 && value != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(value) && (m = FindMethod(b.GetType(), name, 0)) == null) continue;
 				any = true;
 				object r = Invoke(b, m, value);
 				if (r is IEnumerator e && !b.destroyed && go.activeInHierarchy) StartCoroutine(b, e, name);

@@ -48,6 +48,8 @@ namespace EVDALIX.UI.Lobby
 		
 		protected override void Awake() 
 		{
+			base.Awake();
+
 			// Scene objects are looked up by name, so these names must exist in the scene or the
 			// lines below throw.
 			listRootPrefab = UnityEngine.GameObject.Find ("ListBannerContainer");
