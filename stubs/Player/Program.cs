@@ -1,7 +1,8 @@
 // The host's part of the engine: a console player that runs the game's scenes on the engine stand-in.
 // Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast] [--from-start]
 // --from-start plays Startup to the lobby (signed in, the game server's session open), then loads the scene.
-// Input: a line "<object path> [message]" on standard input sends that message (default OnClick, a tap) to that object on the next frame.
+// Input: a line "<object path> [message]" on standard input sends that message (default OnClick, a tap) to that object on the next frame
+// (see Deliver for the mouse gestures and IMGUI buttons).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -82,13 +83,29 @@ namespace Player
 			return failed ? 2 : EngineLoop.ExitCode;
 		}
 
-		/// <summary>The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at that path, unless it is a disabled button.</summary>
+		/// <summary>
+		/// The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at
+		/// that path, unless it is a disabled button; a tap also clicks its uGUI button and, on an object with a collider,
+		/// presses the mouse for a frame at its screen point through the main camera. "<object path> hold <seconds>" and
+		/// "<object path> drag <dx> <dy>" (pixels) press the mouse there that long, or drag it by that much, sending no
+		/// message. "GUI <text>" clicks the IMGUI button of that text.
+		/// </summary>
 		public static void Deliver(string line)
 		{
+			if (line.StartsWith("GUI ", StringComparison.Ordinal)) { HostInput.GuiButton(line.Substring(4)); return; }
 			string message = "OnClick";
+			float seconds = 0f, dx = 0f, dy = 0f;
+			string[] words = line.Split(' ');
+			int gesture = words.Length > 2 && words[^2] == "hold" && Number(words[^1], out seconds) ? 2
+				: words.Length > 3 && words[^3] == "drag" && Number(words[^2], out dx) && Number(words[^1], out dy) ? 3 : 0;
+			if (gesture > 0)
+			{
+				line = string.Join(" ", words, 0, words.Length - gesture);
+				message = null;
+			}
 			GameObject target = GameObject.Find(line);
 			int space = line.LastIndexOf(' ');
-			if (target == null && space > 0)
+			if (target == null && space > 0 && message != null)
 			{
 				target = GameObject.Find(line.Substring(0, space));
 				message = line.Substring(space + 1);
@@ -101,8 +118,14 @@ namespace Player
 			else if ((collider != null && !collider.enabled) || (image != null && !image.isEnabled) || (button != null && !button.isEnabled))
 				Console.WriteLine("[Player] '" + line + "' is disabled");
 			else
-				target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+			{
+				if (collider != null && (message == null || message == "OnClick") && Camera.main != null) HostInput.Press(Camera.main.WorldToScreenPoint(collider.bounds.center), seconds, new Vector3(dx, dy, 0f));
+				if (message != null) target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
+				if (message == "OnClick") HostInput.Click(target.GetComponent<UnityEngine.UI.Button>());
+			}
 		}
+
+		static bool Number(string s, out float value) { return float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value); }
 
 		// Answers a scene load: the scene's plain form from Resources/Scenes/<name>, else its start class on a new object.
 		static void StartScene(string scene)

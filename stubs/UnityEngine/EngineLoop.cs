@@ -36,7 +36,7 @@ namespace UnityEngine.Hosting
 		#endregion
 
 		#region Frame driver
-		/// <summary>Runs one frame: time, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame, destroys, scene load.</summary>
+		/// <summary>Runs one frame: time, Start, FixedUpdate, Update, Invoke, coroutines, LateUpdate, OnGUI, end of frame, destroys, scene load, the host's input for the next frame.</summary>
 		public static void RunFrame()
 		{
 			Time.frameCountValue++;
@@ -64,6 +64,7 @@ namespace UnityEngine.Hosting
 			ResumeCoroutines(c => c.Waiting is WaitForEndOfFrame);
 			RunDestroyQueue();
 			for (int n = pendingLoads.Count; n > 0; n--) DoSceneLoad();
+			HostInput.EndOfFrame();
 		}
 
 		public static void Run(int frames) { for (int i = 0; i < frames && !QuitRequested; i++) RunFrame(); }

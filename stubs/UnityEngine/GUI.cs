@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: immediate-mode GUI. Nothing is drawn and no button is ever clicked.
+// Stand-in for the Unity engine: immediate-mode GUI. Nothing is drawn; a button is clicked by its text (HostInput.GuiButton).
 namespace UnityEngine
 {
 	public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
@@ -58,10 +58,17 @@ namespace UnityEngine
 		public static bool enabled { get; set; } = true;
 		public static int depth { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
-		public static bool Button(Rect position, GUIContent content) { return false; }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return false; }
+		internal static string clicked;
+		internal static int clickFrame;
+		public static bool Button(Rect position, string text)
+		{
+			if (clickFrame != Time.frameCount || text != clicked) return false;
+			clicked = null;
+			return true;
+		}
+		public static bool Button(Rect position, string text, GUIStyle style) { return Button(position, text); }
+		public static bool Button(Rect position, GUIContent content) { return Button(position, content.text); }
+		public static bool Button(Rect position, GUIContent content, GUIStyle style) { return Button(position, content.text); }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Label(Rect position, GUIContent content) { }

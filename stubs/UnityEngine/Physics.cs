@@ -1,6 +1,8 @@
-// Stand-in for the Unity engine: colliders and rigid bodies keep their settings; there is no physics simulation,
-// so casts hit nothing.
+// Stand-in for the Unity engine: colliders and rigid bodies keep their settings; there is no physics simulation.
+// A 3D ray cast hits the axis-aligned bounds of the active, enabled colliders, nearest first.
 using System;
+using System.Collections.Generic;
+using UnityEngine.Hosting;
 
 namespace UnityEngine
 {
@@ -12,13 +14,31 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public Bounds bounds { get { return new Bounds(this.transform.position, this.transform.lossyScale); } }
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
+		public virtual Bounds bounds { get { return new Bounds(this.transform.position, this.transform.lossyScale); } }
+		// The ray against the bounds (slabs): where it enters them, within maxDistance.
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = default(RaycastHit);
+			Bounds b = this.bounds;
+			float near = 0f, far = maxDistance;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i], d = ray.direction[i];
+				if (d == 0f) { if (o < b.min[i] || o > b.max[i]) return false; continue; }
+				float t1 = (b.min[i] - o) / d, t2 = (b.max[i] - o) / d;
+				near = Mathf.Max(near, Mathf.Min(t1, t2));
+				far = Mathf.Min(far, Mathf.Max(t1, t2));
+				if (near > far) return false;
+			}
+			hitInfo = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = this };
+			return true;
+		}
 	}
 	public partial class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;
+		public override Bounds bounds { get { Vector3 s = Vector3.Scale(this.size, this.transform.lossyScale); return new Bounds(this.transform.TransformPoint(this.center), new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z))); } }
 	}
 	public partial class SphereCollider : Collider { public Vector3 center { get; set; } public float radius { get; set; } = 0.5f; }
 	public partial class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
@@ -99,12 +119,29 @@ namespace UnityEngine
 	public partial class Physics
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default(RaycastHit); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default(RaycastHit); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return false; }
-		public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
+			hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
+			return hits.Length > 0;
+		}
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) { return Raycast(new Ray(origin, direction), out RaycastHit hit, maxDistance); }
+		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			foreach (Object o in EngineLoop.FindObjects(typeof(Collider), false))
+			{
+				Collider c = (Collider)o;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out RaycastHit hit, maxDistance)) hits.Add(hit);
+			}
+			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+			return hits.ToArray();
+		}
 	}
 	public partial class Physics2D
 	{

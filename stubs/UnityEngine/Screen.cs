@@ -123,6 +123,27 @@ namespace UnityEngine.Hosting
 			if (down) { if (Input.held.Add(key)) Input.downFrame[key] = Time.frameCount + 1; }
 			else if (Input.held.Remove(key)) Input.upFrame[key] = Time.frameCount + 1;
 		}
+		/// <summary>
+		/// Presses the left mouse button at a screen point in the next frame, moves it by drag in the frame after (when
+		/// there is one), and releases it after the seconds held (at the soonest in the frame after the last).
+		/// </summary>
+		public static void Press(Vector3 at, float seconds, Vector3 drag)
+		{
+			int frames = Mathf.Max(drag == Vector3.zero ? 1 : 2, Mathf.CeilToInt(seconds / EngineLoop.FrameDelta));
+			Input.mousePosition = at;
+			Key(KeyCode.Mouse0, true);
+			if (drag != Vector3.zero) After(1, () => Input.mousePosition = at + drag);
+			After(frames, () => Key(KeyCode.Mouse0, false));
+		}
+		/// <summary>Clicks the IMGUI button of that text: GUI.Button with it returns true once, in the next frame's OnGUI.</summary>
+		public static void GuiButton(string text) { GUI.clicked = text; GUI.clickFrame = Time.frameCount + 1; }
+		static readonly List<KeyValuePair<int, Action>> due = new List<KeyValuePair<int, Action>>();
+		// Runs the action at the end of the n-th coming frame, so that the frame after it sees its change.
+		static void After(int n, Action action) { due.Add(new KeyValuePair<int, Action>(Time.frameCount + n, action)); }
+		internal static void EndOfFrame()
+		{
+			foreach (KeyValuePair<int, Action> d in due.FindAll(d => d.Key <= Time.frameCount)) { due.Remove(d); d.Value(); }
+		}
 		/// <summary>Sets the touches of the coming frames.</summary>
 		public static void Touches(params Touch[] touches) { Input.touchList.Clear(); Input.touchList.AddRange(touches); }
 		/// <summary>Clicks a uGUI button as the pointer would (only when it is interactable and active).</summary>

@@ -6,8 +6,8 @@ using UnityEngine.Hosting;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Start class for the scene "SdkSampleDriver": loads the SDK sample's Footer (the log) and Android scenes, then presses
-// the sample's buttons by name, as its UI would.
+// Start class for the scene "SdkSampleDriver": loads the SDK sample's Footer (the log) and Android scenes, then taps
+// the Android form's buttons (each sends its handler with the argument it holds).
 public class SdkSampleDriver : MonoBehaviour
 {
 	int frame;
@@ -19,10 +19,9 @@ public class SdkSampleDriver : MonoBehaviour
 			case 1: SceneManager.LoadScene("Footer", LoadSceneMode.Additive); break;
 			case 2: SceneManager.LoadScene("Android", LoadSceneMode.Additive); break;
 			case 4:
-				GameObject android = GameObject.Find("Android");
-				android.SendMessage("Init");
-				android.SendMessage("AutoLogin");
-				android.SendMessage("Purchase", "coin_pack_1");
+				PlayerHost.Deliver("Android/Canvas/Init");
+				PlayerHost.Deliver("Android/Canvas/AutoLogin");
+				PlayerHost.Deliver("Android/Canvas/Purchase");
 				break;
 			case 12: Application.Quit(); break;
 		}
@@ -40,7 +39,7 @@ public class SampleScriptTests
 	}
 
 	[Fact]
-	public void SampleButtonsCalledByNameUnderThePlayerLogTheirResults()
+	public void SampleButtonsTappedUnderThePlayerLogTheirResults()
 	{
 		UseRepoResources();
 		EngineLoop.Reset();
