@@ -369,7 +369,8 @@ namespace ELTATEC
 
         /// <summary>
         /// The link of this generation failed or the peer closed it. Unless the client was closing
-        /// it anyway, this gives Disconnected (peer closed) or ErrorRecv/ErrorSend.
+        /// it anyway, this gives ErrorRecv (also when the peer closed) or ErrorSend: a connected
+        /// link's loss goes to the close handler, never as the failed connect's Disconnect.
         /// </summary>
         void LinkLost(int linkGeneration, Exception exception, bool sending)
         {
@@ -379,9 +380,7 @@ namespace ELTATEC
 
             client.Logger.Info("Connection lost" + (exception == null ? "" : " : " + exception.Message));
             KLPEvent klpEvent = new KLPEvent();
-            if (exception == null)
-                klpEvent.SetDisconnectEvent();
-            else if (sending)
+            if (sending)
                 klpEvent.SetErrorSendEvent(ToSocketException(exception));
             else
                 klpEvent.SetErrorReceiveEvent(ToSocketException(exception));

@@ -100,6 +100,10 @@ public class RobynTest : ServerTest
 		if(m_nSpinsCompleted == NumberOfSpins)
 		{
 			m_bFinsihed = true;
+			// Its handlers go with it, so the next test on the shared client plays its own game.
+			m_oClient.login -= new EventHandler<System.EventArgs>(OnLogin);
+			m_oClient.init -= new EventHandler<InitEvent>(OnInit);
+			m_oClient.spinCompleted -= new EventHandler<SpinResponseEvent>(OnSpinCompleted);
 		}
 		
 		if(!m_bFinsihed)

@@ -78,6 +78,35 @@ namespace Game.Tests.Genesis
 			}
 		}
 
+		[Fact]
+		public void The_soak_testers_second_test_inits_and_measures_its_own_game()
+		{
+			StandIn.GameServer server = StartupTests.StartServer();
+			List<string> log = new List<string>();
+			List<string> inits = new List<string>();
+			Application.LogCallback listen = (text, stack, type) => { lock (log) log.Add(text); };
+			Application.logMessageReceivedThreaded += listen;
+			try
+			{
+				EVDALIX.Environment.Instance.TargetProperty.GenesisAPIURL = "http://" + StandIn.GameServer.Host + ":" + server.HttpPort;
+				StartupTests.EnterLobby(server);
+				EngineLoop.LoadScene("ServerTester");
+				EvsaVoClient client = null;
+				Assert.True(StartupTests.RunUntil(() => (client = GameObject.Find("ServerTester/Client")?.GetComponent<EvsaVoClient>()) != null));
+				client.init += (sender, e) => inits.Add(e.response.Game.GenesisId);
+				Assert.True(StartupTests.RunUntil(() => Logged(log, "Robyn: 100 spins"), 120));
+
+				Assert.Equal(new[] { "MIRROR_MAGIC_M4_V1", "SAVANAH_KING_96_M4" }, inits);
+				lock (log)
+					Assert.Equal(100, log.Count(l => l.StartsWith("Robyn: spin ")));
+			}
+			finally
+			{
+				Application.logMessageReceivedThreaded -= listen;
+				StartupTests.Leave(server);
+			}
+		}
+
 		static bool Logged(List<string> log, string start)
 		{
 			lock (log) return log.Any(l => l.StartsWith(start));

@@ -147,14 +147,16 @@ namespace Game.Tests.KLP
 			GameServer server = StartServer();
 			IKLPClient client = KLPClient.CreateClient();
 			clients.Add(client);
-			((KLPClient)client).SetOptions(new Dictionary<KLPLibraryOptionKeys, double> { { KLPLibraryOptionKeys.KeepAliveTimeOut, 1.0 } });
+			// A ping after 1 s of quiet, the link dropped after 3 s: a pong may come 2 s late on a busy machine.
+			((KLPClient)client).SetOptions(new Dictionary<KLPLibraryOptionKeys, double> { { KLPLibraryOptionKeys.KeepAliveTimeOut, 3.0 } });
 			Assert.True(client.Connect(GameServer.Host, server.KlpPort));
 			Assert.Equal(KLPEventType.Connected, NextEvent(client).EventType);
 			client.Send(Login("token-p", false));
 			Next<AnsLogin>(client);
 			Next<NtfLoginComplete>(client);
 
-			Thread.Sleep(3000);
+			// Three keep-alive times idle: the link stays up on at least one ping in each.
+			Thread.Sleep(9000);
 
 			Assert.Null(client.PopEvent());
 			lock (server.Sync)
@@ -230,7 +232,7 @@ namespace Game.Tests.KLP
 			Next<NtfLoginComplete>(second);
 
 			Assert.Equal(RemoveUserReason.KickByAdmin, Next<NtfLogout>(first).Reason);
-			Assert.Equal(KLPEventType.Disconnected, NextEvent(first).EventType);
+			Assert.Equal(KLPEventType.ErrorRecv, NextEvent(first).EventType);
 		}
 
 		[Fact]

@@ -123,8 +123,11 @@ namespace EVDALIX.ELTATEC
 						if (this.eventHandler != null)
 							this.eventHandler(notify.EventType, notify);
 
+						// The close handler watches the connection it was registered on: it goes with the
+						// client, so a later connect that fails is reported once, as its event.
 						if (disconnectHandler != null)
 							this.disconnectHandler.TargetObject.AddMessage(disconnectHandler.Clone() as KLPAnswerInfo);
+						this.UnregisterDisconnectHandler();
 					}
 					break;
 					

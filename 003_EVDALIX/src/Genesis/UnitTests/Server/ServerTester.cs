@@ -52,8 +52,6 @@ namespace Genesis.UnitTests.Server
 				M4Client.init += started;
 				M4Client.spinCompleted += measured;
 
-				// All tests share the same client, so handlers subscribed by earlier tests stay
-				// attached.
 				serverTest.run( M4Client );
 				while( !serverTest.IsFinished )
 				{

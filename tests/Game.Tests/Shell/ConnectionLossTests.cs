@@ -1,0 +1,90 @@
+using System.Linq;
+using EVDALIX;
+using EVDALIX.DataPool;
+using EVDALIX.Popup;
+using EVDALIX.UI.Lobby;
+using Lobby = EVDALIX.UI.Lobby.Lobby;
+using UnityEngine;
+using UnityEngine.Hosting;
+using Xunit;
+using A0 = EVDALIX.Games.A0;
+using A0State = EVDALIX.ELTATEC.SlotMachineA0.SlotMachineA0State;
+
+namespace Game.Tests.Shell
+{
+	/// <summary>
+	/// The game server lost with the lobby open: the lost-connection popup stays until it is answered,
+	/// and each answer does what SessionConnection says.
+	/// </summary>
+	[Collection("Engine")]
+	public class ConnectionLossTests
+	{
+		/// <summary>Stops the server under the lobby; returns once the lost-connection popup has stayed up for two seconds.</summary>
+		static void LoseTheServer(StandIn.GameServer server)
+		{
+			server.Stop();
+			string lost = LocalizationSystem.Instance.Localize("POPUP.MESSAGE.ConnectionLost2");
+			Assert.True(StartupTests.RunUntil(() => PopupMessage.IsVisible && PopupMessage.Instance.MessageText == lost));
+			StartupTests.RunUntil(() => false, 2);
+			Assert.True(PopupMessage.IsVisible && PopupMessage.Instance.MessageText == lost, "the popup did not stay");
+			Assert.Equal("Lobby", EngineLoop.ActiveScene);
+		}
+
+		[Fact]
+		public void A_lost_connection_answered_play_offline_spins_a_machine_in_local_mode()
+		{
+			StandIn.GameServer server = StartupTests.StartServer();
+			try
+			{
+				StartupTests.EnterLobby(server);
+				LoseTheServer(server);
+
+				GameObject.Find("POPUP.Message").SendMessage("OnClickOK");
+
+				SlotListViewItem item = null;
+				Assert.True(StartupTests.RunUntil(() => Lobby.IsActive && (item = Object.FindObjectsOfType<SlotListViewItem>().FirstOrDefault(i => i.Data != null && i.Data.Serial == "A002")) != null));
+				Assert.Equal(Session.State.LocalMode, Session.Instance.CurrentState);
+				Assert.Equal(100000, Singleton<MyInfo>.Instance.Balance);
+				item.OnClick();
+				A0.SlotMachine machine = null;
+				Assert.True(StartupTests.RunUntil(() => (machine = EVDALIX.Games.GameMain.Instance as A0.SlotMachine) != null && machine.State == A0State.SMA0S_Reset));
+				Assert.Equal(100000, A0.SlotGRC.Instance.PlayerMoney);
+
+				machine.gameObject.SendMessage("OnClickSpin");
+				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Spin));
+				long money = A0.SlotGRC.Instance.PlayerMoney;
+				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Reset, 60));
+				Assert.Equal(money, Singleton<MyInfo>.Instance.Balance);
+				Assert.Equal(money.ToString(), EVDALIX.PlayerPrefs.GetString("local_balance"));
+			}
+			finally
+			{
+				StartupTests.Leave(server);
+			}
+		}
+
+		[Fact]
+		public void A_lost_connection_answered_reconnect_is_logged_in_again_once_the_server_is_back()
+		{
+			StandIn.GameServer server = StartupTests.StartServer();
+			StandIn.GameServer back = new StandIn.GameServer();
+			try
+			{
+				StartupTests.EnterLobby(server);
+				LoseTheServer(server);
+				back.Start(server.KlpPort, server.HttpPort);
+
+				GameObject.Find("POPUP.Message").SendMessage("OnClickRetry");
+
+				Assert.True(StartupTests.RunUntil(() => StartupTests.InLobby() && !PopupMessage.IsVisible));
+				lock (back.Sync)
+					Assert.NotNull(back.AccountFor(Singleton<MyInfo>.Instance.AccessToken).Session);
+			}
+			finally
+			{
+				StartupTests.Leave(back);
+				server.Stop();
+			}
+		}
+	}
+}
