@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.WWW (the legacy download object, here over HttpClient; the engine
-// loop waits on it through isDone) and UnityEngine.Advertisements.Advertisement (Unity Ads: plain, never ready).
+// loop waits on it through isDone) and UnityEngine.Advertisements.Advertisement (Unity Ads as a build with the Ads
+// service on: the engine initializes it on startup, and an ad always fills a placement).
 using System;
 using System.Net.Http;
 using System.Threading;
@@ -151,8 +152,10 @@ namespace UnityEngine.Advertisements
 {
 	public static partial class Advertisement
 	{
-		public static bool isInitialized { get { return false; } }
-		public static bool IsReady() { return false; }
-		public static bool IsReady(string placementId) { return false; }
+		/// <summary>Initialized by the engine on startup: true once the player has run its first frame.</summary>
+		public static bool isInitialized { get { return Time.frameCount > 0; } }
+		/// <summary>The default placement; once initialized a video is always cached for it.</summary>
+		public static bool IsReady() { return isInitialized; }
+		public static bool IsReady(string placementId) { return isInitialized && !string.IsNullOrEmpty(placementId); }
 	}
 }

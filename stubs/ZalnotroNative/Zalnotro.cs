@@ -2,8 +2,12 @@
 // the SDK core (initialize, user id, unit status), the offer wall and rewarded videos, and their model objects. There is
 // always an ad to fill a request once the SDK is initialized; results go to the listener proxy the C# side handed over,
 // by method name, on the main thread at the next frame(s). Error codes are the numbers of Zalnotro.Model.ZalnotroError.ErrorCode.
+// A rewarded video watched to its end is reported, as the ad network reports it, to the reward callback of the media
+// (the URL a real network keeps for the media from its dashboard; here $ZALNOTRO_CALLBACK_URL).
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
 using AndroidNative;
 using UnityEngine;
 
@@ -14,8 +18,12 @@ namespace ZalnotroNative
 	{
 		internal const int INITIALIZE_ERROR = 2, INVALID_REQUEST = 4;
 		static readonly object gate = new object();
+		static readonly HttpClient http = new HttpClient();
 		static string mediaId;
 		static string userId;
+
+		/// <summary>The network's record of the media's reward callback; none: views are not reported.</summary>
+		public static string CallbackUrl = System.Environment.GetEnvironmentVariable("ZALNOTRO_CALLBACK_URL");
 
 		internal static bool Initialized { get { lock (gate) return mediaId != null; } }
 
@@ -31,6 +39,25 @@ namespace ZalnotroNative
 			if (string.IsNullOrEmpty(userId)) return false;
 			lock (gate) Zalnotro.userId = userId;
 			return true;
+		}
+
+		/// <summary>
+		/// The network's report of a rewarded view to the media's server: a GET of the callback with media_id, user_id,
+		/// unit_id, reward_type and reward_amount, sent in the background; its answer is logged.
+		/// </summary>
+		internal static void ReportView(string unitId, string rewardType, int rewardAmount)
+		{
+			string url, media, user;
+			lock (gate) { url = CallbackUrl; media = mediaId; user = userId; }
+			if (string.IsNullOrEmpty(url))
+			{
+				Debug.Log("[Zalnotro native] no reward callback for media " + media);
+				return;
+			}
+			url += (url.Contains("?") ? "&" : "?") + "media_id=" + Uri.EscapeDataString(media ?? string.Empty) + "&user_id=" + Uri.EscapeDataString(user ?? string.Empty)
+				+ "&unit_id=" + Uri.EscapeDataString(unitId) + "&reward_type=" + Uri.EscapeDataString(rewardType) + "&reward_amount=" + rewardAmount;
+			http.GetAsync(url).ContinueWith(t => Debug.Log("[Zalnotro native] reward callback of user " + user + ": "
+				+ (t.IsFaulted ? t.Exception.GetBaseException().Message : (int)t.Result.StatusCode + " " + t.Result.Content.ReadAsStringAsync().Result)));
 		}
 
 		public static void getUnitStatus(string unitId, AndroidJavaProxy callback)
@@ -133,6 +160,7 @@ namespace ZalnotroNative
 			Listener.Later(listener, "onOpened", unitId);
 			Listener.Later(2, () =>
 			{
+				Zalnotro.ReportView(unitId, "reward", 1);
 				listener.Invoke("onRewarded", new object[] { unitId, "reward", 1 });
 				lock (gate) showing = false;
 				Debug.Log("[Zalnotro native] rewarded video " + unitId + " closed");

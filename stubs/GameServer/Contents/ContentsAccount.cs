@@ -65,6 +65,8 @@ namespace StandIn
 		public readonly List<KeyValuePair<long, long>> DailyBoxes = new List<KeyValuePair<long, long>>();
 		public int FreeChipsLeft = 3;
 		public int VideoViewsToday;
+		/// <summary>The day (UTC) VideoViewsToday counts.</summary>
+		public DateTime VideoViewsDay;
 
 		public int QuestStep;
 		public bool QuestFinished;

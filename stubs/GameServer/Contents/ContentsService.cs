@@ -68,7 +68,7 @@ namespace StandIn
 				{ "/quest/apply", this.QuestApply },
 				{ "/deposit", Deposit },
 				{ "/withdraw", Withdraw },
-				{ "/user_video_reward", (a, q) => new Obj { { "video_reward_info", VideoRewardInfo(a) } } },
+				{ "/user_video_reward", (a, q) => new Obj { { "video_reward_info", VideoRewards.Info(a, this.Now) } } },
 			};
 		}
 
@@ -452,13 +452,6 @@ namespace StandIn
 			return new Obj { { "safe_info", new Obj { { "state", state }, { "amount", amount } } }, { "user_asset_info", AssetInfo(a) } };
 		}
 
-		private static Obj VideoRewardInfo(ContentsAccount a)
-		{
-			List<object> rewards = new List<object>();
-			for (int view = 1; view <= 3; view++)
-				rewards.Add(new Obj { { "view", (long)view }, { "reward", 1000L * view } });
-			return new Obj { { "today_view_count", (long)a.VideoViewsToday }, { "video_reward", rewards } };
-		}
 		#endregion
 
 		#region helpers
