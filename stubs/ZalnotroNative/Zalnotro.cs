@@ -27,10 +27,11 @@ namespace ZalnotroNative
 
 		internal static bool Initialized { get { lock (gate) return mediaId != null; } }
 
-		/// <summary>A media needs its id and secret; an empty one leaves the SDK uninitialized.</summary>
+		/// <summary>A media needs its id and secret; an empty one leaves the SDK uninitialized. The SDK starts with no video loaded.</summary>
 		public static void initialize(Activity activity, string mediaId, string mediaSecret, string callbackTag)
 		{
 			lock (gate) Zalnotro.mediaId = string.IsNullOrEmpty(mediaId) || string.IsNullOrEmpty(mediaSecret) ? null : mediaId;
+			RewardedVideoAd.Clear();
 			Debug.Log("[Zalnotro native] initialize media " + mediaId + (Initialized ? string.Empty : ": no media id or secret"));
 		}
 
@@ -133,6 +134,11 @@ namespace ZalnotroNative
 			lock (gate)
 				if (!loaded.Contains(unitId)) loaded.Add(unitId);
 			Listener.Later(listener, "onLoaded", unitId);
+		}
+
+		internal static void Clear()
+		{
+			lock (gate) loaded.Clear();
 		}
 
 		public static bool isLoaded(string unitId)

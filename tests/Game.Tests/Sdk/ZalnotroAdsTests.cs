@@ -12,7 +12,7 @@ public class ZalnotroAdsTests
 	[Fact]
 	public void RewardedVideoLoadThenShowGivesRewardedThenClosed()
 	{
-		EngineLoop.Reset();
+		Game.Tests.Shell.StartupTests.ResetWorld();
 		Zalnotro.Sdk.Initialize("media", "secret", string.Empty);
 		Zalnotro.Sdk.SetUserId("1000000001");
 		List<string> events = new List<string>();

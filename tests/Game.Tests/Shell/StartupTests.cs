@@ -78,12 +78,14 @@ namespace Game.Tests.Shell
 		}
 
 		// A new engine world. The game never destroys its systems, but the reset does: the connector
-		// (a plain object) drops their event handlers, and SessionConnection, whose OnDestroy keeps its
-		// instance, is forgotten so that the next start-up makes a new one.
+		// and the ads SDK's rewarded video (plain objects) drop their event handlers, and SessionConnection,
+		// whose OnDestroy keeps its instance, is forgotten so that the next start-up makes a new one.
 		internal static void ResetWorld()
 		{
 			EngineLoop.Reset();
 			Singleton<EVDALIX.ELTATEC.KLPConnector>.Instance.SetKLPEventHandler(null);
+			foreach (System.Reflection.FieldInfo handler in typeof(Zalnotro.Ads.RewardedVideoAd).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+				handler.SetValue(Zalnotro.Ads.RewardedVideoAd.Instance, null);
 			typeof(SingletonNetwork<SessionConnection>).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
 		}
 
