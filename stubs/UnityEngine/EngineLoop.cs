@@ -104,6 +104,7 @@ namespace UnityEngine.Hosting
 			pendingLoads.Clear(); QuitRequested = false; ExitCode = 0; ActiveScene = "";
 			Time.frameCountValue = 0; Time.timeValue = Time.unscaledTimeValue = Time.fixedTimeValue = Time.deltaValue = Time.unscaledDeltaValue = 0f;
 			Time.timeScale = 1f; levelLoadTime = 0f;
+			HostInput.Reset();
 		}
 		#endregion
 

@@ -140,6 +140,8 @@ namespace UnityEngine.Hosting
 		static readonly List<KeyValuePair<int, Action>> due = new List<KeyValuePair<int, Action>>();
 		// Runs the action at the end of the n-th coming frame, so that the frame after it sees its change.
 		static void After(int n, Action action) { due.Add(new KeyValuePair<int, Action>(Time.frameCount + n, action)); }
+		// A new world starts with no key, touch, pending press or IMGUI click of the last one.
+		internal static void Reset() { Input.held.Clear(); Input.downFrame.Clear(); Input.upFrame.Clear(); Input.touchList.Clear(); due.Clear(); GUI.clicked = null; }
 		internal static void EndOfFrame()
 		{
 			foreach (KeyValuePair<int, Action> d in due.FindAll(d => d.Key <= Time.frameCount)) { due.Remove(d); d.Value(); }
