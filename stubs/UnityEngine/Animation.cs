@@ -94,7 +94,15 @@ namespace UnityEngine
 			if (this.playAutomatically && this.defaultClip != null) this.Play();
 		}
 
-		AnimationState State(string name) { return this.states.Find(s => s.name == name); }
+		// The inspector's clips are there before Awake too (a parent's OnEnable may play one first).
+		AnimationState State(string name)
+		{
+			AnimationState state = this.states.Find(s => s.name == name);
+			AnimationClip listed = state != null || this.m_Animations == null ? null : Array.Find(this.m_Animations, c => c != null && c.name == name);
+			if (listed == null) return state;
+			this.AddClip(listed, name);
+			return this.states.Find(s => s.name == name);
+		}
 
 		public AnimationState this[string name] { get { return this.State(name); } }
 		public bool isPlaying { get { this.Advance(); return this.states.Exists(s => s.Running); } }

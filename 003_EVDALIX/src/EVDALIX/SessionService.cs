@@ -663,6 +663,14 @@ namespace EVDALIX
 
 			// parse
 			MyInfo myInfo = Singleton<MyInfo>.Instance;
+			myInfo.Safe = new MyInfo.SafeInfo()
+			{
+				Balance			= info.ContainsKey("safe_balance")		? (long)info["safe_balance"] : 0L,
+				BalanceLimit	= info.ContainsKey("safe_maxbalance")	? (long)info["safe_maxbalance"] : 0L,
+				Class			= info.ContainsKey("safe_class")		? (int)(long)info["safe_class"] : 0,
+				ExpireDate		= info.ContainsKey("safe_enddate")		? CommonTools.UTCToLocalTime((string)info["safe_enddate"]) : DateTime.MinValue
+			};
+
 			myInfo.Asset = new MyInfo.AssetInfo()
 			{
 				Balance			= (long)info["balance"],

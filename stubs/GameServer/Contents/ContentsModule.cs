@@ -1,5 +1,5 @@
 // Stand-in for the contents server and the remote config service: registers the contents commands
-// with the KLP web-gateway relay and serves the config over HTTP (GET /config).
+// with the KLP web-gateway relay and serves the config (GET /config) and the events' pages over HTTP.
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Json = MiniJSON.Json;
@@ -31,6 +31,32 @@ namespace StandIn
 			server.Routes.Register(RemoteConfig.ConfigPath, delegate (System.Net.HttpListenerContext context)
 			{
 				HttpRoutes.Reply(context, 200, "application/json", RemoteConfig.Build(GameServer.Host, server.KlpPort, WebBase(server), server.ContentsBasePath));
+			});
+
+			// An event's page (its launch_url with the member's gsn, usn and hash): the member is the online one the
+			// hash was made for (its gsn here is the sign-in platform's); the promotion's page pays out.
+			server.Routes.Register(RemoteConfig.EventsPath, delegate (System.Net.HttpListenerContext context)
+			{
+				long serial;
+				string page = null;
+				long.TryParse(context.Request.Url.AbsolutePath.Substring(RemoteConfig.EventsPath.Length), out serial);
+				lock (server.Sync)
+				{
+					foreach (Account account in server.OnlineAccounts)
+					{
+						long before = account.Balance;
+						page = service.EventPage(account.Contents, serial, context.Request.QueryString["hash"]);
+						if (page == null)
+							continue;
+						if (account.Balance != before)
+							server.NotifyContents(account, ContentsService.ChangeMoneyNotify(account.Contents));
+						break;
+					}
+				}
+				if (page == null)
+					HttpRoutes.Reply(context, 403, "text/plain", "not this member's event page");
+				else
+					HttpRoutes.Reply(context, 200, "text/html", page);
 			});
 
 			// The asset-file server: a scene bundle ("<scene>.<version>.unity.android") is a plain file

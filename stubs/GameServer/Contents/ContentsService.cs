@@ -25,6 +25,12 @@ namespace StandIn
 		private const int DailyBoxCount = 9;
 		private const long FreeChipsReward = 50000;
 		private const long FreeChipsMinBalance = 100000;
+		/// <summary>Returns from a machine a promotion asks for, and what its completion pays.</summary>
+		private const int PromotionReturns = 5;
+		private const long PromotionRewardMoney = 10000;
+		/// <summary>The event whose page pays the completed promotions (PopupPromotion opens it by its title).</summary>
+		public const long PromotionEventSerial = 2;
+		public const string PromotionEventTitle = "Everyday promotion";
 
 		private readonly Dictionary<string, Func<ContentsAccount, Obj, Obj>> commands;
 		private readonly Random random;
@@ -45,7 +51,7 @@ namespace StandIn
 				{ "/lobby", this.Lobby },
 				{ "/channel", (a, q) => new Obj { { "channel_info", this.ChannelInfo() } } },
 				{ "/event", (a, q) => new Obj { { "event_info", this.EventInfo() } } },
-				{ "/featured_game", (a, q) => new Obj { { "featured_game_info", new Obj { { "games", new List<object>() } } } } },
+				{ "/featured_game", (a, q) => new Obj { { "featured_game_info", this.FeaturedGameInfo() } } },
 				{ "/daily_bonus", (a, q) => new Obj { { "daily_bonus_info", this.DailyBonusInfo(a) } } },
 				{ "/claim_daily_bonus", this.ClaimDailyBonus },
 				{ "/freechips", (a, q) => new Obj { { "freechips_info", FreeChipsInfo(a) } } },
@@ -66,8 +72,8 @@ namespace StandIn
 				{ "/genesis_ott", (a, q) => new Obj { { "token", Hash("ott:" + a.Gsn + ":" + Text(q, "roomId") + ":" + this.Now.Ticks) } } },
 				{ "/quest/info", this.QuestInfo },
 				{ "/quest/apply", this.QuestApply },
-				{ "/deposit", Deposit },
-				{ "/withdraw", Withdraw },
+				{ "/deposit", this.Deposit },
+				{ "/withdraw", this.Withdraw },
 				{ "/user_video_reward", (a, q) => new Obj { { "video_reward_info", VideoRewardInfo(a) } } },
 			};
 		}
@@ -145,6 +151,7 @@ namespace StandIn
 				{ "balance", a.Balance }, { "maxbalance", a.MaxBalance },
 				{ "level", (long)a.Level }, { "maxlevel", (long)a.MaxLevel },
 				{ "exp", a.Exp }, { "minexp", a.MinExp }, { "maxexp", a.MaxExp },
+				{ "safe_balance", a.SafeBalance }, { "safe_maxbalance", a.SafeLimit }, { "safe_class", (long)a.SafeClass }, { "safe_enddate", Date(a.SafeExpireDate) },
 			};
 		}
 
@@ -171,20 +178,58 @@ namespace StandIn
 		private Obj EventInfo()
 		{
 			DateTime now = this.Now;
-			return new Obj
+			List<object> events = new List<object>();
+			string[] titles = { "Weekly event", PromotionEventTitle };
+			for (int i = 0; i < titles.Length; i++)
 			{
-				{ "events", new List<object>
-					{
-						new Obj
-						{
-							{ "index", 1L }, { "serial", 1L }, { "state", 0L }, { "type", "E" }, { "title", "Weekly event" },
-							{ "image_url", this.WebBase + "/images/event-1.png" }, { "launch_url", this.WebBase + "/event/1" },
-							{ "lobby_image_url", this.WebBase + "/images/event-1-lobby.png" },
-							{ "start_date", Date(now.Date.AddDays(-1)) }, { "end_date", Date(now.Date.AddDays(6)) },
-						},
-					}
-				},
-			};
+				long serial = i + 1;
+				events.Add(new Obj
+				{
+					{ "index", serial }, { "serial", serial }, { "state", 0L }, { "type", "E" }, { "title", titles[i] },
+					{ "image_url", this.WebBase + "/images/event-" + serial + ".png" }, { "launch_url", this.WebBase + RemoteConfig.EventsPath + serial },
+					{ "lobby_image_url", this.WebBase + "/images/event-" + serial + "-lobby.png" },
+					{ "start_date", Date(now.Date.AddDays(-1)) }, { "end_date", Date(now.Date.AddDays(6)) },
+				});
+			}
+			return new Obj { { "events", events } };
+		}
+
+		/// <summary>
+		/// The page of an event (its launch_url), opened with the hash /gen_hash gave the member for it;
+		/// null when the hash is not that one. The promotion's event pays the completed promotions' rewards.
+		/// </summary>
+		public string EventPage(ContentsAccount a, long serial, string hash)
+		{
+			if (hash != Hash(a.Gsn + ":EVT_DNK_" + serial))
+				return null;
+			string text = "Weekly event";
+			if (serial == PromotionEventSerial)
+			{
+				text = PromotionEventTitle + ": paid " + a.PromotionReward;
+				Earn(a, a.PromotionReward);
+				a.PromotionReward = 0;
+			}
+			return "<html><body><p>" + text + "</p></body></html>";
+		}
+
+		/// <summary>The operator's other games, each launched by its page with its install code.</summary>
+		private Obj FeaturedGameInfo()
+		{
+			List<object> games = new List<object>();
+			string[] ids = { "casino.poker", "casino.bingo" };
+			for (int i = 0; i < ids.Length; i++)
+			{
+				long serial = i + 1;
+				games.Add(new Obj
+				{
+					{ "index", serial }, { "serial", serial }, { "state", 0L }, { "id", ids[i] },
+					{ "image_url", this.WebBase + "/images/featured-" + serial + ".png" }, { "large_image_url", this.WebBase + "/images/featured-" + serial + "-large.png" },
+					{ "launch_url", this.WebBase + "/featured/" + ids[i] }, { "install_url", this.WebBase + "/featured/" + ids[i] + "/install" },
+					{ "install_code", "featured_" + serial }, { "tracking_category", "FEATURED_" + serial },
+					{ "ending_install_code", "featured_ending_" + serial }, { "ending_tracking_category", "FEATURED_ENDING_" + serial },
+				});
+			}
+			return new Obj { { "games", games } };
 		}
 
 		private Obj BannerInfo()
@@ -369,68 +414,93 @@ namespace StandIn
 			return new Obj { { "delete_letter_info", new Obj { { "letters", deleted } } } };
 		}
 
-		/// <summary>Counts the member's returns from a machine; the promotion completes at every fifth.</summary>
+		/// <summary>
+		/// Counts the member's returns from a machine; the promotion completes at every fifth, and its reward waits
+		/// for the promotion's event page.
+		/// </summary>
 		private static Obj Promotion(ContentsAccount a, Obj q)
 		{
 			string serial = Text(q, "serial");
 			int count;
 			a.PromotionCounts.TryGetValue(serial, out count);
 			a.PromotionCounts[serial] = ++count;
+			if (count % PromotionReturns == 0)
+				a.PromotionReward += PromotionRewardMoney;
 			return new Obj
 			{
 				{ "serial", serial },
-				{ "promotion_info", new List<object> { new Obj { { "state", 0L }, { "type", "play" }, { "current", (long)(count % 5 == 0 ? 5 : count % 5) }, { "max", 5L } } } },
+				{ "promotion_info", new List<object> { new Obj { { "state", 0L }, { "type", "play" }, { "current", (long)(count % PromotionReturns == 0 ? PromotionReturns : count % PromotionReturns) }, { "max", (long)PromotionReturns } } } },
 			};
 		}
 
+		private static long QuestReward(int step)
+		{
+			return 10000L * (step + 1);
+		}
+
+		/// <summary>The last step's reward adds the quest's bonus.</summary>
+		private static long QuestBonus(int step)
+		{
+			return step == ContentsAccount.QuestSlots.Length - 1 ? 50000L : 0L;
+		}
+
 		/// <summary>
-		/// Three steps; a step is achieved below QuestStep, and stays the current one until its reward is paid.
+		/// A step asks for paid spins of its machine (counted by the rooms); it is achieved once they are counted,
+		/// and stays the current one until its reward is paid.
 		/// </summary>
 		private Obj QuestInfo(ContentsAccount a, Obj q)
 		{
 			DateTime now = this.Now;
 			List<object> steps = new List<object>();
-			for (int i = 0; i < 3; i++)
+			long total = 0;
+			for (int i = 0; i < ContentsAccount.QuestSlots.Length; i++)
 			{
+				int condition = ContentsAccount.QuestCondition(i);
+				total += QuestReward(i) + QuestBonus(i);
 				steps.Add(new Obj
 				{
-					{ "step_index", (long)i }, { "slot_type", "ALL" }, { "reward_val", 10000L * (i + 1) }, { "bonus_reward_val", i == 2 ? 50000L : 0L },
-					{ "rewarded", a.QuestRewarded.Contains(i) }, { "achieved", i < a.QuestStep || a.QuestFinished },
-					{ "missions", new List<object> { new Obj { { "type", 1L }, { "ref_val", 0L }, { "condition_val", 10L * (i + 1) } } } },
+					{ "step_index", (long)i }, { "slot_type", ContentsAccount.QuestSlots[i] }, { "reward_val", QuestReward(i) }, { "bonus_reward_val", QuestBonus(i) },
+					{ "rewarded", i < a.QuestStep }, { "achieved", a.QuestAchieved(i) },
+					{ "missions", new List<object> { new Obj { { "type", (long)EVDALIX.ELTATEC.Game.QuestMission.QuestMission_Spin }, { "ref_val", (long)(i < a.QuestStep ? condition : i == a.QuestStep ? a.QuestSpins : 0) }, { "condition_val", (long)condition } } } },
 				});
 			}
 			return new Obj
 			{
-				{ "quest_srl", 1L }, { "name", "Spin quest" }, { "total_reward_val", 110000L }, { "current_step", (long)Enumerable.Range(0, 3).Where(i => !a.QuestRewarded.Contains(i)).DefaultIfEmpty(2).First() },
+				{ "quest_srl", 1L }, { "name", "Spin quest" }, { "total_reward_val", total }, { "current_step", (long)Math.Min(a.QuestStep, ContentsAccount.QuestSlots.Length - 1) },
 				{ "status", a.QuestFinished ? 1L : 0L }, { "start_date", Date(now.Date) }, { "end_date", Date(now.Date.AddDays(7)) }, { "steps", steps },
 			};
 		}
 
-		/// <summary>Pays an achieved, unpaid step and moves to the next; the last step finishes the quest.</summary>
+		/// <summary>Pays the step in play once achieved and moves to the next; the last step finishes the quest.</summary>
 		private Obj QuestApply(ContentsAccount a, Obj q)
 		{
 			int step = (int)Number(q, "step");
 			long reward = 0, bonus = 0;
-			bool achieved = step < a.QuestStep || a.QuestFinished;
-			if (achieved && !a.QuestRewarded.Contains(step))
+			if (step == a.QuestStep && a.QuestAchieved(step))
 			{
-				a.QuestRewarded.Add(step);
-				reward = 10000L * (step + 1);
-				bonus = step == 2 ? 50000L : 0L;
+				reward = QuestReward(step);
+				bonus = QuestBonus(step);
+				a.QuestStep++;
+				a.QuestSpins = 0;
 				Earn(a, reward + bonus);
 			}
 			return new Obj
 			{
-				{ "current_step", (long)step }, { "next_step", (long)Math.Min(step + 1, 2) }, { "reward_val", reward },
-				{ "bonus_reward_val", bonus }, { "complete_quest", a.QuestFinished && a.QuestRewarded.Count == 3 }, { "user_asset_info", AssetInfo(a) },
+				{ "current_step", (long)step }, { "next_step", (long)Math.Min(a.QuestStep, ContentsAccount.QuestSlots.Length - 1) }, { "reward_val", reward },
+				{ "bonus_reward_val", bonus }, { "complete_quest", a.QuestFinished }, { "user_asset_info", AssetInfo(a) },
 			};
 		}
 
+		private bool HasSafe(ContentsAccount a)
+		{
+			return a.SafeClass > 0 && a.SafeExpireDate > this.Now;
+		}
+
 		/// <summary>States: 0 done, 1 no safe, 2 not enough money, 3 safe full.</summary>
-		private static Obj Deposit(ContentsAccount a, Obj q)
+		private Obj Deposit(ContentsAccount a, Obj q)
 		{
 			long amount = Number(q, "amount");
-			long state = a.SafeClass <= 0 ? 1 : (amount <= 0 || amount > a.Balance ? 2 : (a.SafeBalance + amount > a.SafeLimit ? 3 : 0));
+			long state = !this.HasSafe(a) ? 1 : (amount <= 0 || amount > a.Balance ? 2 : (a.SafeBalance + amount > a.SafeLimit ? 3 : 0));
 			if (state == 0)
 			{
 				a.Balance -= amount;
@@ -440,10 +510,10 @@ namespace StandIn
 		}
 
 		/// <summary>States: 0 done, 1 no safe, 4 not enough in the safe.</summary>
-		private static Obj Withdraw(ContentsAccount a, Obj q)
+		private Obj Withdraw(ContentsAccount a, Obj q)
 		{
 			long amount = Number(q, "amount");
-			long state = a.SafeClass <= 0 ? 1 : (amount <= 0 || amount > a.SafeBalance ? 4 : 0);
+			long state = !this.HasSafe(a) ? 1 : (amount <= 0 || amount > a.SafeBalance ? 4 : 0);
 			if (state == 0)
 			{
 				a.SafeBalance -= amount;

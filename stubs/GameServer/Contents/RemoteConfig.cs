@@ -12,6 +12,8 @@ namespace StandIn
 		public const string ContentsPath = "/contents";
 		public const string ConfigPath = "/config";
 		public const string AssetsPath = "/assets/";
+		/// <summary>Path of the events' pages, each under its serial ("/event/1").</summary>
+		public const string EventsPath = "/event/";
 
 		/// <summary>
 		/// The config for a game server at klpHost:klpPort and web pages under webBase ("http://host:port").

@@ -232,14 +232,15 @@ namespace StandIn.M4
 				game.Forced = null;
 			}
 
+			long win = game.Payout(result, run);
 			if (charge)
 			{
 				session.Account.Balance -= totalBet;
-				// The machine's room counts the paid spin (level and quest notices).
+				// The machine's room counts the paid spin (level and quest notices) and its win (the lobby's broadcast).
 				if (session.Account.Room != null && session.Account.Room.Handler is Rooms.I0Room room)
-					room.OnM4Spin(session.Account, totalBet);
+					room.OnM4Spin(session.Account, totalBet, win);
 			}
-			session.Account.Balance += game.Payout(result, run);
+			session.Account.Balance += win;
 			session.LastRequest = request;
 
 			JObject json = JObject.FromObject(new SpinResponse { CurrentBalance = session.Account.Balance, Currency = "evsavo" }, Serializer());

@@ -207,7 +207,9 @@ namespace StandIn.Rooms
 			answer.SpinResult = this.spinResult;
 			this.state = end ? SlotMachineC0State.SMC0S_Reset : SlotMachineC0State.SMC0S_FreeSpin;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, answer);
-			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
+			if (freeSpin) return;
+			this.OnPaidSpin(account, this.TotalBet);
+			this.OnWin(account, this.TotalBet, spin.LineReward);
 		}
 	}
 }

@@ -246,6 +246,7 @@ namespace StandIn.Rooms
 			msg.MoneyAfterSpin = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			this.OnPaidSpin(account, this.TotalBet);
+			this.OnWin(account, this.TotalBet, win);
 		}
 
 		/// <summary>The wheel's outcome by the odds of the data file (or the next deck value); returns its win.</summary>

@@ -220,6 +220,7 @@ namespace StandIn.Rooms
 			msg.MoneyAfterSpin = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			this.OnPaidSpin(account, this.TotalBet);
+			this.OnWin(account, this.TotalBet, win);
 		}
 	}
 }

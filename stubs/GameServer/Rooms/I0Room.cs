@@ -1,6 +1,7 @@
 // Stand-in for the game server: the room of an I0 machine. The machine plays its spins at the M4 game
-// service, which reports each paid one here (OnM4Spin); the room answers join, sit-down and exit and sends
-// the level and quest notices of those spins, as every slot room does (SlotRoom).
+// service, which reports each paid one and its win here (OnM4Spin); the room answers join, sit-down and exit and
+// sends the level and quest notices of those spins, and the lobby's broadcast of a mega win, as every slot room does
+// (SlotRoom).
 using EVDALIX.ELTATEC;
 
 namespace StandIn.Rooms
@@ -18,11 +19,13 @@ namespace StandIn.Rooms
 		{
 		}
 
-		/// <summary>A paid spin the M4 service played for the account seated here.</summary>
-		public void OnM4Spin(Account account, long totalBet)
+		/// <summary>A paid spin the M4 service played for the account seated here, and its win.</summary>
+		public void OnM4Spin(Account account, long totalBet, long win)
 		{
-			if (account == this.Player)
-				this.OnPaidSpin(account, totalBet);
+			if (account != this.Player)
+				return;
+			this.OnPaidSpin(account, totalBet);
+			this.OnWin(account, totalBet, win);
 		}
 	}
 }

@@ -48,7 +48,8 @@ namespace StandIn.Rooms
 
 		/// <summary>
 		/// Stops drawn on the reel tables (or the next of the deck) and shown on shown (the reel tables unless
-		/// given); the line win goes to the free-spin money in a free spin, to the balance in a paid one.
+		/// given); the line win goes to the free-spin money in a free spin, to the balance in a paid one (a mega win
+		/// is the lobby's broadcast).
 		/// </summary>
 		protected LineSlotTables.Result Roll(Account account, bool freeSpin, out int table, out List<int> stops, List<List<List<int>>> shown = null)
 		{
@@ -63,6 +64,7 @@ namespace StandIn.Rooms
 			else
 			{
 				account.Balance += lineWin;
+				this.OnWin(account, this.TotalBet, lineWin);
 			}
 			return result;
 		}

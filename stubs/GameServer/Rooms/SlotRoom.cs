@@ -6,6 +6,7 @@ using EVDALIX.ELTATEC;
 using EVDALIX.Games;
 using EVDALIX.ELTATEC.Game;
 using EVDALIX.ELTATEC.Room;
+using C2C = bridetia.klp.protocol.contents_to_contents;
 
 namespace StandIn.Rooms
 {
@@ -21,12 +22,9 @@ namespace StandIn.Rooms
 		/// <summary>PlayerState.PS_WAIT and PS_PLAYING.</summary>
 		public const int PlayerWait = 0;
 		public const int PlayerPlaying = 0x101;
-		/// <summary>Spins a quest step asks for.</summary>
-		public const int QuestSpins = 10;
 
 		protected readonly Room Room;
 		protected Account Player;
-		protected int QuestSpinCount;
 
 		protected SlotRoom(Room room)
 		{
@@ -61,6 +59,12 @@ namespace StandIn.Rooms
 		protected void Send(Account account, GameAdlGroupID group, uint tag, params long[] values)
 		{
 			this.Room.Send(account, RoomFrame.Make(group, tag, values));
+		}
+
+		/// <summary>The room's machine serial, e.g. "I004".</summary>
+		public string Serial
+		{
+			get { return this.Room.Machine + (this.Room.CategoryId % 100).ToString("00"); }
 		}
 
 		#region Room group
@@ -163,7 +167,7 @@ namespace StandIn.Rooms
 		/// <summary>
 		/// After a paid spin: the bet is experience (a level-up at MaxExp reports a reward of 1000 per level,
 		/// which the level-up popup collects, and doubles the next threshold), and the spin counts for the
-		/// quest's spin mission.
+		/// quest's spin mission when this is the machine of the quest's step in play.
 		/// </summary>
 		protected void OnPaidSpin(Account account, long totalBet)
 		{
@@ -184,17 +188,40 @@ namespace StandIn.Rooms
 				LevelUpYN = levelUp, Reward = reward, UnlockedSlots = new List<string>(),
 			});
 
-			if (c.QuestFinished) return;
-			this.QuestSpinCount = Math.Min(this.QuestSpinCount + 1, QuestSpins);
+			if (!c.CountQuestSpin(this.Serial)) return;
 			this.Send(account, GameAdlGroupID.GAGID_Game, (uint)TAGID._QuestMissionInfo_Ntf_Tag, new QuestInfo_Ntf {
 				QuestInfo = new QuestInfoType {
 					QuestSerial = 1,
 					CurrentStepIndex = c.QuestStep,
 					QuestMissions = new List<QuestMissionElement> {
-						new QuestMissionElement { QuestMission = (int)QuestMission.QuestMission_Spin, ConditionValue = QuestSpins, CurrentValue = this.QuestSpinCount },
+						new QuestMissionElement { QuestMission = (int)QuestMission.QuestMission_Spin, ConditionValue = ContentsAccount.QuestCondition(c.QuestStep), CurrentValue = c.QuestSpins },
 					},
 				},
 			});
+		}
+
+		/// <summary>
+		/// A paid spin's win: a mega win (more than the I0 machines' mega-win ratio times the bet) is forwarded to
+		/// every user in the lobby as the lobby's broadcast (ForwardToObject from the winner, its JSON header
+		/// gsn, slot and type MEGAWIN, its body win_money, profile_image and nickname from the room's user info).
+		/// </summary>
+		protected void OnWin(Account account, long totalBet, long win)
+		{
+			if (totalBet <= 0 || (float)win / totalBet <= Genesis.Presentation.Wincycle.BigWin.BigWinController.BigWinRatios[2]) return;
+			Dictionary<string, object> user = MiniJSON.Json.Deserialize(account.UserInfo ?? "") as Dictionary<string, object> ?? new Dictionary<string, object>();
+			string message = MiniJSON.Json.Serialize(new Dictionary<string, object> {
+				{ "header", new Dictionary<string, object> { { "gsn", account.Gsn }, { "slot", this.Serial }, { "type", "MEGAWIN" } } },
+				{ "body", new Dictionary<string, object> { { "win_money", win }, { "profile_image", user.ContainsKey("profileImage") ? user["profileImage"] as string ?? "" : "" }, { "nickname", user.ContainsKey("nickName") ? user["nickName"] as string ?? "" : account.NickName } } },
+			});
+			C2C.ForwardToObject forward = new C2C.ForwardToObject {
+				Source = new C2C.ObjectId { Type = C2C.ObjectType.kUser, Serial = account.Gsn },
+				Message = System.Text.Encoding.UTF8.GetBytes(message),
+			};
+			foreach (Account other in this.Room.Server.OnlineAccounts)
+			{
+				if (other != account && other.Room == null)
+					other.Session.Send(bridetia.klp.protocol.MessageCategory.kContentsToContents, (short)C2C.MessageType.kForwardToObject, forward);
+			}
 		}
 		#endregion
 

@@ -28,7 +28,7 @@ namespace Game.Tests.Games
 				Assert.True(StartupTests.RunUntil(() => answered && (count = GameObject.Find("Slot.Quest/missions/mission0/progressValue")?.GetComponent<UILabel>()) != null && count.text.Length > 0));
 				QuestStepMissionData mission = Singleton<QuestInfo>.Instance.QuestDatas.GetCurrentStep().GetMission(0);
 				Assert.Equal(1, mission.CurrentValue);
-				Assert.Equal(StandIn.Rooms.SlotRoom.QuestSpins, mission.ConditionValue);
+				Assert.Equal(StandIn.ContentsAccount.QuestCondition(0), mission.ConditionValue);
 				Assert.Equal("1", count.text);
 			}
 			finally
