@@ -29,8 +29,8 @@ namespace StandIn
 		private const int PromotionReturns = 5;
 		private const long PromotionRewardMoney = 10000;
 		/// <summary>The event whose page pays the completed promotions (PopupPromotion opens it by its title).</summary>
-		public const long PromotionEventSerial = 2;
-		public const string PromotionEventTitle = "Everyday promotion";
+		private const long PromotionEventSerial = 2;
+		private const string PromotionEventTitle = "Everyday promotion";
 
 		private readonly Dictionary<string, Func<ContentsAccount, Obj, Obj>> commands;
 		private readonly Random random;

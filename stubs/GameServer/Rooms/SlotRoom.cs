@@ -1,5 +1,6 @@
 // Stand-in for the game server: the room group and game group of a slot room (join, sit down, stand up,
-// exit, game state, level and quest notices); each machine family adds its own group (OnMachine).
+// exit, game state, level and quest notices, the lobby's broadcast of a mega win); each machine family adds its own
+// group (OnMachine).
 using System;
 using System.Collections.Generic;
 using EVDALIX.ELTATEC;
