@@ -1,6 +1,6 @@
-// Stand-in for the web pages the game opens in its web view (PopupWebView): an event's page (its
-// launch_url, /event/<serial>) and the pages the remote config names (game rating, exchange). Each is a
-// plain HTML page naming itself, with the link that closes the web view.
+// Stand-in for the web pages the game opens in its web view (PopupWebView) that the remote config names
+// (game rating, exchange; an event's page is the contents module's). Each is a plain HTML page naming
+// itself, with the link that closes the web view.
 using System.Net;
 
 namespace StandIn
@@ -9,7 +9,7 @@ namespace StandIn
 	{
 		public void Register(GameServer server)
 		{
-			foreach (string path in new[] { "/event/", "/gamerating", "/exchange" })
+			foreach (string path in new[] { "/gamerating", "/exchange" })
 			{
 				server.Routes.Register(path, delegate (HttpListenerContext context)
 				{
