@@ -62,5 +62,26 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+
+		[Fact]
+		public void AFreeSpinRetriggerWithoutAWinNoticesTheSpinsItAdds()
+		{
+			// A first spin of three scatters whose free spins hold a retrigger that pays nothing and locks no new wild.
+			this.SeedFirstSpin(M4Games.All["LEPR_LEGENDS_V1"], 25, s => s["bonus"] != null && s["bonus"]["bonus_data"].Count() == 1
+				&& s.SelectToken("bonus.bonus_data[0].properties.reels_to_respin") == null
+				&& s.SelectTokens("bonus.bonus_data[0].properties.spin_summaries[*]").Any(t => (long)t["spins_won"] > 0 && !t["reel_wins"].Any()
+					&& !(bool)t["rainbow_triggered"] && !t.SelectTokens("new_wilds[*].symbols[*].symbol").Any(w => (string)w == "WILD")));
+			LPLSlotMachine machine = this.Open<LPLSlotMachine>(5, out _);
+
+			machine.OnClickSpin();
+			UILabel message = GameObject.Find("DialogMessage").transform.Find("FreeSpinWinNotify/MessageLabel").GetComponent<UILabel>();
+			System.Collections.Generic.List<string> notices = new System.Collections.Generic.List<string>();
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true, () =>
+			{
+				if (message.gameObject.activeInHierarchy && !notices.Contains(message.text))
+					notices.Add(message.text);
+			}, 120));
+			Assert.Contains(notices, n => n.StartsWith("5\n", StringComparison.Ordinal));
+		}
 	}
 }

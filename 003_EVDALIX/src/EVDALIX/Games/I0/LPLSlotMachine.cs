@@ -157,14 +157,14 @@ namespace EVDALIX.Games.I0 {
             ClearPotOfGoldFlag();
             long nWin = 0L;
             bool isCheckPlusWin = false;
+            // DoFreeSpinLogic has already incremented M_iFreeSpinsPlayed when the reels start,
+            // so the summary for the spin that just finished is at played - 1.
+            int FreeSpinIdx = M_iFreeSpinsPlayed - 1;
             // The free-spin status survives from spin to spin. Every other status is reset to none
             // and worked out again below.
             eBonusStatus = eBonusStatus == E_BonusStatus.eFreespin ? eBonusStatus : E_BonusStatus.eNone;
             if (M_bIsFreeSpin) {
                 M_State = EState.eFreeSpinWinPresentation;
-                // DoFreeSpinLogic has already incremented M_iFreeSpinsPlayed when the reels start,
-                // so the summary for the spin that just finished is at played - 1.
-                int FreeSpinIdx = M_iFreeSpinsPlayed - 1;
                 LPLSpinSummary freeSpinSummary = lPLFreeSpinProperties.SpinSummaries[FreeSpinIdx];
                 nWin = freeSpinBonus.SpinSummaries[FreeSpinIdx].TotalWonThisRound;
                 isCheckPlusWin = freeSpinBonus.SpinSummaries[FreeSpinIdx].RetriggerAmount > 0 ? true : false;
@@ -250,7 +250,7 @@ namespace EVDALIX.Games.I0 {
 
                 if(M_bIsFreeSpin) {
                     if (isCheckPlusWin) {
-                        dialogMessage.ShowDialogMessage(E_DialogStatus.FreeSpinRetriggerNotify, freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].RetriggerAmount.ToString());
+                        dialogMessage.ShowDialogMessage(E_DialogStatus.FreeSpinRetriggerNotify, freeSpinBonus.SpinSummaries[FreeSpinIdx].RetriggerAmount.ToString());
                     }
                     SetupBalanceForEachFreeSpinFinished();
                 }
@@ -704,7 +704,7 @@ namespace EVDALIX.Games.I0 {
 
                 if (M_bIsFreeSpin) {
                     if (isCheckPlusWin) {
-                        dialogMessage.ShowDialogMessage(E_DialogStatus.FreeSpinRetriggerNotify, freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].RetriggerAmount.ToString());
+                        dialogMessage.ShowDialogMessage(E_DialogStatus.FreeSpinRetriggerNotify, spinSummary.RetriggerAmount.ToString());
                     }
                     long nScatterPrize = lPLFreeSpinProperties.RespunScatterWins.First().Prize;
                     // This is the same balance rule as SetupBalanceForEachFreeSpinFinished:
