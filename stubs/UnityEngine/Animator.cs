@@ -71,7 +71,7 @@ namespace UnityEngine
 		// The controller's layer names by index, where a prefab names its layers (GetLayerIndex finds them).
 		[SerializeField] List<string> LayerNames = new List<string>();
 
-		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+		public RuntimeAnimatorController runtimeAnimatorController { get { return this.m_Controller; } set { this.m_Controller = value; } }
 		public float speed { get; set; } = 1f;
 		public bool applyRootMotion { get; set; }
 		public AnimatorCullingMode cullingMode { get; set; }
@@ -113,6 +113,7 @@ namespace UnityEngine
 			if (restart) l.start = Time.time - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * this.LengthOf(dot) / (this.speed != 0f ? this.speed : 1f));
 			this.playback = true;
 			AnimationEvents.Ensure();
+			if (this.runtimeAnimatorController != null) ActiveCurves.Ensure();
 			foreach (StateMachineBehaviour b in this.BehavioursOf(dot)) b.OnStateEnter(this, this.Info(l), Math.Max(0, layer));
 		}
 		public void Play(int stateNameHash) { this.Play(stateNameHash, -1, float.NegativeInfinity); }

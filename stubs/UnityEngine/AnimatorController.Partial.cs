@@ -70,7 +70,7 @@ namespace UnityEngine
 
 	public partial class Animator
 	{
-		// The controller as the scene stores it (Instantiate copies it); taken as runtimeAnimatorController when none is set.
+		// The controller as the scene stores it (Instantiate copies it): the runtimeAnimatorController.
 		[SerializeField] RuntimeAnimatorController m_Controller;
 		bool machineRunning;
 
@@ -111,7 +111,6 @@ namespace UnityEngine
 		/// <summary>One step of the state machine of the base layer.</summary>
 		internal void StepMachine()
 		{
-			if (this.runtimeAnimatorController == null) this.runtimeAnimatorController = this.m_Controller;
 			RuntimeAnimatorController rc = this.runtimeAnimatorController;
 			if (rc == null || rc.States.Length == 0) return;
 			Layer l = this.layers[0];

@@ -182,7 +182,8 @@ namespace UnityEngine.UI
 			public OptionData(string text) { this.text = text; }
 			public OptionData(Sprite image) { this.image = image; }
 			public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
-			public string text { get; set; }
+			[SerializeField] string m_Text;
+			public string text { get { return this.m_Text; } set { this.m_Text = value; } }
 			public Sprite image { get; set; }
 		}
 		int current;

@@ -65,5 +65,31 @@ namespace Game.Tests.Genesis
 			Assert.True(RunUntil(() => dialog.activeSelf));
 			Assert.EndsWith(" -11", dialog.GetComponentInChildren<UILabel>().text);
 		}
+
+		[Fact]
+		public void TheAutoSpinPopupsCountButtonPlaysThatManySpins()
+		{
+			// Ten draws with no feature among them, so the auto spins play on their own.
+			M4GameDefinition game = M4Games.All["SAVANAH_KING_96_M4"];
+			SpinRequest request = new SpinRequest { Bet = 1, Lines = 25 };
+			this.Seed(draws => Enumerable.Range(0, 11).All(i => game.Play(request, 25, draws)["bonus"] == null));
+			Account account;
+			SKSlotMachine machine = this.Open<SKSlotMachine>(4, out account);
+			List<SpinResponse> answers = new List<SpinResponse>();
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e.response);
+			long before = MyInfo.Instance.Balance;
+
+			Player.PlayerHost.Deliver("MACHINE-I004/UI/imBtnAutoSpin");
+			Assert.True(GameObject.Find("MACHINE-I004/UI/objAutoSpinPopup").activeSelf);
+			Player.PlayerHost.Deliver("MACHINE-I004/UI/objAutoSpinPopup/10");
+			Assert.True(RunUntil(() => answers.Count == 10 && State(machine) == SlotMachine.EState.eBet && !machine.ReelPlayer.Reels.IsSpinning(), 60));
+			// The count is used up: no eleventh spin, and spin is the player's again.
+			RunUntil(() => answers.Count > 10, 3);
+			Assert.Equal(10, answers.Count);
+			Assert.True(GameObject.Find("MACHINE-I004/UI/imBtnSpin").GetComponent<UIImageButton>().isEnabled);
+			Assert.Equal(before - 10 * machine.TotalBetMoney + answers.Sum(a => a.SpinResult.TotalWin), MyInfo.Instance.Balance);
+			lock (this.server.Sync)
+				Assert.Equal(answers.Last().CurrentBalance, account.Balance);
+		}
 	}
 }

@@ -111,5 +111,32 @@ namespace Game.Tests.Genesis
 				Assert.Contains(account.Balance - left, wins);
 			Assert.Equal(account.Balance, MyInfo.Instance.Balance);
 		}
+
+		[Fact]
+		public void ATapOnADayTileOnceThePickIsOverLeavesTheMachineSpinning()
+		{
+			this.SeedFor("Sunny", 2);
+			Account account;
+			TWSlotMachine machine = this.Open<TWSlotMachine>(7, out account);
+			System.Collections.Generic.List<SpinResponse> answers = new System.Collections.Generic.List<SpinResponse>();
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e.response);
+			Player.PlayerHost.Deliver("MACHINE-I007/UI/imBtnSpin");
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIntro && GameObject.Find("MACHINE-I007/FeatureSelector/Day2") != null, 30));
+			Player.PlayerHost.Deliver("MACHINE-I007/FeatureSelector/Day2");
+			Assert.True(RunUntil(() => GameObject.Find("MACHINE-I007/FeatureSelector/BtnNext") != null));
+			Player.PlayerHost.Deliver("MACHINE-I007/FeatureSelector/BtnNext");
+			Assert.True(RunUntil(() => State(machine) == SlotMachine.EState.eFreeSpinIdle));
+			Player.PlayerHost.Deliver("MACHINE-I007/UI/imBtnSpin");
+			GameObject summary = GameObject.Find("DialogMessage").transform.Find("FreeSpinWinNotify").gameObject;
+			bool shown = false;
+			Assert.True(RunUntil(() => (shown |= summary.activeSelf) && State(machine) == SlotMachine.EState.eBet, 120));
+
+			// The day tiles went with the pick: a tap on one sends nothing, and the next spin plays and ends as before.
+			Player.PlayerHost.Deliver("MACHINE-I007/FeatureSelector/Day0");
+			Player.PlayerHost.Deliver("MACHINE-I007/UI/imBtnSpin");
+			Assert.True(RunUntil(() => answers.Count == 3 && State(machine) == SlotMachine.EState.eBet && !machine.ReelPlayer.Reels.IsSpinning(), 30));
+			Assert.True(GameObject.Find("MACHINE-I007/UI/imBtnSpin").GetComponent<UIImageButton>().isEnabled);
+			Assert.Equal(answers.Last().CurrentBalance, MyInfo.Instance.Balance);
+		}
 	}
 }

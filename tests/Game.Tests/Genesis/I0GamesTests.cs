@@ -3,11 +3,14 @@ using System.Linq;
 using System.Reflection;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
+using EVDALIX.Tools;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
+using Player;
 using StandIn;
 using StandIn.M4;
 using UnityEngine;
+using UnityEngine.Hosting;
 using Xunit;
 
 namespace Game.Tests.Genesis
@@ -63,6 +66,43 @@ namespace Game.Tests.Genesis
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Theory]
+		[InlineData(1)]
+		[InlineData(2)]
+		[InlineData(3)]
+		[InlineData(4)]
+		[InlineData(5)]
+		[InlineData(6)]
+		[InlineData(7)]
+		[InlineData(8)]
+		[InlineData(9)]
+		public void AWinIsShownByTheTickerAndTheBalanceByTheGameMenuWhoseExitLeavesForTheLobby(int category)
+		{
+			Account account;
+			SlotMachine machine = this.Open<SlotMachine>((uint)category, out account);
+			M4GameDefinition game = M4Games.All[(string)typeof(SlotMachine).GetProperty("GameInitName", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(machine)];
+			// A first spin that wins on its lines alone, as in the test above.
+			this.SeedFirstSpin(game, machine.BetLineCount, spin => (long)spin["total_win"] > 0 && (long)spin["total_bonus_wins"] == 0
+				&& spin.SelectToken("state.playable_features") == null && spin.SelectToken("state.points_state.points_collected_this_round[0]") == null
+				&& spin.SelectTokens("bonus.bonus_data[*].bonus_type").All(t => (string)t == JQSlotMachine.BASE_SPIN || (string)t == "WildBomb"));
+			SpinResponse answer = null;
+			EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
+			string name = "MACHINE-I00" + category;
+			UILabel balance = GameObject.Find("POPUP.GameMenu/balance").GetComponent<UILabel>();
+			Assert.Equal(CommonTools.MoneyFormat(MyInfo.Instance.Balance, MoneyCurrency.None, MoneyType.FullMoney, true, false, false, true), balance.text);
+
+			PlayerHost.Deliver(name + "/UI/imBtnSpin");
+			UILabel reward = GameObject.Find(name + "/ResultWin/rewardText").GetComponent<UILabel>();
+			Assert.True(RunUntil(() => answer != null && reward.text == CommonTools.MoneyFormat(answer.SpinResult.TotalWin, MoneyCurrency.None, MoneyType.FullMoney)
+				&& balance.text == CommonTools.MoneyFormat(answer.CurrentBalance, MoneyCurrency.None, MoneyType.FullMoney, true, false, false, true), 30));
+
+			PlayerHost.Deliver("POPUP.GameMenu/menuButton");
+			PlayerHost.Deliver("POPUP.GameMenu/menu/exitButton");
+			Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby" && GameObject.Find(name) == null));
+			lock (this.server.Sync)
+				Assert.Null(account.Room);
 		}
 	}
 }
