@@ -111,5 +111,42 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+
+		[Fact]
+		public void TheFreeSpinsShowTheirWinSoFarAsTheBonusWin()
+		{
+			Account account;
+			FTSlotMachine machine = this.Open<FTSlotMachine>(17, out account);
+			string[][] columns = { new[] { "A", "SCATTER", "K" }, new[] { "Q", "J", "SCATTER" }, new[] { "SCATTER", "TEN", "KOI" }, new[] { "K", "A", "Q" }, new[] { "J", "FAN", "TEN" } };
+			Reel[] gaff = columns.Select((r, c) => new Reel { Position = c, Symbols = r.Select((n, i) => new ReelSymbol { Symbol = n, Index = i }).ToArray() }).ToArray();
+			// Free spins of which two or more win, the last of them after the first.
+			JObject spin = this.SeedFirstSpin(s => s.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].total_win_this_round").Count(w => (long)w > 0) > 1, gaff);
+			long total = spin.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*].total_win_this_round").Sum(w => (long)w);
+
+			// The bonus win the player sees through the free spins, each value it takes.
+			UILabel bonusWin = GameObject.Find("MACHINE-I017/UI/labelBounsWin").GetComponent<UILabel>();
+			System.Collections.Generic.List<string> shown = new System.Collections.Generic.List<string>();
+			int stops = 0;
+			machine.ReelPlayer.Reels.SpinComplete += (sender, e) => stops++;
+			GameObject.Find("MACHINE-I017/Demo/FreeSpins").SendMessage("OnClick");
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, tapped = false;
+			Assert.True(RunUntil(() =>
+			{
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				if (bonusWin.gameObject.activeInHierarchy && (shown.Count == 0 || shown[shown.Count - 1] != bonusWin.text))
+					shown.Add(bonusWin.text);
+				return stops == 1 + spin.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*]").Count() && State(machine) == SlotMachine.EState.eBet;
+			}, 180));
+
+			// It climbs with each winning free spin up to their whole win.
+			Assert.True(shown.Count(s => s != "0") > 1, string.Join(", ", shown));
+			Assert.Equal(total.ToString(), shown[shown.Count - 1]);
+		}
 	}
 }

@@ -416,6 +416,12 @@ namespace EVDALIX.Games.I0
 
 				Balance_This += TotalWin;
 				UpdateBalance (Balance_This);
+
+				// display accumulated free spin reward.
+				if (UISlotMachine != null)
+				{
+					UISlotMachine.SetBounsCurrentWin(TotalWin.ToString(), true);
+				}
 			}
 			else
 			{
