@@ -1,8 +1,8 @@
 // The host's part of the engine: the B0 machine scenes (MACHINE-B0nn). They are built as MachineScene builds a
 // machine scene, with the B0 layout (how many reels, lines, card rows, bonus-shot items, bonus-game waves...),
 // and with what the B0 scenes held on their objects: the 2D colliders of the special game's cutting target and
-// zombie (the game switches them on and off), the default clip of each animation, the collection's animations, and
-// the events of the reels' spin clips.
+// zombie (the game switches them on and off), the default clip of each animation, the collection's animations, the
+// events of the reels' spin clips, and the buttons (MachineScene.Buttons).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -143,6 +143,7 @@ namespace Player
 					if (animation.GetClip(name) == null) animation.AddClip(new AnimationClip { name = name, length = MachineScene.ClipLength }, name);
 				}
 			}
+			MachineScene.AddButtons(root, "B0");
 			root.SetActive(true);
 		}
 	}

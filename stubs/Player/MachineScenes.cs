@@ -2,8 +2,9 @@
 // files are not in the tree; a machine scene starts from its game's classes, found by their AddComponentMenu
 // path (EVDALIX/SLOTS/<family>/<code>/...): the family's machine class, and the classes of the variant <code>.
 // The references the scene would have set (child widgets, panels, labels) are made as plain child objects; the clips
-// carry the events the game's reel clips sent (the engine stand-in sends them as the clips play), and sound fields of
-// the line slots get blank clips.
+// carry the events the game's reel clips sent (the engine stand-in sends them as the clips play), sound fields of
+// the line slots get blank clips, the buttons the classes handle get a collider and a UIButtonMessage to their
+// handler (Buttons), and the machine names its game menu (Values).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,6 +58,126 @@ namespace Player
 				{ "SlotBonusGame.gameOverWin", new[] { typeof(Animation) } },
 				{ "SlotBonusGame.gameOverLose", new[] { typeof(Animation) } } } },
 		};
+
+		/// <summary>The values the scenes' objects held, by "Class.field" (the class declaring it): the game menu of every machine.</summary>
+		public static readonly Dictionary<string, object> Values = new Dictionary<string, object>
+		{
+			{ "GameMain.menuPopupName", "POPUP.GameMenu" },
+		};
+
+		/// <summary>
+		/// The buttons of the scenes, by family, then where ("Class.field": the object the field names, each one of an
+		/// array; "Class": the class's own object; "/name" after either: a child of that name under it): the function
+		/// its UIButtonMessage sends, to the nearest object from the class's own up that handles it. The auto-spin
+		/// popup's buttons are named by their counts.
+		/// </summary>
+		public static readonly Dictionary<string, Dictionary<string, string>> Buttons = new Dictionary<string, Dictionary<string, string>>
+		{
+			{ "A0", LineSlotButtons(true, ("SlotBonusGameItem.itemClose", "OnClickItem"), ("SlotBonusGameStage.mapButton", "OnClickStage"),
+				("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
+			{ "B0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose"),
+				("SlotBonusGame.popup/startButton", "OnClickStart"), ("SlotSpecialGame.guidePopup/closeButton", "OnClickGuidePopupClose"),
+				("SlotSpecialGameFinishTarget.stopButton", "OnClickStop")) },
+			{ "C0", LineSlotButtons(false) },
+			{ "D0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
+			{ "G0", LineSlotButtons(true, ("SlotBonusGameTransition.startButton", "OnPlayNow"), ("SlotResultFreeSpin", "OnClickClose")) },
+		};
+
+		/// <summary>The buttons of a line slot's machine, pay table and result popups (with the bet-line buttons where it has more lines), and its own.</summary>
+		static Dictionary<string, string> LineSlotButtons(bool betLines, params (string, string)[] own)
+		{
+			Dictionary<string, string> buttons = new Dictionary<string, string>
+			{
+				{ "SlotMachine.spinButton", "OnClickSpin" }, { "SlotMachine.stopButton", "OnClickStop" },
+				{ "SlotMachine.betMoneyPlusButton", "OnClickBetMoneyPlus" }, { "SlotMachine.betMoneyMinusButton", "OnClickBetMoneyMinus" },
+				{ "SlotMachine.maxBetButton", "OnClickMaxBet" }, { "SlotMachine.autoSpinButton", "OnShowAutoSpinPopup" },
+				{ "SlotMachine.autoSpinPopup/10", "OnSelectAutoSpin" }, { "SlotMachine.autoSpinPopup/25", "OnSelectAutoSpin" },
+				{ "SlotMachine.autoSpinPopup/50", "OnSelectAutoSpin" },
+				{ "SlotPayTable/closeButton", "Close" }, { "SlotResultScatter.startButton", "OnClickClose" }, { "SlotResultWin", "OnClickClose" },
+			};
+			if (betLines)
+			{
+				buttons["SlotMachine.betLinePlusButton"] = "OnClickBetLinePlus";
+				buttons["SlotMachine.betLineMinusButton"] = "OnClickBetLineMinus";
+			}
+			foreach ((string at, string function) in own) buttons[at] = function;
+			return buttons;
+		}
+
+		/// <summary>A button: the object gets a collider and a UIButtonMessage sending the function to the target.</summary>
+		public static void AddButton(GameObject go, GameObject target, string function)
+		{
+			if (go.GetComponent<UIButtonMessage>() != null) return;
+			if (go.GetComponent<Collider>() == null) go.AddComponent<BoxCollider>();
+			UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+			message.target = target;
+			message.functionName = function;
+		}
+
+		/// <summary>The nearest object from the given one up whose class has the function.</summary>
+		static GameObject Handler(Transform from, string function)
+		{
+			for (Transform t = from; t != null; t = t.parent)
+				foreach (MonoBehaviour m in t.GetComponents<MonoBehaviour>())
+					for (Type c = m.GetType(); c != typeof(MonoBehaviour); c = c.BaseType)
+						if (c.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Any(x => x.Name == function)) return t.gameObject;
+			return null;
+		}
+
+		static bool IsClass(Type type, string name)
+		{
+			for (Type t = type; t != null; t = t.BaseType) if (t.Name == name) return true;
+			return false;
+		}
+
+		/// <summary>Gives the scene of the family its buttons (Buttons).</summary>
+		public static void AddButtons(GameObject root, string family)
+		{
+			Dictionary<string, string> buttons;
+			if (!Buttons.TryGetValue(family, out buttons)) return;
+			foreach (MonoBehaviour m in root.GetComponentsInChildren<MonoBehaviour>(true))
+			{
+				foreach (KeyValuePair<string, string> button in buttons)
+				{
+					string[] path = button.Key.Split('/');
+					string[] member = path[0].Split('.');
+					if (!IsClass(m.GetType(), member[0])) continue;
+					List<GameObject> objects = new List<GameObject>();
+					if (member.Length == 1) objects.Add(m.gameObject);
+					else
+					{
+						FieldInfo f = SerializedFields(m.GetType()).FirstOrDefault(x => x.Name == member[1]);
+						object value = f?.GetValue(m);
+						foreach (object o in value is Array a ? a.Cast<object>() : new[] { value })
+						{
+							if (o is GameObject go && go != null) objects.Add(go);
+							else if (o is Component c && c != null) objects.Add(c.gameObject);
+						}
+					}
+					GameObject target = Handler(m.transform, button.Value);
+					if (target == null)
+					{
+						Debug.LogWarning("MachineScene: no " + button.Value + " for " + button.Key);
+						continue;
+					}
+					foreach (GameObject go in objects)
+					{
+						GameObject at = go;
+						if (path.Length > 1)
+						{
+							Transform child = go.transform.Find(path[1]);
+							if (child == null)
+							{
+								child = new GameObject(path[1]).transform;
+								child.parent = go.transform;
+							}
+							at = child.gameObject;
+						}
+						AddButton(at, target, button.Value);
+					}
+				}
+			}
+		}
 
 		/// <summary>Families whose scenes' sound fields held clips (a blank clip of the field's name stands in for each).</summary>
 		public static readonly HashSet<string> SoundFamilies = new HashSet<string> { "A0", "C0", "D0" };
@@ -269,6 +390,7 @@ namespace Player
 			}
 			Dictionary<string, Type[]> parts;
 			if (Parts.TryGetValue(scene.Substring(dash + 1, 2), out parts)) AddParts(root, parts);
+			AddButtons(root, scene.Substring(dash + 1, 2));
 			root.SetActive(true);
 		}
 
@@ -360,6 +482,12 @@ namespace Player
 				Type t = f.FieldType;
 				int count;
 				bool sized = layout.TryGetValue(type.Name + "." + f.Name, out count);
+				object given;
+				if (Values.TryGetValue(f.DeclaringType.Name + "." + f.Name, out given))
+				{
+					f.SetValue(target, given);
+					continue;
+				}
 				if (value != null && !(sized && value is Array a && a.Length == 0) && !(value is UnityEngine.Object uo && uo == null)) continue;
 				if (t == typeof(string)) f.SetValue(target, "");
 				else if (t.IsArray)

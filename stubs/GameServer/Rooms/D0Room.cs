@@ -12,7 +12,8 @@ namespace StandIn.Rooms
 		List<List<List<int>>> reelTablesFreespin;
 		SlotMachineD0State state = SlotMachineD0State.SMD0S_Undefined;
 		int bonusShotCount;
-		long bonusShotMoney;
+		bool bonusShotInFreeSpin;
+		int bonusShotMoney = 100;
 		int bonusShotMultiple = 100;
 		List<SlotMachineD0_BonusItem> bonusShotTable = new List<SlotMachineD0_BonusItem>();
 		readonly List<SlotMachineD0_BonusItem> bonusShotSelected = new List<SlotMachineD0_BonusItem>();
@@ -99,7 +100,8 @@ namespace StandIn.Rooms
 			{
 				this.bonusShotTable = this.Draw(this.bonusShotTable, x => { x.Index = -1; x.Reward = this.Reward(x.Min, x.Max, x.Quantization); });
 				this.bonusShotSelected.Clear();
-				this.bonusShotMoney = 0;
+				this.bonusShotInFreeSpin = freeSpin;
+				this.bonusShotMoney = 100;
 				this.bonusShotMultiple = 100;
 				this.bonusShotCount = bonusReward;
 				this.state = SlotMachineD0State.SMD0S_BonusShot;
@@ -121,11 +123,12 @@ namespace StandIn.Rooms
 			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
 		}
 
+		/// <summary>A pick adds its reward to the money or the multiple (hundredths, from 100), as the panel sums them.</summary>
 		void Take(SlotMachineD0_BonusItem item)
 		{
 			this.bonusShotSelected.Add(item);
-			if (item.Type == SlotMachineD0_BonusItem.Content.Money) this.bonusShotMoney += (long)(this.TotalBet * (item.Reward / 100.0));
-			else if (item.Type == SlotMachineD0_BonusItem.Content.Multiple) this.bonusShotMultiple = (int)(this.bonusShotMultiple / 100.0 * item.Reward);
+			if (item.Type == SlotMachineD0_BonusItem.Content.Money) this.bonusShotMoney += item.Reward;
+			else if (item.Type == SlotMachineD0_BonusItem.Content.Multiple) this.bonusShotMultiple += item.Reward;
 		}
 
 		/// <summary>A pick by index, or index -1 to pick every remaining shot at once.</summary>
@@ -165,10 +168,13 @@ namespace StandIn.Rooms
 
 			if (this.bonusShotCount <= 0)
 			{
-				this.FreeSpinAccMoney += (long)(this.bonusShotMoney * (this.bonusShotMultiple / 100.0));
-				account.Balance += this.FreeSpinAccMoney;
+				// The panel's total (SlotBonusShot.UpdateReward): the bet times the money, times the whole multiple. It is
+				// paid with the spin's money not yet paid: a paid spin's line win was paid by the spin, free spins' wins not.
+				long reward = this.TotalBet * this.bonusShotMoney / 100 * (this.bonusShotMultiple / 100);
+				account.Balance += this.bonusShotInFreeSpin ? this.FreeSpinAccMoney + reward : reward;
+				this.FreeSpinAccMoney += reward;
 				this.bonusShotMultiple = 100;
-				this.bonusShotMoney = 0;
+				this.bonusShotMoney = 100;
 				this.state = SlotMachineD0State.SMD0S_Spin;
 			}
 			msg.ErrorCode = 0;
