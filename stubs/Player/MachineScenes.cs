@@ -76,7 +76,7 @@ namespace Player
 			{ "A0", LineSlotButtons(true, ("SlotBonusGameItem.itemClose", "OnClickItem"), ("SlotBonusGameStage.mapButton", "OnClickStage"),
 				("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
 			{ "B0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose"),
-				("SlotBonusGame.popup/startButton", "OnClickStart"), ("SlotSpecialGame.guidePopup/closeButton", "OnClickGuidePopupClose"),
+				("SlotBonusGame/startButton", "OnClickStart"), ("SlotSpecialGame/guideCloseButton", "OnClickGuidePopupClose"),
 				("SlotSpecialGameFinishTarget.stopButton", "OnClickStop")) },
 			{ "C0", LineSlotButtons(false) },
 			{ "D0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
