@@ -65,6 +65,9 @@ namespace Player
 			{ "GameMain.menuPopupName", "POPUP.GameMenu" },
 		};
 
+		/// <summary>The pay table's close, of the machines that show the shared PayTable (E0, F0, H0; their scenes are built apart).</summary>
+		static readonly Dictionary<string, string> PayTableButtons = new Dictionary<string, string> { { "PayTable/closeButton", "OnClickClose" } };
+
 		/// <summary>
 		/// The buttons of the scenes, by family, then where ("Class.field": the object the field names, each one of an
 		/// array; "Class": the class's own object; "/name" after either: a child of that name under it): the function
@@ -81,6 +84,7 @@ namespace Player
 			{ "C0", LineSlotButtons(false) },
 			{ "D0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
 			{ "G0", LineSlotButtons(true, ("SlotBonusGameTransition.startButton", "OnPlayNow"), ("SlotResultFreeSpin", "OnClickClose")) },
+			{ "E0", PayTableButtons }, { "F0", PayTableButtons }, { "H0", PayTableButtons },
 		};
 
 		/// <summary>The buttons of a line slot's machine, pay table and result popups (with the bet-line buttons where it has more lines), and its own.</summary>

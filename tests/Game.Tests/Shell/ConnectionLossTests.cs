@@ -47,11 +47,11 @@ namespace Game.Tests.Shell
 				Assert.Equal(100000, Singleton<MyInfo>.Instance.Balance);
 				item.OnClick();
 				A0.SlotMachine machine = null;
-				Assert.True(StartupTests.RunUntil(() => (machine = EVDALIX.Games.GameMain.Instance as A0.SlotMachine) != null && machine.State == A0State.SMA0S_Reset));
+				Assert.True(StartupTests.RunUntil(() => (machine = EVDALIX.Games.GameMain.Instance as A0.SlotMachine) != null && machine.IsEnableSpin));
 				Assert.Equal(100000, A0.SlotGRC.Instance.PlayerMoney);
 
-				machine.gameObject.SendMessage("OnClickSpin");
-				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Spin));
+				GameObject.Find("MACHINE-A002/spinButton").SendMessage("OnClick");
+				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Spin), "state " + machine.State + ", " + Session.Instance.CurrentState);
 				long money = A0.SlotGRC.Instance.PlayerMoney;
 				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Reset, 60));
 				Assert.Equal(money, Singleton<MyInfo>.Instance.Balance);
