@@ -128,6 +128,18 @@ namespace Player
 			return null;
 		}
 
+		/// <summary>The objects a field holds (one, or an array of them; none where it holds nothing).</summary>
+		internal static List<GameObject> Objects(object value)
+		{
+			List<GameObject> objects = new List<GameObject>();
+			foreach (object o in value is Array a ? a.Cast<object>() : new[] { value })
+			{
+				if (o is GameObject go && go != null) objects.Add(go);
+				else if (o is Component c && c != null) objects.Add(c.gameObject);
+			}
+			return objects;
+		}
+
 		static bool IsClass(Type type, string name)
 		{
 			for (Type t = type; t != null; t = t.BaseType) if (t.Name == name) return true;
@@ -146,18 +158,8 @@ namespace Player
 					string[] path = button.Key.Split('/');
 					string[] member = path[0].Split('.');
 					if (!IsClass(m.GetType(), member[0])) continue;
-					List<GameObject> objects = new List<GameObject>();
-					if (member.Length == 1) objects.Add(m.gameObject);
-					else
-					{
-						FieldInfo f = SerializedFields(m.GetType()).FirstOrDefault(x => x.Name == member[1]);
-						object value = f?.GetValue(m);
-						foreach (object o in value is Array a ? a.Cast<object>() : new[] { value })
-						{
-							if (o is GameObject go && go != null) objects.Add(go);
-							else if (o is Component c && c != null) objects.Add(c.gameObject);
-						}
-					}
+					List<GameObject> objects = member.Length == 1 ? new List<GameObject> { m.gameObject }
+						: Objects(SerializedFields(m.GetType()).FirstOrDefault(x => x.Name == member[1])?.GetValue(m));
 					GameObject target = Handler(m.transform, button.Value);
 					if (target == null)
 					{

@@ -155,7 +155,7 @@ namespace StandIn
 			};
 		}
 
-		private static void Earn(ContentsAccount a, long amount)
+		internal static void Earn(ContentsAccount a, long amount)
 		{
 			a.Balance = Math.Min(a.MaxBalance, a.Balance + amount);
 		}

@@ -58,7 +58,7 @@ namespace StandIn
 					int view = ViewsToday(a, DateTime.UtcNow) + 1;
 					long reward = Rewards[Math.Min(view, Rewards.Length) - 1];
 					a.VideoViewsToday = view;
-					a.Balance = Math.Min(a.MaxBalance, a.Balance + reward);
+					ContentsService.Earn(a, reward);
 					Console.WriteLine("[GameServer] video reward: member " + member + ", view " + view + " today (unit " + context.Request.QueryString["unit_id"] + "), " + reward + " paid, balance " + a.Balance);
 					server.NotifyContents(account, ContentsService.ChangeMoneyNotify(a));
 					server.NotifyContents(account, Json.Serialize(new Obj { { "cmd", "AddMsgNotify" }, { "param", new Obj() } }));

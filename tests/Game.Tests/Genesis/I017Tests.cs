@@ -33,6 +33,23 @@ namespace Game.Tests.Genesis
 			return play(new System.Random(this.Seed(draws => condition(play(draws)))));
 		}
 
+		/// <summary>Runs until done; once the free spins' intro has closed, the player taps spin to start them.</summary>
+		static bool PlayFreeSpins(FTSlotMachine machine, Func<bool> done)
+		{
+			Transform dialog = GameObject.Find("DialogMessage").transform;
+			bool intro = false, tapped = false;
+			return RunUntil(() =>
+			{
+				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
+				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
+				{
+					tapped = true;
+					machine.OnClickSpin();
+				}
+				return done();
+			}, 180);
+		}
+
 		[Fact]
 		public void I017OpensThenASpinCascadesToItsEndAndPaysIt()
 		{
@@ -88,19 +105,7 @@ namespace Game.Tests.Genesis
 			((FTScrollingReelSet)machine.ReelPlayer.Reels).OnCascadeDone += (sender, e) => cascades++;
 			long before = MyInfo.Instance.Balance;
 			button.SendMessage("OnClick");
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, tapped = false;
-			Assert.True(RunUntil(() =>
-			{
-				// Once the intro has closed, the player taps spin to start the free spins.
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
-				return stops == 1 + free["spin_summaries"].Count() && State(machine) == SlotMachine.EState.eBet;
-			}, 180));
+			Assert.True(PlayFreeSpins(machine, () => stops == 1 + free["spin_summaries"].Count() && State(machine) == SlotMachine.EState.eBet));
 
 			// Every cascade and every coin of the base spin and the free spins played.
 			int expected = spin.SelectTokens("bonus.bonus_data[0].properties.cascade_spin_summaries[*]").Count()
@@ -129,20 +134,12 @@ namespace Game.Tests.Genesis
 			int stops = 0;
 			machine.ReelPlayer.Reels.SpinComplete += (sender, e) => stops++;
 			GameObject.Find("MACHINE-I017/Demo/FreeSpins").SendMessage("OnClick");
-			Transform dialog = GameObject.Find("DialogMessage").transform;
-			bool intro = false, tapped = false;
-			Assert.True(RunUntil(() =>
+			Assert.True(PlayFreeSpins(machine, () =>
 			{
-				intro |= dialog.Find("FreeSpinNotify").gameObject.activeSelf;
-				if (intro && !tapped && !dialog.Find("FreeSpinNotify").gameObject.activeSelf)
-				{
-					tapped = true;
-					machine.OnClickSpin();
-				}
 				if (bonusWin.gameObject.activeInHierarchy && (shown.Count == 0 || shown[shown.Count - 1] != bonusWin.text))
 					shown.Add(bonusWin.text);
 				return stops == 1 + spin.SelectTokens("bonus.bonus_data[0].nested_bonuses[0].properties.spin_summaries[*]").Count() && State(machine) == SlotMachine.EState.eBet;
-			}, 180));
+			}));
 
 			// It climbs with each winning free spin up to their whole win.
 			Assert.True(shown.Count(s => s != "0") > 1, string.Join(", ", shown));

@@ -51,35 +51,8 @@ namespace Game.Tests.Genesis
 				StartupTests.Leave(server);
 			}
 		}
-			[Fact]
-		public void The_soak_tester_plays_its_test_to_the_end_and_logs_the_RTP_it_measured()
-		{
-			StandIn.GameServer server = StartupTests.StartServer();
-			List<string> log = new List<string>();
-			Application.LogCallback listen = (text, stack, type) => { lock (log) log.Add(text); };
-			Application.logMessageReceivedThreaded += listen;
-			try
-			{
-				EVDALIX.Environment.Instance.TargetProperty.GenesisAPIURL = "http://" + StandIn.GameServer.Host + ":" + server.HttpPort;
-				StartupTests.EnterLobby(server);
-				EngineLoop.LoadScene("ServerTester");
-				global::Genesis.UnitTests.Server.ServerTest soak = null;
-				Assert.True(StartupTests.RunUntil(() => (soak = GameObject.Find("ServerTester/Tests/MirrorMagic")?.GetComponent<global::Genesis.UnitTests.Server.ServerTest>()) != null && soak.IsFinished && Logged(log, "MirrorMagic: 100 spins"), 60));
-				lock (log)
-				{
-					Assert.Equal(soak.NumberOfSpins, log.Count(l => l.StartsWith("MirrorMagic: spin ")));
-					Assert.Matches(@"^MirrorMagic: 100 spins, RTP \d+\.\d\d% \(expected 97%\)$", log.First(l => l.StartsWith("MirrorMagic: 100 spins")));
-				}
-			}
-			finally
-			{
-				Application.logMessageReceivedThreaded -= listen;
-				StartupTests.Leave(server);
-			}
-		}
-
 		[Fact]
-		public void The_soak_testers_second_test_inits_and_measures_its_own_game()
+		public void The_soak_tester_plays_each_test_on_its_own_game_to_the_end_and_logs_the_RTP_it_measured()
 		{
 			StandIn.GameServer server = StartupTests.StartServer();
 			List<string> log = new List<string>();
@@ -94,8 +67,16 @@ namespace Game.Tests.Genesis
 				EvsaVoClient client = null;
 				Assert.True(StartupTests.RunUntil(() => (client = GameObject.Find("ServerTester/Client")?.GetComponent<EvsaVoClient>()) != null));
 				client.init += (sender, e) => inits.Add(e.response.Game.GenesisId);
-				Assert.True(StartupTests.RunUntil(() => Logged(log, "Robyn: 100 spins"), 120));
+				global::Genesis.UnitTests.Server.ServerTest soak = null;
+				Assert.True(StartupTests.RunUntil(() => (soak = GameObject.Find("ServerTester/Tests/MirrorMagic")?.GetComponent<global::Genesis.UnitTests.Server.ServerTest>()) != null && soak.IsFinished && Logged(log, "MirrorMagic: 100 spins"), 60));
+				lock (log)
+				{
+					Assert.Equal(soak.NumberOfSpins, log.Count(l => l.StartsWith("MirrorMagic: spin ")));
+					Assert.Matches(@"^MirrorMagic: 100 spins, RTP \d+\.\d\d% \(expected 97%\)$", log.First(l => l.StartsWith("MirrorMagic: 100 spins")));
+				}
 
+				// The second test inits and measures its own game.
+				Assert.True(StartupTests.RunUntil(() => Logged(log, "Robyn: 100 spins"), 120));
 				Assert.Equal(new[] { "MIRROR_MAGIC_M4_V1", "SAVANAH_KING_96_M4" }, inits);
 				lock (log)
 					Assert.Equal(100, log.Count(l => l.StartsWith("Robyn: spin ")));
