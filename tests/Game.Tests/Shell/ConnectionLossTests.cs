@@ -30,6 +30,50 @@ namespace Game.Tests.Shell
 			Assert.Equal("Lobby", EngineLoop.ActiveScene);
 		}
 
+		static void Tap(string path)
+		{
+			Player.PlayerHost.Deliver(path);
+			StartupTests.RunUntil(() => false, 0.5);
+		}
+
+		/// <summary>The popups shown on their own (registered while shown; not a scene's part) but the start-up's screen border.</summary>
+		static string[] Shown()
+		{
+			return PopupBaseSystem.Instance.PopupList.Where(p => p.transform.parent == null && !(p is PopupScreenBorder)).Select(p => p.name).ToArray();
+		}
+
+		[Fact]
+		public void The_back_key_closes_the_top_popup_and_a_lost_connection_closes_the_rest_back_to_Startup()
+		{
+			StandIn.GameServer server = StartupTests.StartServer();
+			StandIn.GameServer back = new StandIn.GameServer();
+			try
+			{
+				StartupTests.EnterLobby(server);
+				Assert.True(StartupTests.RunUntil(() => PopupDailyBonus.IsVisible));
+				Tap("Lobby/menuButton");
+				Assert.True(PopupLobbyMenu.IsVisible);
+				HostInput.Key(KeyCode.Escape, true);
+				HostInput.Key(KeyCode.Escape, false);
+				Assert.True(StartupTests.RunUntil(() => !PopupLobbyMenu.IsVisible, 2), "the back key left the lobby menu open");
+				Assert.Equal(new[] { "POPUP.DailyBonus" }, Shown());
+
+				LoseTheServer(server);
+				Assert.Equal(new[] { "POPUP.Message" }, Shown());
+
+				back.Start(server.KlpPort, server.HttpPort);
+
+				Tap("POPUP.Message/cancel");
+				Assert.True(StartupTests.RunUntil(() => Startup.IsActive && GameObject.Find("Startup/retryButton") != null));
+				Assert.Empty(Shown());
+			}
+			finally
+			{
+				StartupTests.Leave(back);
+				server.Stop();
+			}
+		}
+
 		[Fact]
 		public void A_lost_connection_answered_play_offline_spins_a_machine_in_local_mode()
 		{
