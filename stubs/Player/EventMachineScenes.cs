@@ -50,7 +50,6 @@ namespace Player
 				if (tables != null && c.GetType().Name == "SlotInfo") JsonUtility.FromJsonOverwrite(tables.text, c);
 				Wire(c, c, c.GetType(), 0);
 			}
-			MachineScene.AddButtons(root, family);
 			root.SetActive(true);
 		}
 

@@ -65,7 +65,7 @@ namespace Player
 			{ "GameMain.menuPopupName", "POPUP.GameMenu" },
 		};
 
-		/// <summary>The pay table's close, of the machines that show the shared PayTable (E0, F0, H0; their scenes are built apart).</summary>
+		/// <summary>The pay table's close, of the machine whose scene makes the shared PayTable (E0; its scene is built apart).</summary>
 		static readonly Dictionary<string, string> PayTableButtons = new Dictionary<string, string> { { "PayTable/closeButton", "OnClickClose" } };
 
 		/// <summary>
@@ -84,7 +84,7 @@ namespace Player
 			{ "C0", LineSlotButtons(false) },
 			{ "D0", LineSlotButtons(true, ("SlotBonusShotItem.clickButton", "OnClickItem"), ("SlotResultBonus", "OnClickClose")) },
 			{ "G0", LineSlotButtons(true, ("SlotBonusGameTransition.startButton", "OnPlayNow"), ("SlotResultFreeSpin", "OnClickClose")) },
-			{ "E0", PayTableButtons }, { "F0", PayTableButtons }, { "H0", PayTableButtons },
+			{ "E0", PayTableButtons },
 		};
 
 		/// <summary>The buttons of a line slot's machine, pay table and result popups (with the bet-line buttons where it has more lines), and its own.</summary>

@@ -24,10 +24,26 @@ namespace Game.Tests.Games
 	{
 		const long Balance = 1000000;
 
+		/// <summary>The pay table of an event machine's form, by taps: hidden on entry, shown by the game menu's pay-table button, its pages turned and closed.</summary>
+		internal static void PayTableOpensFromTheMenu(string machine)
+		{
+			string payTable = machine + "/payTable";
+			Assert.Null(GameObject.Find(payTable));
+			Player.PlayerHost.Deliver("POPUP.GameMenu/menuButton");
+			Player.PlayerHost.Deliver("POPUP.GameMenu/menu/payTableButton");
+			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
+			Player.PlayerHost.Deliver(payTable + "/rightPage");
+			Assert.Null(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
+			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page1(Clone)"));
+			Player.PlayerHost.Deliver(payTable + "/closeButton");
+			Assert.Null(GameObject.Find(payTable));
+		}
+
 		[Fact]
 		public void F0_local_spin_pays_its_lines_by_the_pay_table()
 		{
 			F0.SlotMachine machine = EnterLocal<F0.SlotMachine>(NEMOGameSSN.NGSSN_SLOTMACHINE_F0, Balance, m => m.State == F0State.SMF0S_Reset);
+			PayTableOpensFromTheMenu("MACHINE-F001/SlotMachineF001");
 			Assert.Equal(Balance, machine.PlayerMoney);
 			F0.SlotInfo info = F0.SlotInfo.Instance;
 			Assert.Equal(50, info.BettingLineCount);

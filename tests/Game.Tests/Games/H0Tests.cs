@@ -49,6 +49,7 @@ namespace Game.Tests.Games
 		public void H0_local_spin_pays_its_line_by_the_pay_table()
 		{
 			H0.SlotMachine machine = EnterLocal<H0.SlotMachine>(NEMOGameSSN.NGSSN_SLOTMACHINE_H0, Balance, m => m.State == H0State.SMH0S_Reset);
+			F0Tests.PayTableOpensFromTheMenu("MACHINE-H001/SlotMachineH001");
 			H0.SlotInfo info = H0.SlotInfo.Instance;
 			long bet = info.TotalBettingMoney;
 
