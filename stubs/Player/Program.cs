@@ -103,11 +103,11 @@ namespace Player
 				line = string.Join(" ", words, 0, words.Length - gesture);
 				message = null;
 			}
-			GameObject target = GameObject.Find(line);
+			GameObject target = Find(line);
 			int space = line.LastIndexOf(' ');
 			if (target == null && space > 0 && message != null)
 			{
-				target = GameObject.Find(line.Substring(0, space));
+				target = Find(line.Substring(0, space));
 				message = line.Substring(space + 1);
 			}
 			Collider collider = target == null ? null : target.GetComponent<Collider>();
@@ -126,6 +126,20 @@ namespace Player
 		}
 
 		static bool Number(string s, out float value) { return float.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value); }
+
+		/// <summary>
+		/// The active object at a path, where "name[n]" is the n-th (from 1) active child of that name, e.g. the QA panel's
+		/// copied cells, all "Symbol(Clone)": "MACHINE-I004/QA/Panel/Symbol(Clone)[2]".
+		/// </summary>
+		static GameObject Find(string path)
+		{
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(path, @"^(.+)/([^/]+)\[(\d+)\](/.*)?$");
+			if (!m.Success) return GameObject.Find(path);
+			GameObject parent = Find(m.Groups[1].Value);
+			Transform found = parent == null ? null : parent.transform.Cast<Transform>().Where(t => t.gameObject.activeInHierarchy && t.name == m.Groups[2].Value).ElementAtOrDefault(int.Parse(m.Groups[3].Value) - 1);
+			if (found != null) found = found.Find(m.Groups[4].Value);
+			return found != null && found.gameObject.activeInHierarchy ? found.gameObject : null;
+		}
 
 		// Answers a scene load: the scene's plain form from Resources/Scenes/<name>, else its start class on a new object.
 		static void StartScene(string scene)

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: UnityEngine.UI (uGUI). Widgets keep their state and fire their events when code
-// changes them or the host clicks (EngineLoop's HostInput.Click); nothing is drawn and no pointer clicks.
+// changes them or the host clicks (EngineLoop's HostInput.Click; a tap's OnClick on a dropdown or a toggle); nothing
+// is drawn and no pointer clicks.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -103,6 +104,8 @@ namespace UnityEngine.UI
 		bool on;
 		public ToggleEvent onValueChanged { get; set; } = new ToggleEvent();
 		public bool isOn { get { return this.on; } set { if (this.on == value) return; this.on = value; this.onValueChanged.Invoke(value); } }
+		// The host's tap (the Player's OnClick) is the pointer's click: it switches the toggle.
+		void OnClick() { if (this.IsInteractable()) this.isOn = !this.isOn; }
 	}
 
 	public partial class Slider : Selectable
@@ -186,26 +189,45 @@ namespace UnityEngine.UI
 			public string text { get { return this.m_Text; } set { this.m_Text = value; } }
 			public Sprite image { get; set; }
 		}
-		int current;
+		[SerializeField] int m_Value;
 		public List<OptionData> options { get; set; } = new List<OptionData>();
 		public Text captionText { get; set; }
 		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 		public int value
 		{
-			get { return this.current; }
+			get { return this.m_Value; }
 			set
 			{
 				int v = this.options.Count == 0 ? 0 : Mathf.Clamp(value, 0, this.options.Count - 1);
-				if (v == this.current) return;
-				this.current = v;
+				if (v == this.m_Value) return;
+				this.m_Value = v;
 				if (this.captionText != null && v < this.options.Count) this.captionText.text = this.options[v].text;
 				this.onValueChanged.Invoke(v);
 			}
 		}
 		public void AddOptions(List<string> texts) { foreach (string t in texts) this.options.Add(new OptionData(t)); }
 		public void AddOptions(List<OptionData> list) { this.options.AddRange(list); }
-		public void ClearOptions() { this.options.Clear(); this.current = 0; }
-		public void RefreshShownValue() { if (this.captionText != null && this.current < this.options.Count) this.captionText.text = this.options[this.current].text; }
+		public void ClearOptions() { this.options.Clear(); this.m_Value = 0; }
+		public void RefreshShownValue() { if (this.captionText != null && this.m_Value < this.options.Count) this.captionText.text = this.options[this.m_Value].text; }
+		// The caption shows the option the value holds once the dropdown starts, as uGUI's does.
+		protected override void Start() { this.RefreshShownValue(); }
+		// The host's tap (the Player's OnClick) is the pointer's click: it opens the list, a child "Dropdown List" with a
+		// toggle "Item <i>: <text>" for each option, on for the value; a tap on one picks that option and closes the list.
+		void OnClick()
+		{
+			if (!this.IsInteractable() || this.transform.Find("Dropdown List") != null) return;
+			GameObject list = new GameObject("Dropdown List");
+			list.transform.SetParent(this.transform, false);
+			for (int i = 0; i < this.options.Count; i++)
+			{
+				GameObject item = new GameObject("Item " + i + ": " + this.options[i].text);
+				item.transform.SetParent(list.transform, false);
+				Toggle toggle = item.AddComponent<Toggle>();
+				toggle.isOn = i == this.m_Value;
+				int index = i;
+				toggle.onValueChanged.AddListener(on => { this.value = index; Destroy(list); });
+			}
+		}
 	}
 
 	public abstract partial class LayoutGroup : UIBehaviour

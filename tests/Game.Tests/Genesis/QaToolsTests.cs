@@ -5,6 +5,7 @@ using EVDALIX.Games.I0;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.Web.Client;
 using Game.Tests.Shell;
+using Player;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -22,17 +23,27 @@ namespace Game.Tests.Genesis
 			{
 				StandIn.Account account;
 				SKSlotMachine machine = StartupTests.EnterI0Machine<SKSlotMachine>(server, 4, out account);
-				// The QA panel's cells, column by column: three lions on the middle row.
+				// The QA panel's cells, column by column: three lions on the middle row, each picked by the Player's taps on
+				// its dropdown ("Symbol", then the copies "Symbol(Clone)[n]") and on the option its list shows.
 				string[] gaff = { "A", "LION", "K", "Q", "LION", "J", "TEN", "LION", "NINE", "K", "A", "Q", "J", "TEN", "NINE" };
-				UnityEngine.UI.Text[] cells = GameObject.Find("MACHINE-I004/QA").transform.Find("Panel").GetComponentsInChildren<UnityEngine.UI.Text>(true);
+				PlayerHost.Deliver("GUI QA");
+				Assert.True(StartupTests.RunUntil(() => GameObject.Find("MACHINE-I004/QA/Panel") != null));
+				UnityEngine.UI.Text[] cells = GameObject.Find("MACHINE-I004/QA/Panel").GetComponentsInChildren<UnityEngine.UI.Text>();
 				Assert.Equal(gaff.Length, cells.Length);
+				List<UnityEngine.UI.Dropdown.OptionData> options = cells[0].GetComponentInParent<UnityEngine.UI.Dropdown>().options;
 				for (int i = 0; i < cells.Length; i++)
-					cells[i].text = gaff[i];
+				{
+					string cell = "MACHINE-I004/QA/Panel/Symbol" + (i == 0 ? "" : "(Clone)[" + i + "]");
+					PlayerHost.Deliver(cell);
+					Assert.True(StartupTests.RunUntil(() => cells[i].transform.parent.Find("Dropdown List") != null));
+					PlayerHost.Deliver(cell + "/Dropdown List/Item " + options.FindIndex(o => o.text == gaff[i]) + ": " + gaff[i]);
+					Assert.True(StartupTests.RunUntil(() => cells[i].text == gaff[i] && cells[i].transform.parent.Find("Dropdown List") == null));
+				}
 
 				SpinResponse answer = null;
 				EvsaVoClient.Instance.spinCompleted += (sender, e) => answer = e.response;
 				long before = MyInfo.Instance.Balance;
-				GameObject.Find("MACHINE-I004/QA").SendMessage("OnQASpin");
+				PlayerHost.Deliver("MACHINE-I004/QA/Panel/Spin");
 				Assert.True(StartupTests.RunUntil(() => answer != null && !machine.ReelPlayer.Reels.IsSpinning() && MyInfo.Instance.Balance == answer.CurrentBalance));
 
 				Assert.Contains(answer.SpinResult.ReelWins, w => w.Symbol == "LION" && w.OfKind == 3);
