@@ -2,6 +2,7 @@
 // Usage: Player [scene, default Startup] [--frames N] [--delta seconds] [--fast] [--from-start]
 // --from-start plays Startup to the lobby (signed in, the game server's session open), then loads the scene.
 // Input: a line "<object path> [message]" on standard input sends that message (default OnClick, a tap) to that object on the next frame
+// (a tap on a collider: when the mouse pressed on it is released)
 // (see Deliver for the mouse gestures and IMGUI buttons).
 using System;
 using System.Collections.Concurrent;
@@ -86,7 +87,7 @@ namespace Player
 		/// <summary>
 		/// The engine's input: "<object path> [message]" sends the message (default OnClick, a tap) to the active object at
 		/// that path, unless it is a disabled button; a tap also clicks its uGUI button and, on an object with a collider,
-		/// presses the mouse for a frame at its screen point through the main camera. "<object path> hold <seconds>" and
+		/// presses the mouse for a frame at its screen point through the main camera and sends both on its release. "<object path> hold <seconds>" and
 		/// "<object path> drag <dx> <dy>" (pixels) press the mouse there that long, or drag it by that much, sending no
 		/// message. "GUI <text>" clicks the IMGUI button of that text.
 		/// </summary>
@@ -119,9 +120,9 @@ namespace Player
 				Console.WriteLine("[Player] '" + line + "' is disabled");
 			else
 			{
-				if (collider != null && (message == null || message == "OnClick") && Camera.main != null) HostInput.Press(Camera.main.WorldToScreenPoint(collider.bounds.center), seconds, new Vector3(dx, dy, 0f));
-				if (message != null) target.SendMessage(message, SendMessageOptions.DontRequireReceiver);
-				if (message == "OnClick") HostInput.Click(target.GetComponent<UnityEngine.UI.Button>());
+				Action send = () => { if (message != null) target.SendMessage(message, SendMessageOptions.DontRequireReceiver); if (message == "OnClick") HostInput.Click(target.GetComponent<UnityEngine.UI.Button>()); };
+				if (collider != null && (message == null || message == "OnClick") && Camera.main != null) HostInput.Press(Camera.main.WorldToScreenPoint(collider.bounds.center), seconds, new Vector3(dx, dy, 0f), send);
+				else send();
 			}
 		}
 

@@ -125,15 +125,15 @@ namespace UnityEngine.Hosting
 		}
 		/// <summary>
 		/// Presses the left mouse button at a screen point in the next frame, moves it by drag in the frame after (when
-		/// there is one), and releases it after the seconds held (at the soonest in the frame after the last).
+		/// there is one), and releases it after the seconds held (at the soonest in the frame after the last), then runs release.
 		/// </summary>
-		public static void Press(Vector3 at, float seconds, Vector3 drag)
+		public static void Press(Vector3 at, float seconds, Vector3 drag, Action release)
 		{
 			int frames = Mathf.Max(drag == Vector3.zero ? 1 : 2, Mathf.CeilToInt(seconds / EngineLoop.FrameDelta));
 			Input.mousePosition = at;
 			Key(KeyCode.Mouse0, true);
 			if (drag != Vector3.zero) After(1, () => Input.mousePosition = at + drag);
-			After(frames, () => Key(KeyCode.Mouse0, false));
+			After(frames, () => { Key(KeyCode.Mouse0, false); release(); });
 		}
 		/// <summary>Clicks the IMGUI button of that text: GUI.Button with it returns true once, in the next frame's OnGUI.</summary>
 		public static void GuiButton(string text) { GUI.clicked = text; GUI.clickFrame = Time.frameCount + 1; }

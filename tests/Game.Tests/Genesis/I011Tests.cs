@@ -107,6 +107,22 @@ namespace Game.Tests.Genesis
 				Assert.Equal(answer.response.CurrentBalance, account.Balance);
 		}
 
+		/// <summary>The first bet tap shows the bet tip (its click comes on the mouse's release, after the press any key closes it on) and its close button closes it.</summary>
+		[Fact]
+		public void TheFirstBetTapShowsTheTipAndItsCloseButtonClosesIt()
+		{
+			Account account;
+			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
+			int bet = machine.BetMoneyPerLine;
+			Player.PlayerHost.Deliver("MACHINE-I011/UI/btnBetPreLinePlus");
+			UnityEngine.Hosting.EngineLoop.Run(3);
+			Assert.NotNull(GameObject.Find("MACHINE-I011/UI/ChangeBetTip"));
+			Assert.Equal(bet, machine.BetMoneyPerLine);
+			Player.PlayerHost.Deliver("MACHINE-I011/UI/ChangeBetTip/BtnClose");
+			UnityEngine.Hosting.EngineLoop.Run(3);
+			Assert.Null(GameObject.Find("MACHINE-I011/UI/ChangeBetTip"));
+		}
+
 		/// <summary>The demo button's reels go with the spin as its player choice; the development service plays them.</summary>
 		[Fact]
 		public void TheDemoButtonsReelsArePlayedAndShown()
