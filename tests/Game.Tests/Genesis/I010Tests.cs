@@ -63,5 +63,30 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
 		}
+
+		[Fact]
+		public void ATapOnAutoSpinDuringTheFreeSpinsIsRefusedAndTheyPlayToTheirSummary()
+		{
+			M4GameDefinition game = M4Games.All["GIZA_M4_V1"];
+			this.Seed(draws => FreeSpinsWithoutRetrigger(game, draws));
+			Account account;
+			GOGSlotMachine machine = this.Open<GOGSlotMachine>(10, out account);
+			Player.PlayerHost.Deliver("MACHINE-I010/UI/imBtnSpin");
+
+			// Between a free spin's turns (its next turn pending), a tap on auto spin is refused: no count to pick.
+			GameObject popup = GameObject.Find("MACHINE-I010/UI").transform.Find("objAutoSpinPopup").gameObject;
+			bool tapped = false;
+			Assert.True(PlayFreeSpinsToTheSummary(machine, true, () =>
+			{
+				if (tapped || !machine.IsInvoking("Rotate"))
+					return;
+				tapped = true;
+				Player.PlayerHost.Deliver("MACHINE-I010/UI/imBtnAutoSpin");
+				Assert.False(popup.activeSelf);
+			}));
+			Assert.True(tapped);
+			lock (this.server.Sync)
+				Assert.Equal(account.Balance, MyInfo.Instance.Balance);
+		}
 	}
 }
