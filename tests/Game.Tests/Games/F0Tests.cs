@@ -29,15 +29,18 @@ namespace Game.Tests.Games
 		{
 			string payTable = machine + "/payTable";
 			Assert.Null(GameObject.Find(payTable));
-			Player.PlayerHost.Deliver("POPUP.GameMenu/menuButton");
-			Player.PlayerHost.Deliver("POPUP.GameMenu/menu/payTableButton");
+			Tap("POPUP.GameMenu/menuButton");
+			Tap("POPUP.GameMenu/menu/payTableButton");
 			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
-			Player.PlayerHost.Deliver(payTable + "/rightPage");
+			Tap(payTable + "/rightPage");
 			Assert.Null(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
 			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page1(Clone)"));
-			Player.PlayerHost.Deliver(payTable + "/closeButton");
+			Tap(payTable + "/closeButton");
 			Assert.Null(GameObject.Find(payTable));
 		}
+
+		/// <summary>A tap through the Player, run to the mouse's release that sends its click.</summary>
+		static void Tap(string path) { Player.PlayerHost.Deliver(path); UnityEngine.Hosting.EngineLoop.Run(2); }
 
 		[Fact]
 		public void F0_local_spin_pays_its_lines_by_the_pay_table()

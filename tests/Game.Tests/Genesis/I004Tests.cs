@@ -80,6 +80,7 @@ namespace Game.Tests.Genesis
 			long before = MyInfo.Instance.Balance;
 
 			Player.PlayerHost.Deliver("MACHINE-I004/UI/imBtnAutoSpin");
+			UnityEngine.Hosting.EngineLoop.Run(2);
 			Assert.True(GameObject.Find("MACHINE-I004/UI/objAutoSpinPopup").activeSelf);
 			Player.PlayerHost.Deliver("MACHINE-I004/UI/objAutoSpinPopup/10");
 			Assert.True(RunUntil(() => answers.Count == 10 && State(machine) == SlotMachine.EState.eBet && !machine.ReelPlayer.Reels.IsSpinning(), 60));

@@ -99,6 +99,7 @@ namespace Game.Tests.Genesis
 				&& balance.text == CommonTools.MoneyFormat(answer.CurrentBalance, MoneyCurrency.None, MoneyType.FullMoney, true, false, false, true), 30));
 
 			PlayerHost.Deliver("POPUP.GameMenu/menuButton");
+			EngineLoop.Run(2);
 			PlayerHost.Deliver("POPUP.GameMenu/menu/exitButton");
 			Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby" && GameObject.Find(name) == null));
 			lock (this.server.Sync)
