@@ -168,21 +168,22 @@ namespace StandIn.Rooms
 
 			if (this.bonusShotCount <= 0)
 			{
-				// The panel's total (SlotBonusShot.UpdateReward): the bet times the money, times the whole multiple. It is
-				// paid with the spin's money not yet paid: a paid spin's line win was paid by the spin, free spins' wins not.
+				// The panel's total (SlotBonusShot.UpdateReward): the bet times the money, times the whole multiple. After a
+				// paid spin it is paid at once; in free spins it is free-spin money, paid when they are over, and the free
+				// spins left go on (with no reward to show now).
 				long reward = this.TotalBet * this.bonusShotMoney / 100 * (this.bonusShotMultiple / 100);
-				account.Balance += this.bonusShotInFreeSpin ? this.FreeSpinAccMoney + reward : reward;
+				if (!this.bonusShotInFreeSpin) account.Balance += reward;
 				this.FreeSpinAccMoney += reward;
 				this.bonusShotMultiple = 100;
 				this.bonusShotMoney = 100;
-				this.state = SlotMachineD0State.SMD0S_Spin;
+				this.state = !this.bonusShotInFreeSpin || this.FreeSpinsOver(account) ? SlotMachineD0State.SMD0S_Spin : SlotMachineD0State.SMD0S_FreeSpin;
 			}
 			msg.ErrorCode = 0;
 			msg.State = (int)this.state;
 			msg.SelectedItem = item;
 			msg.ResultItems = this.bonusShotCount <= 0 ? this.bonusShotTable : new List<SlotMachineD0_BonusItem>();
 			msg.BonusShotCount = this.bonusShotCount;
-			msg.BonusShotReward = this.FreeSpinAccMoney;
+			msg.BonusShotReward = this.state == SlotMachineD0State.SMD0S_FreeSpin ? 0 : this.FreeSpinAccMoney;
 			msg.PlayerMoney = account.Balance;
 			this.Send(account, this.Group, (uint)TAGID._BonusShotAns_Tag, msg);
 		}

@@ -99,6 +99,14 @@ namespace Game.Tests.Games
 			}
 		}
 
+		/// <summary>The prize a bonus shot's item shows: its money (in money) or its multiple (hundredths, in multiple).</summary>
+		static void AddShown(string item, ref long money, ref int multiple)
+		{
+			string text = GameObject.Find(item + "/moneyLabel").GetComponent<UILabel>().text;
+			if (!string.IsNullOrEmpty(text)) money += long.Parse(text.Replace(",", ""));
+			else multiple += (int)Math.Round(float.Parse(GameObject.Find(item + "/multipleLabel").GetComponent<UILabel>().text.Substring(1)) * 100);
+		}
+
 		[Fact]
 		public void D0_bonus_shot_pays_the_total_its_panel_shows()
 		{
@@ -117,17 +125,61 @@ namespace Game.Tests.Games
 				Assert.True(RunUntil(() => GameObject.Find("MACHINE-D001/bonusShot/rewardItems0/clickButton") != null, 60));
 				UILabel total = GameObject.Find("MACHINE-D001/bonusShot/totalRewardLabel").GetComponent<UILabel>();
 
-				// A shot a tap, each once the last one's prize has shown on the panel.
+				// A shot a tap, each once the last one's prize has shown on the panel; after two the panel sums both
+				// prizes (the bet plus the money shown, times the whole multiple), and the intro has not played again.
+				long money = machine.TotalBetMoney;
+				int multiple = 100;
+				bool intro = false;
 				for (int shot = 0; shot < 3; shot++)
 				{
+					if (shot == 2) Assert.Equal(money * (multiple / 100), long.Parse(total.text.Replace(",", "")));
 					Tap("MACHINE-D001/bonusShot/rewardItems" + shot + "/clickButton");
 					float tapped = Time.time;
-					Assert.True(RunUntil(() => Time.time > tapped + 5f || machine.State == D0State.SMD0S_Reset));
+					Assert.True(RunUntil(() => { intro |= machine.ResultBonus.gameObject.activeSelf; return Time.time > tapped + 5f || machine.State == D0State.SMD0S_Reset; }));
+					if (shot < 2) AddShown("MACHINE-D001/bonusShot/rewardItems" + shot, ref money, ref multiple);
 				}
+				Assert.False(intro);
 				Assert.True(RunUntil(() => machine.State == D0State.SMD0S_Reset, 60));
 				lock (server.Sync)
 				{
 					Assert.Equal(before + long.Parse(total.text.Replace(",", "")), account.Balance);
+					Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
+				}
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
+		[Fact]
+		public void D0_free_spins_left_when_a_bonus_shot_is_won_go_on_after_it()
+		{
+			GameServer server = StartServer();
+			try
+			{
+				Account account;
+				D0.SlotMachine machine = EnterRoom<D0.SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_D0, m => m.State == D0State.SMD0S_Reset, out account);
+
+				// Three scatters (table 0, stops 31,12,35,3,0): five free spins; the first shows three bonuses (free-spin
+				// table 0, stops 23,4,15,0,0), the other four nothing (stops 0); no line pays.
+				D0.SlotGRC.Instance.SendTestSetDeck("0VCZ30" + "0N4F00" + string.Concat(Enumerable.Repeat("000000", 4)));
+				Tap("MACHINE-D001/spinButton");
+				Assert.True(RunUntil(() => machine.State == D0State.SMD0S_BonusShot, 60));
+				Assert.Equal(4, machine.FreeSpinCount);
+				long before;
+				lock (server.Sync) before = account.Balance;
+				Assert.True(RunUntil(() => GameObject.Find("MACHINE-D001/bonusShot/totalRewardLabel") != null, 60));
+				UILabel total = GameObject.Find("MACHINE-D001/bonusShot/totalRewardLabel").GetComponent<UILabel>();
+
+				// Left alone, the shots are taken; then the four free spins play, and their end pays the bonus with them.
+				long bonus = 0;
+				Assert.True(RunUntil(() => { bonus = Math.Max(bonus, long.Parse(total.text.Replace(",", ""))); return machine.State == D0State.SMD0S_Reset; }, 120));
+				Assert.Equal(0, machine.FreeSpinCount);
+				Assert.Equal(bonus, machine.SpinAccMoney);
+				lock (server.Sync)
+				{
+					Assert.Equal(before + machine.SpinAccMoney, account.Balance);
 					Assert.Equal(account.Balance, Singleton<MyInfo>.Instance.Balance);
 				}
 			}

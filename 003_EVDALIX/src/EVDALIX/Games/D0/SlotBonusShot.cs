@@ -386,9 +386,8 @@ namespace EVDALIX.Games.D0
 					}
 				}
 				CommonTools.SetActive(gameObject, false);
+				Machine.OnResult(SlotMachine.PlayMode.Playing);
 			}
-			
-			Machine.OnResult(SlotMachine.PlayMode.Playing);
 		}
 		
 		protected void UpdateReward(SlotMachineD0_BonusItem item)
