@@ -106,11 +106,13 @@ namespace Game.Tests.Genesis
 			}, 120);
 		}
 
-		[Fact]
-		public void ASpinsShieldsFillTheGemBarAndTheSpinIsSettled()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void ASpinsShieldsFillTheGemBarAndTheSpinIsSettled(bool win)
 		{
-			// A spin that shows shields and no bonus.
-			this.Seed(d => { Reel[] reels = this.Spin(d); return Shields(reels) > 1 && !this.Triggers(reels); });
+			// A spin that shows shields and no bonus, with a line win or without (its balance set once the gem bar has filled).
+			this.Seed(d => { Reel[] reels = this.Spin(d); return Shields(reels) > 1 && !this.Triggers(reels) && this.game.LineWins(reels, 1, 25).Any() == win; });
 			Account account;
 			JQSlotMachine machine = this.OpenMachine(out account);
 			machine.OnClickSpin();

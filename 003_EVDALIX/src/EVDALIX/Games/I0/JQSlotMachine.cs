@@ -499,6 +499,8 @@ namespace EVDALIX.Games.I0
                 }
 
                 this.SetupValuesAndStartWinCycle(win);
+
+                Singleton<MyInfo>.Instance.Balance = lastSpinResult.CurrentBalance;
             };
 
             GemBarController.OnGemUpdateFinished += onGemUpdateFinishedAndShowWins;
