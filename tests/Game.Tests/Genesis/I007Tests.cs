@@ -33,8 +33,18 @@ namespace Game.Tests.Genesis
 			return TW.RunFeature(run, Request, 25, draws);
 		}
 
+		readonly string[][] strips = TW.Strips;
+
+		public override void Dispose()
+		{
+			TW.Strips = this.strips;
+			TW.RetriggerSpins = 5;
+			TWGame.WeatherSpins["Sunny"] = 5;
+			base.Dispose();
+		}
+
 		/// <summary>Seeds a first spin that offers the day pick and whose chosen day brings the weather.</summary>
-		int SeedFor(string weather, int day)
+		int SeedFor(string weather, int day, bool retriggered = false)
 		{
 			return this.Seed(draws =>
 			{
@@ -42,8 +52,8 @@ namespace Game.Tests.Genesis
 				if (feature == null)
 					return false;
 				JObject properties = (JObject)feature["bonus"]["bonus_data"][0]["properties"];
-				// No retrigger (a short round); snow: a spin that locks two WILDs at once.
-				if (properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*].caused_retrigger").Any(t => (bool)t))
+				// No retrigger (a short round) unless asked; snow: a spin that locks two WILDs at once.
+				if (properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*].caused_retrigger").Any(t => (bool)t) != retriggered)
 					return false;
 				int[] locked = properties.SelectTokens("weather.subfeature[0].properties.spin_summaries[*]").Select(t => t["wilds_this_run"] == null ? 0 : t["wilds_this_run"].SelectTokens("[*].symbols[*].symbol").Count(x => (string)x == "WILD")).ToArray();
 				return (string)properties["day" + day] == weather && (weather != "Snow" || locked.Where((n, i) => n - (i > 0 ? locked[i - 1] : 0) >= 2).Any());
@@ -51,13 +61,21 @@ namespace Game.Tests.Genesis
 		}
 
 		[Theory]
-		[InlineData("Sunny")]
-		[InlineData("Windy")]
-		[InlineData("Snow")]
-		[InlineData("Rain")]
-		public void TheDayPickedPlaysItsWeathersFreeSpinsToTheEnd(string weather)
+		[InlineData("Sunny", false)]
+		[InlineData("Windy", false)]
+		[InlineData("Snow", false)]
+		[InlineData("Rain", false)]
+		[InlineData("Sunny", true)]
+		public void TheDayPickedPlaysItsWeathersFreeSpinsToTheEnd(string weather, bool retriggered)
 		{
-			this.SeedFor(weather, 2);
+			if (retriggered)
+			{
+				// A SCATTER on each of the first three reels: every spin retriggers (one spin of one), up to the run's cap.
+				TW.Strips = this.strips.Select((strip, r) => r < 3 ? new string[] { "SCATTER", "A", "K" } : strip).ToArray();
+				TW.RetriggerSpins = 1;
+				TWGame.WeatherSpins["Sunny"] = 1;
+			}
+			this.SeedFor(weather, 2, retriggered);
 			Account account;
 			TWSlotMachine machine = this.Open<TWSlotMachine>(7, out account);
 			System.Collections.Generic.List<SpinResponse> answers = new System.Collections.Generic.List<SpinResponse>();

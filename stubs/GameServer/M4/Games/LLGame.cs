@@ -56,7 +56,7 @@ namespace StandIn.M4
 		/// <summary>The free spins: each turns its PIC symbols into PIC1 and pays on the turned reels; three scatters add the award again.</summary>
 		LLFreeSpinProperties PlayFreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			List<LLSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, false, n =>
+			List<LLSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
 			{
 				LLSpinSummary summary = new LLSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				summary.TxReels = this.Map(summary.Reels, (cell, s) => TurningSymbols.Contains(s) ? "PIC1" : s);
@@ -64,7 +64,7 @@ namespace StandIn.M4
 				summary.ScatterWins = this.ScatterWins(summary.TxReels, totalBet);
 				summary.TotalWinThisRound = summary.ReelWins.Sum(w => w.Prize) + summary.ScatterWins.Sum(w => w.Prize);
 				return summary;
-			}, (summary, room) => (summary.Retrigger = this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins) ? this.FreeSpinsAwarded : 0);
+			}, (summary, room) => (summary.Retrigger = this.CountScatters(summary.Reels) >= this.ScattersForFreeSpins && this.FreeSpinsAwarded <= room) ? this.FreeSpinsAwarded : 0);
 			return new LLFreeSpinProperties { NumberOfSpins = this.FreeSpinsAwarded, SpinSummaries = summaries.ToArray() };
 		}
 	}
