@@ -96,7 +96,7 @@ namespace StandIn.M4
 				return Answer(result);
 			List<long[]> wildMultipliers = new List<long[]>();
 			// Retriggers add spins while the run stays within the cap.
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n => this.FreeSpin(n, betPerLine, lines, totalBet, random, wildMultipliers),
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, n => this.FreeSpin(n, betPerLine, lines, totalBet, random, wildMultipliers),
 				(summary, room) => this.Retrigger(summary, summary.Reels, this.FreeSpinsAwarded, room));
 			JObject properties = FreeSpinsJson(this.FreeSpinsAwarded, summaries, (json, i) =>
 			{
@@ -290,18 +290,17 @@ namespace StandIn.M4
 
 		/// <summary>
 		/// Free spins played at once: spin(n) plays the n-th, added(summary, room) gives the spins it adds (its retriggers).
-		/// A cap of ten times the spins awarded keeps the run finite: the run stops there, or (capRetriggers) room tells
-		/// each spin how many more spins the cap has place for.
+		/// A cap of ten times the spins awarded keeps the run finite: room tells each spin how many more spins the cap has place for.
 		/// </summary>
-		protected List<T> FreeSpinRun<T>(int awarded, bool capRetriggers, Func<int, T> spin, Func<T, int, int> added)
+		protected List<T> FreeSpinRun<T>(int awarded, Func<int, T> spin, Func<T, int, int> added)
 		{
 			List<T> summaries = new List<T>();
 			int left = awarded;
-			while (left > 0 && (capRetriggers || summaries.Count < 10 * awarded))
+			while (left > 0)
 			{
 				left--;
 				T summary = spin(summaries.Count + 1);
-				left += added(summary, capRetriggers ? 10 * awarded - summaries.Count - 1 - left : int.MaxValue);
+				left += added(summary, 10 * awarded - summaries.Count - 1 - left);
 				summaries.Add(summary);
 			}
 			return summaries;

@@ -77,7 +77,7 @@ namespace StandIn.M4
 
 			HashSet<int> locked = new HashSet<int>();
 			Reel[] played = null;
-			List<BSDSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, true, n =>
+			List<BSDSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, n =>
 			{
 				BSDSpinSummary summary = new BSDSpinSummary { SpinNumber = n, Reels = this.DrawFree(random) };
 				// The cells that lock on this spin, as the client reads them: a WILD landing, the chosen symbol to be made WILD.

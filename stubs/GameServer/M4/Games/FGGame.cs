@@ -54,7 +54,7 @@ namespace StandIn.M4
 			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
 				return Answer(result);
 			List<FGBonusProperties> splits = new List<FGBonusProperties>();
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				StandardSpinSummary summary = this.FreeSpin(n, betPerLine, lines, totalBet, random);
 				FGBonusProperties split = this.Split(summary.Reels, summary.LineWins, random);

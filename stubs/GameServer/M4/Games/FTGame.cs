@@ -101,7 +101,7 @@ namespace StandIn.M4
 		FTFreeSpinProperties FreeSpins(long betPerLine, int lines, Random random)
 		{
 			int coins = 0;
-			List<FTSpinSummary> spins = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			List<FTSpinSummary> spins = this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				FTSpinSummary spin = new FTSpinSummary { SpinNumber = n };
 				Reel[] reels = spin.RawSpin = this.DrawReels(random);

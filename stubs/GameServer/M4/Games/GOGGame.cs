@@ -60,7 +60,7 @@ namespace StandIn.M4
 		/// </summary>
 		GOGSpinSummary[] FreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			return this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			return this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				GOGSpinSummary spin = new GOGSpinSummary { SpinNumber = n, BaselineSpin = this.DrawReels(random), ScatterWins = new ScatterWin[0] };
 				PaylineData[][] turns = new PaylineData[4][];

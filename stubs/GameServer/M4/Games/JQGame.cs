@@ -154,7 +154,7 @@ namespace StandIn.M4
 		JToken FreeSpins(bool cyclops, int level, long betPerLine, int lines, long totalBet, Random random, out long bonusWin)
 		{
 			List<JToken> nested = new List<JToken>();
-			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsByLevel[level], true, n =>
+			List<StandardSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsByLevel[level], n =>
 			{
 				Reel[] reels = this.DrawReels(random);
 				List<ScatterWin> scatters = this.ScatterWins(reels, totalBet).ToList();

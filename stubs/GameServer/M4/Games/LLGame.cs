@@ -56,7 +56,7 @@ namespace StandIn.M4
 		/// <summary>The free spins: each turns its PIC symbols into PIC1 and pays on the turned reels; three scatters add the award again.</summary>
 		LLFreeSpinProperties PlayFreeSpins(long betPerLine, int lines, long totalBet, Random random)
 		{
-			List<LLSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			List<LLSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				LLSpinSummary summary = new LLSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				summary.TxReels = this.Map(summary.Reels, (cell, s) => TurningSymbols.Contains(s) ? "PIC1" : s);

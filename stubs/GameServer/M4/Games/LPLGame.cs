@@ -95,7 +95,7 @@ namespace StandIn.M4
 			// Locked cells, numbered reel by reel: reel * Rows + row.
 			HashSet<int> locked = new HashSet<int>();
 			// Retriggers add spins while the run stays within its cap.
-			return this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			return this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				LPLSpinSummary summary = new LPLSpinSummary { SpinNumber = n, ScatterWins = new ScatterWin[0] };
 				summary.RawSpin = this.DrawReels(random);

@@ -64,7 +64,7 @@ namespace StandIn.M4
 			int lines = this.LinesOf(request);
 			long betPerLine = this.BetPerLine(request);
 			Dictionary<int, string> locked = new Dictionary<int, string>();
-			List<MysticSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, true, n =>
+			List<MysticSpinSummary> summaries = this.FreeSpinRun(this.FeatureFreeSpins, n =>
 			{
 				Reel[] reels = this.DrawReels(random);
 				for (int c = 0; c < reels.Length; c++)

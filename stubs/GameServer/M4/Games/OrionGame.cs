@@ -52,7 +52,7 @@ namespace StandIn.M4
 			if (this.CountScatters(result.Reels) < this.ScattersForFreeSpins)
 				return Answer(result);
 			// Retriggers add spins (the client adds 8 for each) while the run stays within its cap.
-			List<OrionSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, true, n =>
+			List<OrionSpinSummary> summaries = this.FreeSpinRun(this.FreeSpinsAwarded, n =>
 			{
 				OrionSpinSummary summary = new OrionSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				summary.WildPositions = this.WildPositions(summary.Reels);

@@ -71,7 +71,7 @@ namespace StandIn.M4
 
 			HashSet<int> snow = new HashSet<int>();
 			// The sun's multiplier multiplies each line's prize.
-			List<TWSpinSummary> summaries = this.FreeSpinRun(WeatherSpins[weather], true, n =>
+			List<TWSpinSummary> summaries = this.FreeSpinRun(WeatherSpins[weather], n =>
 			{
 				TWSpinSummary summary = new TWSpinSummary { SpinNumber = n, Reels = this.DrawReels(random) };
 				Reel[] played = this.Weather(weather, summary, snow, random);
