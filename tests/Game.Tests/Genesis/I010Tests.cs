@@ -78,11 +78,11 @@ namespace Game.Tests.Genesis
 			bool tapped = false;
 			Assert.True(PlayFreeSpinsToTheSummary(machine, true, () =>
 			{
+				Assert.False(popup.activeSelf);
 				if (tapped || !machine.IsInvoking("Rotate"))
 					return;
 				tapped = true;
 				Player.PlayerHost.Deliver("MACHINE-I010/UI/imBtnAutoSpin");
-				Assert.False(popup.activeSelf);
 			}));
 			Assert.True(tapped);
 			lock (this.server.Sync)
