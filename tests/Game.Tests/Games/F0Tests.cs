@@ -29,18 +29,15 @@ namespace Game.Tests.Games
 		{
 			string payTable = machine + "/payTable";
 			Assert.Null(GameObject.Find(payTable));
-			Tap("POPUP.GameMenu/menuButton");
-			Tap("POPUP.GameMenu/menu/payTableButton");
+			Shell.LobbyFormTests.Tap("POPUP.GameMenu/menuButton");
+			Shell.LobbyFormTests.Tap("POPUP.GameMenu/menu/payTableButton");
 			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
-			Tap(payTable + "/rightPage");
+			Shell.LobbyFormTests.Tap(payTable + "/rightPage");
 			Assert.Null(GameObject.Find(payTable + "/pageRoot/Page0(Clone)"));
 			Assert.NotNull(GameObject.Find(payTable + "/pageRoot/Page1(Clone)"));
-			Tap(payTable + "/closeButton");
+			Shell.LobbyFormTests.Tap(payTable + "/closeButton");
 			Assert.Null(GameObject.Find(payTable));
 		}
-
-		/// <summary>A tap through the Player, run to the mouse's release that sends its click.</summary>
-		static void Tap(string path) { Player.PlayerHost.Deliver(path); UnityEngine.Hosting.EngineLoop.Run(2); }
 
 		[Fact]
 		public void F0_local_spin_pays_its_lines_by_the_pay_table()

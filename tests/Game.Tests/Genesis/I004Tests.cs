@@ -79,8 +79,7 @@ namespace Game.Tests.Genesis
 			EvsaVoClient.Instance.spinCompleted += (sender, e) => answers.Add(e.response);
 			long before = MyInfo.Instance.Balance;
 
-			Player.PlayerHost.Deliver("MACHINE-I004/UI/imBtnAutoSpin");
-			UnityEngine.Hosting.EngineLoop.Run(2);
+			Shell.LobbyFormTests.Tap("MACHINE-I004/UI/imBtnAutoSpin");
 			Assert.True(GameObject.Find("MACHINE-I004/UI/objAutoSpinPopup").activeSelf);
 			Player.PlayerHost.Deliver("MACHINE-I004/UI/objAutoSpinPopup/10");
 			Assert.True(RunUntil(() => answers.Count == 10 && State(machine) == SlotMachine.EState.eBet && !machine.ReelPlayer.Reels.IsSpinning(), 60));

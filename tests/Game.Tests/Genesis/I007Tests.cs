@@ -34,12 +34,13 @@ namespace Game.Tests.Genesis
 		}
 
 		readonly string[][] strips = TW.Strips;
+		readonly int retriggerSpins = TW.RetriggerSpins, sunnySpins = TWGame.WeatherSpins["Sunny"];
 
 		public override void Dispose()
 		{
 			TW.Strips = this.strips;
-			TW.RetriggerSpins = 5;
-			TWGame.WeatherSpins["Sunny"] = 5;
+			TW.RetriggerSpins = this.retriggerSpins;
+			TWGame.WeatherSpins["Sunny"] = this.sunnySpins;
 			base.Dispose();
 		}
 

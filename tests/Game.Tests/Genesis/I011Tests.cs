@@ -114,12 +114,10 @@ namespace Game.Tests.Genesis
 			Account account;
 			GumballSlotMachine machine = this.Open<GumballSlotMachine>(11, out account);
 			int bet = machine.BetMoneyPerLine;
-			Player.PlayerHost.Deliver("MACHINE-I011/UI/btnBetPreLinePlus");
-			UnityEngine.Hosting.EngineLoop.Run(3);
+			Shell.LobbyFormTests.Tap("MACHINE-I011/UI/btnBetPreLinePlus");
 			Assert.NotNull(GameObject.Find("MACHINE-I011/UI/ChangeBetTip"));
 			Assert.Equal(bet, machine.BetMoneyPerLine);
-			Player.PlayerHost.Deliver("MACHINE-I011/UI/ChangeBetTip/BtnClose");
-			UnityEngine.Hosting.EngineLoop.Run(3);
+			Shell.LobbyFormTests.Tap("MACHINE-I011/UI/ChangeBetTip/BtnClose");
 			Assert.Null(GameObject.Find("MACHINE-I011/UI/ChangeBetTip"));
 		}
 

@@ -98,8 +98,7 @@ namespace Game.Tests.Genesis
 			Assert.True(RunUntil(() => answer != null && reward.text == CommonTools.MoneyFormat(answer.SpinResult.TotalWin, MoneyCurrency.None, MoneyType.FullMoney)
 				&& balance.text == CommonTools.MoneyFormat(answer.CurrentBalance, MoneyCurrency.None, MoneyType.FullMoney, true, false, false, true), 30));
 
-			PlayerHost.Deliver("POPUP.GameMenu/menuButton");
-			EngineLoop.Run(2);
+			Shell.LobbyFormTests.Tap("POPUP.GameMenu/menuButton");
 			PlayerHost.Deliver("POPUP.GameMenu/menu/exitButton");
 			Assert.True(RunUntil(() => EngineLoop.ActiveScene == "Lobby" && GameObject.Find(name) == null));
 			lock (this.server.Sync)

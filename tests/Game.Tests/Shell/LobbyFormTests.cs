@@ -11,7 +11,8 @@ namespace Game.Tests.Shell
 	[Collection("Engine")]
 	public class LobbyFormTests
 	{
-		static void Tap(string path)
+		/// <summary>A tap through the Player, run past the mouse's release that sends its click.</summary>
+		internal static void Tap(string path)
 		{
 			PlayerHost.Deliver(path);
 			for (int i = 0; i < 3; i++)
