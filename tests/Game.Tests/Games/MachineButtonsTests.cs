@@ -188,5 +188,29 @@ namespace Game.Tests.Games
 				Leave(server);
 			}
 		}
+
+		[Fact]
+		public void D0_a_bonus_shot_won_on_the_last_free_spin_ends_the_round()
+		{
+			GameServer server = StartServer();
+			try
+			{
+				Account account;
+				D0.SlotMachine machine = EnterRoom<D0.SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_D0, m => m.State == D0State.SMD0S_Reset, out account);
+
+				// Five free spins as above; the first four show nothing, the last three bonuses.
+				D0.SlotGRC.Instance.SendTestSetDeck("0VCZ30" + string.Concat(Enumerable.Repeat("000000", 4)) + "0N4F00");
+				Tap("MACHINE-D001/spinButton");
+				Assert.True(RunUntil(() => machine.State == D0State.SMD0S_BonusShot && machine.FreeSpinCount == 0, 120));
+
+				// Left alone, the shots are taken; after them the free-spin panel is hidden and the spin panel shown.
+				Assert.True(RunUntil(() => machine.State == D0State.SMD0S_Reset && !machine.UIFreeSpin.gameObject.activeSelf, 120));
+				Assert.True(machine.UISpin.gameObject.activeSelf);
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
 	}
 }

@@ -1305,9 +1305,19 @@ namespace EVDALIX.Games.D0 {
         }
 
         protected IEnumerator OnResultBonusShotResult(PlayMode playMode) {
+            // A bonus won on the last free spin ends the free-spin round, as OnResultFreeSpinResult does.
+            bool freeSpinEnd = UIFreeSpin.gameObject.activeSelf;
+            if (freeSpinEnd) {
+                UISpin.Show(true);
+                UIFreeSpin.Show(false);
+                ShowFeverLogo(false);
+            }
+
             PlayBGM(SlotMachineD0State.SMD0S_Reset);
 
             yield return StartCoroutine(OnResultWin(0.0f, BonusShotReward, playMode));
+
+            if (freeSpinEnd) ReelPlayer.PlayCharacter("Close.FreeSpin");
 
             PlayBGM(SlotMachineD0State.SMD0S_Spin);
 
