@@ -1308,6 +1308,7 @@ namespace EVDALIX.Games.D0 {
             // A bonus won on the last free spin ends the free-spin round, as OnResultFreeSpinResult does.
             bool freeSpinEnd = UIFreeSpin.gameObject.activeSelf;
             if (freeSpinEnd) {
+                ResultScatterTicker.PlayTicker(FreeSpinCount);
                 UISpin.Show(true);
                 UIFreeSpin.Show(false);
                 ShowFeverLogo(false);
