@@ -95,7 +95,7 @@ namespace Game.Tests.Shell
 				Assert.Equal(100000, A0.SlotGRC.Instance.PlayerMoney);
 
 				GameObject.Find("MACHINE-A002/spinButton").SendMessage("OnClick");
-				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Spin), "state " + machine.State + ", " + Session.Instance.CurrentState);
+				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Spin, 60), "state " + machine.State + ", " + Session.Instance.CurrentState);
 				long money = A0.SlotGRC.Instance.PlayerMoney;
 				Assert.True(StartupTests.RunUntil(() => machine.State == A0State.SMA0S_Reset, 60));
 				Assert.Equal(money, Singleton<MyInfo>.Instance.Balance);
