@@ -309,7 +309,8 @@ namespace ELTATEC
         {
             // Goes through the IRequest overload, so the stored login passes the ReqLogin check
             // there again.
-            Send(userInfo as IRequest);
+            if (userInfo != null)
+                Send(userInfo as IRequest);
         }
         /// <summary>
         /// Accepted only while the socket is established. Otherwise false is returned and the
@@ -345,13 +346,14 @@ namespace ELTATEC
                 lock (eventQueueLock)
                 {
                     Logger.Trace(klpEvent.EventType.ToString() + " pushed");
-                    eventQueue.Enqueue(klpEvent);
 
                     if (eventCallback != null)
                     {
                         Logger.Trace(klpEvent.EventType.ToString() + " callbacked");
                         eventCallback(klpEvent);
                     }
+                    else
+                        eventQueue.Enqueue(klpEvent);
                 }
             }
         }
