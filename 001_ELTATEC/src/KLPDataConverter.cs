@@ -47,7 +47,7 @@ namespace ELTATEC
         {
             bool sameCategory = (int)klpSession.CategoryID == thriftSession.Category_id;
             bool sameRoom = (long)klpSession.RoomID == thriftSession.Room_id;
-            bool sameType = EnumConverter.CanParse<UserLocation, bridetia.klp.protocol.UserLocation>(klpSession.Type, thriftSession.Type);
+            bool sameType = EnumConverter.CanParse<UserLocationType, bridetia.klp.protocol.UserLocationType>(klpSession.Type, thriftSession.Type);
 
             // Equivalent to sameCategory && sameRoom && sameType.
             return (sameCategory && sameRoom != false) ? sameType : false;
