@@ -51,7 +51,7 @@ namespace ELTATEC
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return unchecked(((first == null ? 0 : first.GetHashCode()) * 31) + (second == null ? 0 : second.GetHashCode()));
 		}
 	}
 }
