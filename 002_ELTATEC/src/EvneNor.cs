@@ -44,7 +44,7 @@ namespace ELTATEC
 		
 		public override void PrintLog(LogLevel level, string log)
 		{
-			GetWriter().WriteLine(log);
+			lock (writerLock) GetWriter().WriteLine(log);
 		}
 		private StreamWriter GetWriter()
 		{
