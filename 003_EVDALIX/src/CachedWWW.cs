@@ -121,10 +121,10 @@ public class CachedWWW : IDisposable {
 			if(mData == null) {
 				return string.Empty;
 			}
-			// The text is the Base64 form of the raw bytes, computed once; for example, 3 bytes
-			// become 4 characters.
+			// The text is the UTF-8 decoding of the raw bytes, computed once; for example, the
+			// bytes of "{}" become "{}".
 			if(mText == null) {
-				mText = System.Convert.ToBase64String(mData);
+				mText = System.Text.Encoding.UTF8.GetString(mData);
 			}
 			return mText;
 		}
