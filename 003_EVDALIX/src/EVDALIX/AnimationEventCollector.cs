@@ -14,11 +14,12 @@ namespace EVDALIX
         {
             // 同じGameObjectにあるAnimationEventHandler全てに通知を送っています
             var handlers = GetComponents<AnimationEventHandler>();
-            // Each handler's SendMessage goes to the whole GameObject, so with N handlers every
-            // OnEvent receiver is called N times for one key.
+            // SendMessage goes to the whole GameObject, so one send reaches every
+            // OnEvent receiver once for one key.
             foreach (var handler in handlers)
             {
                 handler.gameObject.SendMessage("OnEvent", key);
+                break;
             }
         }
     }
