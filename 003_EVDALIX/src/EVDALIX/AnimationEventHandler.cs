@@ -107,6 +107,7 @@ namespace EVDALIX
                             // An Animation component wins; Animator is looked up only when there
                             // is none.
                             animationComponent = target.GetComponent<Animation>();
+                            animatorComponent = null;
                             if (animationComponent == null)
                             {
                                 animatorComponent = target.GetComponent<Animator>();
