@@ -135,6 +135,8 @@ namespace EVDALIX
                 yield break;
 
             this.currentSequence = data;
+            if (this.animationComponent == null)
+                this.animationComponent = this.GetComponent<Animation>();
             this.animationComponent.Stop();
 
             switch (data.Type)
