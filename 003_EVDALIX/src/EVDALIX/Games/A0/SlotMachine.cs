@@ -1990,6 +1990,17 @@ namespace EVDALIX.Games.A0 {
 			if (_spinAns.ErrorCode != 0)
 			{
 				Warning(MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + _spinAns.ErrorCode);
+				
+				// Give back the bet taken in OnClickSpin; free spins take no bet
+				if (!FreeSpinState(StatePrev))
+				{
+					Singleton<MyInfo>.Instance.Balance += TotalBetMoney;
+				}
+				
+				// Stop the reels and unlock the controls
+				Reset();
+				State = StatePrev;
+				AutoSpinCount = 0;
 				return;
 			}
 			else if (_spinAns.MoneyBeforeSpin != Singleton<MyInfo>.Instance.Balance)
