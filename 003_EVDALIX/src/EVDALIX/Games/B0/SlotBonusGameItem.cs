@@ -54,7 +54,7 @@ namespace EVDALIX.Games.B0
             GetComponent<Rigidbody2D>().isKinematic = true;
             GetComponent<Rigidbody2D>().gravityScale = 0;
             gameObject.transform.localPosition = pos;
-            gameObject.transform.localRotation = new Quaternion(rot.x, rot.y, rot.z, 1);
+            gameObject.transform.localRotation = Quaternion.Euler(rot);
             gameObject.transform.localScale = scale;
             gameObject.SetActive(true);
         }
@@ -124,7 +124,7 @@ namespace EVDALIX.Games.B0
 
 
             // Effect 파괴
-            Animation[] sliceEffectAni = sliceEffect.GetComponentsInChildren<Animation>();
+            Animation[] sliceEffectAni = sliceEffect ? sliceEffect.GetComponentsInChildren<Animation>() : null;
             // Destruction waits at least 1 second, or longer if a clip in the effect runs longer.
             float effectLength = 1.0f;
             if (sliceEffectAni != null)
