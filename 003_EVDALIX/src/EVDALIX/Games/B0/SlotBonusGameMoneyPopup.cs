@@ -35,6 +35,10 @@ namespace EVDALIX.Games.B0
 
             GameObject newGameObject = null;
 
+            // Skips cached objects that were destroyed along with their scene parent.
+            while (objectCache[prefabObject.name].Count > 0 && objectCache[prefabObject.name].Peek() == null)
+                objectCache[prefabObject.name].Pop();
+
             if (objectCache[prefabObject.name].Count == 0)
             {
                 newGameObject = (GameObject)GameObject.Instantiate(prefabObject);
