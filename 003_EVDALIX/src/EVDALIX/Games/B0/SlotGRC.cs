@@ -998,7 +998,7 @@ namespace EVDALIX.Games.B0
 				spin_ans.NumberOfBonusGames = BonusGameAccCount;
 				spin_ans.NumberOfBonusSymbols = Logic.BonusCount();
 				// [SpecialGame]
-				spin_ans.IsSpecialGame = (BonusGameAccCount == 4);
+				spin_ans.IsSpecialGame = (State == SlotMachineB0State.SMB0S_BonusGameStart && BonusGameAccCount == 4);
 
 				SendToClient(groupID, (uint)TAGID._SpinAns_Tag, spin_ans);
 			}
