@@ -298,7 +298,7 @@ namespace EVDALIX.Games.C0
 
 			// 마장 많이 스핀한 릴 기준으로 릴 속도를 같게 해줌
 			for(int idx = 0; idx < Logic.ReelCount; idx++)
-				Reels[idx].CurrentSpinCount -= maxSpinCount;
+				Reels[idx].CurrentSpinCount = maxSpinCount;
 		}
 
 		// 스핀을 (Delay 초 이후에) 플레이를 시작함
