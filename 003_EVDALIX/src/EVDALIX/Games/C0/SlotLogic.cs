@@ -364,10 +364,16 @@ namespace EVDALIX.Games.C0
                     if (addFreeSpinCount != 0)
                     {
                         List<int> candidateSymbols = CollectionSymbols;
-                        // The comparer returns a random order on each call, so the result is a
-                        // shuffle of the shared CollectionSymbols list in place. The stored list's
+                        // A Fisher-Yates pass gives a uniform shuffle of the shared
+                        // CollectionSymbols list in place. The stored list's
                         // order changes on every trigger.
-                        candidateSymbols.Sort((x, y) => (UnityEngine.Random.Range(0f, 1f) < 0.5f) ? -1 : 1);
+                        for (int i = candidateSymbols.Count - 1; i > 0; i--)
+                        {
+                            int j = UnityEngine.Random.Range(0, i + 1);
+                            int temp = candidateSymbols[i];
+                            candidateSymbols[i] = candidateSymbols[j];
+                            candidateSymbols[j] = temp;
+                        }
                         // Exactly three symbols are taken, so CollectionSymbols must hold at least
                         // three entries or GetRange throws. With six symbols, three of them become
                         // this free-spin run's targets.
