@@ -1192,10 +1192,10 @@ namespace EVDALIX.Games.D0
                     message.BonusShotReward = (long)(BonusShotMoney * (BonusShotMultiple / 100.0f));
 
                     SpinAccMoney += message.BonusShotReward;
-                    // SpinAccMoney already holds the line win of the triggering spin, which was
-                    // paid to PlayerMoney when that spin ran, so that part of the amount is
-                    // credited a second time here.
-                    PlayerMoney += SpinAccMoney;
+                    // SpinAccMoney already holds the line win of the triggering spin. After a paid
+                    // spin that win is already in PlayerMoney, so only the bonus payout is added;
+                    // after a free spin the unpaid tally is added with it.
+                    PlayerMoney += LastSpinFree ? SpinAccMoney : message.BonusShotReward;
 
                     BonusShotMultiple = 100;
                     BonusShotMoney = 0;
