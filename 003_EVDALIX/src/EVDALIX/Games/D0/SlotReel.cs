@@ -66,6 +66,7 @@ namespace EVDALIX.Games.D0
 
 		public void Reset()
 		{
+			this.CancelInvoke("Play");
 			this.CurrentSpinCount = -1;
 			this.CurrentSpinSpeed = this.Machine.CurrentSpinSpeed;
 			this.MaxSpinCount = this.Machine.SpinCount;
