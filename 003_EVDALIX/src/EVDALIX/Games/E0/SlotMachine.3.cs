@@ -837,9 +837,9 @@ namespace EVDALIX.Games.E0
 			
 			bool isReplay = false;
 			long startCount = getMyGetMoney;
-			// The count-up adds 1 per tick, and each wait is 0.8 of the previous one: 0.2, 0.16,
-			// 0.128 seconds and so on.
-			long moneyCount = 1;
+			// The count-up adds an eighth of the amount to count (at least 1) per tick, and each
+			// wait is 0.8 of the previous one: 0.2, 0.16, 0.128 seconds and so on.
+			long moneyCount = Math.Max(1L, (thisTurnGetMoney - startCount) / 8);
 			float setStartDelay = 0.2f;
 			
 			while( moneyCount != 0 ) {
