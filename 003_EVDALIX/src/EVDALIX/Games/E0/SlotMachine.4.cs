@@ -681,6 +681,7 @@ namespace EVDALIX.Games.E0
 										{
 											Invoke("firePlay", (0.4f * i) + (subDelay / reelDelay) + userDelay + skipReelDelay);
 										}
+										jackpottemp = true;
 									}
 								}
 
@@ -1410,14 +1411,14 @@ namespace EVDALIX.Games.E0
 
 			for (int i = 0; i < reelTotalNum; i++)
 			{
-				// Only i == 1 picks reelDebug2; i of 0 and 2 both pick reelDebug3, so reelDebug1
-				// itself is never filled here.
+				// i == 1 picks reelDebug2 and i == 2 picks reelDebug3; otherwise reelDebug1 is
+				// used.
 				symbolList[] list = reelDebug1;
 				if (i == 1)
 				{
 					list = reelDebug2;
 				}
-				else
+				else if (i == 2)
 				{
 					list = reelDebug3;
 				}
