@@ -259,7 +259,7 @@ namespace EVDALIX.Games.E0
 			if (isRespin)
 			{
 				//이펙트 끈후에 변경해준다.
-				for (int i = 0; i < textureData.Length; i++)
+				for (int i = 0; i < textureData[myNumber - 1].Length; i++)
 				{
 					if (textureData[myNumber - 1][i] == 5)
 					{
@@ -789,11 +789,11 @@ namespace EVDALIX.Games.E0
 						// filled respin cells.
 						if (respinCheck <= -1)
 						{
-							curGameType = gameType.Normal;
 							if (reelPlayCount > 0 || fireModeCount >= 0)
 							{
 								if(curGameType != gameType.Match) Invoke("Continue_Reel_Play", continueReelDelay);
 							}
+							curGameType = gameType.Normal;
 							Invoke("OffTwingkle", quakeToReel);
 							SetIsReelPlay(false);
 						}
