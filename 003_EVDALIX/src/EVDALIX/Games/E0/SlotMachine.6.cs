@@ -643,7 +643,7 @@ namespace EVDALIX.Games.E0
 			{
 				wheel.transform.localEulerAngles = new Vector3(360f - wheelDummy.transform.localPosition.x,
 					startAngle.y, startAngle.z);
-				if (wheel.transform.localEulerAngles.x >= targetAngle)
+				if (wheelDummy.transform.localPosition.x >= targetAngle)
 				{
 					break;
 				}
