@@ -262,6 +262,8 @@ namespace EVDALIX.Games.F0
             }
 
 
+            CommonTools.SetActive(lineRoot, true);
+
             // For a payline, entry i of madeSymbolList sits on reel i at row lineRule.index[i];
             // the list may be shorter than the line when only the first reels match.
             for (int i = 0; i < madeSymbolList.Count; i++)
