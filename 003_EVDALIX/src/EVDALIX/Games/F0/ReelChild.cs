@@ -62,6 +62,8 @@ namespace EVDALIX.Games.F0
 
 		private bool scatterFever;
 
+		private bool bonusFever;
+
 		private Vector3 localPosition;
 
 		private SlotMachine SlotMachine
@@ -194,6 +196,7 @@ namespace EVDALIX.Games.F0
 			this.onSpin = 0;
 			this.eventFever = false;
 			this.scatterFever = false;
+			this.bonusFever = false;
 			this.SetReelAnimation(1);
 			this.SetReelSpeed(this.SlotMachine.SpinSpeed);
 		}
@@ -443,6 +446,7 @@ namespace EVDALIX.Games.F0
 		private bool SetBonusFever()
 		{
 			bool flag = this.IsBonusFever();
+			this.bonusFever = flag;
 			if (flag)
 			{
 				CommonTools.SetActive(this.bonusFeverFx, true);
@@ -601,6 +605,10 @@ namespace EVDALIX.Games.F0
 				return;
 			}
 			if (this.scatterFever)
+			{
+				return;
+			}
+			if (this.bonusFever)
 			{
 				return;
 			}
