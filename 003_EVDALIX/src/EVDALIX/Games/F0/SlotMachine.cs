@@ -562,6 +562,10 @@ namespace EVDALIX.Games.F0
                         {
                             Singleton<MyInfo>.Instance.Balance = PlayerMoney;
                         }
+                        else
+                        {
+                            Singleton<MyInfo>.Instance.Balance += RewardMoney;
+                        }
                     }
                     break;
             }
@@ -1505,6 +1509,7 @@ namespace EVDALIX.Games.F0
 
             if (msg.ErrorCode != 0)
             {
+                State = SlotMachineF0State.SMF0S_Reset;
                 SetActiveButtons(true);
                 SetActiveStopButton(false);
                 Warning(System.Reflection.MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + msg.ErrorCode);
