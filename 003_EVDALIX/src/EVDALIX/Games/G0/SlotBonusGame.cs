@@ -629,11 +629,6 @@ namespace EVDALIX.Games.G0
                 =
                 accStrikes;
 
-			// Input is allowed only when the machine is back at bonus start; in other states the
-			// restored game stays locked.
-			Interactive
-				= Machine.State == SlotMachineG0State.SMG0S_BonusGameStart;
-			
             if (Machine.UISpin != null)
             {
                 Machine.UISpin.Show(false);
@@ -664,6 +659,11 @@ namespace EVDALIX.Games.G0
             
             bool setActiveGroup
                 = SetActiveGroup(group);
+
+			// Input is allowed only when the machine is back at bonus start; in other states the
+			// restored game stays locked.
+			Interactive
+				= Machine.State == SlotMachineG0State.SMG0S_BonusGameStart;
 
             if (!setActiveGroup)
             {
