@@ -610,13 +610,13 @@ namespace EVDALIX.Games.G0
         {
             this.ReelIndices.Clear();
 
-            // Every reel's stop is drawn from the length of reel 0 of the chosen table. The table
+            // Each reel's stop is drawn from the length of that reel in the chosen table. The table
             // itself is drawn uniformly from all reel tables.
             int tableIndex = UnityEngine.Random.Range(0, Logic.ReelTableCount);
 
             for (int i = 0; i < Logic.ReelCount; i++)
             {
-                this.ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[tableIndex].reels[0].kinds.Length));
+                this.ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[tableIndex].reels[i].kinds.Length));
             }
 
             Logic.UpdateResultTable(tableIndex, this.ReelIndices, this.BetLineCount);
