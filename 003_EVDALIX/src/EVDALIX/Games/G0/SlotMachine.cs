@@ -1936,6 +1936,8 @@ namespace EVDALIX.Games.G0
 			if (rev.ErrorCode != 0)
 			{
 				Warning(MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + rev.ErrorCode);
+				AutoSpinCount = 0;
+				this.Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineG0, (uint)TAGID.TAGID_ResetReq);
 				return;
 			}
 
