@@ -15,6 +15,8 @@ namespace EVDALIX.Games.G0
 
 		public Animation ShowingFx{ get { return showingFx;	} }
 
+		private Coroutine closeRoutine;
+
 		//==============================================================
 		// Public Methods:
 		//==============================================================
@@ -32,7 +34,7 @@ namespace EVDALIX.Games.G0
 		{
 			// Does nothing when already in the requested state, so repeated calls neither restart
 			// the clip nor start a second close.
-			if (show == gameObject.activeSelf)
+			if (show == gameObject.activeSelf && !(show && closeRoutine != null))
 				return;
 
 			// Without an Animation the panel shows or hides instantly.
@@ -40,6 +42,11 @@ namespace EVDALIX.Games.G0
 				animate = false;
 
 			if (show){
+				if (closeRoutine != null)
+				{
+					StopCoroutine(closeRoutine);
+					closeRoutine = null;
+				}
 				CommonTools.SetActive(this, true);
 
 				if (animate)
@@ -49,7 +56,7 @@ namespace EVDALIX.Games.G0
 				}
 			}
 			else
-				StartCoroutine(Close(animate));
+				closeRoutine = StartCoroutine(Close(animate));
 		}
 
 		/// <summary>
