@@ -174,18 +174,18 @@ namespace EVDALIX.Games
 
         public bool Rule_IsTableMoney
         {
-            // Reads the same two keys as the bet limits, so any nonzero bet limit makes this true.
+            // True when either table money limit is nonzero.
             get { return Rule_TableMin != 0 || Rule_TableMax != 0; }
         }
 
         public long Rule_TableMin
         {
-            get { return Convert.ToInt64(gameRule["MINBETMONEY"]); }
+            get { return Convert.ToInt64(gameRule["MINTABLEMONEY"]); }
         }
 
         public long Rule_TableMax
         {
-            get { return Convert.ToInt64(gameRule["MAXBETMONEY"]); }
+            get { return Convert.ToInt64(gameRule["MAXTABLEMONEY"]); }
         }
 
         /// <summary>
