@@ -675,10 +675,13 @@ namespace EVDALIX.Games.H0
 			// 스캐터 피버이면
 			if (scatterFever == true)
 			{
-				// 스캐터 피버 이펙트 활성화
-				CommonTools.SetActive(scatterFeverFx, true);
-				// 이펙트의 로컬좌표 설정
-				scatterFeverFx.transform.localPosition = localPosition;
+				if (scatterFeverFx != null)
+				{
+					// 스캐터 피버 이펙트 활성화
+					CommonTools.SetActive(scatterFeverFx, true);
+					// 이펙트의 로컬좌표 설정
+					scatterFeverFx.transform.localPosition = localPosition;
+				}
 				// 스캐터 피버 속도로 셋
 				SetReelSpeed(SlotMachine.ScatterSpeed);
 				// 스캐터 피버 멈추는 시간까지 기다리고 FeverStop 실행
