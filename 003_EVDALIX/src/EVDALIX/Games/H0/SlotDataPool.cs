@@ -50,9 +50,10 @@ namespace EVDALIX.Games.H0
             Vector2 size = symbolRoot.cellSize;
             RectTransform layoutRTF = symbolRoot.gameObject.transform as RectTransform;
             // Cell size is the layout rect split evenly, e.g. a 500x300 rect with 5 reels and 3
-            // rows gives 100x100 cells; it is computed on a copy and not written back to cellSize.
+            // rows gives 100x100 cells; it is computed on a copy and then written back to cellSize.
             size.x = layoutRTF.rect.width / SlotMachine.ReelCount;
             size.y = layoutRTF.rect.height / SlotMachine.RowCount;
+            symbolRoot.cellSize = size;
             // Indexed [row, reel], while the loops run reel-major, so children are added reel by
             // reel.
             symbolRoots = new GameObject[SlotMachine.RowCount, SlotMachine.ReelCount];
