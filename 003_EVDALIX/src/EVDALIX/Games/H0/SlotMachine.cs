@@ -1288,9 +1288,11 @@ namespace EVDALIX.Games.H0
             State = SlotMachineH0State.SMH0S_Spin;
             FreeSpinState = FreeSpinState.None;
 
-            // The state has already moved to SMH0S_Spin, and this branch does not move it back.
+            // On an error the state returns to SMH0S_Reset and the bet taken in OnClickSpin is returned.
             if (msg.ErrorCode != (int)ELTATEC.SlotMachineH0.ErrorCode.EC_OK)
             {
+                State = SlotMachineH0State.SMH0S_Reset;
+                MyInfo.Instance.Balance += SlotInfo.TotalBettingMoney;
                 SetActiveButtons(true);
                 SetActiveStopButton(false);
 
