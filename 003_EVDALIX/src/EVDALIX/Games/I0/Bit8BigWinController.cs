@@ -93,8 +93,8 @@ namespace EVDALIX.Games.I0
                 case -1:
                     break;
                 case 0:
-                    // These values match each tier's TitleStayTime; the default branch leaves the
-                    // previous value in place, so Level3's 6.4 is never reported.
+                    // These values match each tier's TitleStayTime, including Level3's 6.4 in the
+                    // default branch.
                     bit8bigWinDelay =2.0f;
                     StartCoroutine(BigWinLevel0(nWin, nTotalBet));
                     break;
@@ -107,6 +107,7 @@ namespace EVDALIX.Games.I0
                     StartCoroutine(BigWinLevel2(nWin, nTotalBet));
                     break;
                 default:
+                    bit8bigWinDelay = 6.4f;
                     StartCoroutine(BigWinLevel3(nWin, nTotalBet));
                     break;
             }
