@@ -43,6 +43,7 @@ namespace EVDALIX.Games.I0
         }
         private void CTCCloseLoading()
         {
+            CanClose = false;
             if (null != objLoadingBar)
             {
                 // Snaps the bar to full width in case the chicken arrived before the bar finished.
