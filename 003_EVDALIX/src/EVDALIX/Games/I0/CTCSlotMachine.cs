@@ -479,10 +479,13 @@ namespace EVDALIX.Games.I0
 				{
 					// Not enough money clears any queued demo result and stops auto-spin. The cast
 					// assumes demoController is a CTCNGUIDemoController.
-					debugGaff = demoController.RemoveActiveGaff();
+					if (null != demoController)
+					{
+						debugGaff = demoController.RemoveActiveGaff();
+						CTCNGUIDemoController _ctcdemo = demoController as CTCNGUIDemoController;
+						_ctcdemo.SetDemoType(CTCDemoType.none);
+					}
 					debugGaff = null;
-					CTCNGUIDemoController _ctcdemo = demoController as CTCNGUIDemoController;
-					_ctcdemo.SetDemoType(CTCDemoType.none);
 					AutoSpinCount = 0;
 					UISlotMachine.SetPlayerCanSpin( false );
 				}
