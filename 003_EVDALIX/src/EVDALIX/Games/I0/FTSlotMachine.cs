@@ -126,7 +126,7 @@ namespace EVDALIX.Games.I0
         {
 			// Free-spin data sits nested under the first bonus entry; its presence is what starts
 			// the free-spin intro once the base spin's wins are shown.
-			if(e.response.SpinResult.Bonus.BonusData[0].NestedBonuses != null)
+			if(e.response.SpinResult.Bonus.BonusData != null && e.response.SpinResult.Bonus.BonusData.Length > 0 && e.response.SpinResult.Bonus.BonusData[0].NestedBonuses != null)
 			{
 				FTFreeSpinProperties = e.response.SpinResult.Bonus.BonusData[0].NestedBonuses[0].Properties.PopulateArtifact<FTFreeSpinProperties>();
 				FTFreeSpinProperties.InitProperties();
@@ -665,13 +665,15 @@ namespace EVDALIX.Games.I0
 		{
 			if(M_bIsFreeSpin)
 			{
-				// A free spin with no cascade summaries registers no handler here, so nothing more
-				// runs after its win display.
+				// A free spin with no cascade summaries ends its round straight after its win
+				// display.
 				if(FTFreeSpinProperties.SpinSummaries[M_iFreeSpinsPlayed-1].CascadeSummaries.Length > 0)
 				{
 					((FTScrollingReelSet)reelPlayer.Reels).OnCascadeDone += OnCascadeComplete;
 					((FTScrollingReelSet)reelPlayer.Reels).PlayCascadeRound(FTFreeSpinProperties.SpinSummaries[M_iFreeSpinsPlayed-1].CascadeSummaries[iCurrentCascadeRoundIdx].SymbolsToReplace, FTFreeSpinProperties.SpinSummaries[M_iFreeSpinsPlayed-1].CascadeSummaries[iCurrentCascadeRoundIdx].RawReelsAfterCascade);
 				}
+				else
+					OnRoundCycleComplete();
 			}
 			else if(cascadeBonus != null)
 			{
