@@ -73,7 +73,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2.0f;
             }
 
-            CoinEmitter.Stop();
+            if (CoinEmitter != null)
+                CoinEmitter.Stop();
             // Starts hidden, with the total cleared and no coroutines running.
             StopBigWin();
         }
@@ -83,7 +84,8 @@ namespace EVDALIX.Games.I0
             // Also ends any BigWinTitleController and RunCoinShower that a level started
             // separately.
             StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (CoinEmitter != null)
+                CoinEmitter.Stop();
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
