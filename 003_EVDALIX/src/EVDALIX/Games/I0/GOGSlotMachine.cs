@@ -437,6 +437,7 @@ namespace EVDALIX.Games.I0
             {
                 if (freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].ScatterWins != null && rotationsCount > 0)
                 {
+                    paylines = new PaylineData[0];
                 }
                 else
                 {
@@ -497,7 +498,7 @@ namespace EVDALIX.Games.I0
         {
             PlayResultWinTicker("RESULT.Win.Ticker", 0, true);
             gogBackgroundController.OnRotationFinishedEvent += OnRotationsFinished;
-            // The id is 1 to 3 for the three rotations, because rotationsCount is 4, 3 or 2 here.
+            // The id is 1 to 4 for the four rotations, because rotationsCount is 4, 3, 2 or 1 here.
             gogBackgroundController.DoFreeSpinLogic(5 - rotationsCount);
         }
 
@@ -579,6 +580,7 @@ namespace EVDALIX.Games.I0
 
             bool isRetrigger = freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].RetriggerAmount > 0;
 
+            if (freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].ScatterWins != null)
             foreach (ScatterWin scatter in freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].ScatterWins)
             {
                 totalWin += scatter.Prize;
@@ -609,6 +611,7 @@ namespace EVDALIX.Games.I0
             {
                 freeSpinTotalAmount += gogFreeSpinProperties.BonusSpins[M_iFreeSpinsPlayed-1].RoateWin[i];
             }
+            if (gogFreeSpinProperties.BonusSpins[M_iFreeSpinsPlayed - 1].ScatterWins != null)
             foreach (ScatterWin scatter in gogFreeSpinProperties.BonusSpins[M_iFreeSpinsPlayed - 1].ScatterWins)
             {
                 freeSpinTotalAmount += scatter.Prize;
