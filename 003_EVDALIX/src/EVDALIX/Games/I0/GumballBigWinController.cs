@@ -129,9 +129,10 @@ namespace EVDALIX.Games.I0
                 amiBigWinTitle.StopPlayback();
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * tempVar;
             }
-            // CoinEmitter is used here and in StopBigWin without a null check, unlike
+            // CoinEmitter may be unassigned here and in StopBigWin, as in
             // RunCoinShower.
-            CoinEmitter.Stop();
+            if (CoinEmitter != null)
+                CoinEmitter.Stop();
             StopBigWin();
         }
         public override void StopBigWin()
@@ -139,7 +140,8 @@ namespace EVDALIX.Games.I0
             // Stops every coroutine on this component, including the title and coin shower ones,
             // so BigWinComplete does not fire after an early stop.
             base.StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (CoinEmitter != null)
+                CoinEmitter.Stop();
             if (amiBigWinTitle != null)
             {
                 this.amiBigWinTitle.gameObject.SetActive(false);
