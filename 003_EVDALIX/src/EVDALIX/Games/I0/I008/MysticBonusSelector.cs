@@ -265,8 +265,9 @@ namespace EVDALIX.Games.I0.I008
             // moving reels to left
             if (ScrollingReelSet != null)
             {
-                // Awake also subscribes this handler, so on the first entry it can be attached
-                // twice; each firing removes only one copy.
+                // Awake also subscribes this handler, so any existing copy is removed first to
+                // keep exactly one attached.
+                ScrollingReelSet.OnAllReelMovingBackFinished -= OnAllReelMovingBackFinished;
                 ScrollingReelSet.OnAllReelMovingBackFinished += OnAllReelMovingBackFinished;
                 ScrollingReelSet.ReelsMovingBack();
             }
