@@ -24,8 +24,7 @@ namespace EVDALIX.Games.I0.I011
         // uniqueID setting
         protected override string GameInitName { get { return "GUMBALL_M4_V1_RECORDER"; } }
         /// <summary>
-        /// Set only by a spin response that carries no reels; later spins that do carry reels keep
-        /// reusing the last stored value.
+        /// Set only by a spin response that carries no reels.
         /// </summary>
         private GumballSpinResponse gumballSpinResponse;
         public Dictionary<string, string> stateData;
@@ -134,7 +133,7 @@ namespace EVDALIX.Games.I0.I011
             stateData = new Dictionary<string, string>();
             // Holds only the first playable feature and its first player choice; both lists must
             // be non-empty.
-            stateData.Add(gumballSpinResponse.SpinResult.State.PlayableFeatures.PlayableFeatures[0].FeatureRunner, gumballSpinResponse.SpinResult.State.PlayableFeatures.PlayableFeatures[0].PlayerChoices[0]);
+            stateData.Add(e.response.SpinResult.State.PlayableFeatures.PlayableFeatures[0].FeatureRunner, e.response.SpinResult.State.PlayableFeatures.PlayableFeatures[0].PlayerChoices[0]);
 
             base.OnSpinComplete(sender, e);
 
@@ -785,13 +784,13 @@ namespace EVDALIX.Games.I0.I011
                 {
                 case BonusState.RANDOM_WILDS:
                     GumballAddedWildsBonusData addedWilds = (GumballAddedWildsBonusData)GumballBonusData;
-                    // Wins come from the added-wilds payline data, while scatters still come from
-                    // the last base spin result.
-                    reelPlayer.WinCycle.SetWins(addedWilds.PaylineData, lastSpinResult.SpinResult.ScatterWins);
+                    // Wins come from the added-wilds payline data, while scatters come from the
+                    // current free spin summary.
+                    reelPlayer.WinCycle.SetWins(addedWilds.PaylineData, freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].ScatterWins);
                     break;
                 case BonusState.RANDOM_SYMBOL_UPGRADE:
                     GumballSymbolUpgradeBonusData symbolUpgrade = (GumballSymbolUpgradeBonusData)GumballBonusData;
-                    reelPlayer.WinCycle.SetWins(symbolUpgrade.PaylineData, lastSpinResult.SpinResult.ScatterWins);
+                    reelPlayer.WinCycle.SetWins(symbolUpgrade.PaylineData, freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].ScatterWins);
                     break;
                 default:
                     StandardSpinSummary spinSummary = freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1];
