@@ -20,7 +20,7 @@ namespace EVDALIX.Games.I0.I016
     /// </summary>
     public void resetGlasses(int StartingShields){
       ShieldsMax = StartingShields;
-      notfired = StartingShields;
+      notfired = Mathf.Min(StartingShields, glasses.Length);
       for (int i = 0; i< glasses.Length; i++){
         if ( i < ShieldsMax){
           glasses[i].enabled = true;
