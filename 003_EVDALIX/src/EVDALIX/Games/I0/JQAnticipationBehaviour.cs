@@ -23,6 +23,8 @@ namespace EVDALIX.Games.I0
 
         protected float m_fStartTime;
 
+        private Coroutine m_oPlayRoutine;
+
         protected readonly Vector3 mc_vScale = new Vector3(2.0f, 2.0f, 2.0f);
         protected readonly Vector3 mc_vOffset = new Vector3(20.0f, -200.0f, -100.0f);
 
@@ -83,6 +85,11 @@ namespace EVDALIX.Games.I0
         
         public void Abort()
         {
+            if (m_oPlayRoutine != null)
+            {
+                StopCoroutine(m_oPlayRoutine);
+                m_oPlayRoutine = null;
+            }
             // Setting each timer's wait to zero ends every anticipation effect on this reel.
             var waiters = m_oReel.gameObject.GetComponentsInChildren<DestroyAfterSeconds>();
             if (waiters != null)
@@ -110,7 +117,7 @@ namespace EVDALIX.Games.I0
             {
                 // The effect plays StartTime seconds after Start, whether or not the reel has
                 // become ready to stop.
-                Coroutine cr = StartCoroutine(this.PlayAfterSeconds());
+                m_oPlayRoutine = StartCoroutine(this.PlayAfterSeconds());
                 m_oReel.ReelReadyToStop += this.OnReelReadyToStop;
             }
         }
