@@ -218,7 +218,8 @@ namespace EVDALIX.Games.I0
             lastSpinResult = null;
             lastSpinResult = e.response;
 
-            SpinRequestKey = lastSpinResult.SpinResult.State.SpinRequestKey;
+            if (lastSpinResult.SpinResult.State != null)
+                SpinRequestKey = lastSpinResult.SpinResult.State.SpinRequestKey;
 
             ParseBaseSpinData();
             SetupReelStopPositions(baseSpinProperties.Reels);
@@ -543,11 +544,13 @@ namespace EVDALIX.Games.I0
 
             // Line and scatter wins from the base spin properties are copied into the spin result,
             // where the win cycle reads them.
-            lastSpinResult.SpinResult.ReelWins = new PaylineData[baseSpinProperties.LineWins.Length];
-            System.Array.Copy(baseSpinProperties.LineWins, lastSpinResult.SpinResult.ReelWins, baseSpinProperties.LineWins.Length);
+            lastSpinResult.SpinResult.ReelWins = new PaylineData[baseSpinProperties.LineWins == null ? 0 : baseSpinProperties.LineWins.Length];
+            if (baseSpinProperties.LineWins != null)
+                System.Array.Copy(baseSpinProperties.LineWins, lastSpinResult.SpinResult.ReelWins, baseSpinProperties.LineWins.Length);
 
-            lastSpinResult.SpinResult.ScatterWins = new ScatterWin[baseSpinProperties.ScatterWins.Length];
-            System.Array.Copy(baseSpinProperties.ScatterWins, lastSpinResult.SpinResult.ScatterWins, baseSpinProperties.ScatterWins.Length);
+            lastSpinResult.SpinResult.ScatterWins = new ScatterWin[baseSpinProperties.ScatterWins == null ? 0 : baseSpinProperties.ScatterWins.Length];
+            if (baseSpinProperties.ScatterWins != null)
+                System.Array.Copy(baseSpinProperties.ScatterWins, lastSpinResult.SpinResult.ScatterWins, baseSpinProperties.ScatterWins.Length);
 
             bonusDataCopy = new BonusData[lastSpinResult.SpinResult.Bonus.BonusData.Length];
             System.Array.Copy(lastSpinResult.SpinResult.Bonus.BonusData, bonusDataCopy, lastSpinResult.SpinResult.Bonus.BonusData.Length);
