@@ -106,6 +106,7 @@ namespace EVDALIX.Games.I0
         [ContextMenu("Stop")]
         public void Stop()
         {
+            CancelInvoke();
             particleOfBigRainbow.Stop();
             StopRainbowGold();
             StopDollarSign();
