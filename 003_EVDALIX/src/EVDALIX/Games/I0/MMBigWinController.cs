@@ -85,9 +85,8 @@ namespace EVDALIX.Games.I0{
 			// wakes, so it depends on the state the controller starts in.
 			if(amiBigWinTitle != null) m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length*2f;
 
-			// StopBigWin also stops the emitter, but with a null emitter this call throws here
-			// first.
-			CoinEmitter.Stop();
+			// StopBigWin also stops the emitter, which may be absent.
+			if(CoinEmitter != null) CoinEmitter.Stop();
 			StopBigWin();
 
 		}
@@ -101,7 +100,7 @@ namespace EVDALIX.Games.I0{
 			// Stopping every coroutine also cancels a running coin shower before it can disable
 			// the presentation camera, which is why both are switched off below.
 			StopAllCoroutines();
-			CoinEmitter.Stop();
+			if(CoinEmitter != null) CoinEmitter.Stop();
 
 			if(amiBigWinTitle != null)
 			{
