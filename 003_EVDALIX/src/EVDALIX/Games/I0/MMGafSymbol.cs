@@ -281,7 +281,8 @@ namespace EVDALIX.Games.I0
                 EnableSpriteInternal(BlurSprite, false);
                 EnableSpriteInternal(BonusBlurSprite, false);
 
-                BonusWinMovie.setAnimationWrapMode(GAFWrapMode.Once);
+                if (null != BonusWinMovie)
+                    BonusWinMovie.setAnimationWrapMode(GAFWrapMode.Once);
                 SetMovieActive(BonusIdleMovie, true);
                 var coroutine = StartCoroutine(PlayNextFrame(BonusIdleMovie));
                 return true;
