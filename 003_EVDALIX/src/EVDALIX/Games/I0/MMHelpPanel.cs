@@ -12,7 +12,7 @@ namespace EVDALIX.Games.I0
 		/// <summary>
 		/// Serialized for the inspector; holds the panel's page number.
 		/// </summary>
-		[SerializeField]
+		[field: SerializeField]
 		protected int PageNumber
 		{
 			get;
