@@ -64,6 +64,11 @@ namespace EVDALIX.Games.I0
 			{
 				foreach(var clip in transitionObjects)
 				{
+					if(null == clip)
+					{
+						continue;
+					}
+
 					clip.gameObject.SetActive(true);
 					clip.settings.wrapMode = GAFInternal.Core.GAFWrapMode.Once;
 					clip.stop();
