@@ -141,6 +141,13 @@ namespace EVDALIX.Games.I0
 
             CoinEmitter.Stop();
 
+            AudioManager amAudio = AudioManager.Get();
+            if (null != amAudio)
+            {
+                amAudio.StopSound(coinShowerAudioKey, 0.0f);
+                amAudio.StopSound(buddhaAudioKey, 0.0f);
+            }
+
             if (null != texPresentation)
                 texPresentation.enabled = false;
 
