@@ -132,6 +132,15 @@ namespace EVDALIX.Games.I0
 
             CoinEmitter.Stop();
 
+            if (null != camPresentation)
+            {
+                camPresentation.enabled = false;
+            }
+            if (null != texPresentation)
+            {
+                texPresentation.enabled = false;
+            }
+
             if (null != amiBigWinTitle)
             {
                 amiBigWinTitle   .gameObject.SetActive(false);
