@@ -224,6 +224,7 @@ namespace EVDALIX.Games.I0
             // Ends the level, title and coin-shower coroutines together, so the complete event is
             // never raised for a stopped celebration.
             base.StopAllCoroutines();
+            bIsPlaying = false;
             CoinEmitter.Stop();
             if (amiBigWinTitle != null)
             {
