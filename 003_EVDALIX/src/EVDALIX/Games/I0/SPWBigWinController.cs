@@ -132,10 +132,18 @@ namespace EVDALIX.Games.I0
         public override void StopBigWin()
         {
             // Stopping all coroutines also cancels the title timer and the coin shower, so the
-            // presentation camera and texture stay in whatever state they were in when it was
-            // called.
+            // presentation camera and texture are switched off here.
             StopAllCoroutines();
             CoinEmitter.Stop();
+
+            if (null != camPresentation)
+            {
+                camPresentation.enabled = false;
+            }
+            if (null != texPresentation)
+            {
+                texPresentation.enabled = false;
+            }
 
             if (null != amiBigWinTitle)
             {
