@@ -58,6 +58,7 @@ namespace EVDALIX.Games.I0
 		    }
 		    
 			IEnumerator i = Reset(); // Initialize visibility setting
+			StartCoroutine(i);
 		}
 
 		private SlotLogic Logic
