@@ -149,15 +149,18 @@ namespace EVDALIX.Games.I0
 			if (show)
 			{
                 Open();
+                CurrentPage = m_nCurrentPage;
 
 				if (animationCamera != null)
 				    animationCamera.enabled = true;
 			}
 			else
 			{
-                // Expects the current page entry to exist and to carry a SlotIntroPage, which is
+                // If the current page entry exists and carries a SlotIntroPage, it is
                 // told it is being hidden before the popup closes.
-                pages[CurrentPage].GetComponent<SlotIntroPage>().OnDeactivate();
+                SlotIntroPage shownPage = (null != pages[CurrentPage]) ? pages[CurrentPage].GetComponent<SlotIntroPage>() : null;
+                if (null != shownPage)
+                    shownPage.OnDeactivate();
 
 				if (animationCamera != null)
 				    animationCamera.enabled = false;
