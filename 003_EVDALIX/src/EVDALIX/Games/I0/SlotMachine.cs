@@ -361,6 +361,8 @@ namespace EVDALIX.Games.I0
         // Gets called after initializing the machine
         protected virtual void OnInit(object sender, InitEvent e)
         {
+            EvsaVoClient.Instance.init -= OnInit;
+
             if (null == e.response)
             {
                 Error(MethodBase.GetCurrentMethod().Name + " > Could not init game");
@@ -2192,6 +2194,7 @@ namespace EVDALIX.Games.I0
             if (Application.isPlaying)
             {
                 SingletonNetwork<SoundSystem>.Instance.StopSoundAll();
+                EvsaVoClient.Instance.init -= OnInit;
             }
             base.OnDestroy();
         }
