@@ -314,10 +314,9 @@ namespace EVDALIX.Games.I0
 				this.OnReplaceWildCallBack ();
 				return;
 			}
-			// Clears the old list before taking the caller's list by reference; the passed-in list
+			// Takes a copy of the caller's list in place of the old one; the passed-in list
 			// is not cleared.
-			this.ReplaceWild.Clear ();
-			this.ReplaceWild = replaceWild;
+			this.ReplaceWild = new SortedList<int, List<int>> (replaceWild);
 			Coroutine test = StartCoroutine ("StartSwitchWild");
 		}
 
