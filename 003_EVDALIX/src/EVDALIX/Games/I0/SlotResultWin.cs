@@ -27,7 +27,7 @@ namespace EVDALIX.Games.I0
 		{
 			// Closing is ignored while the sprite text is still counting up, so the reward is
 			// never hidden part way through.
-			if(rewardSpriteText.IsPlaying)
+			if(rewardSpriteText != null && rewardSpriteText.IsPlaying)
 			{
 				return;
 			}
