@@ -181,7 +181,10 @@ namespace EVDALIX.Games.I0
             // UI status
             M_UIStatus = E_UIStatus.ePending;
             //disable demomode
-            Destroy(objDemo.gameObject);
+            if (objDemo != null)
+            {
+                Destroy(objDemo.gameObject);
+            }
         }
 
         #region Public: interface
