@@ -164,6 +164,14 @@ namespace EVDALIX.Games.I0
             // event, so listeners are not told the sequence ended.
             StopAllCoroutines();
             CoinEmitter.Stop();
+            if (camPresentation != null)
+            {
+                camPresentation.enabled = false;
+            }
+            if (texPresentation != null)
+            {
+                texPresentation.enabled = false;
+            }
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
