@@ -100,6 +100,10 @@ namespace EVDALIX.Games.I0
 			// interrupted celebration.
 			StopAllCoroutines();
 			CoinEmitter.Stop();
+			if (camPresentation != null)
+				camPresentation.enabled = false;
+			if (texPresentation != null)
+				texPresentation.enabled = false;
 			if (amiBigWinTitle != null)
 			{
 				amiBigWinTitle.gameObject.SetActive(false);
