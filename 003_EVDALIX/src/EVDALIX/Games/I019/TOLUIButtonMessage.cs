@@ -41,5 +41,14 @@ namespace EVDALIX.Games.I019
             TOLSlotMachine.TOLInstance.OnBackgroundSwitchFinished += OnBackgroundSwitchFinished;
             TOLSlotMachine.TOLInstance.OnFeatureBegin += OnFeatureBegin;
         }
+
+        private void OnDestroy()
+        {
+            if (TOLSlotMachine.TOLInstance == null)
+                return;
+            TOLSlotMachine.TOLInstance.OnBackgroundSwitchBegin -= OnBackgroundSwitchBegin;
+            TOLSlotMachine.TOLInstance.OnBackgroundSwitchFinished -= OnBackgroundSwitchFinished;
+            TOLSlotMachine.TOLInstance.OnFeatureBegin -= OnFeatureBegin;
+        }
     }
 }
