@@ -213,9 +213,8 @@ namespace EVDALIX.Popup
 
 		public void ShowLoading(bool show, Vector3 position)
 		{
-			// Nothing is shown or hidden while not connected, so a spinner shown earlier stays up
-			// until the connection returns.
-			if(!Singleton<KLPConnector>.Instance.Connected)
+			// Nothing is shown while not connected; hiding still works.
+			if(show && !Singleton<KLPConnector>.Instance.Connected)
 			{
 				return;
 			}
