@@ -40,7 +40,7 @@ namespace EVDALIX.Popup
 
         public PopupEventListViewItem FindItem(string serial)
         {
-            UIListViewItem item = ItemList.Find(listItem => ((listItem as PopupEventListViewItem).Data).Serial == serial);
+            UIListViewItem item = ItemList.Find(listItem => listItem is PopupEventListViewItem && (listItem as PopupEventListViewItem).Data != null && (listItem as PopupEventListViewItem).Data.Serial == serial);
             return item as PopupEventListViewItem;
         }
 
