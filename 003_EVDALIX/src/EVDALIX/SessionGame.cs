@@ -170,12 +170,18 @@ namespace EVDALIX
                 if (UI.Lobby.Startup.Instance.CurrentState == UI.Lobby.Startup.State.Done) OnLoadGame(roomID);
                 else
                 {
-                    // This handler is never removed. Each later change of Startup to Done calls
-                    // OnLoadGame again with this same roomID.
-                    UI.Lobby.Startup.Instance.ActionChangeState += (state) =>
+                    // This handler removes itself the first time Startup changes to Done, so the
+                    // roomID is loaded only once.
+                    Action<UI.Lobby.Startup.State> onStartupState = null;
+                    onStartupState = (state) =>
                     {
-                        if (state == UI.Lobby.Startup.State.Done) OnLoadGame(roomID);
+                        if (state == UI.Lobby.Startup.State.Done)
+                        {
+                            UI.Lobby.Startup.Instance.ActionChangeState -= onStartupState;
+                            OnLoadGame(roomID);
+                        }
                     };
+                    UI.Lobby.Startup.Instance.ActionChangeState += onStartupState;
                 }
             }
         }
