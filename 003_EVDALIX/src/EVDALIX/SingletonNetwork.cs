@@ -32,7 +32,7 @@ namespace EVDALIX
 
 			// A second copy loaded with a new scene is destroyed so that only the instance kept by
 			// DontDestroyOnLoad survives.
-			if (instance == null) {
+			if (instance == null || instance == this as T) {
 				instance = this as T;
 				DontDestroyOnLoad( gameObject );
 			} else {
