@@ -92,6 +92,10 @@ namespace EVDALIX.UI.Lobby
 				// One ball per banner except the current one, which the long icon stands in for.
 				bannerScrollBall							= new GameObject[defaultItemCount - 1];
 			}
+			else
+			{
+				bannerScrollBall							= new GameObject[0];
+			}
 
 			bannerScrollIcon							= LoadObject ((UnityEngine.Resources.Load (longIcon) as GameObject), findscroll, new Vector3 (iconWidth,0,0), new Vector3 (0.233f, 0.078f, 0));
 
@@ -103,6 +107,10 @@ namespace EVDALIX.UI.Lobby
 			int index = 0;
 			foreach(EVDALIX.DataPool.EventData data in Singleton<EVDALIX.DataPool.EventInfo>.Instance.EventDatas.Values)
 			{
+				if(data.LobbyBannerImage == null)
+				{
+					continue;
+				}
 				GameObject gobject						=  LoadObject ((UnityEngine.Resources.Load (defaultPrefab) as GameObject), listRootPrefab.transform, new Vector3 (index * cellWidth +59f, -1403.6f, 64.9f), Vector3.one);
 				LobbyBannerListViewItem item			=  gobject.GetComponent<LobbyBannerListViewItem> ();
 
