@@ -61,13 +61,14 @@ namespace EVDALIX.UI.Lobby
 		}
 		
 		/// <summary>
-		/// Each item is cast to SlotListViewItem, so the banner item in ItemList needs Data
-		/// compatible with this lookup.
+		/// Each item is cast to SlotListViewItem; items without slot data, such as the banner,
+		/// are skipped by this lookup.
 		/// </summary>
 		public SlotListViewItem FindItem(string serial)
 		{
 			UIListViewItem item = this.ItemList.Find(delegate(UIListViewItem listItem){
-				return (listItem as SlotListViewItem).Data.Serial == serial;
+				SlotListViewItem slotItem = listItem as SlotListViewItem;
+				return slotItem != null && slotItem.Data != null && slotItem.Data.Serial == serial;
 			});
 			return item as SlotListViewItem;
 		}
