@@ -99,9 +99,8 @@ namespace EVDALIX.UI{
 			}
 			StopUpdate();
 
-			// A target of 0 leaves the text as StopUpdate left it, which is "0" only when reset is
-			// on.
-			if( money == 0 )
+			// With reset on, a target of 0 leaves the text as StopUpdate left it, which is "0".
+			if( money == 0 && reset )
 				return;
 
 			startTime = Time.time;
