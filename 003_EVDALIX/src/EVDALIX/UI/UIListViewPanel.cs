@@ -104,12 +104,14 @@ namespace EVDALIX.UI
 			if (springPanel == null)
 				return;
 
-			// From here on ListView must be set, since its spring finish callback is taken
-			// unconditionally.
+			// The spring finish callback is taken from ListView only when it is set.
 			springPanel.onUpdate = Culling;
-			springPanel.onFinished = ListView.OnFinishSpring;
+			if (ListView != null)
+			{
+				springPanel.onFinished = ListView.OnFinishSpring;
 
-			ListView.OnStartSpring(springPanel);
+				ListView.OnStartSpring(springPanel);
+			}
 		}
 
 		protected void Culling()
