@@ -1,5 +1,6 @@
 namespace EVDALIX.UI
 {
+    using System.Globalization;
     using UnityEngine;
 
 	[AddComponentMenu("EVDALIX/GUI/Localization")]
@@ -21,7 +22,7 @@ namespace EVDALIX.UI
 			// Values starting with "/A/", "/C/", "/P/", "/R/" or "/S/" are commands rather than
 			// text: atlas and sprite, collider size, local position, Euler rotation, or scale. For
 			// example, "/P/10,20,0" sets localPosition to (10,20,0). A wrong field count is
-			// ignored. float.Parse uses the current culture and throws on malformed numbers.
+			// ignored. float.Parse uses the invariant culture and throws on malformed numbers.
 			if (text.Length > 3 && text[0] == '/')
 			{
 				if (text[1] == 'A' && text[2] == '/')
@@ -49,9 +50,9 @@ namespace EVDALIX.UI
 						var temp = text.Split(',');
 						if (temp.Length == 3)
 						{
-							float x = float.Parse(temp[0].Substring(3));
-							float y = float.Parse(temp[1]);
-							float z = float.Parse(temp[2]);
+							float x = float.Parse(temp[0].Substring(3), CultureInfo.InvariantCulture);
+							float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+							float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 
 							collider.size = new Vector3(x, y, z);
 						}
@@ -62,9 +63,9 @@ namespace EVDALIX.UI
 					var temp = text.Split(',');
 					if (temp.Length == 3)
 					{
-						float x = float.Parse(temp[0].Substring(3));
-						float y = float.Parse(temp[1]);
-						float z = float.Parse(temp[2]);
+						float x = float.Parse(temp[0].Substring(3), CultureInfo.InvariantCulture);
+						float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+						float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 
 						transform.localPosition = new Vector3(x, y, z);
 					}
@@ -74,9 +75,9 @@ namespace EVDALIX.UI
 					var temp = text.Split(',');
 					if (temp.Length == 3)
 					{
-						float x = float.Parse(temp[0].Substring(3));
-						float y = float.Parse(temp[1]);
-						float z = float.Parse(temp[2]);
+						float x = float.Parse(temp[0].Substring(3), CultureInfo.InvariantCulture);
+						float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+						float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 
 						transform.localRotation = Quaternion.Euler(x, y, z);
 					}
@@ -86,9 +87,9 @@ namespace EVDALIX.UI
 					var temp = text.Split(',');
 					if (temp.Length == 3)
 					{
-						float x = float.Parse(temp[0].Substring(3));
-						float y = float.Parse(temp[1]);
-						float z = float.Parse(temp[2]);
+						float x = float.Parse(temp[0].Substring(3), CultureInfo.InvariantCulture);
+						float y = float.Parse(temp[1], CultureInfo.InvariantCulture);
+						float z = float.Parse(temp[2], CultureInfo.InvariantCulture);
 
 						transform.localScale = new Vector3(x, y, z);
 					}
