@@ -71,14 +71,19 @@ namespace EVDALIX.UI
         }
 
         /// <summary>
-        /// The coroutine field is never cleared when the count finishes by itself, so this stays
-        /// true after a natural finish until StopUpdate or Reset runs.
+        /// True while the count is running; the coroutine field is cleared when the count finishes.
         /// </summary>
         public bool IsPlaying { get { return !(updateCoroutine == null); } }
 
         private void StartUpdate()
         {
             if (labelObject == null) return;
+
+            if (!gameObject.activeInHierarchy)
+            {
+                Reset();
+                return;
+            }
 
             StopUpdate();
 
@@ -157,6 +162,8 @@ namespace EVDALIX.UI
             if (countDiff == 0)
             {
                 labelObject.text = CommonTools.MoneyFormat(startMoney, moneyCurrency, moneyType);
+
+                yield return null;
             }
             else
             {
@@ -218,6 +225,8 @@ namespace EVDALIX.UI
                 SingletonNetwork<SoundSystem>.Instance.StopSoundEFX(audioSource);
                 audioSource = null;
             }
+
+            updateCoroutine = null;
         }
     }
 }
