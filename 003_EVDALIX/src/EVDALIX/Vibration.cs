@@ -48,6 +48,7 @@ public sealed class Vibration : BaseSystem<Vibration>
             return;
 
         Cancel();
+        CancelInvoke("CancelRetry");
         if (javaVibrator != null) javaVibrator.Call("vibrate", milliseconds);
     }
 
@@ -57,6 +58,7 @@ public sealed class Vibration : BaseSystem<Vibration>
             return;
 
         Cancel();
+        CancelInvoke("CancelRetry");
         if (javaVibrator != null) javaVibrator.Call("vibrate", pattern, repeat);
     }
 
