@@ -41,10 +41,10 @@ public class Footer : MonoBehaviour {
 		// messages. With the 10000 limit, 9000 already stored and a new 2000-character message,
 		// the oldest ones are dequeued until the count is 11000 minus the removed lengths, which
 		// must reach 10000 or less. A single message longer than the limit empties the queue, and
-		// the next Dequeue then throws InvalidOperationException.
+		// is then kept as the only entry.
 		PPUtils.AppendLog = (msg) => {
 			curLogTextSize += msg.Length;
-			while(curLogTextSize > limitLogTextSize){
+			while(curLogTextSize > limitLogTextSize && logQueue.Count > 0){
 				string removeMsg = logQueue.Dequeue ();
 				curLogTextSize -= removeMsg.Length;
 			}
