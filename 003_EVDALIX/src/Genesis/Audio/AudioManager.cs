@@ -19,8 +19,8 @@ namespace Genesis.Audio
 		/// </summary>
 		private const string				mc_sClonePrefix			= "Clone_";					/**< Name prefix for cloned sounds */
 		/// <summary>
-		/// Clone keys are built as trigger name + this suffix + counter, e.g. "Coin" + "__x" + 7
-		/// gives "Coin__x7".
+		/// Clone keys are built as clone prefix + trigger name + this suffix + counter, e.g.
+		/// "Clone_" + "Coin" + "__x" + 7 gives "Clone_Coin__x7".
 		/// </summary>
 		private const string				mc_sCloneSuffix			= "__x";					/**< Name suffix for cloned sounds */
 		/// <summary>
@@ -104,9 +104,8 @@ namespace Genesis.Audio
 
 			//Clone
 			string	sResult = sActiveSound.Substring( AudioManager.mc_sClonePrefix.Length );
-			// Substring starts at index 0 of the full key, so the IndexOf from the prefix-stripped
-			// string is applied to the unstripped one.
-			sResult = sActiveSound.Substring( 0, sResult.IndexOf( AudioManager.mc_sCloneSuffix ) );
+			// Cuts the prefix-stripped key at the suffix, leaving the trigger name.
+			sResult = sResult.Substring( 0, sResult.IndexOf( AudioManager.mc_sCloneSuffix ) );
 			return sResult;
 		}
 
@@ -275,7 +274,7 @@ namespace Genesis.Audio
 			{
 				// The key includes the counter so several clones of one trigger can be active at
 				// once.
-				sCloneName = sName + mc_sCloneSuffix + m_nCloneCounter;
+				sCloneName = mc_sClonePrefix + sName + mc_sCloneSuffix + m_nCloneCounter;
 				this.m_nCloneCounter++;
 				// Keeps the counter in 0..999.
 				this.m_nCloneCounter = this.m_nCloneCounter % 1000;
@@ -609,8 +608,8 @@ namespace Genesis.Audio
                                 // The new instance replaces the tracked one; the older instance
                                 // keeps playing untracked.
                                 m_dictActiveSounds[sName] = newEFX;
-                                // When the first instance finishes, its monitor removes this name
-                                // and so also drops the newer entry.
+                                // Each monitor removes this name only while it still tracks its
+                                // own instance.
                                 StartCoroutine(MonitorAudioSrc(sName, newEFX));
 
                             }
@@ -682,9 +681,9 @@ namespace Genesis.Audio
                                 return;
 
                             //Play new instance
+                            SoundSystem.Instance.StopSoundBGM(m_dictActiveSounds[sName], false);
                             AudioSource newBGM = SoundSystem.Instance.PlaySoundBGM(trigger.Src.clip, 0.0f, bLoop);
-                            // Replacing the entry leaves the previous music source untracked but
-                            // still playing.
+                            // The previous music source is stopped before the entry is replaced.
                             m_dictActiveSounds[sName] = newBGM;
                             Coroutine cor = StartCoroutine(MonitorAudioSrc(sName, newBGM));
                         }
@@ -763,7 +762,9 @@ namespace Genesis.Audio
 			lock( this.m_oSoundLock )
 			{
 				// Also runs when src became null (destroyed), so the entry does not stay behind.
-				this.m_dictActiveSounds.Remove( sName );
+				AudioSource oCurrent;
+				if( this.m_dictActiveSounds.TryGetValue( sName, out oCurrent ) && object.ReferenceEquals( oCurrent, src ) )
+					this.m_dictActiveSounds.Remove( sName );
 			}
 		}
 	}
