@@ -51,7 +51,7 @@ namespace Genesis.M4.BusinessLogic.Artifacts.Behaviors
         /// just feel free to not override this (null).
         /// </summary>
         /// <returns></returns>
-        public string GetPlayerChoice()
+        public virtual string GetPlayerChoice()
         {
             return null;
         }
