@@ -89,8 +89,8 @@ namespace Genesis.M4.BusinessLogic
 			{
 				return false;
 			}
-			// Throws when either message's PlayerChoices is null.
-			if (!PlayerChoices.SequenceEqual(that.PlayerChoices))
+			// A null PlayerChoices equals only another null PlayerChoices.
+			if (PlayerChoices != null ? (that.PlayerChoices == null || !PlayerChoices.SequenceEqual(that.PlayerChoices)) : that.PlayerChoices != null)
 			{
 				return false;
 			}
