@@ -20,7 +20,12 @@ namespace Genesis.M4.BusinessLogic.Utils
 
         public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer)
         {
-            // JObject.Load throws on a non-object token, such as a JSON null.
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
+            // JObject.Load throws on any other non-object token.
             JObject rawObj = JObject.Load(reader);
 
             if (rawObj == null)
