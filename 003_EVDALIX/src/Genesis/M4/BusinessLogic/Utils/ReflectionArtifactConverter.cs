@@ -52,7 +52,7 @@ namespace Genesis.M4.BusinessLogic.Utils
             // Values and names both come from GetFields, and they are assumed to stay in the same
             // order so that index i pairs a value with its name.
             List<object> eVals = attributeType.GetFields(flags).Select(field => field.GetValue(value)).ToList();
-            List<string> aValNames = attributeType.GetFields().Select(field => field.Name).ToList();
+            List<string> aValNames = attributeType.GetFields(flags).Select(field => field.Name).ToList();
 
             writer.WriteStartObject();
 
