@@ -383,6 +383,8 @@ namespace Genesis.M4.Web.Client
             req.FeatureToPlay = features[0];
 
             req.StateData = new Dictionary<string, string>();
+            req.CurrentReels = null;
+            req.NextReels.Clear();
             req.FeatureToPlay.PlayerChoices = null;
             req.SpinRequest.Key = key.Key;
 
