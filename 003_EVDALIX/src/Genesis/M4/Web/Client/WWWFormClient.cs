@@ -59,27 +59,34 @@ namespace Genesis.M4.Web.Client
 
 			if (m_oRequest.isDone)
 			{				
-				if (PostComplete != null)
-				{
-					if (string.IsNullOrEmpty(m_oRequest.error))
-					{
-						PostComplete(this, new WWWFormEventArgs(m_oRequest.text, string.Empty));
-					} else {
-						PostComplete(this, new WWWFormEventArgs(m_oRequest.text, m_oRequest.error));
-					}
+				WWW oRequest = m_oRequest;
+				m_oRequest = null;
+				lock(m_oLock) {
+					m_bActiveRequest = false;
 				}
 
-				m_oRequest = null;
+				if (PostComplete != null)
+				{
+					if (string.IsNullOrEmpty(oRequest.error))
+					{
+						PostComplete(this, new WWWFormEventArgs(oRequest.text, string.Empty));
+					} else {
+						PostComplete(this, new WWWFormEventArgs(oRequest.text, oRequest.error));
+					}
+				}
 			} else
 			{
 				if (Timeout > 0f && m_fTimer >= Timeout)
 				{
+					m_oRequest = null;
+					lock(m_oLock) {
+						m_bActiveRequest = false;
+					}
+
 					if (PostComplete != null)
 					{
 						PostComplete(this, new WWWFormEventArgs(string.Empty, "timeout"));
 					}
-
-					m_oRequest = null;
 				}
 			}
 
@@ -109,8 +116,12 @@ namespace Genesis.M4.Web.Client
 					if (null != callback) {
 						callback(false, string.Empty, "timeout");
 					}
-					break;
+					yield break;
 				}
+			}
+
+			if (null != callback) {
+				callback(string.IsNullOrEmpty(request.error), request.text, request.error);
 			}
 		}
 		#endregion
