@@ -138,6 +138,10 @@ public class FlipbookAnimationManager : MonoBehaviour
 				{
 					continue;
 				}
+				else if ((item.referenceCount < 0) && (true == item.RequestPlay))
+				{
+					continue;
+				}
 				
 				if(true == bPlay)
 				{
