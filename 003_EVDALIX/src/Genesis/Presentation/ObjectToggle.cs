@@ -10,7 +10,7 @@ namespace Genesis.Presentation
     {
         #region fields
         /// <summary>
-        /// Entries may be null. ToggleEnabled skips them, but ToggleVisible does not.
+        /// Entries may be null. ToggleEnabled and ToggleVisible skip them.
         /// </summary>
         public List<GameObject> ObjectsToToggle;        
         #endregion
@@ -23,6 +23,8 @@ namespace Genesis.Presentation
             // Only renderers change, so the objects stay active and their scripts keep running.
             foreach (GameObject oObject in ObjectsToToggle)
             {
+                if( null == oObject)
+                    continue;
                 // Passing true also collects renderers on inactive children, so hidden children
                 // stay in step when they are activated later.
                 Renderer[] renderers = oObject.GetComponentsInChildren<Renderer>(true);
