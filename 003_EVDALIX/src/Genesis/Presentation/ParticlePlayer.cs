@@ -26,7 +26,7 @@ namespace Genesis.Presentation
             {
                 if( null != m_oParticles )
                 {
-                    return !m_oParticles.isPaused;
+                    return m_oParticles.isPaused;
                 }
                 return false;
             }
