@@ -181,7 +181,7 @@ namespace Genesis.Presentation.Paylines
             //! loop through each point to show the symbols             
             for (int i = 0; i < ReelPositions.Count; ++i)
             {
-                int nIndex = ReelPositions[i].Value * iReelRow + ReelPositions[i].Key;
+                int nIndex = ReelPositions[i].Key * iReelColumn + ReelPositions[i].Value;
                 m_AnimationObj[nIndex].SetActive(true);
             }
         }
