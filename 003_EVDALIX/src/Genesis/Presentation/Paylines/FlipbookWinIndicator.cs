@@ -43,8 +43,8 @@ namespace Genesis.Presentation.Paylines
 
         #region statics
         /// <summary>
-        /// All indicators render with one shared material. The first to run Start creates it and
-        /// owns the animation.
+        /// All indicators render with one shared material. The first to run Start or Show creates
+        /// it and owns the animation.
         /// </summary>
         private static Material ms_oMatPrefab;
         private static Material ms_oMat;
@@ -93,7 +93,7 @@ namespace Genesis.Presentation.Paylines
                     m_oRenderer.enabled = false;
             }          
 
-            // Ownership goes to whichever indicator runs Start first. Only the owner advances
+            // Ownership goes to whichever indicator first creates the material. Only the owner advances
             // frames in FixedUpdate, so the shared texture moves once per step rather than once
             // per indicator.
             lock( typeof( FlipbookWinIndicator ))
@@ -107,7 +107,7 @@ namespace Genesis.Presentation.Paylines
                     // Create a new material for this indicator
                     ms_oMat = (Material)UnityEngine.Object.Instantiate(GetMaterialPrefab());   
                 }
-                else
+                else if (!m_bMaterialOwner)
                 {
                     m_bMaterialOwner = false;
                 }
@@ -247,6 +247,14 @@ namespace Genesis.Presentation.Paylines
 
             // The shared animation starts from frame 1 only if no other indicator already has it
             // running. Otherwise this one joins at the current frame.
+            lock( typeof( FlipbookWinIndicator ))
+            {
+                if (null == ms_oMat)
+                {
+                    m_bMaterialOwner = true;
+                    ms_oMat = (Material)UnityEngine.Object.Instantiate(GetMaterialPrefab());
+                }
+            }
             r.sharedMaterial = ms_oMat;
 
             // Start ms_oMat playing
