@@ -280,7 +280,8 @@ namespace Genesis.Presentation.Paylines {
             }
 
             // Finish?
-            if( m_nCurrentWaypoint == Coordinates.Count - 1 ) {
+            if( m_nCurrentWaypoint == Coordinates.Count - 2 && distFrame >= fMagLeft ) {
+                m_nCurrentWaypoint = Coordinates.Count - 1;
                 distFrame = 0f;
                 m_fCurrentOffset = 0f;
                 m_bActive = false;
