@@ -118,6 +118,15 @@ namespace Genesis.Presentation.Paylines
 			}
 		}
 
+		void OnDestroy()
+		{
+			if (null != m_oMat)
+			{
+				Destroy(m_oMat);
+				m_oMat = null;
+			}
+		}
+
 		public override void SetPosition(Vector3 vPos, float fWidth, float fHeight)
 		{
 			base.SetPosition(vPos, fWidth, fHeight);
