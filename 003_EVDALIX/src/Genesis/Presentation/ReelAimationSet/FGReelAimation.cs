@@ -38,8 +38,7 @@ namespace Genesis.Presentation.ReelAimationSet
             GAFMovieClip clip = m_AnimationObj[symbolIdx].GetComponent<GAFMovieClip>();
             if (null != clip)
             {
-                // This inner check always passes, so the finished callback is never reached from
-                // this overload.
+                // This inner check always passes here; a missing clip is handled by the outer else.
                 if (null != clip)
                 {
                     SetToPlayMode(clip, symbolIdx);
@@ -50,6 +49,10 @@ namespace Genesis.Presentation.ReelAimationSet
                 {
                     OnClipFInishedCallBack(null);
                 }
+            }
+            else
+            {
+                OnClipFInishedCallBack(null);
             }
  
         }
