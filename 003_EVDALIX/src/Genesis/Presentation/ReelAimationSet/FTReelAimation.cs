@@ -84,6 +84,10 @@ namespace Genesis.Presentation.ReelAimationSet
 			if(null != c)
 			{
 				c.gameObject.SetActive(false);
+				if(null != c.GetComponent<Animator>())
+				{
+					return;
+				}
 			}
 
 			EventHandler<EventArgs> handler = OnFTAnimationComplete;
@@ -94,8 +98,7 @@ namespace Genesis.Presentation.ReelAimationSet
 		}
 
 		/// <summary>
-		/// A cell with an Animator raises completion twice when it also has a GAF clip, or once
-		/// from the no-clip path and once after the timed sequence.
+		/// A cell with an Animator raises completion once, after the timed sequence.
 		/// </summary>
 		public override void Play(int symbolIdx)
 		{
@@ -108,7 +111,7 @@ namespace Genesis.Presentation.ReelAimationSet
                 clip.stop();
                 clip.play();
             }
-            else 
+            else if (animator == null)
             {
 				OnClipFInishedCallBack(null);
             }
