@@ -48,21 +48,24 @@ namespace Genesis.Presentation.ReelAimationSet
                 Reel reel = reels.Reels[idxCol];
                 Symbol symbol = reel.Symbols[idxRow];
 
-                for(int iClip = 0;iClip < lplAnimationSetting.objClips.Length; iClip++)
+                GameObject cellObj = null;
+                for(int iClip = 0;cellObj == null && iClip < lplAnimationSetting.objClips.Length; iClip++)
                 {
                     for(int iPos = 0;iPos < lplAnimationSetting.objClips[iClip].Positions.Length;iPos++)
                     {
-                        // Each clip that lists this cell adds one object, and break skips the rest
-                        // of that clip's positions.
+                        // The first clip that lists this cell supplies its object, and later clips
+                        // are skipped.
                         if(lplAnimationSetting.objClips[iClip].Positions[iPos] == i)
                         {
-                            m_AnimationObj.Add((GameObject)Instantiate(lplAnimationSetting.objClips[iClip].objClip,(Vector3)aniObj.transform.position, (Quaternion)aniObj.transform.rotation));
+                            cellObj = (GameObject)Instantiate(lplAnimationSetting.objClips[iClip].objClip,(Vector3)aniObj.transform.position, (Quaternion)aniObj.transform.rotation);
                             break;
                         }
                     }
                 }
-                // Only the last object added gets placed. A cell listed by no clip reconfigures
-                // the previous cell's object, or throws if the list is still empty.
+                // A cell listed by no clip gets an empty object so the list stays one per cell.
+                if (cellObj == null)
+                    cellObj = new GameObject();
+                m_AnimationObj.Add(cellObj);
                 m_AnimationObj[m_AnimationObj.Count-1].transform.parent                          = aniObj.transform;
                 m_AnimationObj[m_AnimationObj.Count-1].transform.localScale                      = lplAnimationSetting.v3CellScale;
                 // X adds the reel offset because symbols are positioned relative to their reel. Y
