@@ -13,6 +13,7 @@ namespace Genesis.Presentation.Reels.Behaviours
 		uint slideColumns;
 		List<string> newSymbolName = new List<string>();
 		List< Symbol[]> reelSymbols = new List<Symbol[]>();
+		bool slideApplied;
 		
 		public uint SlideColumns
 		{
@@ -25,6 +26,7 @@ namespace Genesis.Presentation.Reels.Behaviours
 		public void setSlideSymbols(List<string> newSymbols)
 		{
 			this.newSymbolName = newSymbols;
+			this.slideApplied = false;
 		}
 		
 		public List<string> getSlideSymbol()
@@ -36,6 +38,7 @@ namespace Genesis.Presentation.Reels.Behaviours
 		protected override void Enter( ReelState<Symbol> e )
 		{
 			base.Enter( e );
+			slideApplied = false;
 		}
 		
 		protected override void Update()
@@ -84,9 +87,10 @@ namespace Genesis.Presentation.Reels.Behaviours
 			
 			Reel thisReel = Owner as Reel;
 			Vector3[] vectorOfEachSymbol = new Vector3[thisReel.Symbols.Length];
-			if(slideColumns == 0)
+			if(slideColumns == 0 && !slideApplied)
 			{
 				int symbolcount = thisReel.Symbols.Length;
+				Symbol[] originalSymbols = (Symbol[])thisReel.Symbols.Clone();
 				// Reorders in place: the last Count symbols wrap to the top and take the new
 				// names, while the others move down by Count. For example, with 5 symbols and 2
 				// new ones, slots 0 and 1 take 3 and 4, and slots 2 to 4 take 0 to 2.
@@ -94,7 +98,7 @@ namespace Genesis.Presentation.Reels.Behaviours
 				{
 					if(i < newSymbolName.Count)
 					{
-						thisReel.Symbols[i] = thisReel.Symbols[symbolcount - newSymbolName.Count + i];
+						thisReel.Symbols[i] = originalSymbols[symbolcount - newSymbolName.Count + i];
 						
 						thisReel.Symbols[i].ID = i;
 						// Stacks the symbols downward at roughly one scaled grid height each.
@@ -104,11 +108,12 @@ namespace Genesis.Presentation.Reels.Behaviours
 						thisReel.Symbols[i].State.ForceChangeState(thisReel.Symbols[i]);
 					}else
 					{
-						thisReel.Symbols[i] = thisReel.Symbols[i-newSymbolName.Count];
+						thisReel.Symbols[i] = originalSymbols[i-newSymbolName.Count];
 						thisReel.Symbols[i].ID = i;
 						thisReel.Symbols[i].transform.localPosition = i * thisReel.Symbols[i].SymbolGridHeight * thisReel.Symbols[i].transform.localScale.y * -0.997f * Vector3.up;
 					}
 				}
+				slideApplied = true;
 			}
 		}
 	}
