@@ -99,8 +99,9 @@ namespace Genesis.Presentation.Reels.Behaviours
                 m2.Reset();
             }
 
-            // The new copy is not hidden here; Update changes visibility only when the enabled
+            // The new copy matches the current visibility; Update changes visibility only when the enabled
             // flag flips.
+            Rendering.ToggleAllRenderers(oBlurObj, m_bLastEnableState, true);
             m_dictObjects.Add(obj, oBlurObj);
 
         }
