@@ -117,14 +117,14 @@ namespace Genesis.Presentation.Reels
         {
             // Built from the symbols' current local positions, so this must run after the symbols
             // exist and are laid out.
-            CurveNodes = new Vector3[XOffsets.Length];
+            CurveNodes = new Vector3[m_aoSymbols.Length + 1];
             Vector3 symbolPos = Vector3.zero;
             for (int i = 0; i < m_aoSymbols.Length; i++)
             {
                 symbolPos = m_aoSymbols[i].transform.localPosition;
                 this.CurveNodes[i] = new Vector3(XOffsets[i], symbolPos.y, 40);
             }
-            this.CurveNodes[this.CurveNodes.Length - 1] = new Vector3(XOffsets[this.CurveNodes.Length - 1], symbolPos.y - (m_aoSymbols[0].Height + symbolSpacing), 40);
+            this.CurveNodes[this.CurveNodes.Length - 1] = new Vector3(XOffsets[Math.Min(XOffsets.Length, this.CurveNodes.Length) - 1], symbolPos.y - (m_aoSymbols[0].Height + symbolSpacing), 40);
         }
 
         public void Stop(IList<string> symbols)
