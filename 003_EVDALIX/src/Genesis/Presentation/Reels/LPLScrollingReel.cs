@@ -125,14 +125,14 @@ namespace Genesis.Presentation.Reels
             {
                 int j = (int)m_nStopIndex + (ReadyToStopSymbolCount - 1) - i;
 
-                // One wrap-up only corrects a single strip length below zero. The later -1 can
-                // still reach -1 when j is 0.
+                // One wrap-up only corrects a single strip length below zero. The later -1 wraps
+                // to the strip end when j is 0.
                 if (j < 0)
                 {
                     j += m_lsReelStrip.Count;
 
                 }
-                j = (j - 1) % m_lsReelStrip.Count;
+                j = (j - 1 + m_lsReelStrip.Count) % m_lsReelStrip.Count;
                 m_queStopIndecies.Enqueue(j);
             }
         }
