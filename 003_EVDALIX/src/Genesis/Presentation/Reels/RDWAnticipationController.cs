@@ -161,11 +161,11 @@ namespace Genesis.Presentation.Reels
         /// </summary>
         private void AnticipationMove(float fDeltaTime)
         {
-            // Once fCurrentDeltaTime reaches zero or below, this ratio is zero or negative and the
-            // step size stops tracking the remaining distance.
+            // Once no more than one step of time remains, the figure is placed exactly on the end X.
             float deltaTimes = fCurrentDeltaTime / fDeltaTime;
-            float deltaX = fCurrentDeltaX / deltaTimes;
-            tranAnticipationAntelope.localPosition = new Vector3(tranAnticipationAntelope.localPosition.x + deltaX, V3AnticipationAntelopeRest.y, V3AnticipationAntelopeRest.z);
+            float deltaX = deltaTimes > 1f ? fCurrentDeltaX / deltaTimes : fCurrentDeltaX;
+            float newX = deltaTimes > 1f ? tranAnticipationAntelope.localPosition.x + deltaX : ReelAnticipationEndPostionX;
+            tranAnticipationAntelope.localPosition = new Vector3(newX, V3AnticipationAntelopeRest.y, V3AnticipationAntelopeRest.z);
 
             fCurrentDeltaTime -= fDeltaTime;
             fCurrentDeltaX -= deltaX;
