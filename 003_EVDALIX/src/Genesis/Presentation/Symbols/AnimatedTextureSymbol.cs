@@ -84,8 +84,8 @@ namespace Genesis.Presentation.Symbols
 			cleanUpMaterial();
 
             Renderer renderer = this.gameObject.GetComponent<Renderer>();
-			renderer.material = GetSharedMaterial(this.SymbolName);
-			m_oMat = renderer.sharedMaterial;
+			renderer.sharedMaterial = GetSharedMaterial(this.SymbolName);
+			m_oMat = renderer.material;
             // Frames must hold at least one texture here; unlike Update, this has no empty check.
             m_oMat.mainTexture = Frames[0];
 
