@@ -127,9 +127,9 @@ namespace Genesis.Presentation.Symbols.GAF
                     IdleMovie.setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.Once);
                 }
 
-                // The win movie is activated next to the idle one; SetMovieActive also stops both
-                // clips.
-                SetMovieActive(WinMovie, true);
+                // The win movie is hidden while the idle one is shown, unless it stands in for a
+                // missing static sprite; SetMovieActive also stops both clips.
+                SetMovieActive(WinMovie, null == spStaticSymbol);
                 SetMovieActive(IdleMovie, true);
                 EnableSpriteInternal(BlurSprite, false);
 
