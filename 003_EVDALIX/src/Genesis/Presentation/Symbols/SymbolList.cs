@@ -49,14 +49,14 @@ namespace Genesis.Presentation.Symbols
 
         public void Start()
         {
-            // Runs after Awake has indexed everything: every descendant is hidden so the prefabs
+            // Runs after Awake has indexed everything: every direct child is hidden so the prefabs
             // stay templates, while the list object itself stays active.
             Transform[] oTransforms = GetComponentsInChildren<Transform>(true);
             foreach (Transform oTransform in oTransforms)
             {
                 if ((null != oTransform) &&
                     (null != oTransform.gameObject) &&
-                    (gameObject != oTransform.gameObject))
+                    (transform == oTransform.parent))
                 {
                     oTransform.gameObject.SetActive(false);
                 }
