@@ -137,7 +137,7 @@ namespace Genesis.Presentation.Symbols
         {
             foreach (var item in symbolPoolItem.Symbols)
             {
-                UnityEngine.Object.Destroy(item);
+                UnityEngine.Object.Destroy(item.gameObject);
             }
             // Cleared after the loop, since changing a list inside its foreach throws.
             symbolPoolItem.Symbols.Clear();
