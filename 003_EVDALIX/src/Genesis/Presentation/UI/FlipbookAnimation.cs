@@ -161,7 +161,8 @@ namespace Genesis.Presentation.UI
 				{
 					oRend.sharedMaterial = GetMaterialPrefab();
 				}
-				oRend.sharedMaterial.mainTexture = Frames[0];
+				oRend.material.mainTexture = Frames[0];
+				m_oMat = oRend.sharedMaterial;
 			}
 		}
 		
