@@ -281,8 +281,9 @@ namespace Genesis.Presentation.Wincycle
 				}					
 				sumWin += payline.Prize;
 			}
-			// WinLine is not null-checked here, unlike elsewhere.
-			WinLine.ShowWin(sumWin);
+			// WinLine is optional, as elsewhere.
+			if(null != WinLine)
+				WinLine.ShowWin(sumWin);
 			allWins.Clear ();
 		}
 		
