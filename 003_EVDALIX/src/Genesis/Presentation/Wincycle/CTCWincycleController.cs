@@ -159,6 +159,7 @@ namespace Genesis.Presentation.Wincycle
             long totalPrize = 0;
             bool wild = false;
 
+            if (LineWins != null)
             foreach (PaylineData line in LineWins)
             {
                 // Only the first OfKind positions of a line win; LineNumber is 1-based, hence the
@@ -238,7 +239,8 @@ namespace Genesis.Presentation.Wincycle
                     wild = false; 
                 }
             }
-            WinLine.ShowWin(totalPrize);
+            if (null != WinLine)
+                WinLine.ShowWin(totalPrize);
 
             // allWilds is kept, because HideAllLines needs it to stop the stack animations.
             allWins.Clear();
