@@ -215,6 +215,9 @@ namespace Genesis.Presentation.Wincycle
         /// </summary>
         private void OnHideSplitSymbols()
         {
+            bool bSplitPending = IsInvoking("OnTransitionFinished") || IsInvoking("OnWinCycleSymbolsSplitingComplete");
+            CancelInvoke("OnTransitionFinished");
+            CancelInvoke("OnWinCycleSymbolsSplitingComplete");
 
             if (splitingSymbolsDatas != null)
             {
@@ -228,6 +231,16 @@ namespace Genesis.Presentation.Wincycle
                         splitingReelAiamtion = null;
                     }
 
+                    if (bSplitPending)
+                    {
+                        reelAnimationTransitionKey = string.Format(strReelAnimationTransitionKey, splitingSymbolsDatas[i].strTargetPicX, splitingSymbolsDatas[i].iSplitNumber);
+                        splitingReelAiamtion = m_AimatinSet.GetReelAimationByKey(reelAnimationTransitionKey);
+                        if (splitingReelAiamtion != null)
+                        {
+                            splitingReelAiamtion.Hide(splitingSymbolsDatas[i].iPosition);
+                        }
+                    }
+
                     int reelIndex = splitingSymbolsDatas[i].iPosition / 4;
                     int rowIndex = splitingSymbolsDatas[i].iPosition % 4;
                     Symbol Symbolno = this.reels.Reels[reelIndex].Symbols[rowIndex];
@@ -239,6 +252,10 @@ namespace Genesis.Presentation.Wincycle
 
             splitingSymbolsDatas = null;
 
+            if (bSplitPending)
+            {
+                OnWinCycleSymbolsSplitingComplete();
+            }
         }
     }
 }
