@@ -277,6 +277,7 @@ namespace Genesis.Presentation.Wincycle
             allWins.Clear();
             int line = 0;
             long money = 0;
+            if (null != LineWins)
             foreach (PaylineData data in LineWins)
             {
                 for (int i = 0; i < 5; i++)
