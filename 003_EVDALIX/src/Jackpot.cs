@@ -37,7 +37,7 @@ public class Jackpot : MonoBehaviour {
 		betMoneyList = new long[ betMoneyData.Length ];
 		for( int i = 0; i < betMoneyData.Length; i++)
 		{
-			betMoneyList[i] = betMoneyData[i] * multiply;
+			betMoneyList[i] = (long)betMoneyData[i] * multiply;
 		}
 
 		withOutJackPot.text = CommonTools.MoneyFormat( betMoneyList[baseValue], MoneyCurrency.None , MoneyType.FullMoney , true, false, false, true);
