@@ -356,6 +356,11 @@ namespace SelleDor
                     hash.Add("score", score.ToString());
                 }
 
+                if (!String.IsNullOrEmpty(itemTitle))
+                {
+                    hash.Add("item_title", itemTitle);
+                }
+
                 if (start != null)
                 {
                     // start and size are each sent on their own. Setting one does not require the
