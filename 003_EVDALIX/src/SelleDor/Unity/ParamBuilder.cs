@@ -459,6 +459,10 @@ namespace SelleDor.Unity {
                 // score of 1500 becomes "1500".
                 builder.Add("score", score.ToString());
             }
+            if (!string.IsNullOrEmpty(itemTitle))
+            {
+                builder.Add("item_title", itemTitle);
+            }
             if (start.HasValue)
             {
                 builder.Add("start", start.ToString());
