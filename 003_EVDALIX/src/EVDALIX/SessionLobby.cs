@@ -123,17 +123,24 @@ namespace EVDALIX
 			this.Log(MethodBase.GetCurrentMethod().Name);
 			
 			// If the startup screen is still running, the scene load waits until it reports Done.
-			// The handler is added on every call and never removed, so repeated calls load more
-			// than once.
+			// The handler removes itself the first time Startup changes to Done, so it loads only
+			// once.
 			if (UI.Lobby.Startup.IsActive)
 			{
 				if (UI.Lobby.Startup.Instance.CurrentState == UI.Lobby.Startup.State.Done)
 					OnLoadLobby();
 				else
-					UI.Lobby.Startup.Instance.ActionChangeState += state => {
+				{
+					Action<UI.Lobby.Startup.State> onStartupState = null;
+					onStartupState = state => {
 						if (state == UI.Lobby.Startup.State.Done)
+						{
+							UI.Lobby.Startup.Instance.ActionChangeState -= onStartupState;
 							OnLoadLobby();
+						}
 					};
+					UI.Lobby.Startup.Instance.ActionChangeState += onStartupState;
+				}
 			}
 			else
 				OnLoadLobby();
