@@ -261,6 +261,42 @@ namespace Game.Tests.KLP
 		}
 
 		[Fact]
+		public void Paused_client_with_a_callback_gets_a_forward_once()
+		{
+			GameServer server = StartServer();
+			IKLPClient sender = Connect(server);
+			sender.Send(Login("token-t", false));
+			Next<AnsLogin>(sender);
+			Next<NtfLoginComplete>(sender);
+			IKLPClient paused = Connect(server);
+			paused.Send(Login("token-u", false));
+			Next<AnsLogin>(paused);
+			Next<NtfLoginComplete>(paused);
+			List<IKLPEvent> called = new List<IKLPEvent>();
+			paused.Pause(30, delegate (IKLPEvent klpEvent) { lock (called) called.Add(klpEvent); });
+
+			ForwardToObject bigWin = new ForwardToObject();
+			bigWin.Destination = new ObjectId(ObjectType.User, -1L);
+			bigWin.Message = "{\"header\":{\"type\":\"bigwin\"}}";
+			sender.Send(bigWin);
+			Stopwatch watch = Stopwatch.StartNew();
+			while (true)
+			{
+				lock (called)
+					if (called.Count > 0)
+						break;
+				Assert.True(watch.ElapsedMilliseconds < 5000);
+				Thread.Sleep(5);
+			}
+			paused.Resume();
+
+			Thread.Sleep(200);
+			lock (called)
+				Assert.IsType<ForwardFromObject>(called.Single().Message);
+			Assert.Null(paused.PopEvent());
+		}
+
+		[Fact]
 		public void IncorrectServer_answer_reconnects_to_the_named_gateway_and_logs_in_there()
 		{
 			GameServer target = StartServer();
