@@ -55,4 +55,21 @@ public class SampleScriptTests
 		Assert.Contains(log, l => l.StartsWith("AutoLogin succ: ") && l.Contains("member_id"));
 		Assert.Contains(log, l => l.StartsWith("Purchase fail: ") && l.Contains("MARKET_FAIL"));
 	}
+
+	[Fact]
+	public void LogMessageLongerThanTheLimitIsKeptAlone()
+	{
+		UseRepoResources();
+		EngineLoop.Reset();
+		Footer.logQueue.Clear();
+		Footer.curLogTextSize = 0;
+		if (!PlayerHost.SearchAssemblies.Contains(typeof(SdkSampleDriver).Assembly)) PlayerHost.SearchAssemblies.Add(typeof(SdkSampleDriver).Assembly);
+		if (!PlayerHost.SearchAssemblies.Contains(typeof(Footer).Assembly)) PlayerHost.SearchAssemblies.Add(typeof(Footer).Assembly);
+		Assert.Equal(0, PlayerHost.Run("SdkSampleDriver", 100, 0.1f, false));
+
+		string longMessage = new string('x', Footer.limitLogTextSize + 1);
+		SelleDor.Unity.PPUtils.Log(longMessage);
+
+		Assert.Equal(new[] { longMessage }, Footer.logQueue.ToArray());
+	}
 }
