@@ -109,6 +109,19 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
+		public void A0_spin_the_server_refuses_gives_the_bet_back_and_unlocks_the_machine()
+		{
+			A0.SlotMachine machine = ReadyA0();
+
+			// The server holds less than the bet, so it answers the spin with an error.
+			A0.SlotGRC.Instance.PlayerMoney = 0;
+			machine.gameObject.SendMessage("OnClickSpin");
+			Assert.True(EngineLoop.RunUntil(() => machine.State == A0State.SMA0S_Reset, 100));
+			Assert.Equal(Balance, Singleton<MyInfo>.Instance.Balance);
+			Assert.False(machine.ReelPlayer.IsPlayReels());
+		}
+
+		[Fact]
 		public void A0_three_scatters_start_the_free_spins_the_pay_table_gives()
 		{
 			A0.SlotMachine machine = ReadyA0();
