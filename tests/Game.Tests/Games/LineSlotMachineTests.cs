@@ -192,6 +192,29 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
+		public void D0_bonus_shot_after_a_paid_line_win_pays_that_win_once()
+		{
+			D0.SlotMachine machine = StartMachine<D0.SlotMachine>("MACHINE-D001");
+			Assert.True(EngineLoop.RunUntil(() => machine.State == D0State.SMD0S_Reset, 100));
+			long bet = (long)machine.BetMoneyPerLine * machine.BetLineCount;
+
+			// Table 0, stops 25,33,0,2,22: three bonuses and a paying line.
+			D0.SlotGRC.Instance.SendTestSetDeck("0PX02M");
+			machine.gameObject.SendMessage("OnClickSpin");
+			Assert.True(EngineLoop.RunUntil(() => machine.State == D0State.SMD0S_BonusShot, 100));
+			long lineWin = D0.SlotLogic.Instance.RewardLine(machine.BetMoneyPerLine);
+			Assert.True(lineWin > 0);
+			Assert.Equal(Balance - bet + lineWin, D0.SlotGRC.Instance.PlayerMoney);
+
+			// The shots run out of time and the server picks them: the reward is the line win and the shots' payout (0
+			// when every pick is a multiple).
+			machine.BonusShot.gameObject.SendMessage("TimeOut");
+			Assert.True(EngineLoop.RunUntil(() => D0.SlotGRC.Instance.State == D0State.SMD0S_Spin, 100));
+			long reward = D0.SlotGRC.Instance.SpinAccMoney;
+			Assert.Equal(Balance - bet + reward, D0.SlotGRC.Instance.PlayerMoney);
+		}
+
+		[Fact]
 		public void C0_spin_on_a_fixed_deck_pays_its_combination()
 		{
 			C0.SlotMachine machine = StartMachine<C0.SlotMachine>("MACHINE-C001");
