@@ -143,6 +143,7 @@ namespace EVDALIX.Games.A0
 
         public void Reset()
         {
+            CancelInvoke("Play");
             CurrentSpinCount = -1;
             CurrentSpinSpeed = Machine.CurrentSpinSpeed;
             MaxSpinCount = Machine.SpinCount;
