@@ -133,6 +133,7 @@ namespace EVDALIX.Games.B0
 
         public void Reset()
         {
+            CancelInvoke("Play");
             CurrentSpinCount = -1;
             CurrentSpinSpeed = Machine.CurrentSpinSpeed;
             MaxSpinCount = Machine.SpinCount;
