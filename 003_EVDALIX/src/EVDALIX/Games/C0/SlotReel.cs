@@ -95,6 +95,7 @@ namespace EVDALIX.Games.C0
 		#region Function
 		public void Reset()
 		{
+			CancelInvoke("Play");
 			waitSpinAns = false;
 			CurrentSpinCount = -1;
 			CurrentSpinSpeed = Machine.CurrentSpinSpeed;
