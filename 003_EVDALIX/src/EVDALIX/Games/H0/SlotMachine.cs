@@ -357,7 +357,7 @@ namespace EVDALIX.Games.H0
             // What is shown depends on the free-spin phase. Start shows the trigger win and
             // credits it to the local balance. Spin shows each spin's line win and adds any extra
             // spins it awarded. Result and the default case show the win and, when connected, take
-            // the balance from PlayerMoney.
+            // the balance from PlayerMoney; offline the default case adds the win to the balance.
             switch (FreeSpinState)
             {
                 case FreeSpinState.Start:
@@ -399,6 +399,10 @@ namespace EVDALIX.Games.H0
                         if (KLPConnector.Instance.Connected)
                         {
                             MyInfo.Instance.Balance = PlayerMoney;
+                        }
+                        else
+                        {
+                            MyInfo.Instance.Balance += RewardMoney;
                         }
                     }
                     break;
