@@ -1510,6 +1510,7 @@ namespace EVDALIX.Games.F0
             if (msg.ErrorCode != 0)
             {
                 State = SlotMachineF0State.SMF0S_Reset;
+                Singleton<MyInfo>.Instance.Balance += SlotInfo.TotalBettingMoney;
                 SetActiveButtons(true);
                 SetActiveStopButton(false);
                 Warning(System.Reflection.MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + msg.ErrorCode);
