@@ -427,8 +427,11 @@ namespace EVDALIX.Games.F0
 			this.scatterFever = this.IsScatterFever();
 			if (this.scatterFever)
 			{
-				CommonTools.SetActive(this.scatterFeverFx, true);
-				this.scatterFeverFx.transform.localPosition = this.localPosition;
+				if (this.scatterFeverFx != null)
+				{
+					CommonTools.SetActive(this.scatterFeverFx, true);
+					this.scatterFeverFx.transform.localPosition = this.localPosition;
+				}
 				this.SetReelSpeed(this.SlotMachine.ScatterSpeed);
 				base.Invoke("FeverStop", this.SlotMachine.ScatterStopTime);
 				this.linkedFeverEvent.Invoke();
@@ -449,8 +452,11 @@ namespace EVDALIX.Games.F0
 			this.bonusFever = flag;
 			if (flag)
 			{
-				CommonTools.SetActive(this.bonusFeverFx, true);
-				this.bonusFeverFx.transform.localPosition = this.localPosition;
+				if (this.bonusFeverFx != null)
+				{
+					CommonTools.SetActive(this.bonusFeverFx, true);
+					this.bonusFeverFx.transform.localPosition = this.localPosition;
+				}
 				this.SetReelSpeed(this.SlotMachine.BonusSpeed);
 				base.Invoke("FeverStop", this.SlotMachine.BonusStopTime);
 				this.linkedFeverEvent.Invoke();
