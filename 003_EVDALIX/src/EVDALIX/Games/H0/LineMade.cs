@@ -176,6 +176,8 @@ namespace EVDALIX.Games.H0
 			}
 			else
 			{
+				CommonTools.SetActive(lineRoot, true);
+
 				for (int i = 0; i < madeSymbolList.Count; i++)
 				{
 					CommonTools.SetActive(madeSymbolList[i], true);
