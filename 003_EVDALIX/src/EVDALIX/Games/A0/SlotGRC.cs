@@ -743,9 +743,8 @@ namespace EVDALIX.Games.A0
 			int nReelTableIndex = UnityEngine.Random.Range(0, this.Logic.ReelTableCount);
 			for(int i = 0; i < this.Logic.ReelCount; i++)
 			{
-				// Every reel's stop is drawn using the length of reel 0, which assumes all reels
-				// in a table have the same length.
-				this.ReelIndices.Add(UnityEngine.Random.Range (0, this.Logic.ReelTables[nReelTableIndex].reels[0].kinds.Length));
+				// Each reel's stop is drawn from the length of that reel in the table.
+				this.ReelIndices.Add(UnityEngine.Random.Range (0, this.Logic.ReelTables[nReelTableIndex].reels[i].kinds.Length));
 			}
 
 			// Normal
