@@ -583,12 +583,11 @@ namespace EVDALIX.Games.B0
 		{
 			ReelIndices.Clear();
 
-			// Every reel's index is drawn from the length of reel 0 of the chosen table, so all
-			// reels in a table are assumed to be at least as long as reel 0.
+			// Each reel's index is drawn from the length of that reel in the chosen table.
 			int table = UnityEngine.Random.Range(0, Logic.ReelTableCount);
 			for (int reel = 0; reel < Logic.ReelCount; ++reel)
 			{
-				ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[table].reels[0].kinds.Length));
+				ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[table].reels[reel].kinds.Length));
 			}
 
 			var temp = Logic.UpdateResultTable(table, ReelIndices, BetLineCount);
