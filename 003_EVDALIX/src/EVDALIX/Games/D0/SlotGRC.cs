@@ -699,9 +699,8 @@ namespace EVDALIX.Games.D0
             int tableIndex = UnityEngine.Random.Range(0, Logic.ReelTableCount);
             for (int r = 0; r < Logic.ReelCount; ++r)
             {
-                // Stop ranges come from reel 0 of the chosen table, so every reel is assumed to be
-                // at least as long as reel 0.
-                ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[tableIndex].reels[0].kinds.Length));
+                // Each reel's stop range comes from that reel of the chosen table.
+                ReelIndices.Add(UnityEngine.Random.Range(0, Logic.ReelTables[tableIndex].reels[r].kinds.Length));
             }
 
             // Random spins pass the current free-spin flag so Logic can use the free-spin setup
