@@ -77,15 +77,14 @@ namespace Game.Tests.Games
 			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
 
 			// The reels stop one by one, the lines are shown (a big win in the popup, which the player closes) and the machine
-			// is ready for the next spin; in local mode the wallet keeps what the spin took (SetWinMoney pays into it only when
-			// connected).
+			// is ready for the next spin, the win paid into the wallet.
 			F0.ResultWin popup = null;
 			Func<bool> ready = () => machine.State == F0State.SMF0S_Reset && machine.FreeSpinState == F0.FreeSpinState.None;
 			Assert.True(EngineLoop.RunUntil(() => ready() || (popup = UnityEngine.Object.FindObjectOfType<F0.ResultWin>()) != null, 3000));
 			if (popup != null) popup.OnClickHide();
 			Assert.True(EngineLoop.RunUntil(ready, 3000));
 			Assert.False(machine.ReelMain.IsPlay());
-			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+			Assert.Equal(Balance - bet + expected, Singleton<MyInfo>.Instance.Balance);
 
 			machine.ExitGame();
 			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));

@@ -62,11 +62,11 @@ namespace Game.Tests.Games
 			Assert.Equal(Balance - bet + expected, machine.PlayerMoney);
 			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
 
-			// The reels stop one by one, the lines are shown and the machine is ready for the next spin; in local mode the
-			// wallet keeps what the spin took (SetWinMoney pays into it only when connected).
+			// The reels stop one by one, the lines are shown and the machine is ready for the next spin, the win paid into
+			// the wallet.
 			Assert.True(EngineLoop.RunUntil(() => machine.State == H0State.SMH0S_Reset, 3000));
 			Assert.False(machine.ReelMain.IsPlay());
-			Assert.Equal(Balance - bet, Singleton<MyInfo>.Instance.Balance);
+			Assert.Equal(Balance - bet + expected, Singleton<MyInfo>.Instance.Balance);
 
 			machine.ExitGame();
 			Assert.True(EngineLoop.RunUntil(() => EngineLoop.ActiveScene == "Lobby", 300));
