@@ -91,6 +91,33 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
+		public void F0_online_spin_the_server_refuses_gives_the_bet_back_and_the_machine_spins_again()
+		{
+			GameServer server = StartServer();
+			try
+			{
+				Account account;
+				F0.SlotMachine machine = EnterRoom<F0.SlotMachine>(server, NEMOGameSSN.NGSSN_SLOTMACHINE_F0, m => m.State == F0State.SMF0S_Reset, out account);
+				long before = Singleton<MyInfo>.Instance.Balance, money;
+				lock (server.Sync) { money = account.Balance; account.Balance = 0; }
+
+				// The server has no money for the bet and answers the spin with an error.
+				machine.OnClickSpin();
+				Assert.True(RunUntil(() => machine.State != F0State.SMF0S_SpinWait));
+				Assert.Equal(F0State.SMF0S_Reset, machine.State);
+				Assert.Equal(before, Singleton<MyInfo>.Instance.Balance);
+
+				lock (server.Sync) account.Balance = money;
+				machine.OnClickSpin();
+				Assert.True(RunUntil(() => machine.State == F0State.SMF0S_Spin));
+			}
+			finally
+			{
+				Leave(server);
+			}
+		}
+
+		[Fact]
 		public void F0_online_three_scatters_start_the_free_spins_the_server_pays()
 		{
 			GameServer server = StartServer();
