@@ -107,6 +107,21 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
+		public void G001_spin_the_local_server_refuses_resets_the_machine_with_the_reels_stopped()
+		{
+			SlotMachine machine = StartLocal("MACHINE-G001");
+			long bet = (long)machine.BetMoneyPerLine * machine.BetLineCount;
+
+			// The local server's money is short of the bet, though the wallet shows enough: it answers the spin with an error.
+			SlotGRC.Instance.PlayerMoney = bet - 1;
+			machine.gameObject.SendMessage("OnClickSpin");
+
+			Assert.True(RunLocal(() => machine.State == G0State.SMG0S_Reset && !machine.ReelPlayer.IsPlayReels()));
+			Assert.True(machine.IsEnableSpin);
+			Assert.Equal(bet - 1, Singleton<MyInfo>.Instance.Balance);
+		}
+
+		[Fact]
 		public void G002_five_bonuses_start_the_pick_game_which_pays_its_loot_times_its_multiplier()
 		{
 			SlotMachine machine = StartLocal("MACHINE-G002");
