@@ -2045,6 +2045,8 @@ namespace EVDALIX.Games.B0
             if (rcv.ErrorCode != 0)
             {
                 Warning(MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + rcv.ErrorCode);
+                this.AutoSpinCount = 0;
+                this.Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineB0, global::EVDALIX.ELTATEC.SlotMachineB0.TAGID._ResetReq_Tag);
                 return;
             }
 
