@@ -1387,6 +1387,8 @@ public AudioClip CollectSymbolMoneySound { get{ return collectSymbolMoneySound; 
 		if(msg.ErrorCode != 0)
 		{
 			this.Warning(MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + msg.ErrorCode);
+			this.AutoSpinCount = 0;
+			this.Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineC0, TAGID._ResetReq_Tag);
 			return;
 		}
 
