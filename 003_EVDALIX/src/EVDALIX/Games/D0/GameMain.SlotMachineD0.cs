@@ -1666,9 +1666,12 @@ namespace EVDALIX.Games.D0 {
             SlotMachineD0_SpinAns ans = new SlotMachineD0_SpinAns();
             bool res = GameNetwork.Load(ans, stream);
 
-            // On an error code nothing changes, so the state stays Wait.
+            // On an error code the machine asks for a reset, which stops the reels and brings the
+            // state and balance back from the server.
             if (ans.ErrorCode != 0) {
                 Warning(MethodBase.GetCurrentMethod().Name + " > ERRCODE: " + ans.ErrorCode);
+                AutoSpinCount = 0;
+                Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineD0, SlotMachineD0.TAGID._ResetReq_Tag);
                 return;
             }
 
