@@ -128,9 +128,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2.0f;
             }
 
-            // CoinEmitter is used without a null check here, unlike in RunCoinShower, so the field
-            // must be assigned.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             
             StopBigWin();
 
@@ -142,7 +141,8 @@ namespace EVDALIX.Games.I0
         public override void StopBigWin()
         {
             StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
