@@ -108,8 +108,8 @@ namespace EVDALIX.Games.I0
 				m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
 			}
 
-			// CoinEmitter is used here without a null check, so it must be assigned in the scene.
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 
 			StopBigWin();
 		}
@@ -118,7 +118,8 @@ namespace EVDALIX.Games.I0
 		{
 			// Stop Running Coroutine
 			StopAllCoroutines();
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 
 			if (null != amiBigWinTitle)
 			{
