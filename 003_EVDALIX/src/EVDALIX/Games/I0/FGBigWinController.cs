@@ -90,9 +90,8 @@ namespace EVDALIX.Games.I0
                 amiBigWinTitle.StopPlayback();
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
             }
-            // CoinEmitter is dereferenced without a null check here and in StopBigWin, although
-            // RunCoinShower tolerates it being null.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             // Puts the title, coins and prize counter into their hidden state before any win is
             // shown.
             StopBigWin();
@@ -103,7 +102,8 @@ namespace EVDALIX.Games.I0
             // Ends every running level, title and shower coroutine, so no BigWinComplete event is
             // raised for a stopped win.
             this.StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             if (null != amiBigWinTitle)
             {
