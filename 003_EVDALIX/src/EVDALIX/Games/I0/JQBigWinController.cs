@@ -120,7 +120,8 @@ public class JQBigWinController : BigWinController
 			this.m_BigWinDelay = this.amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
 		}
 
-		CoinEmitter.Stop();
+		if (null != CoinEmitter)
+			CoinEmitter.Stop();
 
 		// Starts hidden, with the title off and the win number cleared.
 		StopBigWin();
@@ -131,7 +132,8 @@ public class JQBigWinController : BigWinController
 		// Stops running celebration coroutines so a new big win cannot overlap the old one's
 		// timing.
 		StopAllCoroutines();
-		CoinEmitter.Stop();
+		if (null != CoinEmitter)
+			CoinEmitter.Stop();
 
 		if (this.amiBigWinTitle != null)
 		{
