@@ -110,8 +110,8 @@ namespace EVDALIX.Games.I0
 				m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2.0f;
 			}
             
-            // CoinEmitter is used here without a null check, so it must be assigned.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             // Starts from the hidden state: no coroutines, no title and no number.
             StopBigWin();
 
@@ -131,7 +131,8 @@ namespace EVDALIX.Games.I0
             // Stops every coroutine on this component, including a running coin shower. The
             // presentation camera and texture are left in whatever state they were in.
             StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 			if( amiBigWinTitle != null )
 			{
 				amiBigWinTitle.gameObject.SetActive(false);
