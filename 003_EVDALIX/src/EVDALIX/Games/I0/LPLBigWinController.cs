@@ -112,10 +112,11 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
             }
 
-            // Both emitters are used here and in StopBigWin without a null check, so they must be
-            // assigned in the scene. Only RunCoinShower tolerates them being missing.
+            // EmeraldsEmitter is used here and in StopBigWin without a null check, so it must be
+            // assigned in the scene. Only RunCoinShower tolerates it being missing.
             EmeraldsEmitter.Stop();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             StopBigWin();
         }
@@ -127,7 +128,8 @@ namespace EVDALIX.Games.I0
             // method.
             StopAllCoroutines();
             EmeraldsEmitter.Stop();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             if (null != amiBigWinTitle)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
