@@ -125,9 +125,8 @@ namespace EVDALIX.Games.I0
                 this.amiBigWinTitle.StopPlayback();
                 this.m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2.0f;
             }
-            // CoinEmitter is dereferenced here and in StopBigWin without a null check, so it must
-            // be assigned in the inspector.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             // Resets cameras, title, animation and the number display to their hidden state at
             // startup.
             StopBigWin();
@@ -139,7 +138,8 @@ namespace EVDALIX.Games.I0
             // raised for an interrupted win.
             StopAllCoroutines();
 
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             AudioManager amAudio = AudioManager.Get();
             if (null != amAudio)
