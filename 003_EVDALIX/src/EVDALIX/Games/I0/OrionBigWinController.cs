@@ -118,9 +118,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
             }
 
-            // CoinEmitter is used without a null check here and in StopBigWin, so it must be
-            // assigned even though RunCoinShower allows it missing.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             StopBigWin();
         }
 
@@ -130,7 +129,8 @@ namespace EVDALIX.Games.I0
             // for a big win stopped early.
             StopAllCoroutines();
 
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             if (null != camPresentation)
             {
