@@ -89,9 +89,8 @@ namespace EVDALIX.Games.I0
 				// Title done , Time to make numbers running!
 				m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2; // This variable will be used from other class
 			}			
-			// CoinEmitter is used here without a null check, so it must be assigned in the
-			// inspector.
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			// Starts from a hidden title, a stopped sound and a cleared win number.
 			StopBigWin();
 		}
@@ -111,7 +110,8 @@ namespace EVDALIX.Games.I0
 
 			// remove all co-routines.
 			StopAllCoroutines ();
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			if( null != amiBigWinTitle )
 			{
 				amiBigWinTitle.gameObject.SetActive( false );
