@@ -210,9 +210,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
             }
 
-            // CoinEmitter is used here without a null check, so this component needs an emitter
-            // assigned before Awake runs.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             StopBigWin();
         }
 
@@ -225,7 +224,8 @@ namespace EVDALIX.Games.I0
             // never raised for a stopped celebration.
             base.StopAllCoroutines();
             bIsPlaying = false;
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
