@@ -139,15 +139,16 @@ namespace EVDALIX.Games.I0
 				amiBigWinTitle.StopPlayback();
 				m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2f;
 			}
-			// CoinEmitter is stopped here without a null check, unlike in RunCoinShower.
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			StopBigWin();
 		}
 
 		public override void StopBigWin()
 		{
 			base.StopAllCoroutines();
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			if ((UnityEngine.Object)amiBigWinTitle != (UnityEngine.Object)null)
 			{
 				amiBigWinTitle.gameObject.SetActive(false);
