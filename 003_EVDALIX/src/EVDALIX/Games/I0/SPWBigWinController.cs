@@ -122,9 +122,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2;
             }
 
-            // CoinEmitter has no null check here or in StopBigWin, so it must be assigned even
-            // though RunCoinShower tolerates a missing emitter.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             StopBigWin();
         }
@@ -134,7 +133,8 @@ namespace EVDALIX.Games.I0
             // Stopping all coroutines also cancels the title timer and the coin shower, so the
             // presentation camera and texture are switched off here.
             StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             if (null != camPresentation)
             {
