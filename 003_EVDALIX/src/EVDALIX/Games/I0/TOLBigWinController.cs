@@ -152,8 +152,8 @@ namespace EVDALIX.Games.I0
                 m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2f;
             }
 
-            // Unlike the other members, CoinEmitter is used here without a null check.
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
 
             StopBigWin();
         }
@@ -163,7 +163,8 @@ namespace EVDALIX.Games.I0
             // Stopping every coroutine also cancels pending title hides and the BigWinComplete
             // event, so listeners are not told the sequence ended.
             StopAllCoroutines();
-            CoinEmitter.Stop();
+            if (null != CoinEmitter)
+                CoinEmitter.Stop();
             if (camPresentation != null)
             {
                 camPresentation.enabled = false;
