@@ -87,9 +87,8 @@ namespace EVDALIX.Games.I0
 				amiBigWinTitle.StopPlayback();
 				m_BigWinDelay = amiBigWinTitle.GetCurrentAnimatorStateInfo(0).length * 2.0f;
 			}
-			// CoinEmitter is dereferenced here without the null check RunCoinShower uses, so it
-			// must be assigned.
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			StopBigWin();
 		}
 
@@ -99,7 +98,8 @@ namespace EVDALIX.Games.I0
 			// This also ends any running tier coroutine, so BigWinComplete is not raised for an
 			// interrupted celebration.
 			StopAllCoroutines();
-			CoinEmitter.Stop();
+			if (null != CoinEmitter)
+				CoinEmitter.Stop();
 			if (camPresentation != null)
 				camPresentation.enabled = false;
 			if (texPresentation != null)
