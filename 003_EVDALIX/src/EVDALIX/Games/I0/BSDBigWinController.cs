@@ -119,6 +119,10 @@ namespace EVDALIX.Games.I0
             // raised after a stop.
             StopAllCoroutines();
             stopParticles();
+            if (camPresentation != null)
+                camPresentation.enabled = false;
+            if (texPresentation != null)
+                texPresentation.enabled = false;
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
