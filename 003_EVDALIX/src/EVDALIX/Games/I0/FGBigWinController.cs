@@ -104,6 +104,14 @@ namespace EVDALIX.Games.I0
             this.StopAllCoroutines();
             if (null != CoinEmitter)
                 CoinEmitter.Stop();
+            if (camPresentation != null)
+            {
+                camPresentation.enabled = false;
+            }
+            if (texPresentation != null)
+            {
+                texPresentation.enabled = false;
+            }
 
             if (null != amiBigWinTitle)
             {
