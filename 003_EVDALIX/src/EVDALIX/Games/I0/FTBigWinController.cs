@@ -128,6 +128,10 @@ namespace EVDALIX.Games.I0
 			StopAllCoroutines ();
 			if ( null != CoinEmitter )
 				CoinEmitter.Stop();
+			if ( null != camPresentation )
+				camPresentation.enabled = false;
+			if ( null != texPresentation )
+				texPresentation.enabled = false;
 
 			if ( null != amiBigWinTitle )
 			{
