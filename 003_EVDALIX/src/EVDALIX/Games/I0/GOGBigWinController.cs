@@ -86,6 +86,10 @@ namespace EVDALIX.Games.I0
             StopAllCoroutines();
             if (CoinEmitter != null)
                 CoinEmitter.Stop();
+            if (camPresentation != null)
+                camPresentation.enabled = false;
+            if (texPresentation != null)
+                texPresentation.enabled = false;
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
