@@ -142,6 +142,10 @@ namespace EVDALIX.Games.I0
             base.StopAllCoroutines();
             if (CoinEmitter != null)
                 CoinEmitter.Stop();
+            if (camPresentation != null)
+                camPresentation.enabled = false;
+            if (texPresentation != null)
+                texPresentation.enabled = false;
             if (amiBigWinTitle != null)
             {
                 this.amiBigWinTitle.gameObject.SetActive(false);
