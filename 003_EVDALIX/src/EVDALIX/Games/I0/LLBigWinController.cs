@@ -128,11 +128,19 @@ namespace EVDALIX.Games.I0
 
         public override void StopBigWin()
         {
-            // Stops every coroutine on this component, including a running coin shower. The
-            // presentation camera and texture are left in whatever state they were in.
+            // Stops every coroutine on this component, including a running coin shower, so the
+            // presentation camera and texture are switched off here.
             StopAllCoroutines();
             if (null != CoinEmitter)
                 CoinEmitter.Stop();
+            if (camPresentation != null)
+            {
+                camPresentation.enabled = false;
+            }
+            if (texPresentation != null)
+            {
+                texPresentation.enabled = false;
+            }
 			if( amiBigWinTitle != null )
 			{
 				amiBigWinTitle.gameObject.SetActive(false);
