@@ -130,6 +130,14 @@ namespace EVDALIX.Games.I0
             EmeraldsEmitter.Stop();
             if (null != CoinEmitter)
                 CoinEmitter.Stop();
+            if (null != camPresentation)
+            {
+                camPresentation.enabled = false;
+            }
+            if (null != texPresentation)
+            {
+                texPresentation.enabled = false;
+            }
             if (null != amiBigWinTitle)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
