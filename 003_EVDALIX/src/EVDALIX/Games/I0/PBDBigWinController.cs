@@ -112,6 +112,14 @@ namespace EVDALIX.Games.I0
 			StopAllCoroutines ();
 			if (null != CoinEmitter)
 				CoinEmitter.Stop();
+			if( camPresentation != null)
+			{
+				camPresentation.enabled = false;
+			}
+			if( texPresentation != null )
+			{
+				texPresentation.enabled = false;
+			}
 			if( null != amiBigWinTitle )
 			{
 				amiBigWinTitle.gameObject.SetActive( false );
