@@ -226,6 +226,10 @@ namespace EVDALIX.Games.I0
             bIsPlaying = false;
             if (null != CoinEmitter)
                 CoinEmitter.Stop();
+            if(camPresentation != null)
+                camPresentation.enabled = false;
+            if(texPresentation != null)
+                texPresentation.enabled = false;
             if (amiBigWinTitle != null)
             {
                 amiBigWinTitle.gameObject.SetActive(false);
