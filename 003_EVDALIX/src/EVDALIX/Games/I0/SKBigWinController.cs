@@ -149,6 +149,15 @@ namespace EVDALIX.Games.I0
 			base.StopAllCoroutines();
 			if (null != CoinEmitter)
 				CoinEmitter.Stop();
+			bIsPlaying = false;
+			if ((UnityEngine.Object)camPresentation != (UnityEngine.Object)null)
+			{
+				camPresentation.enabled = false;
+			}
+			if ((UnityEngine.Object)texPresentation != (UnityEngine.Object)null)
+			{
+				texPresentation.enabled = false;
+			}
 			if ((UnityEngine.Object)amiBigWinTitle != (UnityEngine.Object)null)
 			{
 				amiBigWinTitle.gameObject.SetActive(false);
@@ -188,8 +197,7 @@ namespace EVDALIX.Games.I0
 			{
 				texPresentation.enabled = false;
 			}
-			// bIsPlaying is cleared only here, so StopAllCoroutines during a shower leaves it
-			// true.
+			// bIsPlaying is also cleared in StopBigWin, which stops this shower early.
 			bIsPlaying = false;
 		}
 
