@@ -104,5 +104,20 @@ namespace Game.Tests.Genesis
 			lock (this.server.Sync)
 				Assert.Null(account.Room);
 		}
+
+		[Fact]
+		public void TheWinTickersCloseHidesIt()
+		{
+			// The ticker counts with its money text alone (no sprite text), as in every I0 machine.
+			Account account;
+			SlotMachine machine = this.Open<SlotMachine>(4, out account);
+			this.SeedFirstSpin(M4Games.All["SAVANAH_KING_96_M4"], machine.BetLineCount, spin => (long)spin["total_win"] > 0 && spin["bonus"] == null);
+			PlayerHost.Deliver("MACHINE-I004/UI/imBtnSpin");
+			SlotResultWin ticker = machine.ResultWinTicker;
+			Assert.True(RunUntil(() => ticker.gameObject.activeSelf && !machine.ReelPlayer.Reels.IsSpinning(), 30));
+
+			PlayerHost.Deliver("MACHINE-I004/ResultWin OnClickClose");
+			Assert.True(RunUntil(() => !ticker.gameObject.activeSelf));
+		}
 	}
 }
