@@ -107,6 +107,10 @@ namespace Genesis.Presentation.ReelAimationSet
 					OnClipFInishedCallBack(null);
 				}
 			}
+			else
+			{
+				OnClipFInishedCallBack(null);
+			}
 		}
 
 		public virtual void Play(int symbolIdx, bool isLoop)
