@@ -182,6 +182,15 @@ namespace Genesis.Presentation.Paylines
 			}
 		}
 
+		void OnDestroy()
+		{
+			if (null != m_oMat)
+			{
+				Destroy(m_oMat);
+				m_oMat = null;
+			}
+		}
+
 		//------------------------------------
 		// PRIVATE METHODS
 		//++++++++++++++++++++++++++++++++++++	
