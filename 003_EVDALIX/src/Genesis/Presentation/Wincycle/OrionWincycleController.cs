@@ -216,8 +216,8 @@ public class OrionWincycleController : TimedWinCycleController
                 }
             }
         }
-        // WinLine is used here without a null check, unlike elsewhere.
-        WinLine.ShowWin(prize);
+        if (null != WinLine)
+            WinLine.ShowWin(prize);
         allWins.Clear();
     }
 
