@@ -411,7 +411,7 @@ namespace Genesis.Presentation.Wincycle
                 }
             }
             
-                // WinLine has no null check here, unlike StopWinCycle and HideAllLines.
+            if (null != WinLine)
                 WinLine.ShowWin(lastPrize);
             allWins.Clear();
         }
