@@ -297,8 +297,8 @@ namespace Genesis.Presentation.Wincycle
                 }
                 money += data.Prize;
             }
-            // WinLine is used here without a null check.
-            this.WinLine.ShowWin(money);
+            if (null != WinLine)
+                this.WinLine.ShowWin(money);
             allWins.Clear();
         }
 
