@@ -174,8 +174,8 @@ namespace Genesis.Presentation.Wincycle
                 }
             }
 
-            // Unlike in HideAllLines, WinLine is used here without a null check.
-            WinLine.ShowWin(totalPrize);
+            if (null != WinLine)
+                WinLine.ShowWin(totalPrize);
             allWins.Clear();
         }
     }
