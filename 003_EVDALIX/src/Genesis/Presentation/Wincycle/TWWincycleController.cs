@@ -243,8 +243,8 @@ namespace Genesis.Presentation.Wincycle
 				}
 			}
 
-			// No null check on WinLine here, unlike the other call sites.
-			WinLine.ShowWin( totalPrize );
+			if( null != WinLine )
+				WinLine.ShowWin( totalPrize );
 			allWins.Clear();
 		}
 		void HideAllLines()
