@@ -250,6 +250,7 @@ namespace Genesis.Presentation.Wincycle
 
 			// we collect all money in winning lines
 			long money = 0;
+			if( null != LineWins )
 			foreach( PaylineData pd in LineWins )
 			{
 				// Even if it is divided into RtoL, LtoR, the amount is the same, so draw the bar.
@@ -284,7 +285,8 @@ namespace Genesis.Presentation.Wincycle
 			}
 
 			// 윈라인 연출
-			WinLine.ShowWin( money );			
+			if( null != WinLine )
+				WinLine.ShowWin( money );
 
 			// Prize is summed per line, even though frames are de-duplicated.
 			allWins.Clear();
