@@ -220,7 +220,7 @@ namespace EVDALIX.Games.I0{
 				}
 			}
 			
-			WinLine.ShowWin(totalWins);
+			if(null != WinLine) WinLine.ShowWin(totalWins);
 			allWins.Clear();
 		}
 		public void ToggleBonus(bool isBonus){
