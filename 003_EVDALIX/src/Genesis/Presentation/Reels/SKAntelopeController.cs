@@ -53,11 +53,12 @@ namespace Genesis.Presentation.Reels
         /// </summary>
         private void AnticipationAntelopeMove(float fDeltaTime)
         {
-            // Number of fixed steps left; once the remaining time falls below one step this drops
-            // under 1 and the share overshoots the distance left.
+            // Number of fixed steps left; once no more than one step of time remains, the antelope
+            // is placed exactly on the end X.
             float num = this.fCurrentDeltaTime / fDeltaTime;
-            float deltaX = this.fCurrentDeltaX / num;
-            this.tranAnticipationAntelope.localPosition = new Vector3(this.tranAnticipationAntelope.localPosition.x + deltaX, this.V3AnticipationAntelopeRest.y, this.V3AnticipationAntelopeRest.z);
+            float deltaX = (num > 1f) ? (this.fCurrentDeltaX / num) : this.fCurrentDeltaX;
+            float x = (num > 1f) ? (this.tranAnticipationAntelope.localPosition.x + deltaX) : this.ReelAnticipationEndPostionX;
+            this.tranAnticipationAntelope.localPosition = new Vector3(x, this.V3AnticipationAntelopeRest.y, this.V3AnticipationAntelopeRest.z);
             this.fCurrentDeltaTime -= fDeltaTime;
             this.fCurrentDeltaX -= deltaX;
         }
