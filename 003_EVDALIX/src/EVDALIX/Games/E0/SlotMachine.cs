@@ -264,7 +264,7 @@ namespace EVDALIX.Games.E0
         protected bool isStartRespin;
         protected bool isTwingkleOn;
         protected bool isQuake;
-        // isPressButton is declared in SlotMachine.3.cs, beside its use.
+        // isPressButton is declared in SlotMachine.PlayInput.cs, beside its use.
         protected bool isSpinClick;
         protected float isSpinClickTime;
         protected bool isRespinActionStart;

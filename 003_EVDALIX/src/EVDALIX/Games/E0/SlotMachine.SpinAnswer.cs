@@ -887,7 +887,7 @@ namespace EVDALIX.Games.E0
 			isStartSpin[myNumber - 1] = false;
 			eventReelPlay = false;
 
-			// The reel motion itself, with its stop and result judging, is ReelMove1 (SlotMachine.5).
+			// The reel motion itself, with its stop and result judging, is ReelMove1 (SlotMachine.ReelMotion).
 			yield return StartCoroutine(ReelMove1(obj, rollingSpeed, 0f, myNumber, isRespin, startDelay));
 		}
 		protected IEnumerator doQuakeReelPlay(GameObject obj, int myNumber, float startDelay) {

@@ -6,14 +6,14 @@ using SlotMachineE0 = EVDALIX.ELTATEC.SlotMachineE0;
 namespace EVDALIX.Games.E0
 {
 	/// <summary>
-	/// Members that SlotMachine.3/.4/.5/_f read but that no piece of the class declares (they come
+	/// Members that SlotMachine.PlayInput/.Wheel/.ReelMotion/.SpinAnswer read but that no piece of the class declares (they come
 	/// from a newer revision than SlotMachine.cs): the skip/no-delay reel timing of matchReelPlay,
 	/// the wheel travel of wheelPlay, the money count-up targets, and the request dispatch.
 	/// </summary>
 	public partial class SlotMachine : GameMain
 	{
 		#region Fields
-		// Reel timing of matchReelPlay (SlotMachine.4).
+		// Reel timing of matchReelPlay (SlotMachine.Wheel).
 		[SerializeField] protected int reelMax = 3;
 		[SerializeField] protected int reelDelay = 60;
 		[SerializeField] protected int totalLine = 5;
@@ -39,7 +39,7 @@ namespace EVDALIX.Games.E0
 		[SerializeField] protected string[] cameraAnimationName = { "CameraWork" };
 		[SerializeField] protected string[] lightAnimationName = { "Light_zoom-out" };
 
-		// Wheel travel of wheelPlay (SlotMachine.4).
+		// Wheel travel of wheelPlay (SlotMachine.Wheel).
 		[SerializeField] protected int wheelOutDegree = 360;
 		[SerializeField] protected float endOut = -2.2f;
 		[SerializeField] protected float beforeIn;
@@ -49,13 +49,13 @@ namespace EVDALIX.Games.E0
 		protected bool wheelPlayCanceled;
 		protected int wheelbonusCount;
 
-		// Reel angle bookkeeping of doMoveReelPlay/doQuakeReelPlay (SlotMachine_f).
+		// Reel angle bookkeeping of doMoveReelPlay/doQuakeReelPlay (SlotMachine.SpinAnswer).
 		protected float initAngle;
 		protected float unknown;
 		protected bool[] isStartSpin = new bool[3];
 		protected bool eventReelPlay;
 
-		// Money count-up (SlotMachine.3).
+		// Money count-up (SlotMachine.PlayInput).
 		[SerializeField] protected AudioClip tickingSound;
 		[SerializeField] protected AudioClip totalSumSound;
 		[SerializeField] protected Texture jackPotMessageTexture;

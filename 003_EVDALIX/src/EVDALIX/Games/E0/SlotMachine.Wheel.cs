@@ -178,7 +178,7 @@ namespace EVDALIX.Games.E0
 					}
 				}
 					
-				// The wheel's win is counted by MoneyCount (SlotMachine.6), which shows it, credits it and
+				// The wheel's win is counted by MoneyCount (SlotMachine.EffectCoroutines), which shows it, credits it and
 				// then takes the camera back (hideFreeSpinCount); normalWinMoneyCount only counts.
 				Coroutine normalWinCount = StartCoroutine (MoneyCount(winMoneyCount, true, true, false, 0f));
 			}
