@@ -14,49 +14,49 @@ namespace EVDALIX.Games.E0
 {
 	public partial class SlotMachine : GameMain
 	{
-		private sealed partial class gq : System.IDisposable, System.Collections.IEnumerator, System.Collections.Generic.IEnumerator<object>
+		private sealed partial class UseTweenIterator : System.IDisposable, System.Collections.IEnumerator, System.Collections.Generic.IEnumerator<object>
 		{
 			/// <summary>
-			/// Resumes at the step stored in cyi. It is set to -1 first, so a call after a finished
+			/// Resumes at the step stored in state. It is set to -1 first, so a call after a finished
 			/// or failing step returns false instead of repeating that step.
 			/// </summary>
 			public bool MoveNext()
 			{
-				uint a = (uint)this.cyi;
-				this.cyi = -1;
+				uint a = (uint)this.state;
+				this.state = -1;
 				switch (a)
 				{
 				case 0u:
 				{
-					this.cxw = 0f;
-					this.cxx = this.objMain.transform.localPosition.x;
-					this.cxy = this.objMain.transform.localPosition.y;
-					this.cxz = this.objMain.transform.localPosition.z;
+					this.progress = 0f;
+					this.startX = this.objMain.transform.localPosition.x;
+					this.startY = this.objMain.transform.localPosition.y;
+					this.startZ = this.objMain.transform.localPosition.z;
 					// Whenever to is positive, one scalar target is used for all three axes.
 					// Otherwise lines 43-45 take the per-axis distances from toPos instead.
-					this.cya = this.to - this.cxx;
-					this.cyb = this.to - this.cxy;
-					this.cyc = this.to - this.cxz;
-					this.cyd = 0f;
-					this.cye = 0f;
+					this.distanceX = this.to - this.startX;
+					this.distanceY = this.to - this.startY;
+					this.distanceZ = this.to - this.startZ;
+					this.speedScale = 0f;
+					this.brake = 0f;
 					bool flag = this.to <= 0f;
 					if (flag)
 					{
-						this.cya = this.toPos.x - this.cxx;
-						this.cyb = this.toPos.y - this.cxy;
-						this.cyc = this.toPos.z - this.cxz;
+						this.distanceX = this.toPos.x - this.startX;
+						this.distanceY = this.toPos.y - this.startY;
+						this.distanceZ = this.toPos.z - this.startZ;
 					}
-					// Type 5 tweens the x Euler angle, so cxw starts from the current rotation
+					// Type 5 tweens the x Euler angle, so progress starts from the current rotation
 					// rather than 0.
 					bool flag2 = this.type == 5;
 					if (flag2)
 					{
-						this.cxw = this.objMain.transform.localEulerAngles.x;
+						this.progress = this.objMain.transform.localEulerAngles.x;
 					}
 					// The first motion step runs only after startDelay. Each later step waits
 					// 0.01s.
-					this.cyj = new WaitForSeconds(this.startDelay);
-					this.cyi = 1;
+					this.current = new WaitForSeconds(this.startDelay);
+					this.state = 1;
 					return true;
 				}
 				case 1u:
@@ -67,14 +67,14 @@ namespace EVDALIX.Games.E0
 					bool flag3 = this.type == 0;
 					if (flag3)
 					{
-						this.cxw += 0.08f;
-						bool flag4 = this.cxw >= 1f;
+						this.progress += 0.08f;
+						bool flag4 = this.progress >= 1f;
 						if (flag4)
 						{
-							this.cxw = 1f;
+							this.progress = 1f;
 						}
-						this.objMain.transform.localPosition = new Vector3(this.cxx + this.cya * this.cxw, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
-						bool flag5 = this.cxw >= 1f;
+						this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
+						bool flag5 = this.progress >= 1f;
 						if (flag5)
 						{
 							return false;
@@ -85,34 +85,34 @@ namespace EVDALIX.Games.E0
 						bool flag6 = this.type == 1;
 						if (flag6)
 						{
-							// cyf is the part of the 0..1 progress left after limite. Below limite
-							// the wheel moves at the constant speeddata.
-							this.cyf = 1f - this.cyp.limite;
-							this.cyg = this.cyp.speeddata;
-							bool flag7 = this.cxw <= this.cyp.limite;
+							// remainingAfterLimit is the part of the 0..1 progress left after limite. Below
+							// limite the wheel moves at the constant speeddata.
+							this.remainingAfterLimit = 1f - this.owner.limite;
+							this.stepSize = this.owner.speeddata;
+							bool flag7 = this.progress <= this.owner.limite;
 							if (flag7)
 							{
-								this.cyg = this.cyp.speeddata;
-								this.cxw += this.cyg;
+								this.stepSize = this.owner.speeddata;
+								this.progress += this.stepSize;
 							}
 							else
 							{
-								// After limite, cyd falls from 1 toward 0 as progress nears 1,
-								// which scales the speed down. cye adds speeddata*breakValue on
-								// every step. Example: with limite 0.6 and cxw 0.8, cyf is 0.4 and
-								// cyd is 0.5.
-								this.cyd = 1f - (this.cxw - this.cyp.limite) / this.cyf;
-								this.cye += this.cyp.speeddata * this.cyp.breakValue;
-								this.cyg = this.cyp.speeddata * this.cyd;
-								this.cxw += this.cyg + this.cye;
+								// After limite, speedScale falls from 1 toward 0 as progress nears 1,
+								// which scales the speed down. brake adds speeddata*breakValue on
+								// every step. Example: with limite 0.6 and progress 0.8,
+								// remainingAfterLimit is 0.4 and speedScale is 0.5.
+								this.speedScale = 1f - (this.progress - this.owner.limite) / this.remainingAfterLimit;
+								this.brake += this.owner.speeddata * this.owner.breakValue;
+								this.stepSize = this.owner.speeddata * this.speedScale;
+								this.progress += this.stepSize + this.brake;
 							}
 							// Progress is not clamped here. It finishes at 0.9998 because the
 							// slowing step may never land on exactly 1.
-							bool flag8 = this.cxw >= 0.9998f;
+							bool flag8 = this.progress >= 0.9998f;
 							if (flag8)
 							{
 								SoundSystem instance = SingletonNetwork<SoundSystem>.Instance;
-								UnityEngine.AudioClip bonuswheelResult = this.cyp.bonuswheelResult;
+								UnityEngine.AudioClip bonuswheelResult = this.owner.bonuswheelResult;
 								float timer = 0f;
 								bool reservation = false;
 								bool blowUp = false;
@@ -120,17 +120,17 @@ namespace EVDALIX.Games.E0
 								float playRate = 1f;
 								float minDistance = 1f;
 								instance.PlaySoundEFX(bonuswheelResult, timer, reservation, blowUp, cutSound, playRate, minDistance);
-								this.objMain.transform.localPosition = new Vector3(this.cxx + this.cya * this.cxw, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
-								this.cyp.wheelIdleEffect.SetActive(false);
-								this.cyp.wheelObjectMadeEffect.SetActive(true);
+								this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
+								this.owner.wheelIdleEffect.SetActive(false);
+								this.owner.wheelObjectMadeEffect.SetActive(true);
 								// The result sound, the effect swap and the result call all happen
 								// once, on the step that crosses the threshold.
-								this.cyp.Invoke("Wheel_ToCamera", 3f);
-								this.cyp.Result_Wheel_Play();
-								this.cyp.useDebug = false;
+								this.owner.Invoke("Wheel_ToCamera", 3f);
+								this.owner.Result_Wheel_Play();
+								this.owner.useDebug = false;
 								return false;
 							}
-							this.objMain.transform.localPosition = new Vector3(this.cxx + this.cya * this.cxw, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
+							this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
 						}
 						else
 						{
@@ -139,14 +139,14 @@ namespace EVDALIX.Games.E0
 							{
 								// Type 2 moves all three axes and finishes in two steps. Type 3
 								// uses steps of 0.2 and finishes in five.
-								this.cxw += 0.5f;
-								bool flag10 = this.cxw >= 1f;
+								this.progress += 0.5f;
+								bool flag10 = this.progress >= 1f;
 								if (flag10)
 								{
-									this.cxw = 1f;
+									this.progress = 1f;
 								}
-								this.objMain.transform.localPosition = new Vector3(this.cxx + this.cya * this.cxw, this.cxy + this.cyb * this.cxw, this.cxz + this.cyc * this.cxw);
-								bool flag11 = this.cxw >= 1f;
+								this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.startY + this.distanceY * this.progress, this.startZ + this.distanceZ * this.progress);
+								bool flag11 = this.progress >= 1f;
 								if (flag11)
 								{
 									return false;
@@ -157,14 +157,14 @@ namespace EVDALIX.Games.E0
 								bool flag12 = this.type == 3;
 								if (flag12)
 								{
-									this.cxw += 0.2f;
-									bool flag13 = this.cxw >= 1f;
+									this.progress += 0.2f;
+									bool flag13 = this.progress >= 1f;
 									if (flag13)
 									{
-										this.cxw = 1f;
+										this.progress = 1f;
 									}
-									this.objMain.transform.localPosition = new Vector3(this.cxx + this.cya * this.cxw, this.cxy + this.cyb * this.cxw, this.cxz + this.cyc * this.cxw);
-									bool flag14 = this.cxw >= 1f;
+									this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.startY + this.distanceY * this.progress, this.startZ + this.distanceZ * this.progress);
+									bool flag14 = this.progress >= 1f;
 									if (flag14)
 									{
 										// If y is still not 0 after arriving, a follow-up type 3
@@ -173,7 +173,7 @@ namespace EVDALIX.Games.E0
 										if (flag15)
 										{
 											LeanTweenType ease = LeanTweenType.notUsed;
-											this.cyp.StartCoroutine(this.cyp.UseTween(3, 0f, this.objMain, 0f, 0.01f, Vector3.zero, ease));
+											this.owner.StartCoroutine(this.owner.UseTween(3, 0f, this.objMain, 0f, 0.01f, Vector3.zero, ease));
 										}
 										return false;
 									}
@@ -187,20 +187,20 @@ namespace EVDALIX.Games.E0
 										// snaps to the target within 5.5 degrees, so a 10-degree
 										// step cannot step past it forever. The exact equality
 										// check below then becomes true.
-										this.cyh = 10f;
-										bool flag17 = this.cxw > this.toPos.x;
+										this.angleStep = 10f;
+										bool flag17 = this.progress > this.toPos.x;
 										if (flag17)
 										{
-											this.cyh = -10f;
+											this.angleStep = -10f;
 										}
-										this.cxw += this.cyh;
-										bool flag18 = Mathf.Abs(this.cxw - this.toPos.x) <= 5.5f;
+										this.progress += this.angleStep;
+										bool flag18 = Mathf.Abs(this.progress - this.toPos.x) <= 5.5f;
 										if (flag18)
 										{
-											this.cxw = this.toPos.x;
+											this.progress = this.toPos.x;
 										}
-										this.objMain.transform.localEulerAngles = new Vector3(this.cxw, this.toPos.y, this.toPos.z);
-										bool flag19 = this.cxw == this.toPos.x;
+										this.objMain.transform.localEulerAngles = new Vector3(this.progress, this.toPos.y, this.toPos.z);
+										bool flag19 = this.progress == this.toPos.x;
 										if (flag19)
 										{
 											return false;
@@ -212,8 +212,8 @@ namespace EVDALIX.Games.E0
 					}
 					// The continuing steps are stored as state 2, which shares its code with state
 					// 1.
-					this.cyj = new WaitForSeconds(0.01f);
-					this.cyi = 2;
+					this.current = new WaitForSeconds(0.01f);
+					this.state = 2;
 					return true;
 				}
 				return false;
@@ -222,7 +222,7 @@ namespace EVDALIX.Games.E0
 			[System.Diagnostics.DebuggerHidden]
 			public void Dispose()
 			{
-				this.cyi = -1;
+				this.state = -1;
 			}
 
 			[System.Diagnostics.DebuggerHidden]
@@ -232,7 +232,7 @@ namespace EVDALIX.Games.E0
 			}
 		}
 
-		private sealed class gr : System.IDisposable, System.Collections.IEnumerator, System.Collections.Generic.IEnumerator<object>
+		private sealed class CameraWorkIterator : System.IDisposable, System.Collections.IEnumerator, System.Collections.Generic.IEnumerator<object>
 		{
 			internal float startTime;
 
@@ -246,7 +246,7 @@ namespace EVDALIX.Games.E0
 
 			internal object current;
 
-			internal SlotMachine cyw;
+			internal SlotMachine owner;
 
 			object System.Collections.Generic.IEnumerator<object>.Current
 			{
@@ -280,7 +280,7 @@ namespace EVDALIX.Games.E0
 					this.startTime = Time.time;
 					// baseZ is taken once at the start, so the camera returns to that z even if
 					// the offset was applied last step.
-					this.baseZ = this.cyw.cameraMng.transform.localPosition.z;
+					this.baseZ = this.owner.cameraMng.transform.localPosition.z;
 					break;
 				case 1u:
 					break;
@@ -291,23 +291,23 @@ namespace EVDALIX.Games.E0
 				bool flag = this.now - this.startTime < 2f;
 				if (flag)
 				{
-					this.cyw.isQuake = true;
+					this.owner.isQuake = true;
 				}
 				else
 				{
-					this.cyw.isQuake = false;
+					this.owner.isQuake = false;
 				}
-				bool isQuake = this.cyw.isQuake;
+				bool isQuake = this.owner.isQuake;
 				if (isQuake)
 				{
 					this.offset = UnityEngine.Random.Range(-0.1f, 0.1f);
-					this.cyw.cameraMng.transform.localPosition = new Vector3(this.cyw.cameraMng.transform.localPosition.x, this.cyw.cameraMng.transform.localPosition.y, this.baseZ + this.offset);
+					this.owner.cameraMng.transform.localPosition = new Vector3(this.owner.cameraMng.transform.localPosition.x, this.owner.cameraMng.transform.localPosition.y, this.baseZ + this.offset);
 				}
 				else
 				{
 					// Restoring baseZ before returning false leaves the camera without a shake
 					// offset.
-					this.cyw.cameraMng.transform.localPosition = new Vector3(this.cyw.cameraMng.transform.localPosition.x, this.cyw.cameraMng.transform.localPosition.y, this.baseZ);
+					this.owner.cameraMng.transform.localPosition = new Vector3(this.owner.cameraMng.transform.localPosition.x, this.owner.cameraMng.transform.localPosition.y, this.baseZ);
 					return false;
 				}
 				this.current = new WaitForSeconds(0.01f);
