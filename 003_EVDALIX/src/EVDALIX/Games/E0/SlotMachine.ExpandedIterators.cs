@@ -33,14 +33,13 @@ namespace EVDALIX.Games.E0
 					this.startY = this.objMain.transform.localPosition.y;
 					this.startZ = this.objMain.transform.localPosition.z;
 					// Whenever to is positive, one scalar target is used for all three axes.
-					// Otherwise lines 43-45 take the per-axis distances from toPos instead.
+					// Otherwise the block below takes the per-axis distances from toPos instead.
 					this.distanceX = this.to - this.startX;
 					this.distanceY = this.to - this.startY;
 					this.distanceZ = this.to - this.startZ;
 					this.speedScale = 0f;
 					this.brake = 0f;
-					bool flag = this.to <= 0f;
-					if (flag)
+					if (this.to <= 0f)
 					{
 						this.distanceX = this.toPos.x - this.startX;
 						this.distanceY = this.toPos.y - this.startY;
@@ -48,8 +47,7 @@ namespace EVDALIX.Games.E0
 					}
 					// Type 5 tweens the x Euler angle, so progress starts from the current rotation
 					// rather than 0.
-					bool flag2 = this.type == 5;
-					if (flag2)
+					if (this.type == 5)
 					{
 						this.progress = this.objMain.transform.localEulerAngles.x;
 					}
@@ -64,33 +62,28 @@ namespace EVDALIX.Games.E0
 					// Type 0 moves x only, in steps of 0.08, so it reaches 1 on the 13th step (12
 					// x 0.08 = 0.96). The value is clamped so the object lands exactly on the
 					// target.
-					bool flag3 = this.type == 0;
-					if (flag3)
+					if (this.type == 0)
 					{
 						this.progress += 0.08f;
-						bool flag4 = this.progress >= 1f;
-						if (flag4)
+						if (this.progress >= 1f)
 						{
 							this.progress = 1f;
 						}
 						this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.objMain.transform.localPosition.y, this.objMain.transform.localPosition.z);
-						bool flag5 = this.progress >= 1f;
-						if (flag5)
+						if (this.progress >= 1f)
 						{
 							return false;
 						}
 					}
 					else
 					{
-						bool flag6 = this.type == 1;
-						if (flag6)
+						if (this.type == 1)
 						{
 							// remainingAfterLimit is the part of the 0..1 progress left after limite. Below
 							// limite the wheel moves at the constant speeddata.
 							this.remainingAfterLimit = 1f - this.owner.limite;
 							this.stepSize = this.owner.speeddata;
-							bool flag7 = this.progress <= this.owner.limite;
-							if (flag7)
+							if (this.progress <= this.owner.limite)
 							{
 								this.stepSize = this.owner.speeddata;
 								this.progress += this.stepSize;
@@ -108,8 +101,7 @@ namespace EVDALIX.Games.E0
 							}
 							// Progress is not clamped here. It finishes at 0.9998 because the
 							// slowing step may never land on exactly 1.
-							bool flag8 = this.progress >= 0.9998f;
-							if (flag8)
+							if (this.progress >= 0.9998f)
 							{
 								SoundSystem instance = SingletonNetwork<SoundSystem>.Instance;
 								UnityEngine.AudioClip bonuswheelResult = this.owner.bonuswheelResult;
@@ -134,43 +126,36 @@ namespace EVDALIX.Games.E0
 						}
 						else
 						{
-							bool flag9 = this.type == 2;
-							if (flag9)
+							if (this.type == 2)
 							{
 								// Type 2 moves all three axes and finishes in two steps. Type 3
 								// uses steps of 0.2 and finishes in five.
 								this.progress += 0.5f;
-								bool flag10 = this.progress >= 1f;
-								if (flag10)
+								if (this.progress >= 1f)
 								{
 									this.progress = 1f;
 								}
 								this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.startY + this.distanceY * this.progress, this.startZ + this.distanceZ * this.progress);
-								bool flag11 = this.progress >= 1f;
-								if (flag11)
+								if (this.progress >= 1f)
 								{
 									return false;
 								}
 							}
 							else
 							{
-								bool flag12 = this.type == 3;
-								if (flag12)
+								if (this.type == 3)
 								{
 									this.progress += 0.2f;
-									bool flag13 = this.progress >= 1f;
-									if (flag13)
+									if (this.progress >= 1f)
 									{
 										this.progress = 1f;
 									}
 									this.objMain.transform.localPosition = new Vector3(this.startX + this.distanceX * this.progress, this.startY + this.distanceY * this.progress, this.startZ + this.distanceZ * this.progress);
-									bool flag14 = this.progress >= 1f;
-									if (flag14)
+									if (this.progress >= 1f)
 									{
 										// If y is still not 0 after arriving, a follow-up type 3
 										// tween to the zero vector is started.
-										bool flag15 = this.objMain.transform.localPosition.y != 0f;
-										if (flag15)
+										if (this.objMain.transform.localPosition.y != 0f)
 										{
 											LeanTweenType ease = LeanTweenType.notUsed;
 											this.owner.StartCoroutine(this.owner.UseTween(3, 0f, this.objMain, 0f, 0.01f, Vector3.zero, ease));
@@ -180,28 +165,24 @@ namespace EVDALIX.Games.E0
 								}
 								else
 								{
-									bool flag16 = this.type == 5;
-									if (flag16)
+									if (this.type == 5)
 									{
 										// Type 5 turns 10 degrees per step toward toPos.x. It
 										// snaps to the target within 5.5 degrees, so a 10-degree
 										// step cannot step past it forever. The exact equality
 										// check below then becomes true.
 										this.angleStep = 10f;
-										bool flag17 = this.progress > this.toPos.x;
-										if (flag17)
+										if (this.progress > this.toPos.x)
 										{
 											this.angleStep = -10f;
 										}
 										this.progress += this.angleStep;
-										bool flag18 = Mathf.Abs(this.progress - this.toPos.x) <= 5.5f;
-										if (flag18)
+										if (Mathf.Abs(this.progress - this.toPos.x) <= 5.5f)
 										{
 											this.progress = this.toPos.x;
 										}
 										this.objMain.transform.localEulerAngles = new Vector3(this.progress, this.toPos.y, this.toPos.z);
-										bool flag19 = this.progress == this.toPos.x;
-										if (flag19)
+										if (this.progress == this.toPos.x)
 										{
 											return false;
 										}
@@ -288,8 +269,7 @@ namespace EVDALIX.Games.E0
 					return false;
 				}
 				this.now = Time.time;
-				bool flag = this.now - this.startTime < 2f;
-				if (flag)
+				if (this.now - this.startTime < 2f)
 				{
 					this.owner.isQuake = true;
 				}
@@ -297,8 +277,7 @@ namespace EVDALIX.Games.E0
 				{
 					this.owner.isQuake = false;
 				}
-				bool isQuake = this.owner.isQuake;
-				if (isQuake)
+				if (this.owner.isQuake)
 				{
 					this.offset = UnityEngine.Random.Range(-0.1f, 0.1f);
 					this.owner.cameraMng.transform.localPosition = new Vector3(this.owner.cameraMng.transform.localPosition.x, this.owner.cameraMng.transform.localPosition.y, this.baseZ + this.offset);
