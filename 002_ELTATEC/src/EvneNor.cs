@@ -8,7 +8,7 @@ namespace ELTATEC
 	{
 		public UnityConsoleLogger()
 		{
-			LogLevel = (ELTATEC.LogLevel)(ELTATEC.LogLevel.INFO);
+			LogLevel = LogLevel.INFO;
 		}
 		
 		public override void PrintLog(LogLevel level, string log)

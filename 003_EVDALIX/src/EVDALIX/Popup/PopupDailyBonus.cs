@@ -363,7 +363,7 @@ namespace EVDALIX.Popup
 
         private void OnClickBox(GameObject button)
         {
-            for (var i = 0; i < (int)boxInfo.boxDatas.Length; i++)
+            for (var i = 0; i < boxInfo.boxDatas.Length; i++)
             {
                 if (button == boxInfo.boxDatas[i].boxContainer)
                 {

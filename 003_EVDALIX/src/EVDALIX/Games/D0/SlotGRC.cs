@@ -545,7 +545,7 @@ namespace EVDALIX.Games.D0
             for (i = 0; i < this.BonusShotTable.Count; ++i)
             {
                 SlotMachineD0_BonusItem item = this.BonusShotTable[i];
-                item.Index = (int)-1;
+                item.Index = -1;
 
                 // When Min equals Max the reward is fixed. Only ranged entries are rolled and
                 // checked for duplicates.
@@ -887,7 +887,7 @@ namespace EVDALIX.Games.D0
                 this.State = SlotMachineD0State.SMD0S_Reset;
 
                 SlotMachineD0_ResetAns message = new SlotMachineD0_ResetAns();
-                message.ErrorCode = (int)0;
+                message.ErrorCode = 0;
                 message.State = (int)State;
                 message.Money = PlayerMoney;
                 message.BetMoneyPerLine = BetMoneyPerLine;
@@ -971,7 +971,7 @@ namespace EVDALIX.Games.D0
                         if (TotalBetMoney <= 0 || TotalBetMoney > PlayerMoney)
                         {
                             Warning(MethodInfo.GetCurrentMethod().Name + " > NOT enough money");
-                            message.ErrorCode = (int)-2;
+                            message.ErrorCode = -2;
                             message.State = (int)State;
                             SendToClient(groupID, (uint)TAGID._SpinAns_Tag, message);
                             return;
@@ -1059,7 +1059,7 @@ namespace EVDALIX.Games.D0
                         State = SlotMachineD0State.SMD0S_Spin;
                     }
 
-                    message.ErrorCode = (int)0;
+                    message.ErrorCode = 0;
                     message.State = (int)State;
                     message.ReelTableIndex = Logic.ReelTableIndex;
                     message.IsFreespinReelTable = LastSpinFree;
@@ -1072,7 +1072,7 @@ namespace EVDALIX.Games.D0
                 else
                 {
                     Warning(MethodInfo.GetCurrentMethod().Name + " > Invalid state");
-                    message.ErrorCode = (int)-1;
+                    message.ErrorCode = -1;
                     message.State = (int)State;
                     SendToClient(groupID, (uint)TAGID._SpinAns_Tag, message);
                 }

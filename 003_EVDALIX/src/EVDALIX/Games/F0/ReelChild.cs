@@ -123,20 +123,20 @@ namespace EVDALIX.Games.F0
 			this.reelAnimator = base.gameObject.GetComponent<Animator>();
 			// Every symbol shares one blur material, so setting blur on symbols[0] later affects
 			// the whole strip.
-			for (int i = 0; i < (int)this.symbols.Length; i++)
+			for (int i = 0; i < this.symbols.Length; i++)
 			{
 				this.symbols[i].material = this.symbolBlur;
 			}
 			this.localPosition = base.gameObject.transform.localPosition;
 			// The strip is three row-blocks: rows 0..RowCount-1 above, RowCount..2*RowCount-1
 			// visible, 2*RowCount.. below; e.g. RowCount 3 needs 9 images.
-			this.showSymbolList = new int[(int)this.symbols.Length];
+			this.showSymbolList = new int[this.symbols.Length];
 		}
 
 		private void Start()
 		{
 			int num = 0;
-			for (int i = 0; i < (int)this.symbols.Length; i++)
+			for (int i = 0; i < this.symbols.Length; i++)
 			{
 				// Only the middle block shows the intro layout; the blocks above and below get
 				// random filler.
@@ -343,7 +343,7 @@ namespace EVDALIX.Games.F0
 					continue;
 				}
 			}
-			for (int k = 0; k < (int)this.symbols.Length; k++)
+			for (int k = 0; k < this.symbols.Length; k++)
 			{
 				SymbolData symbolDatum = this.SlotDataPool.GetSymbolData(this.showSymbolList[k]);
 				if (this.symbols[k].material != this.symbolBlur)
@@ -404,7 +404,7 @@ namespace EVDALIX.Games.F0
 					this.showSymbolList[i + rowCount] = 10;
 				}
 			}
-			for (int j = 0; j < (int)this.symbols.Length; j++)
+			for (int j = 0; j < this.symbols.Length; j++)
 			{
 				SymbolData symbolDatum = this.SlotDataPool.GetSymbolData(this.showSymbolList[j]);
 				if (this.symbols[j].material != this.symbolBlur)
@@ -435,7 +435,7 @@ namespace EVDALIX.Games.F0
 				this.SetReelSpeed(this.SlotMachine.ScatterSpeed);
 				base.Invoke("FeverStop", this.SlotMachine.ScatterStopTime);
 				this.linkedFeverEvent.Invoke();
-				SingletonNetwork<Vibration>.Instance.Vibrate((long)100, 1);
+				SingletonNetwork<Vibration>.Instance.Vibrate(100, 1);
 			}
 			CommonTools.Log(MethodBase.GetCurrentMethod().Name, this.scatterFever.ToString());
 			return this.scatterFever;
@@ -460,7 +460,7 @@ namespace EVDALIX.Games.F0
 				this.SetReelSpeed(this.SlotMachine.BonusSpeed);
 				base.Invoke("FeverStop", this.SlotMachine.BonusStopTime);
 				this.linkedFeverEvent.Invoke();
-				SingletonNetwork<Vibration>.Instance.Vibrate((long)100, 1);
+				SingletonNetwork<Vibration>.Instance.Vibrate(100, 1);
 			}
 			CommonTools.Log(MethodBase.GetCurrentMethod().Name, flag.ToString());
 			return flag;
@@ -524,7 +524,7 @@ namespace EVDALIX.Games.F0
 			}
 			this.SetReelSpeed(this.SlotMachine.EventSpeed);
 			base.Invoke("FeverStop", this.SlotMachine.EventStopTime);
-			SingletonNetwork<Vibration>.Instance.Vibrate((long)100, 1);
+			SingletonNetwork<Vibration>.Instance.Vibrate(100, 1);
 			CommonTools.Log(MethodBase.GetCurrentMethod().Name, "true");
 			return true;
 		}

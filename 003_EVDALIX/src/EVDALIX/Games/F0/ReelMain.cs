@@ -73,8 +73,8 @@ namespace EVDALIX.Games.F0
 
 		private void Awake()
 		{
-			this.scatterLine = new int[(int)this.reelChild.Length];
-			for (int i = 0; i < (int)this.reelChild.Length; i++)
+			this.scatterLine = new int[this.reelChild.Length];
+			for (int i = 0; i < this.reelChild.Length; i++)
 			{
 				this.scatterLine[i] = -1;
 			}
@@ -82,7 +82,7 @@ namespace EVDALIX.Games.F0
 
 		public void Reset()
 		{
-			for (int i = 0; i < (int)this.reelChild.Length; i++)
+			for (int i = 0; i < this.reelChild.Length; i++)
 			{
 				this.reelChild[i].Reset();
 			}
@@ -90,7 +90,7 @@ namespace EVDALIX.Games.F0
 
 		public bool IsPlay()
 		{
-			for (int i = 0; i < (int)this.reelChild.Length; i++)
+			for (int i = 0; i < this.reelChild.Length; i++)
 			{
 				if (this.reelChild[i].IsPlay())
 				{
@@ -111,7 +111,7 @@ namespace EVDALIX.Games.F0
 		{
 			// Stops only the first still-spinning reel; the next stop comes through that reel's
 			// linked events.
-			for (int i = 0; i < (int)this.reelChild.Length; i++)
+			for (int i = 0; i < this.reelChild.Length; i++)
 			{
 				if (this.reelChild[i].IsSpin)
 				{
@@ -125,7 +125,7 @@ namespace EVDALIX.Games.F0
 		public void FastStopSpin()
 		{
 			bool isSpin = true;
-			for (int i = 0; i < (int)this.reelChild.Length; i++)
+			for (int i = 0; i < this.reelChild.Length; i++)
 			{
 				// All reels are sped up but only the first spinning one is told to stop, so order
 				// stays left to right.
@@ -226,7 +226,7 @@ namespace EVDALIX.Games.F0
 
 		public void SetEventFever()
 		{
-			if (this.SlotMachine.EventReelIndex >= (int)this.reelChild.Length || this.SlotMachine.EventReelIndex < 0)
+			if (this.SlotMachine.EventReelIndex >= this.reelChild.Length || this.SlotMachine.EventReelIndex < 0)
 			{
 				CommonTools.LogWarning(MethodBase.GetCurrentMethod().Name, this.SlotMachine.EventReelIndex.ToString());
 				return;

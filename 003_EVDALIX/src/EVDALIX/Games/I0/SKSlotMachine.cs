@@ -188,7 +188,7 @@ namespace EVDALIX.Games.I0
 			{
 				M_State = EState.eFreeSpinWinPresentation;
 				totalWin = freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].TotalWonThisRound;
-				bIsRetrigger = freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].RetriggerAmount > (long)0;
+				bIsRetrigger = freeSpinBonus.SpinSummaries[M_iFreeSpinsPlayed - 1].RetriggerAmount > 0;
 				if (UISlotMachine != null)
 				{
 					UISlotMachine.SetFreeSpinCounter("" + M_lFreeSpinCount + "/" + (M_lFreeSpinCount + M_iFreeSpinsPlayed));

@@ -206,7 +206,7 @@ namespace Genesis.M4.Web.Client
             result.	SpinRequest			=	CreateSpinRequest();
 
             result.	FeatureToPlay								=	new Genesis.M4.BusinessLogic.CanPlayFeatureMessage();
-            result.	FeatureToPlay.Parent						=	(int)1;
+            result.	FeatureToPlay.Parent						=	1;
             result.	FeatureToPlay.Key							=	lastSpinResult.State.PlayableFeatures.PlayableFeatures [0].Key;
             result.	FeatureToPlay.FeatureRunner					=	"com.genesis.m4.ext.tw.v1.SelectWeatherRunner";	
             // getRandomFeature returns 0 to 4, so the choice is one of "Day0" to "Day4".
