@@ -282,7 +282,7 @@ namespace EVDALIX.Games.A0
                 CommonTools.SetActive(finalStage, true);
                 if (finalStage.GetComponent<Animation>() != null)
                 {
-                    bool flag = finalStage.GetComponent<Animation>().Play();
+                    finalStage.GetComponent<Animation>().Play();
                     // Set the seed money only after the final-stage animation ends. If the object
                     // has no Animation, the seed money is never set here.
                     yield return new WaitForSeconds(finalStage.GetComponent<Animation>().clip.length);
@@ -305,7 +305,7 @@ namespace EVDALIX.Games.A0
             // A speed of 1 plays the move forward and -1 plays it backward. PlayGame uses -1 to
             // show the ship at its current stage.
             shipFx[name].speed = direction;
-            bool flag = shipFx.Play(name);
+            shipFx.Play(name);
         }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace EVDALIX.Games.A0
 
                 // 애니매이션 출력
                 finalResult.Money = (long)(FinalRewardMoney * (CurrentItem.Reward / 100f));
-                bool flag = gameOverWin.GetComponent<Animation>().Play();
+                gameOverWin.GetComponent<Animation>().Play();
 
                 // 대기
                 yield return new WaitForSeconds(gameOverWin.GetComponent<Animation>().clip.length);
@@ -453,7 +453,7 @@ namespace EVDALIX.Games.A0
             if (gameOverLose.GetComponent<Animation>() != null)
             {
                 // 애니매이션 출력
-                bool flag = gameOverLose.GetComponent<Animation>().Play();
+                gameOverLose.GetComponent<Animation>().Play();
 
                 // 대기
                 yield return new WaitForSeconds(gameOverLose.GetComponent<Animation>().clip.length / 2f);

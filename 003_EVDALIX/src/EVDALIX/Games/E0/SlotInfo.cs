@@ -58,14 +58,12 @@ namespace EVDALIX.Games.E0
 			set
 			{
 				// Only a real change updates the bet. Setting the same index sends nothing.
-				bool flag = this.currentBettingIndex != value;
-				if (flag)
+				if (this.currentBettingIndex != value)
 				{
 					this.BettingMoneyPerLine = this.BettingMoney[value];
 					// The notify is skipped while the previous index is -1, so moving out of the
 					// -1 state does not send a bet message.
-					bool flag2 = this.currentBettingIndex != -1;
-					if (flag2)
+					if (this.currentBettingIndex != -1)
 					{
 						this.SlotMachine.SendBettingNtf();
 					}
@@ -171,8 +169,7 @@ namespace EVDALIX.Games.E0
 		/// </summary>
 		public void SetLineRule()
 		{
-			int num = 9;
-			this.lineRule = new int[num][];
+			this.lineRule = new int[9][];
 			this.lineRule[0] = new int[]
 			{
 				1,

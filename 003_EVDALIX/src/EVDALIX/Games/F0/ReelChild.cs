@@ -219,7 +219,7 @@ namespace EVDALIX.Games.F0
 			if (this.SlotMachine.FastStop)
 			{
 				this.FeverStop();
-				bool flag = this.SetEventIndexList();
+				this.SetEventIndexList();
 				CommonTools.Log(MethodBase.GetCurrentMethod().Name, "FastStop");
 				return;
 			}
