@@ -331,7 +331,7 @@ namespace EVDALIX.Games
             // prefers the player or the user was invited. Every other case joins as an observer.
             if ((emptySeat >= 0) && ((Singleton<GameDataInfo>.Instance.RoomJoinOption == GameRoomJoinOption.Prority.ByPlayer) || isInvited))
             {
-                this.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + " > Send: " + TAGID._SitDown_Req_Tag);
+                this.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + " > Send: " + RoomADL.TAGID._SitDown_Req_Tag);
                 GameNetwork.Send(GameAdlGroupID.GAGID_Room, 3);
             }
             else

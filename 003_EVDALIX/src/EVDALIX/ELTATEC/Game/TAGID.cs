@@ -15,11 +15,6 @@ namespace EVDALIX.ELTATEC.Game
     _CheckDefaultReq_Tag = _ReconnectGameInfo_Tag,
     LoadingComplete = _ReconnectGameInfo_Tag,
     _StartGameAns_Tag = 3,
-    /// <summary>
-    /// The sit-down request GameMain names when it sends it (as tag 3 of the room group,
-    /// RoomADL.TAGID._SitDown_Req_Tag).
-    /// </summary>
-    _SitDown_Req_Tag = 3,
     _UserLevelExpInfo_Ntf_Tag = 5,
     _QuestMissionInfo_Ntf_Tag = 6,
     _QuestExpiration_Ntf_Tag = 7,
