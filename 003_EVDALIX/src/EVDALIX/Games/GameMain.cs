@@ -202,7 +202,7 @@ namespace EVDALIX.Games
         public void NextFlowStateReq(GameState gameState)
         {
             Log(System.Reflection.MethodBase.GetCurrentMethod().Name + $" > state: {gameState.ToString()}, state time: {this.stateTime}");
-            GameNetwork.Send(GameAdlGroupID.GAGID_Game, 1, (long) gameState);
+            GameNetwork.Send(GameAdlGroupID.GAGID_Game, (uint)TAGID._NextFlowStateReq_Tag, (long) gameState);
         }
 
         public virtual void OnChangeGameState(GameState gameState, float stateTime, long data1, long data2, bool isOnJoin = false)
@@ -308,7 +308,7 @@ namespace EVDALIX.Games
                 Reason = (int) reason,
                 RoomID = roomID
             };
-            GameNetwork.Send(GameAdlGroupID.GAGID_Room, 6, message);
+            GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._ExitStandUp_Req_Tag, message);
         }
 
         public virtual void OnExitRoom(long GSN)
@@ -332,7 +332,7 @@ namespace EVDALIX.Games
             if ((emptySeat >= 0) && ((Singleton<GameDataInfo>.Instance.RoomJoinOption == GameRoomJoinOption.Prority.ByPlayer) || isInvited))
             {
                 this.Log(System.Reflection.MethodBase.GetCurrentMethod().Name + " > Send: " + RoomADL.TAGID._SitDown_Req_Tag);
-                GameNetwork.Send(GameAdlGroupID.GAGID_Room, 3);
+                GameNetwork.Send(GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._SitDown_Req_Tag);
             }
             else
             {

@@ -2,7 +2,7 @@ namespace EVDALIX.Games
 {
 	/// <summary>
 	/// Tags of the room group (GameAdlGroupID.GAGID_Room). Requests and answers share one list;
-	/// GameMain sends tag 3 (sit down) and tag 6 (exit) as literals.
+	/// GameMain sends tag 3 (sit down) and tag 6 (exit).
 	/// </summary>
 	public class RoomADL
 	{
