@@ -1,7 +1,7 @@
 namespace EVDALIX.ELTATEC.SlotMachineC0
 {
   /// <summary>
-  /// Tags of the C0 machine group (GameAdlGroupID.GAGID_SlotMachineC0); SlotGRC answers reset with 1 and spins with 4.
+  /// Tags of the C0 machine group (GameAdlGroupID.GAGID_SlotMachineC0).
   /// </summary>
   public enum TAGID
   {

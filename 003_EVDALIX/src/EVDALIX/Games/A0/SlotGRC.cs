@@ -880,7 +880,7 @@ namespace EVDALIX.Games.A0
 				ELTATEC.Test.Msg_TestSetDeck msg = new ELTATEC.Test.Msg_TestSetDeck();
 				msg.Deck = deck;
 
-				bool b = GameNetwork.Send(GameAdlGroupID.GAGID_Test, 0u, msg);
+				bool b = GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)ELTATEC.Test.Test.MsgTag.Set_Deck, msg);
 			}
 		}
 
@@ -950,7 +950,7 @@ namespace EVDALIX.Games.A0
 				bool result = GameNetwork.Send (groupID, (uint)tagID);
 
 				// Request GameState
-				GameNetwork.Send (GameAdlGroupID.GAGID_Game, 2u, 0L);
+				GameNetwork.Send (GameAdlGroupID.GAGID_Game, (uint)ELTATEC.Game.TAGID.LoadingComplete, 0L);
 			}
 		}
 

@@ -723,7 +723,7 @@ namespace EVDALIX.Games.B0
 			{
 				var test = new Test.Msg_TestSetDeck();
 				test.Deck = deck;
-				GameNetwork.Send(GameAdlGroupID.GAGID_Test, 0, test);
+				GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)Test.Test.MsgTag.Set_Deck, test);
 			}
 		}
 

@@ -238,7 +238,7 @@ namespace EVDALIX.Games.C0
 			answer.State = (int)state;
 			answer.ErrorCode = 0;
 			answer.SpinResult = SpinResult;
-			SendToClient (GameAdlGroupID.GAGID_SlotMachineC0, 4u, answer);
+			SendToClient (GameAdlGroupID.GAGID_SlotMachineC0, (uint)TAGID._SpinAns_Tag, answer);
 			
 			Log(MethodBase.GetCurrentMethod().Name + " > SENDING _SpinAns_Tag - TABLE:{0}, INDICES:{1}"
 					.FormatEx(
@@ -363,7 +363,7 @@ namespace EVDALIX.Games.C0
 				testDeck.Deck = deck;
 
 				bool sent = GameNetwork.Send(GameAdlGroupID.GAGID_Test, 
-					0, 
+					(uint)Test.MsgTag.Set_Deck, 
 					testDeck);
 			}
 		}
@@ -473,11 +473,11 @@ namespace EVDALIX.Games.C0
 				
 				answer.SpinResult = SpinResult;
 				
-				SendToClient(groupID, 1u, answer);
+				SendToClient(groupID, (uint)TAGID._ResetAns_Tag, answer);
 			}
 			else {
 				bool sent1 = GameNetwork.Send(groupID, (uint)tagID);
-				bool sent2 = GameNetwork.Send(GameAdlGroupID.GAGID_Game, 2u, 0L);
+				bool sent2 = GameNetwork.Send(GameAdlGroupID.GAGID_Game, (uint)ELTATEC.Game.TAGID.LoadingComplete, 0L);
 			}
 		}
 		
@@ -531,7 +531,7 @@ namespace EVDALIX.Games.C0
 						
 						answer.ErrorCode = -1;
 						answer.State = (int)State;
-						SendToClient(groupID, 4u, answer);
+						SendToClient(groupID, (uint)TAGID._SpinAns_Tag, answer);
 						
 						return;	
 					}
@@ -545,7 +545,7 @@ namespace EVDALIX.Games.C0
 						
 						answer.ErrorCode = -2;
 						answer.State = (int)State;
-						SendToClient(groupID, 4u, answer);
+						SendToClient(groupID, (uint)TAGID._SpinAns_Tag, answer);
 						
 						return;
 					}

@@ -837,7 +837,7 @@ namespace EVDALIX.Games.D0
             {
                 Msg_TestSetDeck message = new Msg_TestSetDeck();
                 message.Deck = deck;
-                GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)0, message);
+                GameNetwork.Send(GameAdlGroupID.GAGID_Test, (uint)Test.MsgTag.Set_Deck, message);
             }
         }
 

@@ -403,7 +403,7 @@ namespace EVDALIX.Games.E0
 
             // After the slot reset request, a second message goes to the general game group with
             // tag 2 and a value of zero. Both are sent in this order on every non-local reset.
-            GameNetwork.Send(GameAdlGroupID.GAGID_Game, 2u, 0L);
+            GameNetwork.Send(GameAdlGroupID.GAGID_Game, (uint)ELTATEC.Game.TAGID.LoadingComplete, 0L);
         }
 
         protected void OnRcvBettingNtf(EVDALIX.ELTATEC.GameAdlGroupID groupID, SlotMachineE0.TAGID tagID, params long[] value)

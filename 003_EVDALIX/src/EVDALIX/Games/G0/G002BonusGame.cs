@@ -32,9 +32,8 @@ namespace EVDALIX.Games.G0
             msg.Index = index;
             msg.Description = string.Empty;
             msg.Bypass = false;
-            // 5u is the message ID for the bonus pick on this game group; the server fills in the
-            // result.
-            this.Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineG0, 5u, msg);
+            // The server fills in the result.
+            this.Server.SendToGRC(GameAdlGroupID.GAGID_SlotMachineG0, (uint)TAGID.TAGID_BonusGameReq, msg);
         }
     }
 }
