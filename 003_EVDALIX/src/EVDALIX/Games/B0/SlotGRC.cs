@@ -1058,17 +1058,17 @@ namespace EVDALIX.Games.B0
 
 				switch (item.Type)
 				{
-				case 0:// 골드
+				case SlotMachineB0_BonusItem.BonusItemTypeEnum.MONEY:// 골드
 					// Reward is a percentage of the total bet. For example, a bet of 1000 with
 					// Reward 150 adds 1500.
 					BonusShotMoney += (long)(TotalBetMoney * (item.Reward / 100.0f));
 					break;
-				case 1:// 멀티
+				case SlotMachineB0_BonusItem.BonusItemTypeEnum.MULTIPLY:// 멀티
 					// Multipliers are in hundredths and compound. Starting at 100 and picking 200,
 					// then 150, gives 200, then 300, which is three times the money.
 					BonusShotMultiple = (int)((BonusShotMultiple / 100.0f) * item.Reward);
 					break;
-				case 2:// 추가 스핀
+				case SlotMachineB0_BonusItem.BonusItemTypeEnum.FREE:// 추가 스핀
 					FreeSpinCount += item.Reward;
 					break;
 				}

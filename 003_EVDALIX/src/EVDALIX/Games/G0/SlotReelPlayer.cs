@@ -331,7 +331,7 @@ namespace EVDALIX.Games.G0
                     // 스캐터 피버
                     if (feverScatter)
                     {
-                        if (card.Kind == 11)
+                        if (card.Kind == SlotSymbol.SLOT_SYMBOL_SCATTER)
                         {
                             float       delay   = card.ScatterFever(scatterCount);
                         }
@@ -340,7 +340,7 @@ namespace EVDALIX.Games.G0
                     // 보너스 피버
                     if (feverBonus)
                     {
-                        if (card.Kind == 12)
+                        if (card.Kind == SlotSymbol.SLOT_SYMBOL_BONUS)
                         {
                             float       delay   = card.BonusFever(bonusFeverCount);
                         }
