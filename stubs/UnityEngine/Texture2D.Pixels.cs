@@ -25,5 +25,5 @@ namespace UnityEngine
 // The engine's AOT namespace (named by a using in the image cache's LruCache; no type of it is used).
 namespace AOT
 {
-	internal static class SdkNamespaceMarker { }
+	internal static class AotNamespaceMarker { }
 }
