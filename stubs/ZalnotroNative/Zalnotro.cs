@@ -1,4 +1,4 @@
-// Stand-in for the ads mediation SDK's Android side (com.nps.zalnotro.*, behind the C# layer in 003_EVDALIX/src/Zalnotro):
+// Stand-in for the ads mediation SDK's Android side (com.nps.zalnotro.*, behind the C# layer in src/Zalnotro):
 // the SDK core (initialize, user id, unit status), the offer wall and rewarded videos, and their model objects. There is
 // always an ad to fill a request once the SDK is initialized; results go to the listener proxy the C# side handed over,
 // by method name, on the main thread at the next frame(s). Error codes are the numbers of Zalnotro.Model.ZalnotroError.ErrorCode.

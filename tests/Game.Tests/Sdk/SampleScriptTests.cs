@@ -31,11 +31,11 @@ public class SdkSampleDriver : MonoBehaviour
 [Collection("Engine")]
 public class SampleScriptTests
 {
-	// The sample's scenes ship under 003_EVDALIX/Resources; a build outside the repo finds them through the source path.
+	// The sample's scenes ship under Resources; a build outside the repo finds them through the source path.
 	static void UseRepoResources([CallerFilePath] string here = "")
 	{
 		if (!File.Exists(Path.Combine(Resources.RootPath, "Scenes", "Footer.prefab")))
-			System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "003_EVDALIX", "Resources")));
+			System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "..", "..", "Resources")));
 	}
 
 	[Fact]

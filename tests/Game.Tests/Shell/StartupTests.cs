@@ -55,7 +55,7 @@ namespace Game.Tests.Shell
 			if (!PlayerHost.SearchAssemblies.Contains(typeof(Session).Assembly))
 				PlayerHost.SearchAssemblies.Add(typeof(Session).Assembly);
 			if (!System.IO.Directory.Exists(UnityEngine.Resources.RootPath))
-				System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(source), "../../../003_EVDALIX/Resources")));
+				System.Environment.SetEnvironmentVariable("GAME_RESOURCES_PATH", System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(source), "../../../Resources")));
 		}
 
 		// Starts the Startup scene (paced in real time: the config, the sign-in and the game server are
