@@ -199,7 +199,7 @@ namespace StandIn.Rooms
 			msg.MoneyAfterSpin = account.Balance;
 			msg.NumberOfBonusGames = this.numberOfBonusGames;
 			msg.NumberOfBonusSymbols = result.Bonuses;
-			msg.IsSpecialGame = this.specialGame;
+			msg.IsSpecialGame = this.state == SlotMachineB0State.SMB0S_BonusGameStart && this.specialGame;
 			this.Send(account, this.Group, (uint)TAGID._SpinAns_Tag, msg);
 			if (!freeSpin) this.OnPaidSpin(account, this.TotalBet);
 		}
