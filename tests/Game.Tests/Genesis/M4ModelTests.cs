@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Genesis.M4.BusinessLogic;
 using Genesis.M4.BusinessLogic.Artifacts;
+using Genesis.M4.BusinessLogic.Artifacts.Behaviors;
 using Genesis.M4.BusinessLogic.Utils;
 using Newtonsoft.Json;
 using Xunit;
@@ -37,6 +38,16 @@ namespace Game.Tests.Genesis
 				"{\"triggers\":[{\"symbol\":\"SCATTER\"}]}", new TriggerConverter()));
 
 			Assert.Contains("@class not found", e.ToString());
+		}
+
+		[Fact]
+		public void AReelFillerReadsItsSymbol()
+		{
+			SymbolReelFillerBehaviour filler = Assert.IsType<SymbolReelFillerBehaviour>(Read<IBehaviour>(
+				"{\"@class\":\"com.genesis.m4.business_logic.artifacts.behaviors.symbol_reel_filler_behaviour\",\"symbol_to_fill\":\"WILD\"}",
+				new BehaviourConverter()));
+
+			Assert.Equal("WILD", filler.SymbolToFill);
 		}
 	}
 }

@@ -160,10 +160,10 @@ namespace Genesis.M4.BusinessLogic.Artifacts.Behaviors
     {
 
         /// <summary>
-        /// The JSON key here is "times_to_run", the same key RepeatActionBehaviour uses.
+        /// The symbol that fills the reels, read from the JSON key "symbol_to_fill".
         /// </summary>
         [DataMember]
-        [JsonProperty("times_to_run")]
+        [JsonProperty("symbol_to_fill")]
         public string SymbolToFill;
 
         public SymbolReelFillerBehaviour()
