@@ -49,5 +49,16 @@ namespace Game.Tests.Genesis
 
 			Assert.Equal("WILD", filler.SymbolToFill);
 		}
+
+		[Fact]
+		public void ANullChildLeavesItsArrayFieldNull()
+		{
+			GenDynamicObject node = new GenDynamicObject(new Dictionary<string, GenDynamicObject> { { "spin_summaries", null }, { "free_spins", new GenDynamicObject(5L) } });
+
+			FreeSpinProperties free = node.PopulateArtifact<FreeSpinProperties>();
+
+			Assert.Null(free.SpinSummaries);
+			Assert.Equal(5, free.FreeSpins);
+		}
 	}
 }

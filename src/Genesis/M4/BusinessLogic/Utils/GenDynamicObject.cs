@@ -131,7 +131,7 @@ namespace Genesis.M4.BusinessLogic.Utils
                 // ToType on the element node.
                 if (fieldInfo.FieldType.IsArray)
                 {
-                    if (itKV.Value.ArrayValues != null)
+                    if (itKV.Value != null && itKV.Value.ArrayValues != null)
                     {
                         GenDynamicObject[] toCopy = itKV.Value.ArrayValues;
                         Array arrPro = Array.CreateInstance(fieldInfo.FieldType.GetElementType(), itKV.Value.ArrayValues.Length);
@@ -403,8 +403,7 @@ namespace Genesis.M4.BusinessLogic.Utils
                     FieldInfo fieldInfo = eiField.First();
                     if (fieldInfo.FieldType.IsArray)
                     {
-                        // A null child for an array field is handled here, which PopulateArtifact
-                        // does not guard against.
+                        // A null child for an array field leaves the field null, as in PopulateArtifact.
                         if (itKV.Value != null)
                         {
                             if (itKV.Value.ArrayValues != null)
