@@ -41,5 +41,23 @@ namespace Game.Tests.Genesis
 
 			Assert.Equal("{\"bet\":5,\"lines\":25,\"currency\":\"evsavo\",\"induced_multiplier\":\"0\"}", json);
 		}
+
+		class TokenRestClient : JsonRestClient
+		{
+			public string Token { get { return _partnerToken; } }
+		}
+
+		[Fact]
+		public void APartnerTokenSetBeforeAwakeReachesTheRestClient()
+		{
+			UnityEngine.GameObject go = new UnityEngine.GameObject("m4");
+			go.SetActive(false);
+			TokenRestClient rest = go.AddComponent<TokenRestClient>();
+			go.AddComponent<M4GamePlayClient>().partnerToken = "PT";
+
+			go.SetActive(true);
+
+			Assert.Equal("PT", rest.Token);
+		}
 	}
 }

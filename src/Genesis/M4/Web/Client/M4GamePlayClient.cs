@@ -105,7 +105,7 @@ namespace Genesis.M4.Web.Client
             {
                 _partnerToken = value;
                 // The token is passed to the client only if it already exists. A value set before
-                // Awake is stored only in the field, and Awake does not copy it to the client.
+                // Awake is stored only in the field, and Awake copies it to the client.
                 if (null != _client)
                 {
                     _client.PartnerToken = value;
@@ -164,6 +164,7 @@ namespace Genesis.M4.Web.Client
             // login, the username is replaced with the server's user id.
             _client.Username = userName;
             _client.Password = password;
+            _client.PartnerToken = _partnerToken;
             // The client strips this root from request URLs (runPost), so it must know it.
             _client.urlRoot = rootUri;
 
