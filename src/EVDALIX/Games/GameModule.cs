@@ -416,13 +416,12 @@ namespace EVDALIX.Games
             Log(MethodBase.GetCurrentMethod().Name);
 
             PopupMessage popup = PopupMessage.Create("POPUP.MESSAGE.Error.Title", "POPUP.MESSAGE.Game.Error.ForceExit", 0, PopupMessage.Type.Ok, UIWidget.Pivot.Center);
-            // The exit waits until the popup is confirmed. GameNetwork is cleared first, so
-            // OnExitRoom finds it not ready and returns before the lobby return in its FORCEEXIT
-            // case.
+            // The exit waits until the popup is confirmed. OnExitRoom runs while GameNetwork is
+            // still ready, so it reaches the lobby return in its FORCEEXIT case.
             popup.ActionCommand = command => {
                 popup.ActionCommand = null;
-                GameNetwork.Clear();
                 this.OnExitRoom(ELTATEC.Room.EXIT_TYPE.EXIT_FORCEEXIT, GameDefine.MyGSN);
+                GameNetwork.Clear();
             };
             if (ActionForceExit != null) ActionForceExit(stream);
 		}
@@ -434,8 +433,8 @@ namespace EVDALIX.Games
             PopupMessage popup = PopupMessage.Create("POPUP.MESSAGE.Error.Title", "POPUP.MESSAGE.Game.Error.MismatchVersion", 0, PopupMessage.Type.Ok, UIWidget.Pivot.Center);
             popup.ActionCommand = command => {
                 popup.ActionCommand = null;
-                GameNetwork.Clear();
                 this.OnExitRoom(ELTATEC.Room.EXIT_TYPE.EXIT_FORCEEXIT, GameDefine.MyGSN);
+                GameNetwork.Clear();
             };
             if (ActionMismatchVersion != null) ActionMismatchVersion(stream);
 		}

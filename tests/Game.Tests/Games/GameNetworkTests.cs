@@ -24,7 +24,7 @@ namespace Game.Tests.Games
 				byte[] t = ELTATEC.BytesConversion.GetNetworkBytes((int)tag);
 				stream.Write(g, 0, g.Length);
 				stream.Write(t, 0, t.Length);
-				body.Store(stream);
+				if (body != null) body.Store(stream);
 				return stream.ToArray();
 			}
 		}
@@ -59,6 +59,23 @@ namespace Game.Tests.Games
 			Msg_ExitStandUp copy = exit.Clone();
 			Assert.Equal(exit.ToString(), copy.ToString());
 			Assert.True(copy.__isset.roomID);
+		}
+
+		[Fact]
+		public void A_force_exit_once_confirmed_returns_to_the_lobby()
+		{
+			EngineLoop.Reset();
+			Game.Tests.Shell.StartupTests.UseGame();
+			EngineLoop.SceneLoader = name => new GameObject(name).AddComponent(PlayerHost.FindStartClass(name));
+			EngineLoop.LoadScene("MACHINE-A001");
+			Assert.True(EngineLoop.RunUntil(() => GameNetwork.AreYouReady, 30));
+
+			ELTATEC.ForwardFromRoomContents forward = new ELTATEC.ForwardFromRoomContents();
+			forward.ContentsMessage = Frame(GameAdlGroupID.GAGID_Room, (uint)RoomADL.TAGID._ForceExit, null);
+			SingletonNetwork<GameModule>.Instance.OnRcvGameData(forward);
+			GameObject.Find("POPUP.Message").SendMessage("OnClickOK");
+
+			Assert.True(EVDALIX.Popup.PopupLoading.IsVisible, "the lobby return did not start");
 		}
 	}
 }
