@@ -179,9 +179,9 @@ public class SlotBottomUI : LinkedEventBase {
     /// </summary>
     public void SetStopAuto(System.Action action = null, bool spinning = false) {
         AutoSpin = false;
+        ActionStopAuto = action;
         CommonTools.SetActive(stopAuto, false);
         if (spinning) {
-            ActionStopAuto = action;
             CommonTools.SetActive(stop, true);
             if (!stop.interactable)
                 return;

@@ -91,6 +91,16 @@ namespace Game.Tests.Games
 		}
 
 		[Fact]
+		public void Stop_auto_while_not_spinning_runs_the_action_it_is_given()
+		{
+			EngineLoop.Reset();
+			SlotBottomUI bar = new GameObject("bar").AddComponent<SlotBottomUI>();
+			int ran = 0;
+			bar.SetStopAuto(() => ran++);
+			Assert.Equal(1, ran);
+		}
+
+		[Fact]
 		public void F0_online_spin_the_server_refuses_gives_the_bet_back_and_the_machine_spins_again()
 		{
 			GameServer server = StartServer();
