@@ -87,6 +87,20 @@ namespace Game.Tests.Games
 			Assert.Equal(5, B0.SlotGRC.Instance.BonusGameStage);
 			Assert.False(machine.BonusGame.gameObject.activeSelf);
 		}
+
+		[Fact]
+		public void B002_aim_point_keeps_no_grade_after_leaving_its_zone_or_a_reset()
+		{
+			EngineLoop.Reset();
+			B0.B002SpecialGameFinishAimPoint aim = new GameObject("AimPoint").AddComponent<B0.B002SpecialGameFinishAimPoint>();
+			BoxCollider perfect = new GameObject("Perfect").AddComponent<BoxCollider>();
+			aim.gameObject.SendMessage("OnTriggerEnter", perfect);
+			aim.gameObject.SendMessage("OnTriggerExit", perfect, SendMessageOptions.DontRequireReceiver);
+			Assert.Null(aim.CollisionObjName);
+			aim.gameObject.SendMessage("OnTriggerEnter", perfect);
+			aim.Reset();
+			Assert.Null(aim.CollisionObjName);
+		}
 	}
 
 	/// <summary>

@@ -27,6 +27,7 @@ namespace EVDALIX.Games.B0
 		{
 			Run = false;
 			left = true;
+			CollisionObjName = null;
 			
 			// Starts at the right edge, moving left.
 			transform.localPosition = new Vector3(360.0f, transform.localPosition.y, transform.localPosition.z);
@@ -60,6 +61,15 @@ namespace EVDALIX.Games.B0
 		protected void OnTriggerEnter(Collider grade)
 		{
 			CollisionObjName = grade.name;
+		}
+		
+		// Leaving the zone last entered leaves no grade, so a stop outside every zone counts as Bad.
+		protected void OnTriggerExit(Collider grade)
+		{
+			if(CollisionObjName == grade.name)
+			{
+				CollisionObjName = null;
+			}
 		}
 		#endregion // Collider Event
 	}
