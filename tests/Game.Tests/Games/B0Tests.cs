@@ -101,6 +101,19 @@ namespace Game.Tests.Games
 			aim.Reset();
 			Assert.Null(aim.CollisionObjName);
 		}
+
+		[Fact]
+		public void B0_finish_gauge_keeps_no_grade_of_the_last_round_after_a_reset()
+		{
+			EngineLoop.Reset();
+			GameObject go = new GameObject("Gauge");
+			go.SetActive(false);
+			B0.SlotSpecialGameFinishGauge gauge = go.AddComponent<B0.SlotSpecialGameFinishGauge>();
+			typeof(B0.SlotSpecialGameFinishGauge).GetField("movingGauge", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(gauge, go.transform);
+			go.SendMessage("OnTriggerEnter", new GameObject("Perfect").AddComponent<BoxCollider>());
+			gauge.Reset();
+			Assert.Null(gauge.CollisionObjName);
+		}
 	}
 
 	/// <summary>

@@ -59,6 +59,7 @@ namespace EVDALIX.Games.B0
 		{
 			increase = true;
 			moveGauge = true;
+			CollisionObjName = null;
 			
 			// Reset overwrites the serialized pitch with 1.6, so the inspector value only holds
 			// for the first OnEnable.
