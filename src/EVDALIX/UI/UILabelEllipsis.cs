@@ -74,7 +74,7 @@ namespace EVDALIX.UI
 
 								lastLine = SafeSubstring(lastLine, lastLine.Length - 1);
 							}
-							while (true);
+							while (lastLine.Length > 0);
 
 							lines[count - 1] = lastLine + ellipsis;
 						}

@@ -316,6 +316,29 @@ namespace Game.Tests.Shell
 			}
 		}
 
+		// A label at font size 20 (a narrow character is 10 wide), cut by an ellipsis at the given limits.
+		static EVDALIX.UI.UILabelEllipsis Ellipsis(float lines, float width)
+		{
+			EngineLoop.Reset();
+			GameObject go = new GameObject("label");
+			go.transform.localScale = new Vector3(20f, 20f, 1f);
+			go.AddComponent<UILabel>().font = new GameObject("font").AddComponent<UIFont>();
+			EVDALIX.UI.UILabelEllipsis ellipsis = go.AddComponent<EVDALIX.UI.UILabelEllipsis>();
+			System.Reflection.BindingFlags field = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			typeof(EVDALIX.UI.UILabelEllipsis).GetField("maxLineCount", field).SetValue(ellipsis, lines);
+			typeof(EVDALIX.UI.UILabelEllipsis).GetField("maxLineWidth", field).SetValue(ellipsis, width);
+			return ellipsis;
+		}
+
+		[Fact]
+		public async System.Threading.Tasks.Task An_ellipsis_wider_than_the_line_is_all_that_is_left_of_an_overflowing_text()
+		{
+			EVDALIX.UI.UILabelEllipsis ellipsis = Ellipsis(1f, 25f);
+			System.Threading.Tasks.Task set = System.Threading.Tasks.Task.Run(() => ellipsis.text = "abcdef");
+			Assert.True(set == await System.Threading.Tasks.Task.WhenAny(set, System.Threading.Tasks.Task.Delay(5000)), "the setter does not end");
+			Assert.Equal("...", ellipsis.text);
+		}
+
 		[Fact]
 		public void Picking_a_daily_bonus_box_raises_the_balance_by_the_loot_and_its_multiplier()
 		{
