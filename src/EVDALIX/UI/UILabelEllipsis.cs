@@ -54,9 +54,10 @@ namespace EVDALIX.UI
 					if (lines != null)
 					{
 						int count = lines.Length;
-						// Only when the wrapped line count reaches the limit is the last kept line
-						// shortened. Fewer lines are rejoined unchanged.
-						if (lines.Length >= maxLineCount)
+						// Only when the wrapped line count reaches the label's limit (one past a limit
+						// above 1), so text was dropped, is the last kept line shortened. Fewer lines are
+						// rejoined unchanged.
+						if (lines.Length >= label.maxLineCount)
 						{
 							count = lines.Length > maxLineCount ? (int)maxLineCount : lines.Length;
 							string lastLine = lines[count - 1];

@@ -340,6 +340,14 @@ namespace Game.Tests.Shell
 		}
 
 		[Fact]
+		public void A_text_that_wraps_to_exactly_the_line_limit_gets_no_ellipsis()
+		{
+			EVDALIX.UI.UILabelEllipsis ellipsis = Ellipsis(2f, 400f);
+			ellipsis.text = new string('a', 30) + " " + new string('b', 30);
+			Assert.Equal(new string('a', 30) + "\n" + new string('b', 30), ellipsis.text);
+		}
+
+		[Fact]
 		public void Picking_a_daily_bonus_box_raises_the_balance_by_the_loot_and_its_multiplier()
 		{
 			StandIn.GameServer server = StartServer();
