@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using EVDALIX.DataPool;
 using EVDALIX.Games.I0;
@@ -82,6 +83,25 @@ namespace Game.Tests.Genesis
 			Assert.Equal(before - machine.TotalBetMoney + answer.SpinResult.TotalWin, MyInfo.Instance.Balance);
 			lock (this.server.Sync)
 				Assert.Equal(answer.CurrentBalance, account.Balance);
+		}
+
+		[Fact]
+		public void WildsInTwoGroupsTurnEachCellWildOnceAndReportOnce()
+		{
+			Account account;
+			FTSlotMachine machine = this.Open<FTSlotMachine>(17, out account);
+			int done = 0, exceptions = 0;
+			Application.LogCallback listen = (text, stack, type) => exceptions += type == LogType.Exception ? 1 : 0;
+			Application.logMessageReceivedThreaded += listen;
+			machine.ReelPlayer.ReplaceWildComplete += (sender, e) => done++;
+			// Reel 0 row 0 in one group, reel 1 row 1 in the next.
+			machine.ReelPlayer.StartReplaceWild(new SortedList<int, List<int>> { { 0, new List<int> { 0 } }, { 1, new List<int> { 4 } } });
+			RunUntil(() => false, 3);
+			Application.logMessageReceivedThreaded -= listen;
+			Assert.Equal(0, exceptions);
+			Assert.Equal(1, done);
+			Assert.Equal("WILD", Shown(machine)[0][0]);
+			Assert.Equal("WILD", Shown(machine)[1][1]);
 		}
 
 		[Fact]

@@ -32,28 +32,28 @@ namespace EVDALIX.Games.I0
 
             m_ReplaceWildIdx.Clear();
 
-            // The index list is not cleared between groups, so each later group replays the
-            // indices already gathered, and the counter must reach the combined total.
+            // Every group's indices are gathered first, so each is played once and the counter
+            // reaches the combined total only at the last of them.
             for (int i = 0; i < ReplaceWild.Count; i++)
             {
                 m_ReplaceWildIdx.AddRange(ReplaceWild.Values[i]);
+            }
 
-                for (int j = 0; j < m_ReplaceWildIdx.Count; j++)
+            for (int j = 0; j < m_ReplaceWildIdx.Count; j++)
+            {
+                if (cascadeAnimation != null)
                 {
-                    if (cascadeAnimation != null)
-                    {
-                        // One handler is added per play; each completion removes one, so adds and
-                        // removes stay paired.
-                        cascadeAnimation.OnFTAnimationComplete += OnSymbolTransitionAnimateFinished;
-                        cascadeAnimation.Play(m_ReplaceWildIdx[j]);
-                        scroll.HideReelSymbol(m_ReplaceWildIdx[j]);
-                    }
-                    else
-                    {
-                        // With no animation the swap runs at once, in the same order as the
-                        // indices.
-                        OnSymbolTransitionAnimateFinished(null, System.EventArgs.Empty);
-                    }
+                    // One handler is added per play; each completion removes one, so adds and
+                    // removes stay paired.
+                    cascadeAnimation.OnFTAnimationComplete += OnSymbolTransitionAnimateFinished;
+                    cascadeAnimation.Play(m_ReplaceWildIdx[j]);
+                    scroll.HideReelSymbol(m_ReplaceWildIdx[j]);
+                }
+                else
+                {
+                    // With no animation the swap runs at once, in the same order as the
+                    // indices.
+                    OnSymbolTransitionAnimateFinished(null, System.EventArgs.Empty);
                 }
             }
         }
