@@ -105,7 +105,7 @@ namespace Genesis.M4.Web.Client
             {
                 _partnerToken = value;
                 // The token is passed to the client only if it already exists. A value set before
-                // Awake is stored only in the field, and Awake copies it to the client.
+                // Awake stays in the field until Awake copies it to the client.
                 if (null != _client)
                 {
                     _client.PartnerToken = value;
